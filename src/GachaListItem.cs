@@ -1,0 +1,286 @@
+using UnityEngine;
+
+/// <summary>
+/// One row of the draw list: shows the draw's icon, its price lines and the player's balance, and
+/// loads or unloads the icon texture as the row is enabled or disabled.
+/// </summary>
+public class GachaListItem : MonoBehaviour {
+    public Color normalRemainLabelColor = new Color(0, 0.85f, 1);
+    public Color invalidRemainLabelColor = new Color(1f, 0.11f, 0.11f);
+
+    public int              gachaListItemIndex;
+    public GameObject       imagePanel;
+    public Label            priceLabel;
+    public Label            priceSubLabel;
+    public Label            remainLabel;
+
+    public DataBase.DataBasis data;
+    public System.Type       dataType;
+
+    private bool            isLoadedTexture = false;
+
+    void Start()
+    {
+        Debug.LogWarning( "[GachaListItem]Start" );
+    }
+
+    public void setGachaListItemData( DataBase.DataBasis data, int gachaListItemIndex )
+    {
+        this.data = data;
+        this.dataType = data.GetType();
+
+        this.gachaListItemIndex = gachaListItemIndex;
+
+        // キャッシュ無効にする
+        isLoadedTexture = false;
+
+        // Inactive rows load their icon later in OnEnable; active rows would get no OnEnable call,
+        // so it is invoked directly.
+        if (gameObject.activeSelf) OnEnable();
+    }
+
+    void OnEnable()
+    {
+        // The flag keeps the icon from loading a second time when OnEnable fires after
+        // setGachaListItemData has already called it.
+        if (isLoadedTexture == false && data != null)
+        {
+            // 無駄な処理を防ぐ
+            isLoadedTexture = true;
+
+            AssetBundle tempBundle = AssetBundleLoader.Instance.LoadAssetBundleFromLocal(AssetBundleData.Type.GACHA.GetLabel());
+
+            //アセットの読み込み
+            imagePanel.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+            if (dataType == typeof(GachaGroupData))
+            {
+                imagePanel.renderer.sharedMaterial.mainTexture = ((GachaGroupData)data).LoadIcon(tempBundle);
+            }
+            else if (dataType == typeof(ItemGachaData))
+            {
+                imagePanel.renderer.sharedMaterial.mainTexture = ((ItemGachaData)data).LoadIcon(tempBundle);
+            }
+
+
+            // Unload(false) keeps the loaded texture alive while freeing the bundle itself, so the
+            // icon survives the release that follows.
+            if (tempBundle != null)
+            {
+                tempBundle.Unload(false);
+                Destroy(tempBundle);
+                tempBundle = null;
+                Resources.UnloadUnusedAssets();
+                MemoryUtility.SystemGC();
+            }
+        }
+    }
+
+    void OnDisable()
+    {
+        if (isLoadedTexture)
+        {
+            // Clearing the flag lets the next OnEnable load the icon again.
+            isLoadedTexture = false;
+
+            if( imagePanel.renderer.sharedMaterial != null )
+            {
+                if (imagePanel.renderer.sharedMaterial.mainTexture != null)
+                {
+                    // Frees the icon texture as soon as the row is hidden, so rows outside the
+                    // view do not keep textures in memory.
+                    Resources.UnloadAsset(imagePanel.renderer.sharedMaterial.mainTexture);
+                    imagePanel.renderer.sharedMaterial.mainTexture = null;
+                }
+                imagePanel.renderer.sharedMaterial = null;
+            }
+        }
+    }
+		
+	/// <summary>
+	/// 状況に合わせて表示メッセージを変更する.
+	/// 
+	/// </summary>
+	public void SetupText(GachaScene gachaScene) 
+	{
+		Debug.LogWarning("[GachaListItem]SetupText");
+		UserData _userData = GameStateManager.UserData.Value;
+
+        // The colour is reset first because rows are reused; each branch below turns it red only
+        // when the balance is zero or negative.
+        this.remainLabel.textColor = this.normalRemainLabelColor;
+
+        if (this.dataType == typeof(GachaGroupData))
+        {
+            GachaGroupData groupData = (GachaGroupData)this.data;
+
+            bool isSpecialPrice = gachaScene.isSpecialPrice(groupData);
+            bool isSpecialCampaignPrice = gachaScene.isSpecialCampaignPrice(groupData);
+
+            // Category 1 is paid with greeting_point; categories 2, 3 and 4 with Money; 104 with
+            // game_point; 100, 102 and 200 with items held.
+            if (groupData.category_id == 1)
+            {
+                // フレンドガチャ
+
+                if (isSpecialPrice)
+                {
+                    this.priceLabel.Text = TextDataManager.Change("C_GACHA_LABEL_1TIME_FREE");
+                    this.remainLabel.Text = TextDataManager.Change("C_GACHA_LABEL_PLAY_FREE_GACHA");
+                }
+                else
+                {
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_FRIEND_POINT"), groupData.price);
+                    this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_POINT"), _userData.greeting_point);
+
+                    if (_userData.greeting_point <= 0)
+                    {
+                        this.remainLabel.textColor = this.invalidRemainLabelColor;
+                    }
+                }
+            }
+            else if (groupData.category_id == 3 || groupData.category_id == 2 || groupData.category_id == 4)
+            {
+                // ポイントガチャ
+
+                if (isSpecialPrice)
+                {
+                    // 初回10連
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_1ST_BFB_POINT"), groupData.init_price);
+                    // priceSubLabel is set only in some branches and is never cleared here, so a
+                    // reused row can keep text from its previous draw.
+                    this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_2ND_BFB_POINT2"), groupData.price);
+                }
+                else if (isSpecialCampaignPrice)
+                {
+                    // 初回10連
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_1ST_BFB_POINT_CAMPAIGN"), groupData.init_price_campaign);
+                    this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_2ND_BFB_POINT_CAMPAIGN"), groupData.price_campaign);
+                }
+                else
+                {
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_BFB_POINT"), groupData.price);
+                }
+
+                this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_POINT"), _userData.Money);
+
+                if (_userData.Money <= 0)
+                {
+                    this.remainLabel.textColor = this.invalidRemainLabelColor;
+                }
+            }
+            else if (groupData.category_id == 104)
+            {
+                // クラブコインガチャ
+
+                if (isSpecialPrice)
+                {
+                    // 初回10連
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_CLUB_MONEY_INIT"), groupData.init_price);
+                }
+                else if (isSpecialCampaignPrice)
+                {
+                    // 初回10連
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_1ST_CLUB_MONEY_CAMPAIGN"), groupData.init_price_campaign);
+                    this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_2ND_CLUB_MONEY_CAMPAIGN"), groupData.price_campaign);
+                }
+                else
+                {
+                    this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_CLUB_MONEY"), groupData.price);
+                }
+
+                this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_CLUBMONEY"), _userData.game_point);
+
+                if (_userData.game_point <= 0)
+                {
+                    this.remainLabel.textColor = this.invalidRemainLabelColor;
+                }
+            }
+            else if (groupData.category_id == 100 || groupData.category_id == 102 || groupData.category_id == 200)
+            {
+                // チケットガチャ
+
+                int itemId = 0;
+
+                // 100 and 102 use fixed ticket ids from the constant table, while 200 takes its
+                // ticket id from the group's payment_item_id.
+                if (groupData.category_id == 100)
+                {
+                    itemId = GameConstantDataManager.Get("BRONZE_TICKET_ITEM_ID").intValue;        // ガチャチケット
+                }
+                else if (groupData.category_id == 102)
+                {
+                    itemId = GameConstantDataManager.Get("GOLD_TICKET_ITEM_ID").intValue;        // ガチャチケット
+                }
+                else
+                {
+                    // イベントチケット
+                    itemId = groupData.payment_item_id;
+                }
+
+                this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_GACHA_TICKET"), TextDataManager.Change("C_GACHA_CATEGORY_TICKET"), groupData.price);
+                int ownTicketCount = GameStateManager.HaveItemStack(itemId);
+                this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_TICKET"), ownTicketCount);
+
+                // For category 102, MY_GOLD tickets add to the shown total: 3 gold plus 2 MY_GOLD
+                // shows 5, with the 2 given separately.
+                if (groupData.category_id == 102)
+                {
+                    int myGoldTicketCount = GameStateManager.HaveItemStack(GameConstantDataManager.Get("MY_GOLD_TICKET_ITEM_ID").intValue);
+                    if (myGoldTicketCount > 0)
+                    {
+                        ownTicketCount += myGoldTicketCount;
+                        this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_GOLD_TICKET"), ownTicketCount, myGoldTicketCount);
+                    }
+                }
+
+                if (ownTicketCount <= 0)
+                {
+                    this.remainLabel.textColor = this.invalidRemainLabelColor;
+                }
+            }
+        }
+        else if (this.dataType == typeof(ItemGachaData))
+        {
+            ItemGachaData groupData = (ItemGachaData)this.data;
+
+            // LINE1
+            this.priceLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_ITEM" + groupData.payment_item_id + "_CATEGORY_LINE1"),
+                                                 groupData.payment_item_count,
+                                                 ItemDataManager.Get(groupData.payment_item_id).name);
+
+            // LINE2
+            long ownCount = 0;
+            string name = ItemDataManager.Get(groupData.payment_item_id).name; // 個数の単位（ビレッジコインなど）を求める
+
+            // Items 7 and 8 are read from the Money and game_point balances on UserData instead of
+            // from the item stack.
+            if (groupData.payment_item_id == 7)
+            {
+                ownCount = _userData.Money;
+            }
+            else if (groupData.payment_item_id == 8)
+            {
+                ownCount = _userData.game_point;
+            }
+            else
+            {
+                ownCount = GameStateManager.HaveItemStack(groupData.payment_item_id);
+            }
+
+            this.remainLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_CATEGORY_LINE2"), ownCount, name);
+
+            if (ownCount <= 0)
+            {
+                this.remainLabel.textColor = this.invalidRemainLabelColor;
+            }
+
+            // LINE3（省略可能）
+            if (groupData.bonus_item_id != 0)
+            {
+                this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_CATEGORY_LINE3"),
+                                                        groupData.bonus_item_count,
+                                                        ItemDataManager.Get(groupData.bonus_item_id).name);
+            }
+        }
+	}
+}
