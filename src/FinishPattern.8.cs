@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Linq;
 using System;
 
-public class FinishPattern : MonoBehaviour
+public partial class FinishPattern : MonoBehaviour
 {
     public enum Result
     {

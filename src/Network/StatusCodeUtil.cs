@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Network
 {
 	public static class StatusCodeUtil

@@ -4,12 +4,12 @@ namespace PlayerAvatar
 {
 	public class PlayerNameFormatAttribute : LabelArrayAttributeBase
 	{
-		public PlayerNameFormatAttribute(string[] values) : base(values){}
+		public PlayerNameFormatAttribute(params string[] values) : base(values){}
 	}
 	
 	public class PlayerMaterialIndexAttribute : IntArrayAttributeBase
 	{
-		public PlayerMaterialIndexAttribute(int[] values) : base(values){}
+		public PlayerMaterialIndexAttribute(params int[] values) : base(values){}
 	}
 	
 	public static class PlayerAttributeExtensions

@@ -1,0 +1,48 @@
+// Stand-in for UnityEngine.WWW (Unity cannot be had here): real HTTP to the URL it is given; a
+// coroutine that yields it resumes once the reply is in.
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		static readonly HttpClient client = new HttpClient();
+		readonly Task task;
+
+		public WWW(string url) : this(url, (byte[])null) { }
+
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers = null)
+		{
+			this.url = url;
+			task = Run(url, postData, headers);
+		}
+
+		async Task Run(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			try {
+				var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+				if (postData != null) {
+					request.Content = new ByteArrayContent(postData);
+					request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/json");
+				}
+				if (headers != null) foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+				HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false);
+				text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+			catch (System.Exception e) {
+				error = e.Message;
+			}
+		}
+
+		public string url { get; private set; }
+
+		public bool isDone { get { return task.IsCompleted; } }
+
+		public string text { get; private set; }
+
+		public string error { get; private set; }
+	}
+}
