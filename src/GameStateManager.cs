@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// ゲーム全体の状態。サーバーから受けたユーザー・チーム・所持選手を Value で持つ。
+/// </summary>
+public class GameStateManager : MonoBehaviour
+{
+	/// <summary>
+	/// 値の入れ物。UpdateData で差し替える。
+	/// </summary>
+	public class Data<T>
+	{
+		public T Value { get; private set; }
+
+		public void UpdateData(T value)
+		{
+			Value = value;
+		}
+	}
+
+	public static readonly Data<global::UserData> UserData = new Data<global::UserData>();
+	public static readonly Data<global::TeamData> TeamData = new Data<global::TeamData>();
+	public static readonly Data<Dictionary<long, global::OwnedFootballerData>> OwnedFootballerData = new Data<Dictionary<long, global::OwnedFootballerData>>();
+}

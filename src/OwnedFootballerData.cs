@@ -1,0 +1,21 @@
+/// <summary>
+/// ユーザーが所持する選手。サーバーの user_footballers の要素をフィールド名で受ける。
+/// </summary>
+[JsonSerializable]
+public class OwnedFootballerData
+{
+	/// <summary>所持選手 ID</summary>
+	public long id;
+	/// <summary>選手マスターの ID</summary>
+	public int footballer_id;
+	public int level;
+	public int levelMax;
+	public int exp;
+	/// <summary>未割り振りのボーナスポイント</summary>
+	public int bonus_point;
+	/// <summary>ステータスに割り振ったボーナスポイント</summary>
+	public int status_bonus;
+	public int skill_id1;
+	public int skill_id2;
+	public int skill_id3;
+}

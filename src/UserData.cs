@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// ユーザーの状態。サーバーの user をフィールド名で受ける。
+/// </summary>
+[JsonSerializable]
+public class UserData
+{
+	public long id;
+	/// <summary>クラブマネー</summary>
+	public long game_point;
+	/// <summary>BFB ポイント (課金)</summary>
+	public int Money;
+	/// <summary>所持アイテムの個数 (アイテム ID → 個数)</summary>
+	public Dictionary<int, int> item_stacks = new Dictionary<int, int>();
+
+	public UserData SetTest()
+	{
+		id = 1;
+		return this;
+	}
+}
