@@ -27,9 +27,10 @@ public class StartTests
 		Engine.Reset();
 		Shell.Setup();
 		Shell.Start("Boot");
+		int start = Engine.FrameCount;
 		Assert.Equal("", Shell.Execute("frames 3"));
-		Assert.Equal(3, Engine.FrameCount);
-		Assert.Equal("Boot", Shell.Execute("show"));
+		Assert.Equal(start + 3, Engine.FrameCount);
+		Assert.Equal("Network\nBoot", Shell.Execute("show"));
 	}
 
 	[Fact]

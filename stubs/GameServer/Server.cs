@@ -1,10 +1,11 @@
 // Stand-in for the game's server (it cannot be had here): a small HTTP server on 127.0.0.1 that
-// answers the commands the game's messages send, at the path of each Command's [Url]. No
-// matchmaking and no other users.
+// answers the commands the game's messages send, at the path of each Command's [Url], from one
+// user's state (State, seeded from seed.json beside it). No matchmaking and no other users.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -16,12 +17,25 @@ namespace GameServer
 		readonly HttpListener listener = new HttpListener();
 		Thread thread;
 
-		/// <summary>Handlers by command path: each takes the request body and returns the reply.</summary>
-		public readonly Dictionary<string, Func<Dictionary<string, JsonElement>, object>> Handlers = new Dictionary<string, Func<Dictionary<string, JsonElement>, object>>();
+		/// <summary>The user's state the replies are computed from.</summary>
+		public readonly State State;
+
+		/// <summary>Handlers by command path: each takes the request and returns the reply.</summary>
+		public readonly Dictionary<string, Func<Request, object>> Handlers = new Dictionary<string, Func<Request, object>>();
 
 		public int Port { get; private set; }
 
 		public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
+
+		/// <summary>Loads the state from the seed file and takes every State method marked [Handler].</summary>
+		public Server(string seedPath = null)
+		{
+			State = State.Load(seedPath ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+			foreach (MethodInfo m in typeof(State).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+				HandlerAttribute h = m.GetCustomAttribute<HandlerAttribute>();
+				if (h != null) Handlers[h.Path] = r => m.Invoke(State, new object[] { r });
+			}
+		}
 
 		/// <summary>Starts on the port given, or on a free loopback port for 0.</summary>
 		public void Start(int port = 0)
@@ -61,15 +75,23 @@ namespace GameServer
 			string path = context.Request.Url.AbsolutePath.Trim('/');
 			string body = new StreamReader(context.Request.InputStream).ReadToEnd();
 			object reply;
-			lock (this) {
-				Func<Dictionary<string, JsonElement>, object> handler;
+			lock (State) {
+				Func<Request, object> handler;
+				Request request = null;
 				if (!Handlers.TryGetValue(path, out handler)) {
-					reply = Status(5);
+					reply = Status(Codes.INVALID_REQUEST_PARAMETER);
+				}
+				else if (!Request.TryParse(context.Request.QueryString, body, out request)) {
+					reply = Status(Codes.INVALID_JSON);
 				}
 				else {
-					var request = string.IsNullOrEmpty(body) ? new Dictionary<string, JsonElement>()
-						: JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(body);
-					reply = handler(request);
+					try {
+						reply = handler(request);
+					}
+					catch (Exception e) {
+						Console.WriteLine("game server: " + path + " failed: " + (e.InnerException ?? e).Message);
+						reply = Status(Codes.UNKNOWN_ERROR);
+					}
 				}
 			}
 			byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
@@ -81,7 +103,7 @@ namespace GameServer
 		/// <summary>A reply with only a status number (0 is success).</summary>
 		public static Dictionary<string, object> Status(int code)
 		{
-			return new Dictionary<string, object> { { "status", code } };
+			return new Dictionary<string, object> { { "status_code", code } };
 		}
 
 		public void Dispose()
@@ -92,7 +114,7 @@ namespace GameServer
 		public static void Main(string[] args)
 		{
 			var server = new Server();
-			server.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
+			server.Start(args.Length > 0 ? int.Parse(args[0]) : 8000);
 			Console.WriteLine("game server stand-in on " + server.Url);
 			Thread.Sleep(Timeout.Infinite);
 		}
