@@ -1,0 +1,10 @@
+/// <summary>
+/// ゲーム定数。key で引く。
+/// </summary>
+public class GameConstantDataManager : DataBase.ManagerBase<GameConstantDataManager, GameConstantData>
+{
+	public static GameConstantData GetConstantData(string key)
+	{
+		return Get(key);
+	}
+}
