@@ -11,6 +11,8 @@ public class UserData
 	public long game_point;
 	/// <summary>BFB ポイント (課金)</summary>
 	public int Money;
+	/// <summary>チュートリアルの段階</summary>
+	public TutorialState tutorial;
 	/// <summary>所持アイテムの個数 (アイテム ID → 個数)</summary>
 	public Dictionary<int, int> item_stacks = new Dictionary<int, int>();
 

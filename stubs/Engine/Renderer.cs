@@ -16,6 +16,8 @@ namespace UnityEngine
 		public Material(Material source) { mainTexture = source?.mainTexture; }
 
 		public Texture mainTexture;
+
+		public Color color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	public class Shader : Object

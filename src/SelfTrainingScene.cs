@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 自主トレーニング画面。
+/// </summary>
+public class SelfTrainingScene : MonoBehaviour
+{
+}
