@@ -22,4 +22,24 @@ public class GameStateManager : MonoBehaviour
 	public static readonly Data<global::UserData> UserData = new Data<global::UserData>();
 	public static readonly Data<global::TeamData> TeamData = new Data<global::TeamData>();
 	public static readonly Data<Dictionary<long, global::OwnedFootballerData>> OwnedFootballerData = new Data<Dictionary<long, global::OwnedFootballerData>>();
+
+	/// <summary>
+	/// 画面を移る。_isReload なら今の画面でも読み直す。
+	/// </summary>
+	public static void GotoScene(GameScene scene, bool _isReload = false)
+	{
+		if (!_isReload && Application.loadedLevelName == scene.ToString()) {
+			return;
+		}
+		Application.LoadLevel(scene.ToString());
+	}
+
+	/// <summary>
+	/// メニューバーから画面を移る。deliveryFlag は移り先の画面 (ショップ) が開くページの指示で、
+	/// その画面はここには無い。
+	/// </summary>
+	public static void GotoSceneFromMenuBar(GameScene scene, int deliveryFlag)
+	{
+		GotoScene(scene);
+	}
 }

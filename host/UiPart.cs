@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The UI part: what `show` prints for labels, buttons, check boxes, dialogs and loaded pictures; `tap`
+	/// on buttons and list rows; `answer BUTTON` answers the newest dialog; `select LIST N` taps row N of a
+	/// list. Scenes holding the small lists and widgets, fed as their callers in the game would:
+	/// NightCup, PlayerList (`playerlist START LENGTH`), SelfTraining, SaleItem (`sale FOOTBALLER_ID PRICE`),
+	/// PlayerInfo and Team.
+	/// </summary>
+	public class UiPart : IHostPart
+	{
+		public void Register()
+		{
+			Shell.Describers.Add(Describe);
+			Shell.Tappers.Add(go => go.GetComponent<UIButton>() is UIButton b && b.Press());
+			Shell.Tappers.Add(SelectRow);
+			Shell.Commands["answer"] = Answer;
+			Shell.Commands["select"] = a => Select(a[0], int.Parse(a[1]));
+			Shell.Commands["playerlist"] = a => PlayerList(int.Parse(a[0]), int.Parse(a[1]));
+			Shell.Commands["sale"] = a => Sale(int.Parse(a[0]), int.Parse(a[1]));
+			Engine.Scenes["NightCup"] = NightCupScene;
+			Engine.Scenes["PlayerList"] = PlayerListScene;
+			Engine.Scenes["SelfTraining"] = SelfTrainingScene;
+			Engine.Scenes["SaleItem"] = SaleItemScene;
+			Engine.Scenes["PlayerInfo"] = PlayerInfoScene;
+			Engine.Scenes["Team"] = TeamScene;
+		}
+
+		static string Describe(Component c)
+		{
+			switch (c) {
+			case Label label: return label.enabled ? "\"" + label.text.Replace("\n", "\\n") + "\"" : null;
+			case UIButton button: return "[" + button.Text + "]" + (button.controlIsEnabled ? "" : " (disabled)");
+			case SystemDialog dialog: return "dialog " + dialog.appearanceType + ": " + dialog.message;
+			case CheckBoxController box: return "check " + box.ECheckState;
+			case DialogManager manager: return manager.IsNetworkAccess ? "connecting" : null;
+			case Renderer r: return r.material.mainTexture != null ? "picture " + r.material.mainTexture.name : null;
+			default: return null;
+			}
+		}
+
+		/// <summary>A tap on a list row that is not a button selects it in its list.</summary>
+		static bool SelectRow(GameObject go)
+		{
+			var item = go.GetComponent<UIListItem>();
+			UIScrollList list = go.transform.parent?.GetComponent<UIScrollList>();
+			if (item == null || list == null) return false;
+			list.SelectItem(item);
+			return true;
+		}
+
+		static string Answer(string[] args)
+		{
+			SystemDialog dialog = Engine.SceneObjects.Select(g => g.GetComponent<SystemDialog>()).LastOrDefault(d => d != null && d.gameObject.activeInHierarchy);
+			if (dialog == null) return "no dialog";
+			Transform button = dialog.transform.Find(args[0]);
+			if (button == null) return "the dialog has no button " + args[0];
+			button.GetComponent<UIButton>().Press();
+			return "answered " + args[0];
+		}
+
+		static string Select(string listName, int index)
+		{
+			GameObject go = Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && (g.name == listName || Shell.PathOf(g) == listName) && g.GetComponent<UIScrollList>() != null);
+			if (go == null) return "no list " + listName;
+			UIScrollList list = go.GetComponent<UIScrollList>();
+			if (index < 0 || index >= list.Count) return listName + " has " + list.Count + " rows";
+			GameObject row = list.GetItem(index).gameObject;
+			foreach (var tap in Shell.Tappers) if (tap(row)) return "tapped row " + index + " of " + listName;
+			return "row " + index + " of " + listName + " is not a button";
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+			return go;
+		}
+
+		static Label AddLabel(GameObject parent, string name)
+		{
+			return Child(parent, name).AddComponent<Label>();
+		}
+
+		/// <summary>Adds a script with its fields set before it wakes, as a scene file gives them.</summary>
+		static T Add<T>(GameObject go, Action<T> set) where T : Component
+		{
+			bool active = go.activeSelf;
+			go.SetActive(false);
+			T c = go.AddComponent<T>();
+			set(c);
+			go.SetActive(active);
+			return c;
+		}
+
+		static UIButton AddButton(GameObject go, string text, MonoBehaviour script, string method)
+		{
+			var button = go.AddComponent<UIButton>();
+			button.Text = text;
+			button.scriptWithMethodToInvoke = script;
+			button.methodToInvoke = method;
+			return button;
+		}
+
+		static T ListOf<T>(GameObject parent, string name, GameObject rowPrefab) where T : ListGenerator
+		{
+			GameObject go = Child(parent, name);
+			var list = go.AddComponent<UIScrollList>();
+			return Add<T>(go, g => { g.list = list; g.listItemPrefab = rowPrefab; });
+		}
+
+		static T[] FromJson<T>(string json)
+		{
+			return (T[])JsonHelper.FromJsonValue(JsonHelper.Parse(json), typeof(T[]));
+		}
+
+		static OwnedFootballerData[] Owned()
+		{
+			var owned = GameStateManager.OwnedFootballerData.Value;
+			return owned == null ? new OwnedFootballerData[0] : owned.Values.OrderBy(o => o.id).ToArray();
+		}
+
+		// The night cup screen is not in src: it would pass the results and the ranking from the server.
+		static void NightCupScene()
+		{
+			var root = new GameObject("NightCup");
+			GameObject matchRow = Engine.Prefab("MatchRow", go => {
+				go.AddComponent<UIListItem>();
+				var panel = go.AddComponent<NightCupMatchPanel>();
+				panel.opponentLabel = AddLabel(go, "Opponent");
+				panel.scoreLabel = AddLabel(go, "Score");
+			});
+			GameObject recordRow = Engine.Prefab("RecordRow", go => {
+				go.AddComponent<UIListItem>();
+				var panel = go.AddComponent<NightCupRecordPanel>();
+				panel.rankLabel = AddLabel(go, "Rank");
+				panel.nameLabel = AddLabel(go, "Name");
+				panel.pointLabel = AddLabel(go, "Point");
+			});
+			ListOf<NightCupMatchListGenerator>(root, "MatchList", matchRow).SetupList(FromJson<NightCupResultInfo>(
+				"[{\"opponent_name\":\"FC Aoba\",\"score\":2,\"opponent_score\":1},{\"opponent_name\":\"Minato United\",\"score\":0,\"opponent_score\":0}]"));
+			ListOf<NightCupRecordListGenerator>(root, "RecordList", recordRow).SetupList(FromJson<NightCupRankingInfo>(
+				"[{\"user_name\":\"Kaito\",\"point\":9},{\"user_name\":\"Hana\",\"point\":7},{\"user_name\":\"Ren\",\"point\":4}]"), 1);
+		}
+
+		static GameObject PlayerRow()
+		{
+			return Engine.Prefab("PlayerRow", go => {
+				go.AddComponent<UIListItem>();
+				var panel = go.AddComponent<PlayerListPanel>();
+				panel.nameLabel = AddLabel(go, "Name");
+				panel.levelLabel = AddLabel(go, "Level");
+				AddButton(go, "", panel, "OnClick");
+			});
+		}
+
+		static void PlayerListScene()
+		{
+			ListOf<PlayerListGenerator>(new GameObject("PlayerListScreen"), "PlayerList", PlayerRow())
+				.setupListCallback = () => Debug.Log("player list ready");
+		}
+
+		// The player list screen is not in src: it would pass a page of the user's footballers.
+		static string PlayerList(int start, int length)
+		{
+			var generator = UnityEngine.Object.FindObjectOfType<PlayerListGenerator>();
+			generator.ClearALL();
+			generator.SetList(Owned(), (index, data, result) => Debug.Log("player row " + index + " (" + data.id + ") result " + result), start, length);
+			return "";
+		}
+
+		static GameObject LabelRow(string name, string text)
+		{
+			return Engine.Prefab(name, go => {
+				go.AddComponent<UIListItem>();
+				go.AddComponent<Label>().text = text;
+			});
+		}
+
+		// SelfTrainingScene is not in src: its lists get the team's starters, then the reserves.
+		static void SelfTrainingScene()
+		{
+			var root = new GameObject("SelfTraining");
+			SelfTrainingScene scene = root.AddComponent<SelfTrainingScene>();
+			GameObject memberRow = Engine.Prefab("MemberRow", go => {
+				go.AddComponent<UIListItem>();
+				var item = go.AddComponent<MemberListItem>();
+				item.nameLabel = AddLabel(go, "Name");
+				item.levelLabel = AddLabel(go, "Level");
+			});
+			GameObject reserveLabel = Engine.Prefab("ReservesLabel", go => {
+				go.AddComponent<UIListItem>();
+				go.AddComponent<Label>().text = "Reserves";
+				go.AddComponent<SelfTrainingReserveMemberControl>();
+			});
+			GameObject membersObject = Child(root, "MemberList");
+			var memberScroll = membersObject.AddComponent<UIScrollList>();
+			var members = Add<SelfTrainingMemberList>(membersObject, m => {
+				m.list = memberScroll;
+				m.listItem = memberRow;
+				m.startingLineupsLabel = LabelRow("StartingLabel", "Starting eleven");
+				m.subLabel = LabelRow("SubLabel", "Substitutes");
+				m.reserveLabel = reserveLabel;
+			});
+			GameObject reservesObject = Child(root, "ReserveList");
+			var reserveScroll = reservesObject.AddComponent<UIScrollList>();
+			var reserves = Add<SelfTrainingReserveList>(reservesObject, r => {
+				r.list = reserveScroll;
+				r.listItem = memberRow;
+				r.reserveLabel = reserveLabel;
+				r.noFootballerLabel = LabelRow("NoFootballerLabel", "No footballers");
+			});
+
+			TeamData team = GameStateManager.TeamData.Value;
+			var starters = team == null ? new List<long>() : new[] { team.goalKeeper }.Concat(team.fieldPlayers).Where(id => id != 0).ToList();
+			OwnedFootballerData[] owned = Owned();
+			members.AddStartingLineupsLabel();
+			int index = 0;
+			foreach (long id in starters) {
+				OwnedFootballerData data = owned.FirstOrDefault(o => o.id == id);
+				if (data != null) members.AddPlayer(index++, id, data);
+			}
+			members.AddSubLabel();
+			reserves.AddReservesLabel(scene);
+			OwnedFootballerData[] rest = owned.Where(o => !starters.Contains(o.id)).ToArray();
+			for (int i = 0; i < rest.Length; i++) reserves.AddPlayer(i, rest[i].id, rest[i]);
+			if (rest.Length == 0) reserves.AddNoFootballerLabel();
+		}
+
+		static void SaleItemScene()
+		{
+			var root = new GameObject("SaleItem");
+			var boxes = new CheckBoxController[2];
+			var infos = new Label[2];
+			var images = new Renderer[2];
+			for (int i = 0; i < 2; i++) {
+				GameObject row = Child(root, "Row" + i);
+				GameObject box = Child(row, "CheckBox");
+				boxes[i] = box.AddComponent<CheckBoxController>();
+				boxes[i].m_index = i + 1;
+				AddButton(box, "", boxes[i], "OnClick");
+				infos[i] = AddLabel(row, "Info");
+				images[i] = Child(row, "Image").AddComponent<Renderer>();
+			}
+			GameObject confirm = Child(root, "Confirm");
+			confirm.SetActive(false);
+			var confirmButton = confirm.AddComponent<LabelButton>();
+			confirmButton.Text = "OK";
+			Add<PanelSelectSaleItem>(root, p => {
+				p.m_checkBoxController = boxes;
+				p.m_itemInfo = infos;
+				p.m_itemImage = images;
+				p.m_confirmButton = confirmButton;
+			});
+		}
+
+		// The sale dialog's owner would pass the footballer being sold and its price.
+		static string Sale(int footballerId, int price)
+		{
+			UnityEngine.Object.FindObjectOfType<PanelSelectSaleItem>().setItemInfo(OwnedFootballerType.Pc, footballerId, price);
+			return "";
+		}
+
+		// The player information screen is not in src: it fills its stat labels from textData.
+		static void PlayerInfoScene()
+		{
+			var root = new GameObject("PlayerInfo");
+			root.AddComponent<PlayerInformationText>();
+			PlayerInformationText.SetTextData();
+			foreach (PlayerInformationText.labelIndex i in Enum.GetValues(typeof(PlayerInformationText.labelIndex))) {
+				AddLabel(root, i.ToString()).Text = PlayerInformationText.textData[(int)i];
+			}
+		}
+
+		static void TeamScene()
+		{
+			var root = new GameObject("Team");
+			GameObject girl = Child(root, "LoadingGirl");
+			girl.AddComponent<Renderer>().material.name = "LoadingGirlMat";
+			girl.AddComponent<TeamGirlLoader>();
+			GameObject help = Child(root, "HelpButton");
+			AddButton(help, "?", help.AddComponent<TeamHelpButton>(), "buttonPushed");
+		}
+	}
+}
