@@ -46,6 +46,18 @@ namespace UnityEngine
 		public float x, y, z, w;
 
 		public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+
+		/// <summary>Degrees about z, then x, then y, as Unity turns.</summary>
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			double r = Math.PI / 360, cx = Math.Cos(x * r), sx = Math.Sin(x * r), cy = Math.Cos(y * r), sy = Math.Sin(y * r), cz = Math.Cos(z * r), sz = Math.Sin(z * r);
+			return new Quaternion {
+				x = (float)(sx * cy * cz + cx * sy * sz), y = (float)(cx * sy * cz - sx * cy * sz),
+				z = (float)(cx * cy * sz - sx * sy * cz), w = (float)(cx * cy * cz + sx * sy * sz)
+			};
+		}
+
+		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 	}
 
 	public struct Color

@@ -16,6 +16,8 @@ namespace UnityEngine
 		public Material(Material source) { mainTexture = source?.mainTexture; }
 
 		public Texture mainTexture;
+
+		public Color color = new Color(1, 1, 1, 1);
 	}
 
 	public class Shader : Object

@@ -1,0 +1,52 @@
+// Stand-in for UnityEngine.Collider (Unity cannot be had here): a box of `size` around the object's
+// position plus `center`. Once a frame (Engine.FrameTasks) every pair of active colliders of which one
+// is a trigger is checked, and when a pair begins to overlap both objects get OnTriggerEnter(other),
+// as physics would report it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool isTrigger;
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		static HashSet<long> touching = new HashSet<long>();
+
+		public Collider()
+		{
+			Engine.FrameTasks -= CheckTriggers;
+			Engine.FrameTasks += CheckTriggers;
+		}
+
+		bool Overlaps(Collider other)
+		{
+			Vector3 a = transform.position + center, b = other.transform.position + other.center;
+			return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
+				&& Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
+				&& Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;
+		}
+
+		static void CheckTriggers()
+		{
+			Collider[] all = Engine.SceneObjects.Where(g => g.activeInHierarchy)
+				.SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().ToArray();
+			var now = new HashSet<long>();
+			for (int i = 0; i < all.Length; i++) {
+				for (int j = i + 1; j < all.Length; j++) {
+					Collider a = all[i], b = all[j];
+					if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
+					long pair = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
+					now.Add(pair);
+					if (touching.Contains(pair)) continue;
+					a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+					b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			touching = now;
+		}
+	}
+}
