@@ -22,4 +22,20 @@ public class GameStateManager : MonoBehaviour
 	public static readonly Data<global::UserData> UserData = new Data<global::UserData>();
 	public static readonly Data<global::TeamData> TeamData = new Data<global::TeamData>();
 	public static readonly Data<Dictionary<long, global::OwnedFootballerData>> OwnedFootballerData = new Data<Dictionary<long, global::OwnedFootballerData>>();
+
+	/// <summary>
+	/// 演出などが終わって戻るときの BGM。
+	/// </summary>
+	public static string DEFAULT_BGM_PLAY = "01_menu";
+
+	/// <summary>
+	/// 子孫すべての active を active にする (Unity 4 の SetActiveRecursively と組で使う)。
+	/// </summary>
+	public static void DeactivateChildren(GameObject go, bool active = true)
+	{
+		foreach (Transform child in go.transform) {
+			DeactivateChildren(child.gameObject, active);
+			child.gameObject.SetActive(active);
+		}
+	}
 }

@@ -13,6 +13,9 @@ public class UserData
 	public int Money;
 	/// <summary>所持アイテムの個数 (アイテム ID → 個数)</summary>
 	public Dictionary<int, int> item_stacks = new Dictionary<int, int>();
+	public TutorialState tutorial;
+	public UniformAvatarInfomation field_uniform;
+	public UniformAvatarInfomation keeper_uniform;
 
 	public UserData SetTest()
 	{
