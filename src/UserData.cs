@@ -15,7 +15,6 @@ public class UserData
 	public TutorialState tutorial;
 	/// <summary>所持アイテムの個数 (アイテム ID → 個数)</summary>
 	public Dictionary<int, int> item_stacks = new Dictionary<int, int>();
-	public TutorialState tutorial;
 	public UniformAvatarInfomation field_uniform;
 	public UniformAvatarInfomation keeper_uniform;
 
