@@ -42,4 +42,20 @@ public class GameStateManager : MonoBehaviour
 	{
 		GotoScene(scene);
 	}
+
+	/// <summary>
+	/// 演出などが終わって戻るときの BGM。
+	/// </summary>
+	public static string DEFAULT_BGM_PLAY = "01_menu";
+
+	/// <summary>
+	/// 子孫すべての active を active にする (Unity 4 の SetActiveRecursively と組で使う)。
+	/// </summary>
+	public static void DeactivateChildren(GameObject go, bool active = true)
+	{
+		foreach (Transform child in go.transform) {
+			DeactivateChildren(child.gameObject, active);
+			child.gameObject.SetActive(active);
+		}
+	}
 }
