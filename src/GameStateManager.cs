@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PlayerAvatar;
 
 /// <summary>
 /// ゲーム全体の状態。サーバーから受けたユーザー・チーム・所持選手を Value で持つ。
@@ -22,6 +23,101 @@ public class GameStateManager : MonoBehaviour
 	public static readonly Data<global::UserData> UserData = new Data<global::UserData>();
 	public static readonly Data<global::TeamData> TeamData = new Data<global::TeamData>();
 	public static readonly Data<Dictionary<long, global::OwnedFootballerData>> OwnedFootballerData = new Data<Dictionary<long, global::OwnedFootballerData>>();
+
+	/// <summary>
+	/// ガチャ画面を開いたら、すぐ BFB ポイントのショップへ移る。
+	/// </summary>
+	public static bool m_jumpToBFBPointShop = false;
+
+	/// <summary>
+	/// メニューバーのバッジ: 贈り物ボックスの数と、招待した友達の数。
+	/// </summary>
+	public static int InboxNum { get; private set; }
+	public static int InvitedNum { get; private set; }
+
+	/// <summary>
+	/// 画面をフルスクリーン表示にしてよいか。
+	/// </summary>
+	public static bool IsUseFullScreen { get; private set; }
+
+	private static GameStateManager instance;
+
+	/// <summary>
+	/// シーンをまたいで残る一つ。
+	/// </summary>
+	public static GameStateManager Instance {
+		get {
+			if (instance == null) {
+				GameObject go = new GameObject("GameStateManager");
+				DontDestroyOnLoad(go);
+				instance = go.AddComponent<GameStateManager>();
+			}
+			return instance;
+		}
+	}
+
+	public static void SetInboxNum(int num)
+	{
+		InboxNum = num;
+	}
+
+	public static void SetInvitedNum(int num)
+	{
+		InvitedNum = num;
+	}
+
+	public static void SetUseFullScreen(bool use)
+	{
+		IsUseFullScreen = use;
+	}
+
+	/// <summary>
+	/// 所持しているアイテムの個数。ユーザーがいなければ 0。
+	/// </summary>
+	public static int HaveItemStack(int itemId)
+	{
+		int num;
+		global::UserData user = UserData.Value;
+		return user != null && user.item_stacks.TryGetValue(itemId, out num) ? num : 0;
+	}
+
+	public static void IncItemStack(int itemId, int num)
+	{
+		if (UserData.Value != null) {
+			UserData.Value.item_stacks[itemId] = HaveItemStack(itemId) + num;
+		}
+	}
+
+	public static void DecItemStack(int itemId, int num)
+	{
+		IncItemStack(itemId, -num);
+	}
+
+	/// <summary>
+	/// ユーザーのフィールドプレイヤー用ユニフォームの胴体テクスチャ (BodyPart 順。肌・背番号・貼らない部位は null)。
+	/// </summary>
+	public Texture[] GetFeildPlayerBodyTexture()
+	{
+		return LoadBodyTexture(UserData.Value.field_uniform);
+	}
+
+	public Texture[] GetGoalKeeperBodyTexture()
+	{
+		return LoadBodyTexture(UserData.Value.keeper_uniform);
+	}
+
+	private static Texture[] LoadBodyTexture(UniformAvatarInfomation uniform)
+	{
+		var textures = new Texture[(int)BodyPart.Kind];
+		for (int i = 0; i < textures.Length; i++) {
+			BodyPart part = (BodyPart)i;
+			if (uniform != null && part != BodyPart.Skin && part != BodyPart.Number && part.GetMaterialIndex(uniform.type) >= 0) {
+				string name = string.Format(part.GetNameFormat(uniform.type), uniform.ids[i], uniform.colors[i]);
+				textures[i] = Resources.Load("Character/Textures/" + part + "/" + name) as Texture;
+			}
+		}
+		return textures;
+	}
 
 	/// <summary>
 	/// 画面を移る。_isReload なら今の画面でも読み直す。

@@ -15,4 +15,12 @@ public class ItemDataManager : DataBase.ManagerBase<ItemDataManager, ItemData>
 		}
 		return null;
 	}
+
+	/// <summary>
+	/// 今の所持数に count を足すと持てる上限 (MAX_ITEM_STACK) を超えるか。
+	/// </summary>
+	public static bool IsOverMax(ItemData item, int count)
+	{
+		return GameStateManager.HaveItemStack(item.id) + count > GameConstantDataManager.Get("MAX_ITEM_STACK").intValue;
+	}
 }
