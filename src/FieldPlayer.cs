@@ -623,7 +623,7 @@ public class FieldPlayer : Player {
     }
 
 	public void Positioning(int _id, bool _update){
-		Positioning(positionID, _update, null, null);
+		Positioning(_id, _update, null, null);
 	}
 
 	public void Positioning(int _id, bool _update, bool? _isSendMe){

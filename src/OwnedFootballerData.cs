@@ -18,4 +18,9 @@ public class OwnedFootballerData
 	public int skill_id1;
 	public int skill_id2;
 	public int skill_id3;
+	public OwnedFootballerType footballer_type;
+	/// <summary>今の能力値</summary>
+	public DynamicFootballerData dynamicData;
+	/// <summary>選手マスターの共通項目 (名前・ポジション・国籍)</summary>
+	public CommonFootballerData commonData;
 }

@@ -11,6 +11,8 @@ public class TeamData
 	public long[] fieldPlayers = new long[0];
 	/// <summary>GK の所持選手 ID</summary>
 	public long goalKeeper;
+	/// <summary>控えの所持選手 ID</summary>
+	public long[] subPlayers = new long[0];
 
 	public long user_footballer_id_keeper { get { return goalKeeper; } }
 

@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The Match scene: TheGame, the user's team set up from their TeamData and OwnedFootballerData, an
+	/// opponent set up from the same data, and the TeamManager with a label and icon for each slot.
+	/// `players [opp]` prints each player's slot, stats and bonuses; `swap A B` drops player A onto
+	/// player B's place (by name or slot) as the formation editor does; `matchtype T` sets the match type
+	/// and decides the coach and partner systems again.
+	/// </summary>
+	public class MatchPart : IHostPart
+	{
+		public void Register()
+		{
+			Engine.Scenes["Match"] = Build;
+			Shell.Commands["players"] = a => Players(a.Length > 0 && a[0] == "opp" ? "OpposingTeam" : "PlayerTeam");
+			Shell.Commands["swap"] = a => Swap(a[0], a[1]);
+			Shell.Commands["matchtype"] = a => MatchType(a[0]);
+		}
+
+		static void Build()
+		{
+			new GameObject("TheGame").AddComponent<TheGame>();
+			Team playerTeam = new GameObject("PlayerTeam").AddComponent<Team>();
+			playerTeam.Setup(GameStateManager.TeamData.Value, GameStateManager.OwnedFootballerData.Value);
+			Team opposingTeam = new GameObject("OpposingTeam").AddComponent<Team>();
+			opposingTeam.Setup(GameStateManager.TeamData.Value, GameStateManager.OwnedFootballerData.Value);
+
+			var managerGo = new GameObject("TeamManager");
+			TeamManager manager = managerGo.AddComponent<TeamManager>();
+			manager.playerTeam = playerTeam;
+			for (int i = 0; i < manager.fieldPlayersLabel.Length; i++) {
+				manager.fieldPlayersLabel[i] = Child(managerGo, "Field" + i).AddComponent<Label>();
+				manager.fieldPlayerIcons[i] = manager.fieldPlayersLabel[i].gameObject.AddComponent<PositionIcon>();
+				Show(manager.fieldPlayersLabel[i], manager.fieldPlayerIcons[i], playerTeam.fieldPlayers[i]);
+			}
+			for (int i = 0; i < manager.subMembersLabel.Length; i++) {
+				manager.subMembersLabel[i] = Child(managerGo, "Sub" + i).AddComponent<Label>();
+				manager.subMembersIcons[i] = manager.subMembersLabel[i].gameObject.AddComponent<PositionIcon>();
+				Show(manager.subMembersLabel[i], manager.subMembersIcons[i], playerTeam.subPlayers[i]);
+			}
+			manager.totalLabel = Child(managerGo, "Total").AddComponent<Label>();
+			manager.UpdateTheTotal(playerTeam);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		static void Show(Label label, PositionIcon icon, GameObject player)
+		{
+			label.text = player.name;
+			icon.SetIcon(player.GetComponent<Player>().positionCategory);
+		}
+
+		static Team TeamNamed(string name)
+		{
+			return GameObject.Find(name).GetComponent<Team>();
+		}
+
+		/// <summary>One line a player: slot, name, the ten stats, the nine bonuses and the totals.</summary>
+		public static string Players(string teamName)
+		{
+			Team team = TeamNamed(teamName);
+			var sb = new StringBuilder("slot name (role) stats ShotPower Header Agility Assist Control Defense Speed Toughness Stamina Tactics, bonus in the same order (no Tactics); keeper Defense Toughness Jump Saving\n");
+			foreach (Player p in team.GetComponentsInChildren<Player>().OrderBy(p => (uint)p.positionID)) {
+				sb.Append(p.positionID < 0 ? "GK" : p.positionID.ToString()).Append(' ').Append(p.name).Append(" (").Append(p.Name).Append(')');
+				if (p is FieldPlayer fp) {
+					sb.AppendFormat(" stats {0} {1} {2} {3} {4} {5} {6} {7} {8} {9}", fp.ShotPower, fp.Header, fp.Agility, fp.Assist, fp.Control, fp.Defense, fp.Speed, fp.Toughness, fp.Stamina, fp.Tactics);
+					sb.AppendFormat(" bonus {0} {1} {2} {3} {4} {5} {6} {7} {8}", fp.ShotBonus, fp.HeaderBonus, fp.AgilityBonus, fp.AssistBonus, fp.ControlBonus, fp.DefenseBonus, fp.SpeedBonus, fp.ToughnessBonus, fp.StaminaBonus);
+					sb.AppendFormat(" Total {0} PlayerPower {1} bonusTotal {2}", fp.Total, fp.PlayerPower, fp.bonusTotal);
+				}
+				else {
+					var gk = (GoalKeeper)p;
+					sb.AppendFormat(" keeper {0} {1} {2} {3}", gk.Defense, gk.Toughness, gk.Jump, gk.Saving);
+				}
+				sb.AppendLine();
+			}
+			return sb.ToString().TrimEnd();
+		}
+
+		static Player Find(Team team, string nameOrSlot)
+		{
+			int slot;
+			bool isSlot = int.TryParse(nameOrSlot, out slot);
+			return team.GetComponentsInChildren<Player>().First(p => isSlot ? p.positionID == slot : p.name == nameOrSlot);
+		}
+
+		/// <summary>Drags player A onto B: DropIntoThePosition, or ChangeKeeperOnTheBench when B is a keeper on the bench.</summary>
+		public static string Swap(string a, string b)
+		{
+			Team team = TeamNamed("PlayerTeam");
+			var dragged = (FieldPlayer)Find(team, a);
+			Player target = Find(team, b);
+			dragged.isSelected = true;
+			if (target is GoalKeeper keeper) dragged.ChangeKeeperOnTheBench(keeper, dragged.transform.position, team);
+			else dragged.DropIntoThePosition((FieldPlayer)target, dragged.transform.position, team);
+			return Players("PlayerTeam");
+		}
+
+		public static string MatchType(string type)
+		{
+			UnityEngine.Object.FindObjectOfType<TheGame>().matchType = (TheGame.MatchType)Enum.Parse(typeof(TheGame.MatchType), type);
+			FieldPlayer.InitCoachSys();
+			return string.Format("captain {0} star {1} supersub {2} nationality {3}", FieldPlayer.isUseCaptainBonus, FieldPlayer.isUseStarPlayerBonus, FieldPlayer.isUseSuperSubBonus, FieldPlayer.isUseNationalityBonus);
+		}
+	}
+}
