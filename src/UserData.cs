@@ -15,6 +15,11 @@ public class UserData
 	public TutorialState tutorial;
 	/// <summary>所持アイテムの個数 (アイテム ID → 個数)</summary>
 	public Dictionary<int, int> item_stacks = new Dictionary<int, int>();
+	public int league_id;
+	/// <summary>クラブのレベル</summary>
+	public int club_level;
+	/// <summary>ホームタウンスタジアムのレベル</summary>
+	public int home_town_stadium_level;
 	public UniformAvatarInfomation field_uniform;
 	public UniformAvatarInfomation keeper_uniform;
 
