@@ -35,7 +35,7 @@ namespace Host
 		{
 			switch (c) {
 			case Label label: return label.enabled ? "\"" + label.text.Replace("\n", "\\n") + "\"" : null;
-			case UIButton button: return "[" + button.Text + "]" + (button.controlIsEnabled ? "" : " (disabled)");
+			case UIButton button: return "[" + (button.Text.Length > 0 ? button.Text : "button") + "]" + (button.controlIsEnabled ? "" : " (disabled)");
 			case SystemDialog dialog: return "dialog " + dialog.appearanceType + ": " + dialog.message;
 			case CheckBoxController box: return "check " + box.ECheckState;
 			case DialogManager manager: return manager.IsNetworkAccess ? "connecting" : null;

@@ -16,7 +16,7 @@ public class UiTests
 	static void GiveUserTeam()
 	{
 		var owned = new Dictionary<long, OwnedFootballerData>();
-		for (int i = 1; i <= 4; i++) owned[100 + i] = new OwnedFootballerData { id = 100 + i, footballer_id = i, level = 10 * i };
+		for (int i = 1; i <= 4; i++) owned[100 + i] = new OwnedFootballerData { id = 100 + i, footballer_id = 100 + i, level = 10 * i };
 		GameStateManager.OwnedFootballerData.UpdateData(owned);
 		GameStateManager.TeamData.UpdateData(new TeamData { goalKeeper = 101, fieldPlayers = new long[] { 102, 103 } });
 	}
@@ -64,7 +64,7 @@ public class UiTests
 	public void SaleOffersClubMoneyAndTheSellItemAndConfirmsAPick()
 	{
 		Load("SaleItem");
-		Shell.Execute("sale 2 500");
+		Shell.Execute("sale 102 500");
 		Assert.Contains("SaleItem/Row0/Info  \"Club moneyx500\"", Shell.Execute("show"));
 		Assert.Contains("SaleItem/Row1/Info  \"Bronze ticketx2\"", Shell.Execute("show"));
 		Assert.Null(GameObject.Find("SaleItem/Confirm"));
@@ -74,7 +74,7 @@ public class UiTests
 		Assert.NotNull(GameObject.Find("SaleItem/Confirm"));
 
 		Load("SaleItem");
-		Shell.Execute("sale 1 300");
+		Shell.Execute("sale 101 300");
 		Assert.Null(GameObject.Find("SaleItem/Row1"));
 		Assert.NotNull(GameObject.Find("SaleItem/Confirm"));
 		Assert.True(Object.FindObjectOfType<PanelSelectSaleItem>().OnlySaleInPrice);

@@ -17,7 +17,7 @@ namespace UnityEngine
 
 		public Texture mainTexture;
 
-		public Color color = new Color(1f, 1f, 1f, 1f);
+		public Color color = new Color(1, 1, 1, 1);
 	}
 
 	public class Shader : Object
