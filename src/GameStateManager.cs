@@ -120,6 +120,22 @@ public class GameStateManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 演出などが終わって戻るときの BGM。
+	/// </summary>
+	public static string DEFAULT_BGM_PLAY = "01_menu";
+
+	/// <summary>
+	/// 子孫すべての active を active にする (Unity 4 の SetActiveRecursively と組で使う)。
+	/// </summary>
+	public static void DeactivateChildren(GameObject go, bool active = true)
+	{
+		foreach (Transform child in go.transform) {
+			DeactivateChildren(child.gameObject, active);
+			child.gameObject.SetActive(active);
+		}
+	}
+
+	/// <summary>
 	/// 画面を移る。_isReload なら今の画面でも読み直す。
 	/// </summary>
 	public static void GotoScene(GameScene scene, bool _isReload = false)
@@ -137,21 +153,5 @@ public class GameStateManager : MonoBehaviour
 	public static void GotoSceneFromMenuBar(GameScene scene, int deliveryFlag)
 	{
 		GotoScene(scene);
-	}
-
-	/// <summary>
-	/// 演出などが終わって戻るときの BGM。
-	/// </summary>
-	public static string DEFAULT_BGM_PLAY = "01_menu";
-
-	/// <summary>
-	/// 子孫すべての active を active にする (Unity 4 の SetActiveRecursively と組で使う)。
-	/// </summary>
-	public static void DeactivateChildren(GameObject go, bool active = true)
-	{
-		foreach (Transform child in go.transform) {
-			DeactivateChildren(child.gameObject, active);
-			child.gameObject.SetActive(active);
-		}
 	}
 }
