@@ -18,4 +18,14 @@ public static class KeyParam
 	public const string token = "token";
 	public const string notifies = "notifies";
 	public const string alive_cnt = "alive_cnt";
+	public const string gacha_group_id = "gacha_group_id";
+	public const string is_use_my_gold = "is_use_my_gold";
+	public const string request_cost = "request_cost";
+	public const string gacha_result = "gacha_result";
+	public const string pc_footballer_id = "pc_footballer_id";
+	public const string user_footballer = "user_footballer";
+	public const string gacha_play_histories = "gacha_play_histories";
+	public const string campaign = "campaign";
+	public const string eleven_results = "eleven_results";
+	public const string histories = "histories";
 }

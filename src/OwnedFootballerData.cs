@@ -23,4 +23,14 @@ public class OwnedFootballerData
 	public DynamicFootballerData dynamicData;
 	/// <summary>選手マスターの共通項目 (名前・ポジション・国籍)</summary>
 	public CommonFootballerData commonData;
+
+	/// <summary>
+	/// 自分のチームの選手として使えるようにする: 選手マスターの共通項目が届いていなければマスターから入れる。
+	/// </summary>
+	public void SetupMyTeam()
+	{
+		if (commonData == null) {
+			commonData = PcFootballerDataManager.Get(footballer_id);
+		}
+	}
 }

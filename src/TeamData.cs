@@ -16,6 +16,14 @@ public class TeamData
 
 	public long user_footballer_id_keeper { get { return goalKeeper; } }
 
+	/// <summary>
+	/// サーバーの編成 (param) を画面で使う形 (work) にする。ここでは編成はフィールドのまま使うので、
+	/// 変えるものは無い。
+	/// </summary>
+	public void ParamToWork(bool _isSave)
+	{
+	}
+
 	public TeamData SetTest()
 	{
 		formation_id = 1;

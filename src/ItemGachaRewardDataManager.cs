@@ -1,0 +1,6 @@
+/// <summary>
+/// アイテムガチャの当たりのマスター。
+/// </summary>
+public class ItemGachaRewardDataManager : DataBase.ManagerBase<ItemGachaRewardDataManager, ItemGachaRewardData>
+{
+}

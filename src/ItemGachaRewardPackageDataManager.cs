@@ -1,0 +1,6 @@
+/// <summary>
+/// 当たりでもらえるアイテムのマスター。
+/// </summary>
+public class ItemGachaRewardPackageDataManager : DataBase.ManagerBase<ItemGachaRewardPackageDataManager, ItemGachaRewardPackageData>
+{
+}

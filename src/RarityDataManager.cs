@@ -1,0 +1,6 @@
+/// <summary>
+/// レア度のマスター。
+/// </summary>
+public class RarityDataManager : DataBase.ManagerBase<RarityDataManager, RarityData>
+{
+}

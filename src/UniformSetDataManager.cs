@@ -1,0 +1,6 @@
+/// <summary>
+/// ユニフォームの組のマスター。
+/// </summary>
+public class UniformSetDataManager : DataBase.ManagerBase<UniformSetDataManager, UniformSetData>
+{
+}
