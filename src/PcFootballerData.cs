@@ -1,0 +1,11 @@
+/// <summary>
+/// 選手マスターの行。
+/// </summary>
+public class PcFootballerData : CommonFootballerData
+{
+	/// <summary>
+	/// 売ったときにもらえるアイテム。0 以下はなし。
+	/// </summary>
+	public int sell_item_id;
+	public int sell_item_count;
+}
