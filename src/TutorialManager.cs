@@ -33,6 +33,21 @@ public class TutorialManager : MonoBehaviour
 		pushIconTarget = target;
 	}
 
+	/// <summary>
+	/// チュートリアル中なら、今の画面で押させるボタン (ガチャ画面が名前を決める) だけを残して覆い、指す。
+	/// </summary>
+	public void StartTutorial()
+	{
+		UserData userData = GameStateManager.UserData.Value;
+		string buttonName = GachaScene.getButtonNameForTutorial();
+		GameObject target = buttonName != null ? GameObject.Find(buttonName) : null;
+		if (userData == null || userData.tutorial == TutorialState.COMPLETION || target == null) {
+			return;
+		}
+		MaskScreen(target, true);
+		SetPushIcon(target, true);
+	}
+
 	public void ResetMask()
 	{
 		maskTarget = null;

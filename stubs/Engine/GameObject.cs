@@ -89,9 +89,9 @@ namespace UnityEngine
 			return GetComponentsInChildren(type).FirstOrDefault();
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : class
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
 		{
-			return GetComponentsInChildren(typeof(T)).Cast<T>().ToArray();
+			return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
