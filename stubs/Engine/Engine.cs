@@ -114,6 +114,7 @@ namespace UnityEngine
 		{
 			if (!obj) return;
 			if (obj is GameObject go) {
+				go.SetActive(false); // the whole tree gets OnDisable while every part still lives, as in Unity
 				foreach (Transform child in go.transform.Children.ToArray()) DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToArray()) DestroyNow(c);
 				go.transform.parent?.Children.Remove(go.transform);
@@ -121,7 +122,11 @@ namespace UnityEngine
 				Objects.Remove(go);
 				return;
 			}
-			var comp = (Component)obj;
+			var comp = obj as Component;
+			if (comp == null) {
+				obj.destroyed = true;
+				return;
+			}
 			if (comp is MonoBehaviour mb) {
 				if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) mb.CallByName("OnDisable");
 				if (mb.awoken) mb.CallByName("OnDestroy");
