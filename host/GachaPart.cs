@@ -134,6 +134,8 @@ namespace Host
 			}
 			scene.buttonGacha = Button(root, "Button_GachaTab", "Gacha", scene, "ClickGachaTab");
 			scene.buttonHistory = Button(root, "Button_HistoryTab", "History", scene, "ClickHistoryTab");
+			// The header's back button, over every panel: back to the list (asking first while eleven results are unseen).
+			Button(root, "Button_Return", "Return", scene, "onClick_Finish");
 
 			Label(Panel(root, "Boot", 0), "Loading").text = "Loading";
 

@@ -5,15 +5,27 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material sharedMaterial = new Material((Shader)null);
+		int materialOwnerId;
 
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		/// <summary>As in Unity, this renderer's own copy of the shared material, made on first use (a copied renderer makes its own).</summary>
+		public Material material
+		{
+			get {
+				if (materialOwnerId != GetInstanceID()) {
+					sharedMaterial = new Material(sharedMaterial);
+					materialOwnerId = GetInstanceID();
+				}
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; materialOwnerId = GetInstanceID(); }
+		}
 	}
 
 	public class Material : Object
 	{
 		public Material(Shader shader) { }
 
-		public Material(Material source) { mainTexture = source?.mainTexture; }
+		public Material(Material source) { mainTexture = source?.mainTexture; color = source?.color ?? color; }
 
 		public Texture mainTexture;
 
