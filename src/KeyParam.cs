@@ -18,4 +18,24 @@ public static class KeyParam
 	public const string token = "token";
 	public const string notifies = "notifies";
 	public const string alive_cnt = "alive_cnt";
+	public const string offset = "offset";
+	public const string count = "count";
+	public const string filter = "filter";
+	public const string user_box_items = "user_box_items";
+	public const string user_box_cnt = "user_box_cnt";
+	public const string user_box_id = "user_box_id";
+	public const string user_box_ids = "user_box_ids";
+	public const string user_footballer = "user_footballer";
+	public const string old_level = "old_level";
+	public const string new_level = "new_level";
+	public const string success_received_ids = "success_received_ids";
+	public const string total_money = "total_money";
+	public const string total_point = "total_point";
+	public const string return_type = "return_type";
+	public const string game_point = "game_point";
+	public const string item_count = "item_count";
+	public const string is_send = "is_send";
+	public const string histories = "histories";
+	public const string to_user_id = "to_user_id";
+	public const string friendships = "friendships";
 }

@@ -18,4 +18,7 @@ public class OwnedFootballerData
 	public int skill_id1;
 	public int skill_id2;
 	public int skill_id3;
+	public OwnedFootballerType footballer_type;
+	/// <summary>1 のときレベル上限を超えている (石で上限を上げた)</summary>
+	public int is_extra_level;
 }
