@@ -21,4 +21,8 @@ public class OwnedFootballerData
 	public OwnedFootballerType footballer_type;
 	/// <summary>1 のときレベル上限を超えている (石で上限を上げた)</summary>
 	public int is_extra_level;
+	/// <summary>今の能力値</summary>
+	public DynamicFootballerData dynamicData;
+	/// <summary>選手マスターの共通項目 (名前・ポジション・国籍)</summary>
+	public CommonFootballerData commonData;
 }
