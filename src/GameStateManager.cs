@@ -30,6 +30,11 @@ public class GameStateManager : MonoBehaviour
 	public static bool m_jumpToBFBPointShop = false;
 
 	/// <summary>
+	/// 初回ボーナスを受け取る前 (贈り物ボックスのチュートリアル中)。
+	/// </summary>
+	public static bool IsFirstBonus = false;
+
+	/// <summary>
 	/// メニューバーのバッジ: 贈り物ボックスの数と、招待した友達の数。
 	/// </summary>
 	public static int InboxNum { get; private set; }

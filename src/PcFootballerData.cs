@@ -1,10 +1,12 @@
 /// <summary>
 /// 選手マスターの行。
 /// </summary>
-public class PcFootballerData : DataBase.DataBasis
+public class PcFootballerData : CommonFootballerData
 {
-	public int id;
-	public string name;
+	/// <summary>
+	/// 売ったときのクラブマネー。
+	/// </summary>
+	public int sell_price;
 	/// <summary>
 	/// 売ったときにもらえるアイテム。0 以下はなし。
 	/// </summary>
