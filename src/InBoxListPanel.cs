@@ -42,21 +42,26 @@ public class InBoxListPanel : MonoBehaviour
 	public void SetupItemList(Dictionary<int, MessageGetUserBoxItems.InBoxItemData> inBoxItemList, int userBoxCount)
 	{
 		mInBoxItemList = inBoxItemList;
+		// 取得したのは max(1, now_page) ページ目
+		now_page = Mathf.Max(1, now_page);
 		max_page = Mathf.Max(1, (userBoxCount + mItemCountPerRequest - 1) / mItemCountPerRequest);
 		setupRows();
 	}
 
 	/// <summary>
-	/// 受け取った (売った・贈った) 贈り物の行を除く。null ならそのまま。
-	/// リストが変わったら true: 呼び出し側がサーバーに取り直す。
+	/// 受け取った (売った・贈った) 贈り物の行を除く。このページが空になったら true: 呼び出し側が
+	/// ページを戻してサーバーに取り直す。null (まとめて受け取った) なら常に取り直す。
 	/// </summary>
 	public bool reSetup(MessageGetUserBoxItems.InBoxItemData itemData)
 	{
-		if (itemData != null && !mInBoxItemList.Remove(itemData.id)) {
+		if (itemData == null) {
+			return true;
+		}
+		if (!mInBoxItemList.Remove(itemData.id)) {
 			return false;
 		}
 		setupRows();
-		return true;
+		return mInBoxItemList.Count == 0;
 	}
 
 	public int GetListNum()

@@ -700,7 +700,8 @@ public class InBoxScene : UnityEngine.MonoBehaviour
 
         SystemDialog.AppearanceType appearType = SystemDialog.AppearanceType.Non;
 
-        var playerData = PcFootballerDataManager.GetPcFootBaller(itemData.target_id);
+        // バーコード選手は選手マスターに無いので、費用と同じくレアリティ 1 として石を選ぶ
+        int playerRarity = itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER ? PcFootballerDataManager.GetPcFootBaller(itemData.target_id).rarity_id : 1;
 
         Dictionary<int, int[]> levelupStoneItemIdDic = new Dictionary<int, int[]>();
         /*******************************
@@ -740,14 +741,14 @@ public class InBoxScene : UnityEngine.MonoBehaviour
              * get rairity & search normal, exlevel stone
              **********************************/
             int itemNum = 0;
-            userExLevelId = levelupStoneItemIdDic[playerData.rarity_id][1];
+            userExLevelId = levelupStoneItemIdDic[playerRarity][1];
             itemNum = GameStateManager.HaveItemStack(userExLevelId);
 
             //  EXレベルアップアイテムが無かったら通常に落とす
             if (itemNum == 0)
             {
-                userExLevelId = levelupStoneItemIdDic[playerData.rarity_id][0];
-                itemNum = GameStateManager.HaveItemStack(levelupStoneItemIdDic[playerData.rarity_id][0]);
+                userExLevelId = levelupStoneItemIdDic[playerRarity][0];
+                itemNum = GameStateManager.HaveItemStack(levelupStoneItemIdDic[playerRarity][0]);
             }
             
             if (itemNum != 0)
