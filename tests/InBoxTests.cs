@@ -168,4 +168,113 @@ public class InBoxTests : IDisposable
 		Assert.Equal(1, State.Num(Owned(501, 2), "is_extra_level"));
 		Assert.Equal(0, Held(201));
 	}
+
+	[Fact]
+	public void FootballerAndCurrencyRefusalsSendNothing()
+	{
+		server.State.user["game_point"] = 100L;
+		Owned(101)["level"] = 10L;
+		Owned(102)["is_extra_level"] = 1L;
+		Open();
+		GameStateManager.UserData.Value.item_stacks[1] = 990;
+		Run("tap ReceiveAll");
+		Assert.Equal("You cannot hold any more Friend point.", Answer("Ok"));
+		Run("rowtap InBoxList 2 Receive");
+		Answer("Yes");
+		Assert.Equal("Not enough club money.", Answer("Ok"));
+		Run("rowtap InBoxList 3 Receive");
+		Assert.Equal("He is at his level cap. You need a level-up stone to receive him.", Answer("Ok"));
+		Run("rowtap InBoxList 4 Receive");
+		Assert.Equal("He is past his level cap already and cannot go further.", Answer("Ok"));
+		Engine.Step(5);
+		Assert.Equal(11, server.State.user_box.Count);
+		Assert.Equal(100, User("game_point"));
+	}
+
+	[Fact]
+	public void ReceivingAllCurrencyGiftsOnThePage()
+	{
+		Open();
+		Run("tap ReceiveAll");
+		Assert.Equal("Received:\nBFB point x 50\nFriend point x 30pt", Answer("Ok"));
+		Assert.Equal(150, User("Money"));
+		Assert.Equal(150, GameStateManager.UserData.Value.Money);
+		Assert.Equal(50, GameStateManager.HaveItemStack(1));
+		Until(() => Rows()[0] == "Naoki Fujita");
+		Assert.False(InBox(1) || InBox(2));
+	}
+
+	[Fact]
+	public void SellingAGiftedFootballerForItsItemOrForClubMoney()
+	{
+		Open();
+		Run("rowtap InBoxList 4 Sell");
+		Assert.Equal("Sell Kenji Sato for 300 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
+		Run("tap PlayerSaleDialog/Row1/CheckBox");
+		Run("tap Confirm");
+		Assert.Equal("Got Bronze ticket x2 for Kenji Sato.", Answer("Ok"));
+		Assert.Equal(2, Held(11));
+		Assert.Equal(2, GameStateManager.HaveItemStack(11));
+		Assert.Equal(5000, User("game_point"));
+
+		Run("rowtap InBoxList 2 Sell");
+		Assert.Equal("Sell Naoki Fujita for 250 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
+		Run("tap Confirm");
+		Assert.Equal("Sold Naoki Fujita.", Answer("Ok"));
+		Assert.Equal(5250, User("game_point"));
+		Assert.Equal(5250, GameStateManager.UserData.Value.game_point);
+		Assert.False(InBox(3) || InBox(5));
+	}
+
+	[Fact]
+	public void ForwardingAGiftedFootballerToAFriend()
+	{
+		Open();
+		Run("rowtap InBoxList 3 Forward");
+		Until(() => UnityEngine.GameObject.Find("FriendRow") != null);
+		Run("select FriendList 0");
+		Assert.Equal("Send Taro Yamada to Hana?", Answer("Yes"));
+		Assert.Equal("Sent Taro Yamada to Hana.", Answer("Ok"));
+		Until(() => Rows().Length == 5 && !Rows().Contains("Taro Yamada"));
+		Assert.False(InBox(4));
+		Assert.Equal("Hana", (string)server.State.user_box_histories.Single()["user_name"]);
+	}
+
+	[Fact]
+	public void TheTabsShowTheReceivedAndTheSentHistories()
+	{
+		server.State.user_box_histories.Add(new JsonObject { ["name"] = "Daiki Ito", ["cnt"] = 1L, ["user_name"] = "Hana", ["created_at"] = "2026-01-02T03:04:05", ["is_send"] = 1L });
+		Open();
+		Run("rowtap InBoxList 0 Receive");
+		Answer("Ok");
+		Run("tap HistoryTab");
+		Until(() => UnityEngine.GameObject.Find("HistoryRow") != null);
+		Assert.StartsWith("Friend point x30 ", UnityEngine.GameObject.Find("HistoryRow").GetComponent<Label>().Text);
+		Run("tap SendHistoryTab");
+		Until(() => UnityEngine.GameObject.Find("SendHistoryRow") != null);
+		Assert.Equal("Daiki Ito -> Hana 2026/01/02 03:04", UnityEngine.GameObject.Find("SendHistoryRow").GetComponent<Label>().Text);
+		Assert.Null(UnityEngine.GameObject.Find("HistoryRow"));
+	}
+
+	[Fact]
+	public void TheFirstBonusTutorialLeadsIntoTutorial2()
+	{
+		while (server.State.user_box.Count > 1) server.State.user_box.RemoveAt(1);
+		Run("firstbonus");
+		Open();
+		var tutorial = UnityEngine.Object.FindObjectOfType<TutorialManager>();
+		UIScrollList list = UnityEngine.Object.FindObjectOfType<InBoxListPanel>().mInBoxScrollList;
+		Assert.Same(list.GetItem(0).gameObject, tutorial.maskTarget);
+		Assert.False(list.touchScroll);
+		Run("rowtap InBoxList 0 Receive");
+		Answer("Ok");
+		Assert.False(GameStateManager.IsFirstBonus);
+		Assert.Null(tutorial.maskTarget);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
+		Assert.False(list.gameObject.activeSelf);
+		Run("tap Ok");
+		Until(() => UnityEngine.GameObject.Find("EmptyText").GetComponent<Label>().Text != "");
+		Assert.True(list.gameObject.activeSelf);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
+	}
 }
