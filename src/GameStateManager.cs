@@ -22,6 +22,24 @@ public class GameStateManager : MonoBehaviour
 	public static readonly Data<global::UserData> UserData = new Data<global::UserData>();
 	public static readonly Data<global::TeamData> TeamData = new Data<global::TeamData>();
 	public static readonly Data<Dictionary<long, global::OwnedFootballerData>> OwnedFootballerData = new Data<Dictionary<long, global::OwnedFootballerData>>();
+	public static readonly Data<global::LegendInfo> LegendInfo = new Data<global::LegendInfo>();
+	/// <summary>
+	/// レジェンドミッション用のチーム編成 (SaveLegendTeamData で保存したもの)。
+	/// </summary>
+	public static readonly Data<global::TeamData> LegendTeamData = new Data<global::TeamData>();
+
+	/// <summary>
+	/// 試合を始めたところか。
+	/// </summary>
+	public static bool IsStartGame { get; set; }
+
+	/// <summary>
+	/// レジェンドミッション用のチーム編成を手元に保存する。
+	/// </summary>
+	public static void SaveLegendTeamData(global::TeamData team)
+	{
+		LegendTeamData.UpdateData(team);
+	}
 
 	/// <summary>
 	/// 演出などが終わって戻るときの BGM。

@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// レジェンドミッション用のチーム編成を保存する
+	/// </summary>
+	public class MessageSaveLegendUserTeam : Message
+	{
+		/// <summary>
+		/// Set before the success check, so callers can read the server's code even when the
+		/// request fails.
+		/// </summary>
+		public StatusCode status_Code { get; private set; }
+		public TeamData TeamData { get; private set; }
+
+		public MessageSaveLegendUserTeam(Callback callback, TeamData team)
+			: base(Command.SaveLegendUserTeam, callback)
+		{
+			TeamData = team;
+		}
+
+		protected override bool SendContent(ref string url, ref IDictionary data)
+		{
+			url = GetUrlWithStandardParam(Command);
+			data = new Dictionary<string, object>();
+			data.Add(KeyParam.user_team, JsonHelper.ToJson(TeamData));
+			return true;
+		}
+
+		protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
+		{
+			status_Code = statusCode;
+			return success;
+		}
+	}
+}
