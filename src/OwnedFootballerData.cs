@@ -23,4 +23,9 @@ public class OwnedFootballerData
 	public DynamicFootballerData dynamicData;
 	/// <summary>選手マスターの共通項目 (名前・ポジション・国籍)</summary>
 	public CommonFootballerData commonData;
+
+	/// <summary>選手マスターの行 (PC 選手のとき)</summary>
+	public PcFootballerData pcData {
+		get { return PcFootballerDataManager.Get(footballer_id); }
+	}
 }

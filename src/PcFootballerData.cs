@@ -5,6 +5,11 @@ public class PcFootballerData : DataBase.DataBasis
 {
 	public int id;
 	public string name;
+	public int rarity_id;
+	/// <summary>
+	/// 1 ならレジェンド選手。
+	/// </summary>
+	public int legend;
 	/// <summary>
 	/// 売ったときにもらえるアイテム。0 以下はなし。
 	/// </summary>

@@ -36,6 +36,8 @@ public class Team : MonoBehaviour
 	public long? starPlayerID;
 
 	int formationID;
+	// Setup で受けた所持選手 (ユーザーの所持選手に無いものはフレンドの選手)
+	Dictionary<long, OwnedFootballerData> footballerData;
 	// 試合開始時に控えにいた選手 (スーパーサブ)
 	List<long> superSubList = new List<long>();
 
@@ -45,6 +47,7 @@ public class Team : MonoBehaviour
 	public void Setup(TeamData teamData, Dictionary<long, OwnedFootballerData> footballers)
 	{
 		formationID = teamData.formation_id;
+		footballerData = footballers;
 		roleIndex = Formation.GetRoleIndex(formationID);
 		captainPlayerID = teamData.captain_user_footballer_id;
 		starPlayerID = teamData.star_player_user_footballer_id;
@@ -228,5 +231,165 @@ public class Team : MonoBehaviour
 			ids[i] = players[i].GetComponent<Player>().NumberInTheClub;
 		}
 		return ids;
+	}
+
+	/// <summary>
+	/// 選んでいるフォーメーション。変えるとピッチの選手のポジションボーナスを計算し直す。
+	/// </summary>
+	public int SelectedFormationID {
+		get { return formationID; }
+		set {
+			formationID = value;
+			roleIndex = Formation.GetRoleIndex(formationID);
+			foreach (FieldPlayer fp in GetComponentsInChildren<FieldPlayer>()) {
+				fp.formationID = formationID;
+				fp.Positioning();
+			}
+		}
+	}
+
+	/// <summary>
+	/// 登録選手 (ピッチ・GK・控え) の所持選手データ。
+	/// </summary>
+	List<OwnedFootballerData> GetMembers(bool withSub)
+	{
+		var members = new List<OwnedFootballerData>();
+		var players = new List<GameObject>(fieldPlayers);
+		players.Add(goalKeeper);
+		if (withSub) {
+			players.AddRange(subPlayers);
+		}
+		foreach (GameObject go in players) {
+			if (go != null) {
+				members.Add(footballerData[go.GetComponent<Player>().NumberInTheClub]);
+			}
+		}
+		return members;
+	}
+
+	/// <summary>
+	/// レア度。PC 選手は選手マスター、バーコード選手は共通項目から。
+	/// </summary>
+	static int GetRarity(OwnedFootballerData data)
+	{
+		return data.footballer_type == OwnedFootballerType.Pc ? data.pcData.rarity_id : data.commonData.rarity_id;
+	}
+
+	/// <summary>
+	/// デッキコスト: 登録選手のレア度の合計。
+	/// </summary>
+	public int GetMaxRearityCost()
+	{
+		int cost = 0;
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			cost += GetRarity(data);
+		}
+		return cost;
+	}
+
+	/// <summary>
+	/// 登録選手の最高レア度。
+	/// </summary>
+	public int GetMaxRearity()
+	{
+		int max = 0;
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			max = Mathf.Max(max, GetRarity(data));
+		}
+		return max;
+	}
+
+	public int GetBarcodeFootBallerNum()
+	{
+		int num = 0;
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			if (data.footballer_type == OwnedFootballerType.Barcode) {
+				num++;
+			}
+		}
+		return num;
+	}
+
+	public int GetLegendNum()
+	{
+		int num = 0;
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			if (data.footballer_type == OwnedFootballerType.Pc && data.pcData.legend == 1) {
+				num++;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// ユーザーの所持選手でない登録選手 (フレンドの選手) の数。
+	/// </summary>
+	public int GetFriendPlayerNum()
+	{
+		int num = 0;
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			if (!GameStateManager.OwnedFootballerData.Value.ContainsKey(data.id)) {
+				num++;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// 同じ選手 (種類と選手 ID が同じ) が重なっている数: 二人目以降を数える。
+	/// </summary>
+	public int GetNowDuplicatedNum()
+	{
+		int num = 0;
+		var seen = new List<string>();
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			string key = data.footballer_type + ":" + data.footballer_id;
+			if (seen.Contains(key)) {
+				num++;
+			}
+			seen.Add(key);
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// カップ戦の条件で数えるもの: レア度ごとの登録選手の数。
+	/// </summary>
+	public Dictionary<int, int> GetUserCupCondition()
+	{
+		var condition = new Dictionary<int, int>();
+		foreach (OwnedFootballerData data in GetMembers(true)) {
+			int count;
+			condition.TryGetValue(GetRarity(data), out count);
+			condition[GetRarity(data)] = count + 1;
+		}
+		return condition;
+	}
+
+	/// <summary>
+	/// 先発 (ピッチと GK) のうち国籍 nationality の選手の数。
+	/// </summary>
+	public int GetNationalityNum(int nationality)
+	{
+		int num = 0;
+		foreach (OwnedFootballerData data in GetMembers(false)) {
+			if (data.commonData.nationality_id == nationality) {
+				num++;
+			}
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// 選手 ID footballerId の PC 選手が先発にいればその名前、いなければ null。
+	/// </summary>
+	public string GetAwardPlayerName(int footballerId)
+	{
+		foreach (OwnedFootballerData data in GetMembers(false)) {
+			if (data.footballer_type == OwnedFootballerType.Pc && data.footballer_id == footballerId) {
+				return data.commonData.name;
+			}
+		}
+		return null;
 	}
 }

@@ -18,4 +18,12 @@ public class TheGame : MonoBehaviour
 	public MatchType matchType;
 	public int award_finish_exp;
 	public bool is2ndHalf;
+
+	/// <summary>
+	/// 試合を始める。
+	/// </summary>
+	public void StartingGame()
+	{
+		GameStateManager.IsStartGame = true;
+	}
 }
