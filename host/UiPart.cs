@@ -28,7 +28,6 @@ namespace Host
 			Engine.Scenes["SelfTraining"] = SelfTrainingScene;
 			Engine.Scenes["SaleItem"] = SaleItemScene;
 			Engine.Scenes["PlayerInfo"] = PlayerInfoScene;
-			Engine.Scenes["Team"] = TeamScene;
 		}
 
 		static string Describe(Component c)
@@ -277,7 +276,8 @@ namespace Host
 			}
 		}
 
-		static void TeamScene()
+		// The Team scene (TeamPart) holds these beside the team.
+		internal static void TeamScene()
 		{
 			var root = new GameObject("Team");
 			GameObject girl = Child(root, "LoadingGirl");

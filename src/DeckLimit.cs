@@ -417,12 +417,12 @@ public class DeckLimit
 	}
 
 	/// <summary>
-	/// _init_ runs after the setup call, so every limit is zero when this returns. The values come
-	/// back on the next Update or IsLimitCheck.
+	/// _init_ runs before the setup call, so the limits loaded here stay.
 	/// </summary>
 	public void Init(TeamManager _teamManager)
 	{
 		teamManager = _teamManager;
+		_init_();
 		if (teamManager.teamSignUp)
 		{
 			SetUpParam();
@@ -431,7 +431,6 @@ public class DeckLimit
 		{
 			SetUpLegendMissionParam();
 		}
-		_init_();
 	}
 
 	private void OnEnable()
@@ -578,6 +577,7 @@ public class DeckLimit
 		nowLegendNum = teamManager.playerTeam.GetLegendNum();
 		nowFriendPlayerNum = teamManager.playerTeam.GetFriendPlayerNum();
 		nowDuplicatedNum = teamManager.playerTeam.GetNowDuplicatedNum();
+		nowUserCupCondition = teamManager.playerTeam.GetUserCupCondition();
 		if (_nightCupData != null)
 		{
 			string key = "NIGHT_CUP_FORMATION_LIMIT_" + _nightCupData.disp_night_cup_number;
