@@ -4,10 +4,10 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The Team scene: the team screen before a cup, night cup or legend mission match. It holds what the
-	/// Match scene holds (TheGame, the user's team and an opponent's, the TeamManager), the screen's UI
-	/// widgets, a cost label, and a DeckLimit that it creates, Inits and Updates each frame as TeamManager
-	/// would. `cup ID [match]`, `nightcup ID` and `legend CIRCLE STAGE` choose what the team enters;
+	/// The TeamEntry scene: the team screen before a cup, night cup or legend mission match (UiPart's Team
+	/// scene holds the screen's other widgets). It holds what the Match scene holds (TheGame, the user's
+	/// team and an opponent's, the TeamManager), a cost label, and a DeckLimit that it creates, Inits and
+	/// Updates each frame as TeamManager would. `cup ID [match]`, `nightcup ID` and `legend CIRCLE STAGE` choose what the team enters;
 	/// `formation N` picks a formation; `check` runs IsLimitCheck, `legendmax` IsLegendMaxCheck and
 	/// `saveformation` SaveLegendFormationId. The legend dialog's buttons are LegendDialog/Ok, /Yes, /No.
 	/// </summary>
@@ -26,7 +26,7 @@ namespace Host
 
 		public void Register()
 		{
-			Engine.Scenes["Team"] = Build;
+			Engine.Scenes["TeamEntry"] = Build;
 			Resources.Prefabs["LegendMission/LegendDialog"] = Engine.Prefab("LegendDialog", LegendDialogPrefab);
 			Shell.Commands["cup"] = a => Enter(TheGame.MatchType.RepresentationGame, int.Parse(a[0]), a.Length > 1 && a[1] == "match");
 			Shell.Commands["nightcup"] = a => Enter(TheGame.MatchType.NightRepresentationGame, int.Parse(a[0]), false);
@@ -72,7 +72,6 @@ namespace Host
 		static void Build()
 		{
 			Engine.Scenes["Match"]();
-			UiPart.TeamScene();
 			TeamManager manager = UnityEngine.Object.FindObjectOfType<TeamManager>();
 			manager.opposingTeam = GameObject.Find("OpposingTeam").GetComponent<Team>();
 			manager.nowShowing = manager.playerTeam;

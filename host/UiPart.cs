@@ -28,6 +28,7 @@ namespace Host
 			Engine.Scenes["SelfTraining"] = SelfTrainingScene;
 			Engine.Scenes["SaleItem"] = SaleItemScene;
 			Engine.Scenes["PlayerInfo"] = PlayerInfoScene;
+			Engine.Scenes["Team"] = TeamScene;
 		}
 
 		static string Describe(Component c)
@@ -276,8 +277,7 @@ namespace Host
 			}
 		}
 
-		// The Team scene (TeamPart) holds these beside the team.
-		internal static void TeamScene()
+		static void TeamScene()
 		{
 			var root = new GameObject("Team");
 			GameObject girl = Child(root, "LoadingGirl");

@@ -1,0 +1,144 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using Host;
+using Network;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The deck limits on the host's TeamEntry scene, with the user's team from their own game server stand-in.</summary>
+public class DeckTests : IDisposable
+{
+	readonly Server server = new Server();
+
+	public DeckTests()
+	{
+		server.Start();
+		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
+		Engine.Reset();
+		Shell.Setup();
+		Shell.Start("TeamEntry");
+	}
+
+	public void Dispose()
+	{
+		server.Dispose();
+		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
+	}
+
+	static string Run(string line) { return Shell.Execute(line); }
+
+	static string Dialog() { return Engine.SceneObjects.Select(g => g.GetComponent<SystemDialog>()).LastOrDefault(d => d != null)?.message; }
+
+	static string LegendDialog()
+	{
+		GameObject text = Engine.SceneObjects.LastOrDefault(g => Shell.PathOf(g) == "LegendDialog/Text");
+		return text == null ? null : text.GetComponent<Label>().text;
+	}
+
+	const string SAVE_IT = "The formation has been changed.\nSave it?";
+
+	/// <summary>Runs frames until the next legend dialog shows (the server's reply has come).</summary>
+	static string LegendDialogAfterReply()
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while ((LegendDialog() ?? SAVE_IT) == SAVE_IT && clock.Elapsed.TotalSeconds < 10) {
+			Engine.Step();
+			Thread.Sleep(1);
+		}
+		return LegendDialog();
+	}
+
+	static string Cost() { return GameObject.Find("Cost").GetComponent<Label>().text; }
+
+	[Fact]
+	public void ACheckPassesOrShowsTheFirstFailingLimit()
+	{
+		Run("cup 1");
+		Assert.Equal("IsLimitCheck True", Run("check"));
+		Assert.Null(Dialog());
+		Run("cup 2");
+		Assert.Equal("IsLimitCheck False", Run("check"));
+		Assert.Equal("The team costs more than 40.", Dialog());
+		Run("legend 1 1");
+		Assert.Equal("IsLimitCheck False", Run("check"));
+		Assert.Equal("Clear the mission conditions:\n・Play in 4-3-3\n・Deck cost 50 or less", LegendDialog());
+	}
+
+	[Fact]
+	public void TheCostLabelShowsTheTeamsCostAgainstTheCap()
+	{
+		Run("cup 1");
+		Run("frames 1");
+		Assert.Equal("45/50", Cost());
+		Run("swap 15 4");
+		Run("frames 1");
+		Assert.Equal("49/50", Cost());
+	}
+
+	[Fact]
+	public void TheLegendCapCountsTheTeamsLegends()
+	{
+		Run("legend 1 1");
+		Assert.Equal("IsLegendMaxCheck True", Run("legendmax"));
+		Run("swap 15 4");
+		Assert.Equal("IsLegendMaxCheck False", Run("legendmax"));
+		Assert.Equal("Up to 2 legend players can enter.", Dialog());
+	}
+
+	[Fact]
+	public void AChangedLegendFormationIsSavedOrTheMatchStarts()
+	{
+		GameStateManager.IsStartGame = false;
+		Run("legend 1 1");
+		Run("formation 2");
+		Assert.Equal("IsLimitCheck True", Run("check"));
+		Assert.Equal("SaveLegendFormationId False", Run("saveformation"));
+		Run("tap LegendDialog/Yes");
+		Assert.Equal("The formation has been saved.", LegendDialogAfterReply());
+		Assert.Equal(2, GameStateManager.LegendTeamData.Value.formation_id);
+		Assert.Equal(2, State.Num(server.State.legend_user_team, "formation_id"));
+		Assert.Equal("SaveLegendFormationId True", Run("saveformation"));
+
+		Run("formation 1");
+		Run("check");
+		Run("saveformation");
+		Run("tap LegendDialog/No");
+		Assert.True(GameStateManager.IsStartGame);
+	}
+
+	[Fact]
+	public void SavingALegendFormationOutsideTheMissionShowsTheError()
+	{
+		server.State.legend_info["participation"] = 0L;
+		Run("legend 1 1");
+		Run("formation 2");
+		Run("check");
+		Run("saveformation");
+		Run("tap LegendDialog/Yes");
+		Assert.Equal("You have not entered this legend mission.", LegendDialogAfterReply());
+		Assert.Null(server.State.legend_user_team);
+	}
+
+	[Fact]
+	public void ALimitWrittenBehindItsPropertyFailsTheCheck()
+	{
+		Run("nightcup 1");
+		UnityEngine.Object.FindObjectOfType<TeamPart.DeckLimitHolder>().deckLimit._max_duplicated_footballer = 5;
+		Assert.Equal("IsLimitCheck False", Run("check"));
+		Assert.Equal("The team data is invalid.", Dialog());
+	}
+
+	[Fact]
+	public void CupRulesCountTheStartersNationalityAndTheNightCupsCondition()
+	{
+		Run("cup 3");
+		Assert.Equal("IsLimitCheck False", Run("check"));
+		Assert.Equal("Only Japan players, and up to 2 others, can enter.", Dialog());
+		Run("nightcup 1");
+		Assert.Equal("IsLimitCheck False", Run("check"));
+		Assert.Equal("Night cup 1 takes no rarity 5 players.", Dialog());
+	}
+}
