@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// カップ戦の条件。ゲーム定数 CUP_CONDITION_LIMIT_n の値 "条件:下限:上限,…" を条件ごとに持つ。
-/// 条件は先発選手のレア度 (Team.GetUserCupCondition の数え方)。
+/// 条件は登録選手のレア度 (Team.GetUserCupCondition の数え方)。
 /// </summary>
 public class CupConditionInfo
 {

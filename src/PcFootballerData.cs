@@ -1,11 +1,8 @@
 /// <summary>
 /// 選手マスターの行。
 /// </summary>
-public class PcFootballerData : DataBase.DataBasis
+public class PcFootballerData : CommonFootballerData
 {
-	public int id;
-	public string name;
-	public int rarity_id;
 	/// <summary>
 	/// 1 ならレジェンド選手。
 	/// </summary>

@@ -72,10 +72,10 @@ public class DeckTests : IDisposable
 	{
 		Run("cup 1");
 		Run("frames 1");
-		Assert.Equal("45/50", Cost());
+		Assert.Equal("47/50", Cost());
 		Run("swap 15 4");
 		Run("frames 1");
-		Assert.Equal("49/50", Cost());
+		Assert.Equal("52/50", Cost());
 	}
 
 	[Fact]
@@ -139,6 +139,6 @@ public class DeckTests : IDisposable
 		Assert.Equal("Only Japan players, and up to 2 others, can enter.", Dialog());
 		Run("nightcup 1");
 		Assert.Equal("IsLimitCheck False", Run("check"));
-		Assert.Equal("Night cup 1 takes no rarity 5 players.", Dialog());
+		Assert.Equal("Night cup 1 takes at most one rarity 6 player.", Dialog());
 	}
 }
