@@ -7,6 +7,9 @@ public class PcFootballerData : CommonFootballerData
 	/// 売ったときのクラブマネー。
 	/// </summary>
 	public int sell_price;
+	/// 1 ならレジェンド選手。
+	/// </summary>
+	public int legend;
 	/// <summary>
 	/// 売ったときにもらえるアイテム。0 以下はなし。
 	/// </summary>

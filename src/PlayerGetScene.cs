@@ -166,7 +166,7 @@ public class PlayerGetScene : MonoBehaviour {
 		// Stars from an earlier reveal are released before new ones are built.
 		if( starObject != null ){
 			for( int i = 0; i < starObject.Length; i++ ){
-				GameObject.Destroy( starObject[i] );
+				GameObject.Destroy( starObject[i].gameObject );
 				starObject[i] = null;
 			}
 			starObject = null;

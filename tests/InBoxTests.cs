@@ -150,8 +150,8 @@ public class InBoxTests : IDisposable
 		Answer("Ok");
 		Assert.Equal(1, State.Num(Owned(102), "is_extra_level"));
 		Assert.Equal(15, State.Num(Owned(102), "levelMax"));
-		Assert.Equal(0, Held(203));
-		Assert.Equal(0, GameStateManager.HaveItemStack(203));
+		Assert.Equal(0, Held(204));
+		Assert.Equal(0, GameStateManager.HaveItemStack(204));
 	}
 
 	[Fact]
