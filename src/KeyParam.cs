@@ -38,4 +38,12 @@ public static class KeyParam
 	public const string histories = "histories";
 	public const string to_user_id = "to_user_id";
 	public const string friendships = "friendships";
+	public const string gacha_group_id = "gacha_group_id";
+	public const string is_use_my_gold = "is_use_my_gold";
+	public const string request_cost = "request_cost";
+	public const string gacha_result = "gacha_result";
+	public const string pc_footballer_id = "pc_footballer_id";
+	public const string gacha_play_histories = "gacha_play_histories";
+	public const string campaign = "campaign";
+	public const string eleven_results = "eleven_results";
 }

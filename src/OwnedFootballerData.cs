@@ -30,4 +30,14 @@ public class OwnedFootballerData
 	public PcFootballerData pcData {
 		get { return PcFootballerDataManager.Get(footballer_id); }
 	}
+
+	/// <summary>
+	/// 自分のチームの選手として使えるようにする: 選手マスターの共通項目が届いていなければマスターから入れる。
+	/// </summary>
+	public void SetupMyTeam()
+	{
+		if (commonData == null) {
+			commonData = PcFootballerDataManager.Get(footballer_id);
+		}
+	}
 }

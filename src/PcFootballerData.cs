@@ -4,9 +4,14 @@
 public class PcFootballerData : CommonFootballerData
 {
 	/// <summary>
+	/// 0 ならプレゼントに送れない。
+	/// </summary>
+	public int can_gift;
+	/// <summary>
 	/// 売ったときのクラブマネー。
 	/// </summary>
 	public int sell_price;
+	/// <summary>
 	/// 1 ならレジェンド選手。
 	/// </summary>
 	public int legend;

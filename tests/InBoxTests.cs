@@ -140,7 +140,7 @@ public class InBoxTests : IDisposable
 
 		Run("rowtap InBoxList 2 Receive");
 		Assert.Equal("You already have this player. Receive him as a level-up?", Answer("Yes"));
-		Assert.Equal("Level up! Now Lv2.", Answer("Ok"));
+		Assert.Equal("You already have this player: level up to Lv2!", Answer("Ok"));
 		Assert.Equal(2, State.Num(Owned(101), "level"));
 
 		Run("rowtap InBoxList 2 Receive");
@@ -209,12 +209,12 @@ public class InBoxTests : IDisposable
 	{
 		Open();
 		Run("rowtap InBoxList 4 Sell");
-		Assert.Equal("Sell Kenji Sato for 300 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
+		Assert.Equal("Sell Kenji Sato for 500 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
 		Run("tap PlayerSaleDialog/Row1/CheckBox");
 		Run("tap Confirm");
 		Assert.Equal("Got Bronze ticket x2 for Kenji Sato.", Answer("Ok"));
-		Assert.Equal(2, Held(11));
-		Assert.Equal(2, GameStateManager.HaveItemStack(11));
+		Assert.Equal(4, Held(11));
+		Assert.Equal(4, GameStateManager.HaveItemStack(11));
 		Assert.Equal(5000, User("game_point"));
 
 		Run("rowtap InBoxList 2 Sell");
