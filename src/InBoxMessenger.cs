@@ -110,9 +110,13 @@ public class InBoxMessenger
 		return true;
 	}
 
+	/// <summary>
+	/// 加わった選手、レベルの上がった選手を所持選手に入れる。
+	/// </summary>
 	private void updateOwnedFootballer(OwnedFootballerData footballer)
 	{
 		if (footballer != null && GameStateManager.OwnedFootballerData.Value != null) {
+			footballer.SetupMyTeam();
 			GameStateManager.OwnedFootballerData.Value[footballer.id] = footballer;
 		}
 	}
