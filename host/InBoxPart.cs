@@ -7,10 +7,9 @@ namespace Host
 	/// <summary>
 	/// The inbox part: the InBox scene as its scene file would hold it (InBoxScene and its four panels
 	/// on one object, the panel manager with the list, history, sent history and friend panels, the
-	/// tabs, the empty text, the PlayerSaleDialog prefab and the Tutorial2 prefab). `firstbonus` marks
-	/// the first login bonus as pending (the login flow that sets it is not in src); `rowtap LIST N
-	/// BUTTON` presses a button in row N of a list; `wait [MS]` runs frames for MS milliseconds (default
-	/// 300) so that the server's replies come in.
+	/// tabs, the empty text and the PlayerSaleDialog prefab; the Tutorial2 prefab is the gacha part's).
+	/// `firstbonus` marks the first login bonus as pending (the login flow that sets it is not in src);
+	/// `rowtap LIST N BUTTON` presses a button in row N of a list.
 	/// </summary>
 	public class InBoxPart : IHostPart
 	{
@@ -19,7 +18,6 @@ namespace Host
 			Engine.Scenes["InBox"] = InBoxScene;
 			Shell.Commands["firstbonus"] = a => { GameStateManager.IsFirstBonus = true; return "first bonus pending"; };
 			Shell.Commands["rowtap"] = a => RowTap(a[0], int.Parse(a[1]), a[2]);
-			Shell.Commands["wait"] = a => Wait(a.Length > 0 ? int.Parse(a[0]) : 300);
 		}
 
 		static GameObject Child(GameObject parent, string name)
@@ -99,11 +97,6 @@ namespace Host
 
 		static void InBoxScene()
 		{
-			Resources.Prefabs[Tutorial2Scene.PREFAB_PATH] = Engine.Prefab("Tutorial2Scene", go => {
-				var t2 = go.AddComponent<Tutorial2Scene>();
-				t2.messageLabel = AddLabel(go, "Message");
-				AddButton(go, "Ok", t2, "OnClickOk");
-			});
 			Child(null, "TutorialManager").AddComponent<TutorialManager>();
 
 			var root = new GameObject("InBox");
@@ -142,16 +135,6 @@ namespace Host
 			// The panel manager's initial panel.
 			scene.mPanelManager.BringIn(0);
 			root.SetActive(true);
-		}
-
-		public static string Wait(int milliseconds)
-		{
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (clock.ElapsedMilliseconds < milliseconds) {
-				Engine.Step();
-				System.Threading.Thread.Sleep(1);
-			}
-			return "";
 		}
 
 		static string RowTap(string listName, int index, string button)

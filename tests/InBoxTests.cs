@@ -272,7 +272,7 @@ public class InBoxTests : IDisposable
 		Assert.Null(tutorial.maskTarget);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
 		Assert.False(list.gameObject.activeSelf);
-		Run("tap Ok");
+		Run("tap Button_Ok");
 		Until(() => UnityEngine.GameObject.Find("EmptyText").GetComponent<Label>().Text != "");
 		Assert.True(list.gameObject.activeSelf);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
