@@ -12,6 +12,10 @@ public class PcFootballerData : CommonFootballerData
 	/// </summary>
 	public int sell_price;
 	/// <summary>
+	/// 1 ならレジェンド選手。
+	/// </summary>
+	public int legend;
+	/// <summary>
 	/// 売ったときにもらえるアイテム。0 以下はなし。
 	/// </summary>
 	public int sell_item_id;
