@@ -52,23 +52,15 @@ public partial class FinishPattern : MonoBehaviour
 
 		FieldPlayer play = shooter.GetComponent<FieldPlayer> ();
 		// Pre-fills slot 3 with the sum of stats 4 and 6 because this counter has no pass step
-		// that would set it. The delegate below answers every parameter name with the shooter's
-		// accurate value.
+		// that would set it. The referer below scales both shot powers by the counter's advance
+		// rates.
 		degreesOfSuccess [3] = this.GetParameter (play, 4) + this.GetParameter (play, 6);
 		
 		didSuccess = CanShoot (ShotType.Kick,
 		                       Player.SkillID.NULL,
 		                       Player.SkillID.DirectShot,
 		                       Player.SkillID.DefenseCovering,
-		                       false, null, delegate(string parameter) {
-			int value;	
-			switch (parameter) {
-			    default:
-				    value = play.GetAccurateValue ();
-				    break;
-			}
-			return value;
-		});
+		                       false, null, ApplyCanShootCounterAdvanceRate);
 		if (!didSuccess) {
 			LevelOfSuccess = Result.ShotFailed;
 			return;
@@ -108,17 +100,7 @@ public partial class FinishPattern : MonoBehaviour
 		didSuccess = CanShoot (ShotType.Kick,
 		                       Player.SkillID.SuperShoot,
 		                       Player.SkillID.DirectShot,
-		                       Player.SkillID.PowerHeader, false, null, delegate(string parameter) {
-			// Every parameter requested by CanShoot gets a flat 100 here, whatever name is asked
-			// for.
-			int value;	
-			switch (parameter) {
-			    default:
-				    value = 100;
-				    break;
-			}
-			return value;
-		});
+		                       Player.SkillID.PowerHeader, false, null, ApplyCanShootPostPlayAdvanceRate);
 		if (!didSuccess) {
 			LevelOfSuccess = Result.ShotFailed;
 			Debug.Log ("Shot Failed");
@@ -629,8 +611,9 @@ public partial class FinishPattern : MonoBehaviour
 		int diceRolled = 0;
 		bool giveInitiatorOpponentYaocho = false;
 		bool giveShooterOpponentYaocho = false;
-		// Which side is favoured depends on whether the attacking team is the player's team. Only
-		// giveShooterOpponentYaocho is read below.
+		// Which side is favoured depends on whether the attacking team is the player's team: the
+		// marker's Chasing roll reads giveShooterOpponentYaocho, the PostPlay roll
+		// giveInitiatorOpponentYaocho.
 		if (team == playerTeam) {
 			giveInitiatorOpponentYaocho = isYaocho();
 		} else {
@@ -686,7 +669,7 @@ public partial class FinishPattern : MonoBehaviour
 
 		diceRolled = Random.Range (0, 100);
 
-		if (probability > 0 && giveShooterOpponentYaocho) {
+		if (probability > 0 && giveInitiatorOpponentYaocho) {
 			diceRolled = probability - 1;
 		}
 		if (diceRolled < probability) {

@@ -148,7 +148,7 @@ public partial class FinishPattern : MonoBehaviour {
 			}
 		}
 
-		int dh_chLength = sideBackLength;
+		int dh_chLength = center.roleIndex[12].Length;
 
 		int[] dh_chIndex = new int[dh_chLength];
 

@@ -216,7 +216,7 @@ public partial class FinishPattern : MonoBehaviour
 			opposingTeam = playerTeam;
 		}
 		
-		if(side == Side.L)
+		if(side == Side.Left)
 		{
 			lastPasserOpponent = opposingTeam.fieldPlayers[0];
 			anotherPostPlayerOpponent = opposingTeam.fieldPlayers[1];

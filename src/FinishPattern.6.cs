@@ -1,17 +1,6 @@
 using System.Linq;
 using DataBase;
 using UnityEngine;
-using Formation;
-using NetworkModel;
-using SoccerSprites;
-using SoccerSprites.Selector;
-using SoccerCore;
-using SoccerCore.Raycast.Ball;
-using SoccerCore.Parameters;
-using SoccerCore.Time;
-using SoccerCore.Judge;
-using SoccerCore.BallStatus;
-using UnityConnect;
 
 public partial class FinishPattern : MonoBehaviour
 {

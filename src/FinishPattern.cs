@@ -476,7 +476,7 @@ public partial class FinishPattern : MonoBehaviour
 				return;
 			}
 
-			didSuccess = CanShoot(ShotType.Cross, Player.SkillID.DirectShot, Player.SkillID.NULL, Player.SkillID.ChasingInBackPass, false, null, pr_cross_shooter);
+			didSuccess = CanShoot(ShotType.KickOrHead, Player.SkillID.DirectShot, Player.SkillID.NULL, Player.SkillID.ChasingInBackPass, false, null, pr_cross_shooter);
 			
 			//-------------------------ANOTHER STRIKER TEST --------------------------------------
 			if (whichTypeOfShot == ShotType.DirectShot)
