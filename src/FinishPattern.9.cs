@@ -8,9 +8,6 @@ using DataBase;
  */
 public partial class FinishPattern : MonoBehaviour
 {
-	// 元気の最大値. GetParameter/GKParamは元気の割合で能力値を下げる
-	const float MAX_ENERGY = 100f;
-
 	/*----------------------------------------------------------------
 	 * パラメタ補正コールバック（FinishPattern.7.csの実装を指す）
 	 */
@@ -48,7 +45,7 @@ public partial class FinishPattern : MonoBehaviour
 		case FieldPlayer.parameterIDs.Control:		value = fieldPlayer.Control + fieldPlayer.ControlBonus;		break;
 		case FieldPlayer.parameterIDs.Defense:		value = fieldPlayer.Defense + fieldPlayer.DefenseBonus;		break;
 		}
-		return (int)(value * fieldPlayer.Energy / MAX_ENERGY);
+		return (int)(value * fieldPlayer.Energy / Player.MAX_ENERGY);
 	}
 
 	/// <summary>
@@ -56,7 +53,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	int GKParam(GoalKeeper goalKeeper, int value)
 	{
-		return (int)(value * goalKeeper.Energy / MAX_ENERGY);
+		return (int)(value * goalKeeper.Energy / Player.MAX_ENERGY);
 	}
 
 	/// <summary>
@@ -64,7 +61,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	void ReduceFieldPlayerEnergy(FieldPlayer fieldPlayer)
 	{
-		fieldPlayer.Energy = Mathf.Max(0f, fieldPlayer.Energy - MAX_ENERGY / (fieldPlayer.Stamina + fieldPlayer.StaminaBonus));
+		fieldPlayer.Energy = Mathf.Max(0f, fieldPlayer.Energy - Player.MAX_ENERGY / (fieldPlayer.Stamina + fieldPlayer.StaminaBonus));
 	}
 
 	/// <summary>
@@ -96,7 +93,7 @@ public partial class FinishPattern : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 八百長：チュートリアル中の試合はユーザー側に有利な結果に固定する.
+	/// 八百長：チュートリアルの試合はユーザー側に有利な結果に固定する.
 	/// </summary>
 	bool isYaocho()
 	{
@@ -105,7 +102,7 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			return false;
 		}
-		return !(userData.tutorial == TutorialState.COMPLETION);
+		return userData.tutorial == TutorialState.MATCH_PUSH_BUTTON_START || userData.tutorial == TutorialState.TRAINING_MATCH_PUSH_BUTTON_START;
 	}
 
 	/// <summary>
@@ -218,20 +215,19 @@ public partial class FinishPattern : MonoBehaviour
 		GoalKeeper keeper = TheGoalKeeper.GetComponent<GoalKeeper>();
 		Player shooterScript = shooter.GetComponent<Player>();
 
-		// ヘディングはヘッド、それ以外はキック、どちらも決定力(Agility)を足す. キーパーのFKは屈強さ.
+		// ヘディングはヘッド対キーパーのジャンプ、それ以外は決定力(Agility)対セービング. キーパーのFKは屈強さ.
+		bool isHead = (shotType == ShotType.Head || shotType == ShotType.DivingHead);
 		int shooterPower;
 		if (shooterScript is FieldPlayer)
 		{
-			bool isHead = (shotType == ShotType.Head || shotType == ShotType.DivingHead);
-			shooterPower = GetParameter((FieldPlayer)shooterScript, (int)(isHead ? FieldPlayer.parameterIDs.Header : FieldPlayer.parameterIDs.ShotPower))
-				+ GetParameter((FieldPlayer)shooterScript, (int)FieldPlayer.parameterIDs.Agility);
+			shooterPower = GetParameter((FieldPlayer)shooterScript, (int)(isHead ? FieldPlayer.parameterIDs.Header : FieldPlayer.parameterIDs.Agility));
 		}
 		else
 		{
 			shooterPower = GKParam((GoalKeeper)shooterScript, ((GoalKeeper)shooterScript).Toughness);
 		}
 		shooterPower += lastPassBonus;
-		int keeperPower = (int)((GKParam(keeper, keeper.Saving) + GKParam(keeper, keeper.Jump)) * savingRate);
+		int keeperPower = (int)(GKParam(keeper, isHead ? keeper.Jump : keeper.Saving) * savingRate);
 
 		// As in CanShoot, the setter replaces both values and the bonus is added back on true.
 		if (paramSetCallback != null && paramSetCallback(shooterScript, keeper, out shooterPower, out keeperPower, ref whichTypeOfShot))

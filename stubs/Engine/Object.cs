@@ -64,7 +64,10 @@ namespace UnityEngine
 					if (c && type.IsInstanceOfType(c)) found.Add(c);
 				}
 			}
-			return found.ToArray();
+			// Typed as Unity types it (as FinishPattern[] works on the result).
+			var typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
