@@ -12,6 +12,7 @@ namespace Host
 	/// the skills used, degreesOfSuccess and the score. `result [reset|clear]` prints GameResult's score,
 	/// outcome and checksum (reset: ResetThemAll; clear: DestroyFinishPatternObjects). `half` starts the
 	/// second half: TheGame.is2ndHalf and the score board built again, as the second half shows it.
+	/// `seed N` sets Random.seed, so that a run repeats.
 	/// </summary>
 	public class FinishPatternPart : IHostPart
 	{
@@ -20,6 +21,7 @@ namespace Host
 			Shell.Commands["chance"] = a => Chance(a[0], a.Length > 1 && a[1] == "opp");
 			Shell.Commands["result"] = a => Result(a.Length > 0 ? a[0] : "");
 			Shell.Commands["half"] = a => Half();
+			Shell.Commands["seed"] = a => { UnityEngine.Random.seed = int.Parse(a[0]); return ""; };
 		}
 
 		/// <summary>The Match scene's score board (the scene builder calls this once TheGame is there).</summary>
@@ -59,7 +61,8 @@ namespace Host
 		public static string Describe(FinishPattern chance)
 		{
 			var sb = new StringBuilder();
-			sb.AppendFormat("{0} by {1}: {2}", (Formation.FinishPattern)chance.FinishPatternID, chance.team.name, chance.LevelOfSuccess);
+			sb.AppendFormat("{0} by {1}:", (Formation.FinishPattern)chance.FinishPatternID, chance.team.name);
+			if (chance.FinishPatternID != (int)Formation.FinishPattern.PenaltyKick) sb.Append(' ').Append(chance.LevelOfSuccess);
 			if (chance.FinishPatternID == (int)Formation.FinishPattern.PenaltyKick || chance.LevelOfSuccess == FinishPattern.Result.Fauled) {
 				sb.Append(" PK ").Append(chance.result_PK);
 			}

@@ -126,14 +126,14 @@ public partial class FinishPattern : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 得点をGameResultに記録する.
+	/// 得点をGameResultに記録する. 得点者は選手のオブジェクト名（Nameはポジション名に書き換わる）.
 	/// </summary>
 	void Goal()
 	{
 		Player scorer = shooter.GetComponent<Player>();
 		if (team == playerTeam)
 		{
-			GameResult.playerTeamsScoreres[GameResult.playerTeamScore] = scorer.Name;
+			GameResult.playerTeamsScoreres[GameResult.playerTeamScore] = shooter.name;
 			GameResult.playerTeamScoredTime[GameResult.playerTeamScore] = whenItHappend;
 			GameResult.playerTeamsScoreresList.Add(scorer.NumberInTheClub);
 			GameResult.playerTeamScore++;
@@ -141,7 +141,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		else
 		{
-			GameResult.opposingTeamsScoreres[GameResult.opposingTeamScore] = scorer.Name;
+			GameResult.opposingTeamsScoreres[GameResult.opposingTeamScore] = shooter.name;
 			GameResult.opposingTeamScoredTime[GameResult.opposingTeamScore] = whenItHappend;
 			GameResult.opposingTeamsScoreresList.Add(scorer.NumberInTheClub);
 			GameResult.opposingTeamScore++;
