@@ -19,8 +19,25 @@ public class OwnedFootballerData
 	public int skill_id2;
 	public int skill_id3;
 	public OwnedFootballerType footballer_type;
+	/// <summary>1 のときレベル上限を超えている (石で上限を上げた)</summary>
+	public int is_extra_level;
 	/// <summary>今の能力値</summary>
 	public DynamicFootballerData dynamicData;
 	/// <summary>選手マスターの共通項目 (名前・ポジション・国籍)</summary>
 	public CommonFootballerData commonData;
+
+	/// <summary>選手マスターの行 (PC 選手のとき)</summary>
+	public PcFootballerData pcData {
+		get { return PcFootballerDataManager.Get(footballer_id); }
+	}
+
+	/// <summary>
+	/// 自分のチームの選手として使えるようにする: 選手マスターの共通項目が届いていなければマスターから入れる。
+	/// </summary>
+	public void SetupMyTeam()
+	{
+		if (commonData == null) {
+			commonData = PcFootballerDataManager.Get(footballer_id);
+		}
+	}
 }
