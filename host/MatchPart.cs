@@ -45,6 +45,7 @@ namespace Host
 			}
 			manager.totalLabel = Child(managerGo, "Total").AddComponent<Label>();
 			manager.UpdateTheTotal(playerTeam);
+			FinishPatternPart.BuildScoreBoard();
 		}
 
 		static GameObject Child(GameObject parent, string name)

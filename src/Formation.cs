@@ -56,15 +56,15 @@ public class Formation
 	static readonly int[] none = new int[0];
 
 	// 役割: 0/1 左右のサイドアタック, 2 起点の中盤, 3 シューター, 4/5 左右の FW, 6 ポストプレー, 7 アーリークロスの受け手,
-	// 8 ティキタカのパサー, 9 守備的な中盤, 10/11 左右の守備, 12 中央の守備, 13 最終ライン, 20 全員
+	// 8 ティキタカのパサー, 9 守備的な中盤, 10/11 左右の守備 (サイドバックとサイドの中盤), 12 中央の守備, 13 最終ライン, 20 全員
 	static readonly int[][][] roles = {
 		null,
 		new int[][] { new[] { 6 }, new[] { 7 }, new[] { 4, 5 }, new[] { 8, 9 }, new[] { 8 }, new[] { 9 }, new[] { 8, 9 }, new[] { 8, 9 }, new[] { 4, 5 },
-			new[] { 4, 5 }, new[] { 2 }, new[] { 3 }, new[] { 0, 1 }, new[] { 0, 1, 2, 3 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
+			new[] { 4, 5 }, new[] { 2, 6 }, new[] { 3, 7 }, new[] { 0, 1 }, new[] { 0, 1, 2, 3 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
 		new int[][] { new[] { 7 }, new[] { 8 }, new[] { 4, 5, 6 }, new[] { 9 }, new[] { 7 }, new[] { 8 }, new[] { 9 }, new[] { 9 }, new[] { 5, 6 },
-			new[] { 4 }, new[] { 2 }, new[] { 3 }, new[] { 0, 1 }, new[] { 0, 1, 2, 3 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
+			new[] { 4 }, new[] { 2, 7 }, new[] { 3, 8 }, new[] { 0, 1 }, new[] { 0, 1, 2, 3 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
 		new int[][] { new[] { 5 }, new[] { 6 }, new[] { 3, 4, 7 }, new[] { 8, 9 }, new[] { 8 }, new[] { 9 }, new[] { 8, 9 }, new[] { 8, 9 }, new[] { 7 },
-			new[] { 3, 4 }, new[] { 0 }, new[] { 2 }, new[] { 1 }, new[] { 0, 1, 2 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
+			new[] { 3, 4 }, new[] { 0, 5 }, new[] { 2, 6 }, new[] { 1 }, new[] { 0, 1, 2 }, none, none, none, none, none, none, new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 } },
 	};
 
 	/// <summary>

@@ -94,6 +94,7 @@ public class Player : MonoBehaviour
 	public int positionCategory;
 	public OwnedSkill ownedSkill;
 	public float Energy;
+	public int GainedExp;			// 試合で得た経験値
 	public bool isSelected;
 
 	protected void Awake()
