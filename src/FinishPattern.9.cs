@@ -255,7 +255,6 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		if (rand < skillUseRatio)
 		{
-			Debug.Log(shooterScript.GetSkillNameByLogicID(skillID));
 			shooterPower += shooterScript.GetSkillIntensityByLogicID(skillID, intensityRatio);
 			usedShooterSkill = skillID;
 			shooterSecondSkill = skillID;
@@ -294,7 +293,6 @@ public partial class FinishPattern : MonoBehaviour
 		// A PunchingBeat shot makes the keeper's punching skill useless.
 		if (rand < skillUseRatio && BeatTheKeeperSkill(usedShooterSkill, skillID))
 		{
-			Debug.Log(keeper.GetSkillNameByLogicID(skillID));
 			keeperPower += keeper.GetSkillIntensityByLogicID(skillID, intensityRatio);
 			keeperSkill = skillID;
 			usedBaseSkills.keeperSkill_base = keeperBaseSkill;
@@ -307,8 +305,6 @@ public partial class FinishPattern : MonoBehaviour
 		int shooterRandom = (int)Random.Range(shooterPower, shooterPower * randomAdjuster);
 		int keeperRandom = (int)Random.Range(keeperPower, keeperPower * randomAdjuster);
 		degreesOfSuccess[5] = shooterRandom - keeperRandom;
-		Debug.Log("Shooter Param = " + shooterRandom);
-		Debug.Log("Keeper Param = " + keeperRandom);
 
 		// Under the fixed-result flag the user's shot goes in whatever the draw, as in CanShoot.
 		if (shooterRandom > keeperRandom || isShooterYaocho)

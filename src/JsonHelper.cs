@@ -71,8 +71,7 @@ public static class JsonHelper
 			obj = (T)FromJsonValue(data, typeof(T));
 			return true;
 		}
-		catch (Exception e) {
-			UnityEngine.Debug.LogWarning("JsonHelper#FromJson " + typeof(T).Name + " : " + e.Message);
+		catch (Exception) {
 			return false;
 		}
 	}

@@ -64,11 +64,6 @@ namespace DataBase
 			return Instance.keyTable.TryGetValue(key, out data) ? data : null;
 		}
 
-		public static bool ContainsId(int id)
-		{
-			return Instance.idTable.ContainsKey(id);
-		}
-
 		public static bool ContainsId(string key)
 		{
 			return Instance.keyTable.ContainsKey(key);
@@ -138,7 +133,6 @@ namespace DataBase
 		{
 			var asset = Resources.Load("Master/" + DatabaseName) as TextAsset;
 			if (asset == null) {
-				Debug.LogWarning("master data not found : " + DatabaseName);
 				return;
 			}
 			Setup(asset.text, 0);
@@ -155,8 +149,7 @@ namespace DataBase
 					rows.Add((TData)JsonHelper.FromJsonValue(row, typeof(TData)));
 				}
 			}
-			catch (System.Exception e) {
-				Debug.LogWarning(DatabaseName + " Setup failed : " + e.Message);
+			catch (System.Exception) {
 				return false;
 			}
 			Clear();

@@ -81,11 +81,8 @@ namespace Network
 			StatusCode = ReadReply(www, out reply);
 			bool success = StatusCode == StatusCode.Success;
 			IsSuccess = CallbackNetworkContent(success, reply, StatusCode) && success;
-			if ((callback == null || !callback(this)) && !IsSuccess) {
-				Debug.LogWarning("Message#Send failed command=" + Command + " statusCode=" + StatusCode);
-				if (callbackErrorDialog != null) {
-					callbackErrorDialog(this);
-				}
+			if ((callback == null || !callback(this)) && !IsSuccess && callbackErrorDialog != null) {
+				callbackErrorDialog(this);
 			}
 		}
 
@@ -93,15 +90,13 @@ namespace Network
 		{
 			reply = new Dictionary<string, object>();
 			if (!string.IsNullOrEmpty(www.error) || string.IsNullOrEmpty(www.text)) {
-				Debug.LogWarning("Message#Send no reply url=" + www.url + " error=" + www.error);
 				return StatusCode.NothingHtml;
 			}
 			IDictionary parsed = null;
 			try {
 				parsed = JsonHelper.Parse(www.text) as IDictionary;
 			}
-			catch (System.Exception e) {
-				Debug.LogWarning("Message#Send wrong json e=" + e.Message);
+			catch (System.Exception) {
 			}
 			if (parsed == null) {
 				return StatusCode.WrongJson;
@@ -168,8 +163,7 @@ namespace Network
 			try {
 				value = (T)JsonHelper.FromJsonValue(data[key], typeof(T));
 			}
-			catch (System.Exception e) {
-				Debug.LogWarning("Message#GetData wrong key=" + key + " e=" + e.Message);
+			catch (System.Exception) {
 				return false;
 			}
 			return true;
