@@ -100,7 +100,6 @@ namespace Host
 			Team team = TeamNamed("PlayerTeam");
 			var dragged = (FieldPlayer)Find(team, a);
 			Player target = Find(team, b);
-			dragged.isSelected = true;
 			if (target is GoalKeeper keeper) dragged.ChangeKeeperOnTheBench(keeper, dragged.transform.position, team);
 			else dragged.DropIntoThePosition((FieldPlayer)target, dragged.transform.position, team);
 			return Players("PlayerTeam");

@@ -9,11 +9,8 @@ public class GachaHistoryPanel : MonoBehaviour
 	public GachaPlayerListGenerator	playerListGenerator;
 	public GachaItemListGenerator	itemListGenerator;
 
-	private GachaScene	mGachaScene;
-
 	public void initialize(GachaScene gachaScene)
 	{
-		mGachaScene = gachaScene;
 	}
 
 	public void setup()

@@ -13,16 +13,8 @@ public class GachaPlayerListPanel : MonoBehaviour
 	public Label m_DateLabel;
 	public Label m_TimeLabel;
 
-	int index;
-	GatyaHistoryData data;
-	Callback callback;
-
 	public void SetData(int _index, GatyaHistoryData _data, Callback _callback)
 	{
-		this.index = _index;
-		this.data = _data;
-		this.callback = _callback;
-
 		this.m_PlayerNameLabel.Text = PcFootballerDataManager.Get(_data.pc_footballer_id).name;
 		this.m_ResultLabel.Text = TextDataManager.Change("C_GACHA_HISTORY_RESULT_" + (Network.MessagePlayGacha.Status)_data.gacha_result);
 

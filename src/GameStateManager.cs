@@ -52,17 +52,6 @@ public class GameStateManager : MonoBehaviour
 	/// </summary>
 	public static bool IsFirstBonus = false;
 
-	/// <summary>
-	/// メニューバーのバッジ: 贈り物ボックスの数と、招待した友達の数。
-	/// </summary>
-	public static int InboxNum { get; private set; }
-	public static int InvitedNum { get; private set; }
-
-	/// <summary>
-	/// 画面をフルスクリーン表示にしてよいか。
-	/// </summary>
-	public static bool IsUseFullScreen { get; private set; }
-
 	private static GameStateManager instance;
 
 	/// <summary>
@@ -79,19 +68,25 @@ public class GameStateManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// メニューバーのバッジ (贈り物ボックスの数)。メニューバーはここには無い。
+	/// </summary>
 	public static void SetInboxNum(int num)
 	{
-		InboxNum = num;
 	}
 
+	/// <summary>
+	/// メニューバーのバッジ (招待した友達の数)。メニューバーはここには無い。
+	/// </summary>
 	public static void SetInvitedNum(int num)
 	{
-		InvitedNum = num;
 	}
 
+	/// <summary>
+	/// 画面をフルスクリーン表示にするか。切り替える画面はここには無い。
+	/// </summary>
 	public static void SetUseFullScreen(bool use)
 	{
-		IsUseFullScreen = use;
 	}
 
 	/// <summary>

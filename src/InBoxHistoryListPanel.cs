@@ -9,11 +9,8 @@ public class InBoxHistoryListPanel : MonoBehaviour
 	public UIScrollList mHistoryScrollList;
 	public GameObject mListItemPrefab;
 
-	private InBoxScene mInBoxScene;
-
 	public void initialize(InBoxScene inBoxScene)
 	{
-		mInBoxScene = inBoxScene;
 	}
 
 	/// <summary>

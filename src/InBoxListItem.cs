@@ -14,10 +14,6 @@ public class InBoxListItem : MonoBehaviour
 	private InBoxScene mInBoxScene;
 	private MessageGetUserBoxItems.InBoxItemData mItemData;
 
-	public MessageGetUserBoxItems.InBoxItemData ItemData {
-		get { return mItemData; }
-	}
-
 	public void setup(InBoxScene inBoxScene, MessageGetUserBoxItems.InBoxItemData itemData)
 	{
 		mInBoxScene = inBoxScene;

@@ -9,11 +9,8 @@ public class InBoxSendHistoryListPanel : MonoBehaviour
 	public UIScrollList mSendHistoryScrollList;
 	public GameObject mListItemPrefab;
 
-	private InBoxScene mInBoxScene;
-
 	public void initialize(InBoxScene inBoxScene)
 	{
-		mInBoxScene = inBoxScene;
 	}
 
 	/// <summary>

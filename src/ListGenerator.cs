@@ -11,26 +11,16 @@ public class ListGenerator : MonoBehaviour
 	public GameObject listItemPrefab;
 
 	/// <summary>
-	/// true なら Start で行を作る。false なら派生クラスがデータを受けてから SetupList を呼ぶ。
+	/// 派生クラスはどれも false を渡し、データを受けてから SetupList を呼ぶ。
 	/// </summary>
-	private bool isSetupOnStart;
-
 	public ListGenerator(bool _isSetupOnStart)
 	{
-		isSetupOnStart = _isSetupOnStart;
 	}
 
 	protected void Awake()
 	{
 		list.scriptWithMethodToInvoke = this;
 		list.methodToInvokeOnSelect = "OnListSelect";
-	}
-
-	private void Start()
-	{
-		if (isSetupOnStart) {
-			SetupList();
-		}
 	}
 
 	/// <summary>

@@ -95,7 +95,6 @@ public class Player : MonoBehaviour
 	public OwnedSkill ownedSkill;
 	public float Energy;
 	public int GainedExp;			// 試合で得た経験値
-	public bool isSelected;
 
 	protected void Awake()
 	{
@@ -104,11 +103,10 @@ public class Player : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 選択を解除する
+	/// 選択を解除する。選択の印は編成画面のもので、ここには無い。
 	/// </summary>
 	public void NotSelected()
 	{
-		isSelected = false;
 	}
 
 	/// <summary>

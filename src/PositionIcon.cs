@@ -1,14 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// ポジション区分のアイコン。番号は Player.category の値。
+/// ポジション区分のアイコン。番号は Player.category の値。絵はここには無い。
 /// </summary>
 public class PositionIcon : MonoBehaviour
 {
-	public int category;
-
 	public void SetIcon(int category)
 	{
-		this.category = category;
 	}
 }

@@ -16,7 +16,6 @@ public class TeamManager : MonoBehaviour
 	public PositionIcon[] subMembersIcons = new PositionIcon[SUB_PLAYER_NUM];
 	public Label totalLabel;
 	public Label costLabel;
-	public int teamTotal;
 
 	public bool isHalf;		// ハーフタイムの選手交代中
 	public bool teamSignUp;	// カップ戦の登録
@@ -42,7 +41,7 @@ public class TeamManager : MonoBehaviour
 		if (team == null || team != playerTeam) {
 			return;
 		}
-		teamTotal = 0;
+		int teamTotal = 0;
 		foreach (GameObject go in team.fieldPlayers) {
 			teamTotal += go.GetComponent<FieldPlayer>().Total;
 		}

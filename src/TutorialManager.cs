@@ -13,11 +13,6 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	public GameObject maskTarget;
 
-	/// <summary>
-	/// 押させるボタン (指のアイコンで指す)。
-	/// </summary>
-	public GameObject pushIconTarget;
-
 	public static TutorialManager GetInstance()
 	{
 		return FindObjectOfType(typeof(TutorialManager)) as TutorialManager;
@@ -28,9 +23,11 @@ public class TutorialManager : MonoBehaviour
 		maskTarget = target;
 	}
 
+	/// <summary>
+	/// 押させるボタンを指のアイコンで指す。アイコンはここには無い。
+	/// </summary>
 	public void SetPushIcon(GameObject target, bool isAnimation)
 	{
-		pushIconTarget = target;
 	}
 
 	/// <summary>
@@ -51,7 +48,6 @@ public class TutorialManager : MonoBehaviour
 	public void ResetMask()
 	{
 		maskTarget = null;
-		pushIconTarget = null;
 	}
 
 	/// <summary>

@@ -8,24 +8,25 @@ namespace Network
 	/// </summary>
 	public class MessageSaveLegendUserTeam : Message
 	{
+		private TeamData teamData;
+
 		/// <summary>
 		/// Set before the success check, so callers can read the server's code even when the
 		/// request fails.
 		/// </summary>
 		public StatusCode status_Code { get; private set; }
-		public TeamData TeamData { get; private set; }
 
 		public MessageSaveLegendUserTeam(Callback callback, TeamData team)
 			: base(Command.SaveLegendUserTeam, callback)
 		{
-			TeamData = team;
+			teamData = team;
 		}
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
 			url = GetUrlWithStandardParam(Command);
 			data = new Dictionary<string, object>();
-			data.Add(KeyParam.user_team, JsonHelper.ToJson(TeamData));
+			data.Add(KeyParam.user_team, JsonHelper.ToJson(teamData));
 			return true;
 		}
 
