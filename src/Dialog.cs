@@ -12,11 +12,6 @@ public class Dialog : MonoBehaviour
 
 	public string message = "";
 
-	/// <summary>
-	/// 呼び出し側が付けた番号。-1 は番号なし。
-	/// </summary>
-	public int id = -1;
-
 	protected Callback callback;
 
 	public void Close(int result)

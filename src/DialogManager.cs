@@ -36,21 +36,21 @@ public class DialogManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// メッセージダイアログを delay 秒後に出す。閉じると callback に結果が渡る。
+	/// メッセージダイアログを delay 秒後に出す。閉じると callback に結果が渡る。id (呼び出し側の番号) を読むものは無い。
 	/// </summary>
 	public void CallAppliDialog(string message, SystemDialog.AppearanceType appearanceType, SystemDialog.ButtonType buttonType, Dialog.Callback callback = null, float delay = 0f, int id = -1)
 	{
 		if (delay > 0f) {
-			StartCoroutine(CallAppliDialogDelay(message, appearanceType, buttonType, callback, delay, id));
+			StartCoroutine(CallAppliDialogDelay(message, appearanceType, buttonType, callback, delay));
 			return;
 		}
 		GameObject go = new GameObject("Dialog");
-		go.AddComponent<SystemDialog>().Setup(message, appearanceType, buttonType, callback, id);
+		go.AddComponent<SystemDialog>().Setup(message, appearanceType, buttonType, callback);
 	}
 
-	private IEnumerator CallAppliDialogDelay(string message, SystemDialog.AppearanceType appearanceType, SystemDialog.ButtonType buttonType, Dialog.Callback callback, float delay, int id)
+	private IEnumerator CallAppliDialogDelay(string message, SystemDialog.AppearanceType appearanceType, SystemDialog.ButtonType buttonType, Dialog.Callback callback, float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		CallAppliDialog(message, appearanceType, buttonType, callback, 0f, id);
+		CallAppliDialog(message, appearanceType, buttonType, callback);
 	}
 }

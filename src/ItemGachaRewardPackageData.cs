@@ -1,10 +1,7 @@
 /// <summary>
-/// 当たり item_gacha_reward_id でもらえるアイテムの行。
+/// 当たりでもらえるアイテムの行。ガチャ画面は読み込むだけで、中身は読まない。
 /// </summary>
 public class ItemGachaRewardPackageData : DataBase.DataBasis
 {
 	public int id;
-	public int item_gacha_reward_id;
-	public int item_id;
-	public int item_count;
 }

@@ -10,11 +10,8 @@ public class OwnedFootballerData
 	public int footballer_id;
 	public int level;
 	public int levelMax;
-	public int exp;
 	/// <summary>未割り振りのボーナスポイント</summary>
 	public int bonus_point;
-	/// <summary>ステータスに割り振ったボーナスポイント</summary>
-	public int status_bonus;
 	public int skill_id1;
 	public int skill_id2;
 	public int skill_id3;

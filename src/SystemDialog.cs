@@ -23,16 +23,13 @@ public class SystemDialog : Dialog
 	}
 
 	public AppearanceType appearanceType;
-	public ButtonType buttonType;
 
-	public void Setup(string _message, AppearanceType _appearanceType, ButtonType _buttonType, Dialog.Callback _callback, int _id)
+	public void Setup(string _message, AppearanceType _appearanceType, ButtonType _buttonType, Dialog.Callback _callback)
 	{
 		message = _message;
 		appearanceType = _appearanceType;
-		buttonType = _buttonType;
 		callback = _callback;
-		id = _id;
-		if (buttonType == ButtonType.YesNo) {
+		if (_buttonType == ButtonType.YesNo) {
 			AddButton("Yes", "OnClickYes");
 			AddButton("No", "OnClickNo");
 		} else {

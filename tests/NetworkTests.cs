@@ -83,7 +83,7 @@ public class NetworkTests : IDisposable
 	public void AnExperienceItemPreviewsThenApplies()
 	{
 		string preview = Send("MessageUseItemFootballerExperienceUp 13 4001 DryRun");
-		Assert.Contains("TargetFootballer: {\"id\":13,\"footballer_id\":103,\"level\":5,\"levelMax\":10,\"exp\":0", preview);
+		Assert.Contains("TargetFootballer: {\"id\":13,\"footballer_id\":103,\"level\":5,\"levelMax\":10", preview);
 		Assert.Equal(3, Of(13, "level"));
 		Assert.Equal(2, Held(4001));
 		Assert.Contains("IsSuccess: True", Send("MessageUseItemFootballerExperienceUp 13 4001 ConsumeActually"));

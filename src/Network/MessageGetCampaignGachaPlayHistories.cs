@@ -13,7 +13,6 @@ namespace Network
 		public class GachaCampaignPlayHistory
 		{
 			public int gacha_group_id;
-			public string played_at;
 		}
 
 		public Dictionary<int, GachaCampaignPlayHistory> GachaHistories { get; private set; }
