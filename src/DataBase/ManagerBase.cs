@@ -18,7 +18,7 @@ namespace DataBase
 		/// <summary>
 		/// 保存名に付ける地域。
 		/// </summary>
-		public static Region Region = Region.JP;
+		private const Region REGION = Region.JP;
 
 		protected readonly List<TData> datas = new List<TData>();
 		private readonly Dictionary<int, TData> idTable = new Dictionary<int, TData>();
@@ -89,7 +89,7 @@ namespace DataBase
 		}
 
 		public string DatebaseNameWithLocale {
-			get { return DatabaseName + "_" + (int)Region; }
+			get { return DatabaseName + "_" + (int)REGION; }
 		}
 
 		public int MasterVersion { get; private set; }
