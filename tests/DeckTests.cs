@@ -1,36 +1,16 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using Host;
-using Network;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The deck limits on the host's TeamEntry scene, with the user's team from their own game server stand-in.</summary>
-public class DeckTests : IDisposable
+/// <summary>The deck limits on the host's TeamEntry scene, with the user's team from the test's game server stand-in.</summary>
+public class DeckTests : HostTest
 {
-	readonly Server server = new Server();
-
 	public DeckTests()
 	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
 		Shell.Start("TeamEntry");
 	}
-
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	static string Run(string line) { return Shell.Execute(line); }
-
-	static string Dialog() { return Engine.SceneObjects.Select(g => g.GetComponent<SystemDialog>()).LastOrDefault(d => d != null)?.message; }
 
 	static string LegendDialog()
 	{
@@ -43,15 +23,11 @@ public class DeckTests : IDisposable
 	/// <summary>Runs frames until the next legend dialog shows (the server's reply has come).</summary>
 	static string LegendDialogAfterReply()
 	{
-		Stopwatch clock = Stopwatch.StartNew();
-		while ((LegendDialog() ?? SAVE_IT) == SAVE_IT && clock.Elapsed.TotalSeconds < 10) {
-			Engine.Step();
-			Thread.Sleep(1);
-		}
+		Until(() => (LegendDialog() ?? SAVE_IT) != SAVE_IT);
 		return LegendDialog();
 	}
 
-	static string Cost() { return GameObject.Find("Cost").GetComponent<Label>().text; }
+	static string Cost() { return Text("Cost"); }
 
 	[Fact]
 	public void ACheckPassesOrShowsTheFirstFailingLimit()

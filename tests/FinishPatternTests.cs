@@ -1,33 +1,18 @@
-using System;
-using GameServer;
 using Host;
-using Network;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Chances played in the host's Match scene (the user's team against an opponent), the match result they leave and the score board.</summary>
-public class FinishPatternTests : IDisposable
+public class FinishPatternTests : HostTest
 {
-	readonly Server server = new Server();
-
 	public FinishPatternTests()
 	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
 		Shell.Start("Match");
 		Engine.Step();
 		GameResult.ResetThemAll();
 	}
 
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	static Team TeamNamed(string name) { return GameObject.Find(name).GetComponent<Team>(); }
+	static Team TeamNamed(string name) { return Find(name).GetComponent<Team>(); }
 
 	static FieldPlayer At(string team, int slot) { return TeamNamed(team).fieldPlayers[slot].GetComponent<FieldPlayer>(); }
 
@@ -50,7 +35,7 @@ public class FinishPatternTests : IDisposable
 	static string Chance(int seed, string pattern)
 	{
 		UnityEngine.Random.seed = seed;
-		return Shell.Execute("chance " + pattern);
+		return Run("chance " + pattern);
 	}
 
 	const string Played = @" by PlayerTeam: (AssistFailed|ShotFailed|ShotSaved|Goaled) .*\nplayers .*shooter=";
@@ -87,13 +72,13 @@ public class FinishPatternTests : IDisposable
 			fp.Speed = fp.SpeedBonus = fp.Defense = fp.DefenseBonus = 0;
 		}
 		UnityEngine.Random.seed = 7;
-		Assert.Matches("^L_FreeKick" + Played, Shell.Execute("chance LtoC_Cross"));
-		Assert.Matches("^ShortRange_FreeKick" + Played, Shell.Execute("chance CtoL_OneTwo"));
-		Assert.Matches(@"^LtoL_ShortPass by PlayerTeam: Fauled PK (Goaled|ShotSaved) ", Shell.Execute("chance LtoL_ShortPass"));
+		Assert.Matches("^L_FreeKick" + Played, Run("chance LtoC_Cross"));
+		Assert.Matches("^ShortRange_FreeKick" + Played, Run("chance CtoL_OneTwo"));
+		Assert.Matches(@"^LtoL_ShortPass by PlayerTeam: Fauled PK (Goaled|ShotSaved) ", Run("chance LtoL_ShortPass"));
 		// Holding midfielders who intercept start the other side's attack: the interceptor leads it.
 		foreach (int slot in new[] { 4, 5 }) Own(At("OpposingTeam", slot), 0, 123);		// Intercept Lv3
-		Assert.Matches("^CtoC_Middle by OpposingTeam: ", Shell.Execute("chance CtoC_Dribble"));
-		Assert.Matches(@"^RtoC_Cross by OpposingTeam: .*\n.*\nskills initiaterUsedSkill=Intercept\b", Shell.Execute("chance LtoC_Cross"));
+		Assert.Matches("^CtoC_Middle by OpposingTeam: ", Run("chance CtoC_Dribble"));
+		Assert.Matches(@"^RtoC_Cross by OpposingTeam: .*\n.*\nskills initiaterUsedSkill=Intercept\b", Run("chance LtoC_Cross"));
 	}
 
 	[Fact]
@@ -129,15 +114,15 @@ public class FinishPatternTests : IDisposable
 	[Fact]
 	public void GameResultCountsGoalsAndCatchesAScoreChangedBehindIt()
 	{
-		Assert.Equal("score 0 - 0 Draw checksum ok", Shell.Execute("result"));
+		Assert.Equal("score 0 - 0 Draw checksum ok", Run("result"));
 		Assert.EndsWith("score 1 - 0 WIN checksum ok", Chance(1, "CtoC_Middle"));
-		Assert.EndsWith("score 1 - 1 Draw checksum ok", Shell.Execute("chance CtoC_Middle opp"));
-		Assert.EndsWith("score 1 - 2 Loss checksum ok", Shell.Execute("chance CtoC_Middle opp"));
-		Assert.Equal(GameObject.Find("FinishPattern").GetComponent<FinishPattern>().shooter.name, GameResult.opposingTeamsScoreres[1]);
+		Assert.EndsWith("score 1 - 1 Draw checksum ok", Run("chance CtoC_Middle opp"));
+		Assert.EndsWith("score 1 - 2 Loss checksum ok", Run("chance CtoC_Middle opp"));
+		Assert.Equal(Find("FinishPattern").GetComponent<FinishPattern>().shooter.name, GameResult.opposingTeamsScoreres[1]);
 		GameResult.playerTeamScore++;
-		Assert.Equal("score 2 - 2 Draw checksum broken", Shell.Execute("result"));
-		Assert.Equal("score 0 - 0 Draw checksum ok", Shell.Execute("result reset"));
-		Shell.Execute("result clear");
+		Assert.Equal("score 2 - 2 Draw checksum broken", Run("result"));
+		Assert.Equal("score 0 - 0 Draw checksum ok", Run("result reset"));
+		Run("result clear");
 		Engine.Step();
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(FinishPattern)));
 	}
@@ -145,11 +130,11 @@ public class FinishPatternTests : IDisposable
 	[Fact]
 	public void ScoreBoardShowsTheBriefingInTheFirstHalfAndTheScoreInTheSecond()
 	{
-		string first = Shell.Execute("show");
+		string first = Run("show");
 		Assert.Contains("ScoreBoard/BriefingBoard", first);
 		Assert.DoesNotContain("ScoreBoard/ScoreBoardBack", first);
 		Chance(1, "CtoC_Middle");
-		Assert.Equal("ScoreBoard\nScoreBoard/ScoreBoardBack\nScoreBoard/DeckCostBoard\nScoreBoard/Board  \"1 - 0\"", Shell.Execute("half"));
+		Assert.Equal("ScoreBoard\nScoreBoard/ScoreBoardBack\nScoreBoard/DeckCostBoard\nScoreBoard/Board  \"1 - 0\"", Run("half"));
 	}
 
 	[Fact]

@@ -1,61 +1,14 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 using GameServer;
 using Host;
-using Network;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The gacha screen (the host's Gachapon scene) against its own game server stand-in.</summary>
-public class GachaTests : IDisposable
+/// <summary>The gacha screen (the host's Gachapon scene) against the test's game server stand-in.</summary>
+public class GachaTests : HostTest
 {
-	readonly Server server = new Server();
-
-	public GachaTests()
-	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
-		Facebook.IsLoggedIn = false;
-	}
-
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	static string Run(string command) { return Shell.Execute(command); }
-
-	/// <summary>Runs frames until the condition holds (the server answers on its own thread).</summary>
-	static void Until(Func<bool> condition)
-	{
-		var clock = Stopwatch.StartNew();
-		while (!condition()) {
-			Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-			Engine.Step();
-			Thread.Sleep(1);
-		}
-		Engine.Step();
-	}
-
-	static GameObject Find(string path) { return Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && Shell.PathOf(g) == path); }
-
-	static string Text(string path) { return Find(path).GetComponent<Label>().text; }
-
-	static string Dialog()
-	{
-		SystemDialog d = Engine.SceneObjects.Select(g => g.GetComponent<SystemDialog>()).LastOrDefault(x => x != null);
-		return d == null ? null : d.message;
-	}
-
 	static UIScrollList List { get { return Find("Gachapon/Category/GachaList").GetComponent<UIScrollList>(); } }
-
-	long User(string key) { return State.Num(server.State.user, key); }
 
 	void Open()
 	{
@@ -147,7 +100,7 @@ public class GachaTests : IDisposable
 		Open();
 		Draw(3);
 		ToResult();
-		Assert.Equal(1, State.Num(server.State.user["item_stacks"], "11"));
+		Assert.Equal(1, Held(11));
 		Assert.Equal(1, GameStateManager.HaveItemStack(11));
 		Assert.Equal(6, State.Num(server.State.Footballer(12), "level"));
 		Assert.Equal("Draws left with your tickets: 1", Text("Gachapon/Result/Balance"));

@@ -1,63 +1,13 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 using GameServer;
 using Host;
-using Network;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The inbox jobs, driven through the host's InBox scene against an in-process game server.</summary>
-public class InBoxTests : IDisposable
+/// <summary>The inbox jobs, driven through the host's InBox scene against the test's game server stand-in.</summary>
+public class InBoxTests : HostTest
 {
-	readonly Server server = new Server();
-
-	public InBoxTests()
-	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
-		GameStateManager.IsFirstBonus = false;
-	}
-
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	static string Run(string command) { return Shell.Execute(command); }
-
-	/// <summary>Runs frames until the condition holds (the server answers on its own thread).</summary>
-	static void Until(Func<bool> condition)
-	{
-		var clock = Stopwatch.StartNew();
-		while (!condition()) {
-			Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-			Engine.Step();
-			Thread.Sleep(1);
-		}
-		Engine.Step();
-	}
-
-	static SystemDialog Dialog()
-	{
-		return Engine.SceneObjects.Select(g => g.GetComponent<SystemDialog>()).LastOrDefault(d => d != null);
-	}
-
-	/// <summary>Waits for a dialog, returns its text and answers it.</summary>
-	static string Answer(string button)
-	{
-		Until(() => Dialog() != null);
-		string text = Dialog().message;
-		Run("answer " + button);
-		Engine.Step();
-		return text;
-	}
-
 	static string[] Rows()
 	{
 		UIScrollList list = UnityEngine.Object.FindObjectOfType<InBoxListPanel>().mInBoxScrollList;
@@ -69,12 +19,8 @@ public class InBoxTests : IDisposable
 	void Open()
 	{
 		Shell.Start("InBox");
-		Until(() => Rows().Length > 0 || UnityEngine.GameObject.Find("EmptyText").GetComponent<Label>().Text != "");
+		Until(() => Rows().Length > 0 || Text("EmptyText") != "");
 	}
-
-	long User(string key) { return State.Num(server.State.user, key); }
-
-	long Held(int itemId) { return State.Num(server.State.user["item_stacks"], itemId.ToString()); }
 
 	JsonNode Owned(int footballerId, int type = 1)
 	{
@@ -92,7 +38,7 @@ public class InBoxTests : IDisposable
 		server.State.user_box.Clear();
 		Open();
 		Assert.Empty(Rows());
-		Assert.Equal("No gifts in your box.", UnityEngine.GameObject.Find("EmptyText").GetComponent<Label>().Text);
+		Assert.Equal("No gifts in your box.", Text("EmptyText"));
 	}
 
 	[Fact]
@@ -146,7 +92,7 @@ public class InBoxTests : IDisposable
 		Run("rowtap InBoxList 2 Receive");
 		Assert.Equal("He is at his level cap. Use a level-up stone to go past it?", Answer("Yes"));
 		Until(() => Dialog() != null);
-		Assert.Equal(SystemDialog.AppearanceType.ExLevelUp, Dialog().appearanceType);
+		Assert.Contains("dialog ExLevelUp: ", Run("show"));
 		Answer("Ok");
 		Assert.Equal(1, State.Num(Owned(102), "is_extra_level"));
 		Assert.Equal(15, State.Num(Owned(102), "levelMax"));
@@ -209,7 +155,7 @@ public class InBoxTests : IDisposable
 	{
 		Open();
 		Run("rowtap InBoxList 4 Sell");
-		Assert.Equal("Sell Kenji Sato for 500 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
+		Assert.Equal("Sell Kenji Sato for 500 club money?", Text("Message"));
 		Run("tap PlayerSaleDialog/Row1/CheckBox");
 		Run("tap Confirm");
 		Assert.Equal("Got Bronze ticket x2 for Kenji Sato.", Answer("Ok"));
@@ -218,7 +164,7 @@ public class InBoxTests : IDisposable
 		Assert.Equal(5000, User("game_point"));
 
 		Run("rowtap InBoxList 2 Sell");
-		Assert.Equal("Sell Naoki Fujita for 250 club money?", UnityEngine.GameObject.Find("Message").GetComponent<Label>().Text);
+		Assert.Equal("Sell Naoki Fujita for 250 club money?", Text("Message"));
 		Run("tap Confirm");
 		Assert.Equal("Sold Naoki Fujita.", Answer("Ok"));
 		Assert.Equal(5250, User("game_point"));
@@ -231,7 +177,7 @@ public class InBoxTests : IDisposable
 	{
 		Open();
 		Run("rowtap InBoxList 3 Forward");
-		Until(() => UnityEngine.GameObject.Find("FriendRow") != null);
+		Until(() => Find("FriendRow") != null);
 		Run("select FriendList 0");
 		Assert.Equal("Send Taro Yamada to Hana?", Answer("Yes"));
 		Assert.Equal("Sent Taro Yamada to Hana.", Answer("Ok"));
@@ -248,12 +194,12 @@ public class InBoxTests : IDisposable
 		Run("rowtap InBoxList 0 Receive");
 		Answer("Ok");
 		Run("tap HistoryTab");
-		Until(() => UnityEngine.GameObject.Find("HistoryRow") != null);
-		Assert.StartsWith("Friend point x30 ", UnityEngine.GameObject.Find("HistoryRow").GetComponent<Label>().Text);
+		Until(() => Find("HistoryRow") != null);
+		Assert.StartsWith("Friend point x30 ", Text("HistoryRow"));
 		Run("tap SendHistoryTab");
-		Until(() => UnityEngine.GameObject.Find("SendHistoryRow") != null);
-		Assert.Equal("Daiki Ito -> Hana 2026/01/02 03:04", UnityEngine.GameObject.Find("SendHistoryRow").GetComponent<Label>().Text);
-		Assert.Null(UnityEngine.GameObject.Find("HistoryRow"));
+		Until(() => Find("SendHistoryRow") != null);
+		Assert.Equal("Daiki Ito -> Hana 2026/01/02 03:04", Text("SendHistoryRow"));
+		Assert.Null(Find("HistoryRow"));
 	}
 
 	[Fact]
@@ -273,7 +219,7 @@ public class InBoxTests : IDisposable
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
 		Assert.False(list.gameObject.activeSelf);
 		Run("tap Button_Ok");
-		Until(() => UnityEngine.GameObject.Find("EmptyText").GetComponent<Label>().Text != "");
+		Until(() => Text("EmptyText") != "");
 		Assert.True(list.gameObject.activeSelf);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Tutorial2Scene>());
 	}

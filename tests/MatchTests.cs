@@ -1,33 +1,18 @@
-using System;
 using System.Linq;
-using GameServer;
 using Host;
-using Network;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The host's Match scene: the user's team set up from the data the game server holds.</summary>
-public class MatchTests : IDisposable
+public class MatchTests : HostTest
 {
-	readonly Server server = new Server();
-
 	public MatchTests()
 	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
 		Shell.Start("Match");
 		Engine.Step();
 	}
 
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	static Team PlayerTeam { get { return GameObject.Find("PlayerTeam").GetComponent<Team>(); } }
+	static Team PlayerTeam { get { return Find("PlayerTeam").GetComponent<Team>(); } }
 
 	static FieldPlayer At(int slot) { return PlayerTeam.GetComponentsInChildren<FieldPlayer>().First(p => p.positionID == slot); }
 
@@ -36,16 +21,16 @@ public class MatchTests : IDisposable
 	{
 		Assert.Equal(0.1f, FieldPlayer.bonusRate);
 		Assert.Equal(200f, FieldPlayer.tacticalBonusDenomi);
-		Assert.Equal("captain True star True supersub True nationality True", Shell.Execute("matchtype OfficialLeague"));
-		Assert.Equal("captain True star True supersub True nationality False", Shell.Execute("matchtype FriendlyMatch"));
-		Assert.Equal("captain False star False supersub False nationality True", Shell.Execute("matchtype LegendMission"));
+		Assert.Equal("captain True star True supersub True nationality True", Run("matchtype OfficialLeague"));
+		Assert.Equal("captain True star True supersub True nationality False", Run("matchtype FriendlyMatch"));
+		Assert.Equal("captain False star False supersub False nationality True", Run("matchtype LegendMission"));
 	}
 
 	[Fact]
 	public void PositioningGivesSlotBonusesAndABenchSlotZeroesThem()
 	{
 		// Daiki Mori, centre back: heading 70, tactics 55, rate 0.4 → 8, plus 3 for five Japanese players.
-		Assert.Contains("0 Daiki Mori (Center Back) stats 40 70 30 35 40 74 50 72 60 55 bonus 0 11 0 0 0 17 4 9 4 Total 516 PlayerPower 471 bonusTotal 45", Shell.Execute("players"));
+		Assert.Contains("0 Daiki Mori (Center Back) stats 40 70 30 35 40 74 50 72 60 55 bonus 0 11 0 0 0 17 4 9 4 Total 516 PlayerPower 471 bonusTotal 45", Run("players"));
 		FieldPlayer captain = At(4);
 		Assert.Equal(56, captain.bonusTotal);
 		captain.Positioning(10, false);
@@ -88,7 +73,7 @@ public class MatchTests : IDisposable
 	public void SwappingPlayersUpdatesTheTeamAndTheBonuses()
 	{
 		FieldPlayer captain = At(4), sub = At(10);
-		Shell.Execute("swap 4 10");
+		Run("swap 4 10");
 		Team team = PlayerTeam;
 		Assert.Same(sub.gameObject, team.fieldPlayers[4]);
 		Assert.Same(captain.gameObject, team.subPlayers[0]);
@@ -98,7 +83,7 @@ public class MatchTests : IDisposable
 		Assert.Equal("Ren Takagi", UnityEngine.Object.FindObjectOfType<TeamManager>().fieldPlayersLabel[4].text);
 		Assert.Equal(42, At(5).bonusTotal);
 		GoalKeeper benchKeeper = (GoalKeeper)team.subPlayers[4].GetComponent<Player>();
-		Shell.Execute("swap 10 14");
+		Run("swap 10 14");
 		Assert.Same(benchKeeper.gameObject, team.subPlayers[0]);
 		Assert.Equal(14, captain.positionID);
 	}

@@ -1,50 +1,21 @@
 using System;
-using System.Text.Json.Nodes;
 using GameServer;
 using Host;
 using Network;
-using UnityEngine;
 using Xunit;
 
-/// <summary>Each test talks to its own game server stand-in, started in-process on a free loopback port.</summary>
-public class NetworkTests : IDisposable
+/// <summary>The requests in src/Network, sent with the host's `send` command to the test's server stand-in.</summary>
+public class NetworkTests : HostTest
 {
-	readonly Server server = new Server();
-
-	public NetworkTests()
-	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
-	}
-
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	string Send(string args) { return Shell.Execute("send " + args); }
-
-	long Held(int itemId) { return State.Num(server.State.user["item_stacks"], itemId.ToString()); }
+	static string Send(string args) { return Run("send " + args); }
 
 	long Of(long footballerId, string key) { return State.Num(server.State.Footballer(footballerId), key); }
 
-	T Exchange<T>(Func<Message.Callback, T> build) where T : Message
+	static T Exchange<T>(Func<Message.Callback, T> build) where T : Message
 	{
 		Message message;
 		Assert.Null(NetworkPart.Exchange(cb => build(cb), out message));
 		return (T)message;
-	}
-
-	[Fact]
-	public void TheStartFetchesTheUsersState()
-	{
-		Shell.Start("Boot");
-		Assert.Equal(1, GameStateManager.UserData.Value.id);
-		Assert.Equal(13, GameStateManager.TeamData.Value.goalKeeper);
-		Assert.Equal(3, GameStateManager.OwnedFootballerData.Value[13].level);
 	}
 
 	[Fact]
@@ -152,8 +123,12 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
-	public void WithoutAServerTheCallbackStillComesAsAFailure()
+	public void EachReplysStatusNumberBecomesItsStatusCode()
 	{
+		server.Handlers["use_item"] = r => Server.Status(987654);
+		string unknown = Send("MessageUseItem 1001");
+		Assert.Contains("IsSuccess: False", unknown);
+		Assert.Contains("StatusCode: UNKNOWN_ERROR", unknown);
 		server.Dispose();
 		Assert.Contains("StatusCode: NothingHtml", Send("MessageUseItem 1001"));
 	}

@@ -1,49 +1,32 @@
-using System;
 using System.Linq;
-using GameServer;
 using Host;
-using Network;
 using PlayerAvatar;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The new-player presentation in the host's PlayerGet scene, for the user fetched from the server stand-in.</summary>
-public class PlayerGetTests : IDisposable
+public class PlayerGetTests : HostTest
 {
-	readonly Server server = new Server();
-
 	public PlayerGetTests()
 	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
 		Shell.Start("PlayerGet");
 	}
 
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
+	static bool Shown(string name) { return Find(name) != null; }
 
-	static GameObject Obj(string name) { return Engine.SceneObjects.First(g => g.name == name); }
-
-	static bool Shown(string name) { return Obj(name).activeInHierarchy; }
-
-	static int Stars() { return Obj("Stars").transform.childCount; }
+	static int Stars() { return Engine.SceneObjects.First(g => g.name == "Stars").transform.childCount; }
 
 	[Fact]
 	public void ThePresentationRunsItsTenStepsToTheTouchPrompt()
 	{
-		Assert.Equal("presenting Kenji Sato", Shell.Execute("present 12"));
+		Assert.Equal("presenting Kenji Sato", Run("present 12"));
 		Engine.Step(400);
 		Assert.True(Shown("TouchMessage"));
 		Assert.False(Shown("SkipButton"));
-		Assert.Equal("(0.0, 0.0, 32.0)", Obj("Player").transform.position.ToString());
-		Assert.True(Obj("Player").GetComponent<Animation>().IsPlaying(AnimationId.C_Select.GetLabel()));
-		Assert.Equal(new[] { "body01", "head002", "hair001" }, Obj("Player").transform.Cast<Transform>().Skip(2).Select(t => t.name));
-		Assert.Equal("Kenji Sato", Obj("Name").GetComponent<Label>().Text);
+		Assert.Equal("(0.0, 0.0, 32.0)", Find("Player").transform.position.ToString());
+		Assert.True(Find("Player").GetComponent<Animation>().IsPlaying(AnimationId.C_Select.GetLabel()));
+		Assert.Equal(new[] { "body01", "head002", "hair001" }, Find("Player").transform.Cast<Transform>().Skip(2).Select(t => t.name));
+		Assert.Equal("Kenji Sato", Find("Name").GetComponent<Label>().Text);
 		Assert.Equal(4, Stars());
 		Assert.Equal(new[] { false, true, true }, new[] { "Particle0", "Particle1", "Particle2" }.Select(Shown));
 	}
@@ -51,13 +34,13 @@ public class PlayerGetTests : IDisposable
 	[Fact]
 	public void SkipSnapsEverythingToTheFinalPose()
 	{
-		Shell.Execute("present 13");
+		Run("present 13");
 		Engine.Step(30);
-		Assert.Equal("tapped SkipButton", Shell.Execute("tap SkipButton"));
+		Assert.Equal("tapped SkipButton", Run("tap SkipButton"));
 		Engine.Step(2);
-		Assert.Equal("(0.0, 0.0, 32.0)", Obj("Player").transform.position.ToString());
-		Assert.Equal("(0.0, 1.5, 36.0)", Obj("Main Camera").transform.position.ToString());
-		Assert.Equal(0f, Obj("Fade").renderer.material.color.a);
+		Assert.Equal("(0.0, 0.0, 32.0)", Find("Player").transform.position.ToString());
+		Assert.Equal("(0.0, 1.5, 36.0)", Find("Main Camera").transform.position.ToString());
+		Assert.Equal(0f, Find("Fade").renderer.material.color.a);
 		Assert.True(Shown("TouchMessage") && Shown("GetMessage") && Shown("Particle0"));
 	}
 
@@ -68,10 +51,10 @@ public class PlayerGetTests : IDisposable
 		int result = -1;
 		Assert.True(scene.StartAction(PcFootballerDataManager.Get(101), GameStateManager.UserData.Value.field_uniform, (s, r) => result = r));
 		Assert.False(Shown("ScreenCover"));
-		Shell.Execute("tap ScreenButton");
+		Run("tap ScreenButton");
 		Assert.Equal(-1, result);
 		Engine.Step(400);
-		Shell.Execute("tap ScreenButton");
+		Run("tap ScreenButton");
 		Assert.Equal(0, result);
 		Assert.True(Shown("ScreenCover"));
 	}
@@ -79,19 +62,19 @@ public class PlayerGetTests : IDisposable
 	[Fact]
 	public void NothingToPresentStartsNothing()
 	{
-		Assert.Equal("nothing to present", Shell.Execute("present 99"));
+		Assert.Equal("nothing to present", Run("present 99"));
 		Engine.Step(100);
-		Assert.Equal("(0.0, 0.0, 0.0)", Obj("Player").transform.position.ToString());
-		Assert.Null(Obj("Player").GetComponent<Animation>());
+		Assert.Equal("(0.0, 0.0, 0.0)", Find("Player").transform.position.ToString());
+		Assert.Null(Find("Player").GetComponent<Animation>());
 		Assert.True(Shown("SkipButton"));
 	}
 
 	[Fact]
 	public void ANewPresentationReplacesTheEarlierStars()
 	{
-		Shell.Execute("present 13");
-		Shell.Execute("tap SkipButton");
-		Shell.Execute("present 11");
+		Run("present 13");
+		Run("tap SkipButton");
+		Run("present 11");
 		Engine.Step();
 		Assert.Equal(2, Stars());
 	}

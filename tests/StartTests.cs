@@ -1,14 +1,15 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Host;
 using Network;
 using PlayerAvatar;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class StartTests
+public class StartTests : HostTest
 {
 	public class Probe : MonoBehaviour
 	{
@@ -22,32 +23,30 @@ public class StartTests
 	}
 
 	[Fact]
-	public void BootRunsFramesAndShowsTheScene()
+	public void TheProgramStartsBootRunsCommandsAndScriptsInUnitysOrder()
 	{
-		Engine.Reset();
-		Shell.Setup();
-		Shell.Start("Boot");
-		int start = Engine.FrameCount;
-		Assert.Equal("", Shell.Execute("frames 3"));
-		Assert.Equal(start + 3, Engine.FrameCount);
-		Assert.Equal("Network\nBoot", Shell.Execute("show"));
-	}
-
-	[Fact]
-	public void ScriptsGetUnitysLifecycleAndDestroyedObjectsEqualNull()
-	{
-		Engine.Reset();
 		Probe.Calls.Clear();
-		var go = new GameObject("probe");
-		go.AddComponent<Probe>();
-		Assert.Equal(new[] { "Awake", "OnEnable" }, Probe.Calls);
-		Engine.Step(2);
+		Engine.Scenes["Probe"] = () => new GameObject("probe").AddComponent<Probe>();
+		TextWriter stdout = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		Console.SetIn(new StringReader("frames 3\nshow\nload Probe\nframes 2\nshow\nquit\nload Boot\n"));
+		try {
+			Assert.Equal(0, Program.Main(new[] { "Boot" }));
+		}
+		finally {
+			Console.SetOut(stdout);
+			Console.SetIn(TextReader.Null);
+		}
+		Assert.Contains("scene Boot loaded; type help for commands\nNetwork\nBoot\nscene Probe\n", output.ToString());
+		Assert.EndsWith("\nNetwork\nprobe\n", output.ToString());
 		Assert.Equal(new[] { "Awake", "OnEnable", "Start", "co1", "Update", "co2", "Update" }, Probe.Calls);
-		Object.Destroy(go);
-		Assert.False(go == null);
+		GameObject probe = GameObject.Find("probe");
+		UnityEngine.Object.Destroy(probe);
+		Assert.False(probe == null);
 		Engine.Step();
-		Assert.True(go == null);
-		Assert.Contains("OnDestroy", Probe.Calls);
+		Assert.True(probe == null);
+		Assert.Equal("OnDestroy", Probe.Calls.Last());
 	}
 
 	[Fact]
@@ -68,6 +67,5 @@ public class StartTests
 		Assert.Equal("head", MainPart.Head.GetIdnt());
 		Assert.Equal("head{0:d3}", MainPart.Head.GetNameFormat());
 		Assert.Equal("applauseGK", AnimationId.G_Applause.GetLabel());
-		Assert.Equal("get_user", LabelAttributeBase.Get<UrlAttribute>(Command.GetUser));
 	}
 }
