@@ -210,6 +210,7 @@ public class GachaTests : HostTest
 		Run("answer Ok");
 		Engine.Step();
 		Assert.NotNull(Find("Gachapon/Boot"));
+		Until(() => Find("Gachapon/Category/GachaList") != null && List.Count > 0);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Threading;
 using GameServer;
 using Host;
@@ -17,6 +18,7 @@ using Xunit;
 /// </summary>
 public abstract class HostTest : IDisposable
 {
+	static readonly HttpClient probe = new HttpClient();
 	protected readonly Server server = new Server();
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
@@ -34,6 +36,12 @@ public abstract class HostTest : IDisposable
 
 	public void Dispose()
 	{
+		// The server answers one request at a time: once it has answered this one it is done with the game's.
+		try {
+			probe.GetStringAsync(server.Url).Wait();
+		}
+		catch (AggregateException) {
+		}
 		server.Dispose();
 		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);

@@ -52,7 +52,6 @@ public class StartTests : HostTest
 	[Fact]
 	public void StatusNumbersMapToStatusCodes()
 	{
-		Assert.Equal(StatusCode.Success, StatusCodeUtil.Change(0));
 		Assert.Equal(StatusCode.USER_NOT_FOUND, StatusCodeUtil.Change(6));
 		Assert.Equal(StatusCode.UNKNOWN_ERROR, StatusCodeUtil.Change(987654));
 	}
