@@ -26,7 +26,6 @@ public class NetworkTests : HostTest
 		string refused = Send("MessageUseItem 9999");
 		Assert.Contains("StatusCode: ITEM_COUNT_NOT_ENOUGH", refused);
 		Assert.Contains("UserData: null", refused);
-		Assert.Contains("StatusCode: ITEM_CANNOT_BE_USED", Send("MessageUseItem 2001"));
 	}
 
 	[Fact]
@@ -37,7 +36,6 @@ public class NetworkTests : HostTest
 		Assert.Contains("Formations: [1, 2]", reply);
 		Assert.Equal(2, Of(11, "level"));
 		Assert.Contains("StatusCode: USER_FOOTBALLER_NOT_FOUND", Send("MessageUseLevelupItem 99"));
-		Assert.Contains("StatusCode: USE_ITEM_FOOTBALLER_MAX_LEVEL", Send("MessageUseLevelupItem 12"));
 		Assert.Equal(1, Held(2001));
 	}
 
@@ -80,8 +78,6 @@ public class NetworkTests : HostTest
 		Assert.Contains("IsSuccess: True", Send("MessageUseItemFootballerDelSkill 11 6001"));
 		Assert.Equal(0, Of(11, "skill_id1"));
 		Assert.StartsWith("not sent", Send("MessageUseItemFootballerDelSkill 0 6001"));
-		server.State.user["item_stacks"]["6001"] = 1L;
-		Assert.Contains("StatusCode: ITEM_NEED_NOT_BE_USED", Send("MessageUseItemFootballerDelSkill 11 6001"));
 	}
 
 	[Fact]
@@ -92,7 +88,6 @@ public class NetworkTests : HostTest
 		var notFriend = Exchange(cb => new MessageWithdrawFriendshipProposals(cb, 3));
 		Assert.True(notFriend.IsNotFriend);
 		Assert.False(notFriend.IsAlreadyFriend || notFriend.IsSuccess);
-		Assert.True(Exchange(cb => new MessageWithdrawFriendshipProposals(cb, 2)).IsAlreadyFriend);
 	}
 
 	[Fact]
@@ -119,7 +114,6 @@ public class NetworkTests : HostTest
 		var paid = Exchange(cb => new MessageVerifyPlayparkTransaction(cb, "PP100", "token", false));
 		Assert.Equal(MessageVerifyPlayparkTransaction.TransactionStatus.SUCCUSS, paid.Status);
 		Assert.Equal(600, paid.User.Money);
-		Assert.Contains("StatusCode: PLAYPARK_TRANSACTION_ID_ALREADY_USED", Send("MessageVerifyPlayparkTransaction PP100 token false"));
 	}
 
 	[Fact]

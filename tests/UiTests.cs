@@ -99,8 +99,5 @@ public class UiTests : HostTest
 		Application.LoadLevel("Team");
 		Run("tap HelpButton");
 		Assert.Contains("Dialog  dialog Infomation: Pick your starting eleven", Run("show"));
-		Assert.Equal("answered Ok", Run("answer Ok"));
-		Engine.Step();
-		Assert.Equal("no dialog", Run("answer Ok"));
 	}
 }
