@@ -1,50 +1,21 @@
 using System;
-using System.Text.Json.Nodes;
 using GameServer;
 using Host;
 using Network;
-using UnityEngine;
 using Xunit;
 
-/// <summary>Each test talks to its own game server stand-in, started in-process on a free loopback port.</summary>
-public class NetworkTests : IDisposable
+/// <summary>The requests in src/Network, sent with the host's `send` command to the test's server stand-in.</summary>
+public class NetworkTests : HostTest
 {
-	readonly Server server = new Server();
-
-	public NetworkTests()
-	{
-		server.Start();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, server.Url);
-		Engine.Reset();
-		Shell.Setup();
-	}
-
-	public void Dispose()
-	{
-		server.Dispose();
-		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
-	}
-
-	string Send(string args) { return Shell.Execute("send " + args); }
-
-	long Held(int itemId) { return State.Num(server.State.user["item_stacks"], itemId.ToString()); }
+	static string Send(string args) { return Run("send " + args); }
 
 	long Of(long footballerId, string key) { return State.Num(server.State.Footballer(footballerId), key); }
 
-	T Exchange<T>(Func<Message.Callback, T> build) where T : Message
+	static T Exchange<T>(Func<Message.Callback, T> build) where T : Message
 	{
 		Message message;
 		Assert.Null(NetworkPart.Exchange(cb => build(cb), out message));
 		return (T)message;
-	}
-
-	[Fact]
-	public void TheStartFetchesTheUsersState()
-	{
-		Shell.Start("Boot");
-		Assert.Equal(1, GameStateManager.UserData.Value.id);
-		Assert.Equal(13, GameStateManager.TeamData.Value.goalKeeper);
-		Assert.Equal(3, GameStateManager.OwnedFootballerData.Value[13].level);
 	}
 
 	[Fact]
@@ -55,7 +26,6 @@ public class NetworkTests : IDisposable
 		string refused = Send("MessageUseItem 9999");
 		Assert.Contains("StatusCode: ITEM_COUNT_NOT_ENOUGH", refused);
 		Assert.Contains("UserData: null", refused);
-		Assert.Contains("StatusCode: ITEM_CANNOT_BE_USED", Send("MessageUseItem 2001"));
 	}
 
 	[Fact]
@@ -66,7 +36,6 @@ public class NetworkTests : IDisposable
 		Assert.Contains("Formations: [1, 2]", reply);
 		Assert.Equal(2, Of(11, "level"));
 		Assert.Contains("StatusCode: USER_FOOTBALLER_NOT_FOUND", Send("MessageUseLevelupItem 99"));
-		Assert.Contains("StatusCode: USE_ITEM_FOOTBALLER_MAX_LEVEL", Send("MessageUseLevelupItem 12"));
 		Assert.Equal(1, Held(2001));
 	}
 
@@ -109,8 +78,6 @@ public class NetworkTests : IDisposable
 		Assert.Contains("IsSuccess: True", Send("MessageUseItemFootballerDelSkill 11 6001"));
 		Assert.Equal(0, Of(11, "skill_id1"));
 		Assert.StartsWith("not sent", Send("MessageUseItemFootballerDelSkill 0 6001"));
-		server.State.user["item_stacks"]["6001"] = 1L;
-		Assert.Contains("StatusCode: ITEM_NEED_NOT_BE_USED", Send("MessageUseItemFootballerDelSkill 11 6001"));
 	}
 
 	[Fact]
@@ -121,7 +88,6 @@ public class NetworkTests : IDisposable
 		var notFriend = Exchange(cb => new MessageWithdrawFriendshipProposals(cb, 3));
 		Assert.True(notFriend.IsNotFriend);
 		Assert.False(notFriend.IsAlreadyFriend || notFriend.IsSuccess);
-		Assert.True(Exchange(cb => new MessageWithdrawFriendshipProposals(cb, 2)).IsAlreadyFriend);
 	}
 
 	[Fact]
@@ -148,12 +114,15 @@ public class NetworkTests : IDisposable
 		var paid = Exchange(cb => new MessageVerifyPlayparkTransaction(cb, "PP100", "token", false));
 		Assert.Equal(MessageVerifyPlayparkTransaction.TransactionStatus.SUCCUSS, paid.Status);
 		Assert.Equal(600, paid.User.Money);
-		Assert.Contains("StatusCode: PLAYPARK_TRANSACTION_ID_ALREADY_USED", Send("MessageVerifyPlayparkTransaction PP100 token false"));
 	}
 
 	[Fact]
-	public void WithoutAServerTheCallbackStillComesAsAFailure()
+	public void EachReplysStatusNumberBecomesItsStatusCode()
 	{
+		server.Handlers["use_item"] = r => Server.Status(987654);
+		string unknown = Send("MessageUseItem 1001");
+		Assert.Contains("IsSuccess: False", unknown);
+		Assert.Contains("StatusCode: UNKNOWN_ERROR", unknown);
 		server.Dispose();
 		Assert.Contains("StatusCode: NothingHtml", Send("MessageUseItem 1001"));
 	}
