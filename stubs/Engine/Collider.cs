@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		static HashSet<long> touching = new HashSet<long>();
@@ -24,7 +23,7 @@ namespace UnityEngine
 
 		bool Overlaps(Collider other)
 		{
-			Vector3 a = transform.position + center, b = other.transform.position + other.center;
+			Vector3 a = transform.position, b = other.transform.position;
 			return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
 				&& Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
 				&& Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;

@@ -1,5 +1,5 @@
 // The engine stand-in's player loop (Unity itself cannot be had here). The host and the tests call
-// Step to run frames: Start what is new, Update, coroutines and Invokes, trigger checks, then destroy.
+// Step to run frames: Start what is new, Update, coroutines, tweens and trigger checks, then destroy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +54,7 @@ namespace UnityEngine
 				}
 			}
 			foreach (MonoBehaviour mb in Live()) if (mb.started && Runs(mb)) mb.CallByName("Update");
-			foreach (MonoBehaviour mb in Live()) if (Runs(mb)) mb.StepCoroutines();
+			foreach (MonoBehaviour mb in Live()) mb.StepCoroutines();
 			FrameTasks?.Invoke();
 			FlushDestroy();
 			Time.time += Time.deltaTime;
@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Live()
 		{
-			return Objects.Where(g => g && !g.isAsset).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			return SceneObjects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		internal static void Added(Component c)
@@ -89,7 +89,10 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray()) {
 				if (!(c is MonoBehaviour mb) || !mb) continue;
 				if (nowActive) Wake(mb);
-				else if (mb.awoken && mb.enabled) mb.SetEnabledState(false);
+				else {
+					mb.coroutines.Clear(); // deactivating the object stops its scripts' coroutines
+					if (mb.awoken && mb.enabled) mb.SetEnabledState(false);
+				}
 			}
 			foreach (Transform child in go.transform.Children.ToArray()) {
 				if (child.gameObject.activeSelf) ActivationChanged(child.gameObject, nowActive);
@@ -183,6 +186,7 @@ namespace UnityEngine
 			var go = new GameObject(source.name, false);
 			go.SetActive(source.activeSelf);
 			map[source] = go;
+			if (parent != null) go.transform.parent = parent;
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.rotation = source.transform.rotation;
 			map[source.transform] = go.transform;
@@ -192,12 +196,10 @@ namespace UnityEngine
 				if (cc is MonoBehaviour mb) {
 					mb.awoken = mb.started = false;
 					mb.coroutines = new List<Coroutine>();
-					mb.invokes = new List<KeyValuePair<string, float>>();
 				}
 				go.Attach(cc);
 				map[c] = cc;
 			}
-			if (parent != null) go.transform.parent = parent;
 			foreach (Transform child in source.transform.Children) CopyTree(child.gameObject, go.transform, map);
 			return go;
 		}

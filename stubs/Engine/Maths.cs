@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-
-		public static int Min(int a, int b) { return Math.Min(a, b); }
 	}
 
 	public struct Vector3

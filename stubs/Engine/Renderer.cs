@@ -17,7 +17,6 @@ namespace UnityEngine
 				}
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; materialOwnerId = GetInstanceID(); }
 		}
 	}
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal readonly List<Transform> Children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion rotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
 		{
@@ -34,8 +33,6 @@ namespace UnityEngine
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 
 		public int childCount { get { return Children.Count; } }
-
-		public Transform GetChild(int index) { return Children[index]; }
 
 		public Transform Find(string path)
 		{

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW (Unity cannot be had here): real HTTP to the URL it is given; a
 // coroutine that yields it resumes once the reply is in.
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -13,13 +12,13 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, (byte[])null) { }
 
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers = null)
+		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
-			task = Run(url, postData, headers);
+			task = Run(url, postData);
 		}
 
-		async Task Run(string url, byte[] postData, Dictionary<string, string> headers)
+		async Task Run(string url, byte[] postData)
 		{
 			try {
 				var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -27,7 +26,6 @@ namespace UnityEngine
 					request.Content = new ByteArrayContent(postData);
 					request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/json");
 				}
-				if (headers != null) foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false);
 				text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
