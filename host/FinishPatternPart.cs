@@ -30,19 +30,12 @@ namespace Host
 			var go = new GameObject("ScoreBoard");
 			go.SetActive(false);
 			ScoreBoard board = go.AddComponent<ScoreBoard>();
-			board.scoreBoardBack = Child(go, "ScoreBoardBack");
-			board.briefingBoard = Child(go, "BriefingBoard");
-			board.deckCostBoard = Child(go, "DeckCostBoard");
-			board.helpButton = Child(go, "HelpButton");
-			board.board = Child(go, "Board").AddComponent<Label>();
+			board.scoreBoardBack = Make.Child(go, "ScoreBoardBack");
+			board.briefingBoard = Make.Child(go, "BriefingBoard");
+			board.deckCostBoard = Make.Child(go, "DeckCostBoard");
+			board.helpButton = Make.Child(go, "HelpButton");
+			board.board = Make.Label(go, "Board");
 			go.SetActive(true);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
 		}
 
 		public static string Chance(string pattern, bool opponentAttacks)

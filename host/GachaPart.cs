@@ -9,7 +9,6 @@ namespace Host
 	/// object, the UIPanelManager's six panels, the gacha list with its row prefab and arrows, the
 	/// candidate and result slots, the history lists and the buttons the scene's methods answer); the
 	/// Tutorial2 prefab; the ItemGacha and Shop scenes the gacha leads to, which are not in src.
-	/// `wait [MS]` runs frames for MS milliseconds (default 300) so that the server's replies come in;
 	/// `facebook on|off` logs the Facebook stand-in in or out.
 	/// </summary>
 	public class GachaPart : IHostPart
@@ -18,14 +17,13 @@ namespace Host
 		{
 			Engine.Scenes[GameScene.Gachapon.ToString()] = Build;
 			Engine.Scenes[GameScene.ItemGacha.ToString()] = ItemGachaScene;
-			Engine.Scenes[GameScene.Shop.ToString()] = () => Child(null, "Shop").AddComponent<Label>().text = "Shop";
+			Engine.Scenes[GameScene.Shop.ToString()] = () => Make.Label(null, "Shop").text = "Shop";
 			Resources.Prefabs[Tutorial2Scene.PREFAB_PATH] = Engine.Prefab("Tutorial2Scene", go => {
 				var scene = go.AddComponent<Tutorial2Scene>();
-				scene.messageLabel = Label(go, "Message");
-				Button(go, "Button_Ok", "OK", scene, "OnClickOk");
+				scene.messageLabel = Make.Label(go, "Message");
+				Make.Button(go, "Button_Ok", "OK", scene, "OnClickOk");
 			});
 			Shell.StartSteps.Add(SetTimeDifference);
-			Shell.Commands["wait"] = a => Wait(a.Length > 0 ? int.Parse(a[0]) : 300);
 			Shell.Commands["facebook"] = a => { Facebook.IsLoggedIn = a.Length > 0 && a[0] == "on"; return "facebook " + (Facebook.IsLoggedIn ? "logged in" : "logged out"); };
 		}
 
@@ -36,85 +34,27 @@ namespace Host
 			if (PlayerPrefs.GetString("TIME_DIFFERENCE") == "") PlayerPrefs.SetString("TIME_DIFFERENCE", TimeSpan.Zero.ToString());
 		}
 
-		public static string Wait(int milliseconds)
-		{
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (clock.ElapsedMilliseconds < milliseconds) {
-				Engine.Step();
-				System.Threading.Thread.Sleep(1);
-			}
-			return "";
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static Label Label(GameObject parent, string name)
-		{
-			return Child(parent, name).AddComponent<Label>();
-		}
-
 		static Renderer Picture(GameObject parent, string name)
 		{
-			return Child(parent, name).AddComponent<Renderer>();
-		}
-
-		static LabelButton Button(GameObject parent, string name, string text, MonoBehaviour script, string method)
-		{
-			return Button(Child(parent, name), text, script, method);
-		}
-
-		static LabelButton Button(GameObject go, string text, MonoBehaviour script, string method)
-		{
-			var button = go.AddComponent<LabelButton>();
-			button.Text = text;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return button;
-		}
-
-		static GameObject Panel(GameObject parent, string name, int index)
-		{
-			GameObject go = Child(parent, name);
-			go.AddComponent<UIPanel>().index = index;
-			go.SetActive(false);
-			return go;
-		}
-
-		/// <summary>A list with its generator, whose fields are set before it wakes, as a scene file gives them.</summary>
-		static T List<T>(GameObject parent, string name, GameObject rowPrefab, Action<T> set = null) where T : ListGenerator
-		{
-			GameObject go = Child(parent, name);
-			var list = go.AddComponent<UIScrollList>();
-			go.SetActive(false);
-			var generator = go.AddComponent<T>();
-			generator.list = list;
-			generator.listItemPrefab = rowPrefab;
-			if (set != null) set(generator);
-			go.SetActive(true);
-			return generator;
+			return Make.Child(parent, name).AddComponent<Renderer>();
 		}
 
 		/// <summary>One player slot of the scene (name, year, gift, stars, position, flag) under parent.</summary>
 		static void Slot(GachaScene scene, int order, GameObject parent)
 		{
-			scene.mPlayerNames[order] = Label(parent, "Name");
-			scene.mPlayerYears[order] = Label(parent, "Year");
-			scene.mPlayerPresents[order] = Label(parent, "Present");
-			scene.mRaritys[order] = Child(parent, "Rarity");
-			scene.mRarityStars[order] = Child(scene.mRaritys[order], "Star");
+			scene.mPlayerNames[order] = Make.Label(parent, "Name");
+			scene.mPlayerYears[order] = Make.Label(parent, "Year");
+			scene.mPlayerPresents[order] = Make.Label(parent, "Present");
+			scene.mRaritys[order] = Make.Child(parent, "Rarity");
+			scene.mRarityStars[order] = Make.Child(scene.mRaritys[order], "Star");
 			scene.mPositionIcons[order] = Picture(parent, "Position");
 			scene.mFlagIcons[order] = Picture(parent, "Flag");
 		}
 
 		static GameObject Avatar(GameObject parent, string name)
 		{
-			GameObject go = Child(parent, name);
-			Child(go, "Player").AddComponent<AvatarController>();
+			GameObject go = Make.Child(parent, name);
+			Make.Child(go, "Player").AddComponent<AvatarController>();
 			return go;
 		}
 
@@ -132,72 +72,72 @@ namespace Host
 			for (int i = 0; i < scene.mPositionIconResources.Length; i++) {
 				scene.mPositionIconResources[i] = Resources.Load("GUI/Position/position" + (i + 1)) as Texture2D;
 			}
-			scene.buttonGacha = Button(root, "Button_GachaTab", "Gacha", scene, "ClickGachaTab");
-			scene.buttonHistory = Button(root, "Button_HistoryTab", "History", scene, "ClickHistoryTab");
+			scene.buttonGacha = Make.Button(root, "Button_GachaTab", "Gacha", scene, "ClickGachaTab");
+			scene.buttonHistory = Make.Button(root, "Button_HistoryTab", "History", scene, "ClickHistoryTab");
 			// The header's back button, over every panel: back to the list (asking first while eleven results are unseen).
-			Button(root, "Button_Return", "Return", scene, "onClick_Finish");
+			Make.Button(root, "Button_Return", "Return", scene, "onClick_Finish");
 
-			Label(Panel(root, "Boot", 0), "Loading").text = "Loading";
+			Make.Label(Make.Panel(root, "Boot", 0), "Loading").text = "Loading";
 
-			GameObject category = Panel(root, "Category", 1);
+			GameObject category = Make.Panel(root, "Category", 1);
 			GameObject gachaRow = Engine.Prefab("GachaRow", go => {
 				go.AddComponent<UIListItem>();
 				var item = go.AddComponent<GachaListItem>();
-				item.imagePanel = Child(go, "Image");
+				item.imagePanel = Make.Child(go, "Image");
 				item.imagePanel.AddComponent<Renderer>();
-				item.priceLabel = Label(go, "Price");
-				item.priceSubLabel = Label(go, "PriceSub");
-				item.remainLabel = Label(go, "Remain");
+				item.priceLabel = Make.Label(go, "Price");
+				item.priceSubLabel = Make.Label(go, "PriceSub");
+				item.remainLabel = Make.Label(go, "Remain");
 			});
-			GameObject leftArrow = Child(category, "LeftArrow"), rightArrow = Child(category, "RightArrow");
-			GachaListGenerator generator = List<GachaListGenerator>(category, "GachaList", gachaRow, g => {
+			GameObject leftArrow = Make.Child(category, "LeftArrow"), rightArrow = Make.Child(category, "RightArrow");
+			GachaListGenerator generator = Make.List<GachaListGenerator>(category, "GachaList", gachaRow, g => {
 				g.gachaScene = scene;
 				g.leftArrow = leftArrow;
 				g.rightArrow = rightArrow;
 			});
-			Button(leftArrow, "<", generator, "OnClickGachaLeftArrow");
-			Button(rightArrow, ">", generator, "OnClickGachaRightArrow");
+			Make.Button<LabelButton>(leftArrow, "<", generator, "OnClickGachaLeftArrow");
+			Make.Button<LabelButton>(rightArrow, ">", generator, "OnClickGachaRightArrow");
 
-			GameObject cand = Panel(root, "Candidate", 2);
+			GameObject cand = Make.Panel(root, "Candidate", 2);
 			candidate.bannerRenderer = Picture(cand, "Banner");
-			candidate.restLabel = Label(cand, "Rest");
+			candidate.restLabel = Make.Label(cand, "Rest");
 			candidate.avatarParent = Avatar(cand, "Avatar");
 			Slot(scene, GachaScene.ORDER_ONE, cand);
-			Button(cand, "Button_Left", "<", scene, "onCLick_ArrowLeft");
-			Button(cand, "Button_Right", ">", scene, "onCLick_ArrowRight");
-			Button(cand, GachaScene.TUTO_BUTTON_PLAY, "Draw", scene, "onClick_GachaStart");
-			Button(cand, "Button_Back", "Back", scene, "onClick_BackFromCand");
+			Make.Button(cand, "Button_Left", "<", scene, "onCLick_ArrowLeft");
+			Make.Button(cand, "Button_Right", ">", scene, "onCLick_ArrowRight");
+			Make.Button(cand, GachaScene.TUTO_BUTTON_PLAY, "Draw", scene, "onClick_GachaStart");
+			Make.Button(cand, "Button_Back", "Back", scene, "onClick_BackFromCand");
 
-			GameObject capsule = Panel(root, "Gachapon", 3);
-			gachapon.capsuleLabel = Label(capsule, "Capsule");
-			Button(capsule, "Button_Skip", "Skip", scene, "onCLick_ToResult");
+			GameObject capsule = Make.Panel(root, "Gachapon", 3);
+			gachapon.capsuleLabel = Make.Label(capsule, "Capsule");
+			Make.Button(capsule, "Button_Skip", "Skip", scene, "onCLick_ToResult");
 
-			GameObject res = Panel(root, "Result", 4);
-			result.balanceLabel = Label(res, "Balance");
+			GameObject res = Make.Panel(root, "Result", 4);
+			result.balanceLabel = Make.Label(res, "Balance");
 			result.avatarParent = Avatar(res, "Avatar");
 			Slot(scene, GachaScene.ORDER_TWO, res);
-			scene.nextButtonGacha = Button(res, "Button_Next", "", scene, "onClick_GachaRestart");
-			scene.backButtonGacha = Button(res, "Button_Finish", "Back", scene, "onClick_Finish");
-			scene.screenMask = Child(res, "ScreenMask");
+			scene.nextButtonGacha = Make.Button(res, "Button_Next", "", scene, "onClick_GachaRestart");
+			scene.backButtonGacha = Make.Button(res, "Button_Finish", "Back", scene, "onClick_Finish");
+			scene.screenMask = Make.Child(res, "ScreenMask");
 
-			GameObject hist = Panel(root, "History", 5);
-			history.playerListGenerator = List<GachaPlayerListGenerator>(hist, "PlayerHistory", Engine.Prefab("PlayerHistoryRow", go => {
+			GameObject hist = Make.Panel(root, "History", 5);
+			history.playerListGenerator = Make.List<GachaPlayerListGenerator>(hist, "PlayerHistory", Engine.Prefab("PlayerHistoryRow", go => {
 				go.AddComponent<UIListItem>();
 				var row = go.AddComponent<GachaPlayerListPanel>();
-				row.m_PlayerNameLabel = Label(go, "Name");
-				row.m_ResultLabel = Label(go, "Result");
-				row.m_DateLabel = Label(go, "Date");
-				row.m_TimeLabel = Label(go, "Time");
+				row.m_PlayerNameLabel = Make.Label(go, "Name");
+				row.m_ResultLabel = Make.Label(go, "Result");
+				row.m_DateLabel = Make.Label(go, "Date");
+				row.m_TimeLabel = Make.Label(go, "Time");
 			}));
-			history.itemListGenerator = List<GachaItemListGenerator>(hist, "ItemHistory", Engine.Prefab("ItemHistoryRow", go => {
+			history.itemListGenerator = Make.List<GachaItemListGenerator>(hist, "ItemHistory", Engine.Prefab("ItemHistoryRow", go => {
 				go.AddComponent<UIListItem>();
 				var row = go.AddComponent<GachaItemListPanel>();
 				row.m_ImageRenderer = Picture(go, "Image");
-				row.m_ItemNameLabel = Label(go, "Item");
-				row.m_CampaignNameLabel = Label(go, "Gacha");
-				row.m_RankLabel = Label(go, "Reward");
-				row.m_DateLabel = Label(go, "Date");
-				row.m_TimeLabel = Label(go, "Time");
+				row.m_ItemNameLabel = Make.Label(go, "Item");
+				row.m_CampaignNameLabel = Make.Label(go, "Gacha");
+				row.m_RankLabel = Make.Label(go, "Reward");
+				row.m_DateLabel = Make.Label(go, "Date");
+				row.m_TimeLabel = Make.Label(go, "Time");
 			}));
 
 			panels.BringIn(0);
@@ -208,7 +148,7 @@ namespace Host
 		static void ItemGachaScene()
 		{
 			ItemGachaData chosen = ItemGachaContainer.GetOrCreateInstance().selectedItemGachaData;
-			Label(null, "ItemGacha").text = chosen == null ? "" : chosen.name;
+			Make.Label(null, "ItemGacha").text = chosen == null ? "" : chosen.name;
 		}
 	}
 }

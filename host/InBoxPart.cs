@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -20,51 +18,15 @@ namespace Host
 			Shell.Commands["rowtap"] = a => RowTap(a[0], int.Parse(a[1]), a[2]);
 		}
 
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static Label AddLabel(GameObject parent, string name)
-		{
-			return Child(parent, name).AddComponent<Label>();
-		}
-
-		static LabelButton AddButton(GameObject parent, string name, MonoBehaviour script, string method)
-		{
-			var button = Child(parent, name).AddComponent<LabelButton>();
-			button.Text = name;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return button;
-		}
-
-		static GameObject LabelRow(string name)
-		{
-			return Engine.Prefab(name, go => {
-				go.AddComponent<UIListItem>();
-				go.AddComponent<Label>();
-			});
-		}
-
-		static UIPanel Panel(GameObject manager, string name, int index)
-		{
-			var panel = Child(manager, name).AddComponent<UIPanel>();
-			panel.index = index;
-			return panel;
-		}
-
 		static GameObject GiftRow()
 		{
 			return Engine.Prefab("Gift", go => {
 				go.AddComponent<UIListItem>();
 				var item = go.AddComponent<InBoxListItem>();
-				item.mNameLabel = AddLabel(go, "Name");
-				item.mButton = AddButton(go, "Receive", item, "OnClickReceive");
-				item.mSellButton = AddButton(go, "Sell", item, "OnClickSell");
-				item.mGiftButton = AddButton(go, "Forward", item, "OnClickGift");
+				item.mNameLabel = Make.Label(go, "Name");
+				item.mButton = Make.Button(go, "Receive", "Receive", item, "OnClickReceive");
+				item.mSellButton = Make.Button(go, "Sell", "Sell", item, "OnClickSell");
+				item.mGiftButton = Make.Button(go, "Forward", "Forward", item, "OnClickGift");
 			});
 		}
 
@@ -72,65 +34,50 @@ namespace Host
 		{
 			return Engine.Prefab("PlayerSaleDialog", go => {
 				var dialog = go.AddComponent<PlayerSaleDialog>();
-				dialog.mMessageLabel = AddLabel(go, "Message");
-				var panel = go.AddComponent<PanelSelectSaleItem>();
-				panel.m_checkBoxController = new CheckBoxController[2];
-				panel.m_itemInfo = new Label[2];
-				panel.m_itemImage = new Renderer[2];
-				for (int i = 0; i < 2; i++) {
-					GameObject row = Child(go, "Row" + i);
-					GameObject box = Child(row, "CheckBox");
-					panel.m_checkBoxController[i] = box.AddComponent<CheckBoxController>();
-					panel.m_checkBoxController[i].m_index = i + 1;
-					var boxButton = box.AddComponent<UIButton>();
-					boxButton.scriptWithMethodToInvoke = panel.m_checkBoxController[i];
-					boxButton.methodToInvoke = "OnClick";
-					panel.m_itemInfo[i] = AddLabel(row, "Info");
-					panel.m_itemImage[i] = Child(row, "Image").AddComponent<Renderer>();
-				}
-				panel.m_confirmButton = AddButton(go, "Confirm", dialog, "OnClickConfirm");
-				panel.m_confirmButton.gameObject.SetActive(false);
-				AddButton(go, "Close", dialog, "OnClickClose");
-				dialog.mPanelSelectSaleItem = panel;
+				dialog.mMessageLabel = Make.Label(go, "Message");
+				dialog.mPanelSelectSaleItem = UiPart.SaleRows(go, go.AddComponent<PanelSelectSaleItem>());
+				dialog.mPanelSelectSaleItem.m_confirmButton = Make.Button(go, "Confirm", "Confirm", dialog, "OnClickConfirm");
+				dialog.mPanelSelectSaleItem.m_confirmButton.gameObject.SetActive(false);
+				Make.Button(go, "Close", "Close", dialog, "OnClickClose");
 			}).GetComponent<PlayerSaleDialog>();
 		}
 
 		static void InBoxScene()
 		{
-			Child(null, "TutorialManager").AddComponent<TutorialManager>();
+			Make.Child(null, "TutorialManager").AddComponent<TutorialManager>();
 
 			var root = new GameObject("InBox");
 			root.SetActive(false);
 			var scene = root.AddComponent<global::InBoxScene>();
-			GameObject panels = Child(root, "Panels");
+			GameObject panels = Make.Child(root, "Panels");
 			scene.mPanelManager = panels.AddComponent<UIPanelManager>();
-			Panel(panels, "Boot", 0);
+			Make.Panel(panels, "Boot", 0);
 
-			GameObject list = Panel(panels, "List", 1).gameObject;
+			GameObject list = Make.Panel(panels, "List", 1);
 			var listPanel = root.AddComponent<InBoxListPanel>();
-			listPanel.mInBoxScrollList = Child(list, "InBoxList").AddComponent<UIScrollList>();
+			listPanel.mInBoxScrollList = Make.Child(list, "InBoxList").AddComponent<UIScrollList>();
 			listPanel.mListItemPrefab = GiftRow();
-			listPanel.mPageLabel = AddLabel(list, "Page");
-			AddButton(list, "Prev", listPanel, "OnClickPrev");
-			AddButton(list, "Next", listPanel, "OnClickNext");
-			AddButton(list, "ReceiveAll", scene, "receiveMultiInBoxItem");
+			listPanel.mPageLabel = Make.Label(list, "Page");
+			Make.Button(list, "Prev", "Prev", listPanel, "OnClickPrev");
+			Make.Button(list, "Next", "Next", listPanel, "OnClickNext");
+			Make.Button(list, "ReceiveAll", "ReceiveAll", scene, "receiveMultiInBoxItem");
 
 			var history = root.AddComponent<InBoxHistoryListPanel>();
-			history.mHistoryScrollList = Child(Panel(panels, "History", 2).gameObject, "HistoryList").AddComponent<UIScrollList>();
-			history.mListItemPrefab = LabelRow("HistoryRow");
+			history.mHistoryScrollList = Make.Child(Make.Panel(panels, "History", 2), "HistoryList").AddComponent<UIScrollList>();
+			history.mListItemPrefab = Make.LabelRow("HistoryRow");
 			var sendHistory = root.AddComponent<InBoxSendHistoryListPanel>();
-			sendHistory.mSendHistoryScrollList = Child(Panel(panels, "SendHistory", 3).gameObject, "SendHistoryList").AddComponent<UIScrollList>();
-			sendHistory.mListItemPrefab = LabelRow("SendHistoryRow");
-			GameObject friend = Panel(panels, "Friend", 4).gameObject;
+			sendHistory.mSendHistoryScrollList = Make.Child(Make.Panel(panels, "SendHistory", 3), "SendHistoryList").AddComponent<UIScrollList>();
+			sendHistory.mListItemPrefab = Make.LabelRow("SendHistoryRow");
+			GameObject friend = Make.Panel(panels, "Friend", 4);
 			var friendPanel = root.AddComponent<InBoxFriendPanel>();
-			friendPanel.mFriendScrollList = Child(friend, "FriendList").AddComponent<UIScrollList>();
-			friendPanel.mListItemPrefab = LabelRow("FriendRow");
-			AddButton(friend, "Back", scene, "ClickInboxTab");
+			friendPanel.mFriendScrollList = Make.Child(friend, "FriendList").AddComponent<UIScrollList>();
+			friendPanel.mListItemPrefab = Make.LabelRow("FriendRow");
+			Make.Button(friend, "Back", "Back", scene, "ClickInboxTab");
 
-			AddButton(root, "InboxTab", scene, "ClickInboxTab");
-			AddButton(root, "HistoryTab", scene, "ClickHistoryTab");
-			AddButton(root, "SendHistoryTab", scene, "ClickSendHistoryTab");
-			scene.mListEmptyText = AddLabel(root, "EmptyText");
+			Make.Button(root, "InboxTab", "InboxTab", scene, "ClickInboxTab");
+			Make.Button(root, "HistoryTab", "HistoryTab", scene, "ClickHistoryTab");
+			Make.Button(root, "SendHistoryTab", "SendHistoryTab", scene, "ClickSendHistoryTab");
+			scene.mListEmptyText = Make.Label(root, "EmptyText");
 			scene.mPlayerSaleDialog = SaleDialog();
 			// The panel manager's initial panel.
 			scene.mPanelManager.BringIn(0);
@@ -139,11 +86,7 @@ namespace Host
 
 		static string RowTap(string listName, int index, string button)
 		{
-			GameObject go = Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && g.name == listName && g.GetComponent<UIScrollList>() != null);
-			if (go == null) return "no list " + listName;
-			UIScrollList list = go.GetComponent<UIScrollList>();
-			if (index < 0 || index >= list.Count) return listName + " has " + list.Count + " rows";
-			Transform t = list.GetItem(index).gameObject.transform.Find(button);
+			Transform t = UiPart.Row(listName, index)?.transform.Find(button);
 			if (t == null || !t.gameObject.activeInHierarchy) return "row " + index + " of " + listName + " has no active " + button;
 			t.GetComponent<UIButton>().Press();
 			return "tapped " + button + " in row " + index + " of " + listName;

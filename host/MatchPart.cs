@@ -34,25 +34,18 @@ namespace Host
 			TeamManager manager = managerGo.AddComponent<TeamManager>();
 			manager.playerTeam = playerTeam;
 			for (int i = 0; i < manager.fieldPlayersLabel.Length; i++) {
-				manager.fieldPlayersLabel[i] = Child(managerGo, "Field" + i).AddComponent<Label>();
+				manager.fieldPlayersLabel[i] = Make.Label(managerGo, "Field" + i);
 				manager.fieldPlayerIcons[i] = manager.fieldPlayersLabel[i].gameObject.AddComponent<PositionIcon>();
 				Show(manager.fieldPlayersLabel[i], manager.fieldPlayerIcons[i], playerTeam.fieldPlayers[i]);
 			}
 			for (int i = 0; i < manager.subMembersLabel.Length; i++) {
-				manager.subMembersLabel[i] = Child(managerGo, "Sub" + i).AddComponent<Label>();
+				manager.subMembersLabel[i] = Make.Label(managerGo, "Sub" + i);
 				manager.subMembersIcons[i] = manager.subMembersLabel[i].gameObject.AddComponent<PositionIcon>();
 				Show(manager.subMembersLabel[i], manager.subMembersIcons[i], playerTeam.subPlayers[i]);
 			}
-			manager.totalLabel = Child(managerGo, "Total").AddComponent<Label>();
+			manager.totalLabel = Make.Label(managerGo, "Total");
 			manager.UpdateTheTotal(playerTeam);
 			FinishPatternPart.BuildScoreBoard();
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
 		}
 
 		static void Show(Label label, PositionIcon icon, GameObject player)

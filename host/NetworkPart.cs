@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using Network;
 using UnityEngine;
 
@@ -34,7 +32,7 @@ namespace Host
 			Exchange(cb => new MessageGetUser(cb), out user);
 			Exchange(cb => new MessageGetUserTeam(cb), out team);
 			if (!user.IsSuccess || !team.IsSuccess) {
-				UnityEngine.Debug.LogWarning("the user's state was not fetched from the game server (" + user.StatusCode + ", " + team.StatusCode + ")");
+				Debug.LogWarning("the user's state was not fetched from the game server (" + user.StatusCode + ", " + team.StatusCode + ")");
 				return;
 			}
 			GameStateManager.UserData.UpdateData(((MessageGetUser)user).UserData);
@@ -51,12 +49,7 @@ namespace Host
 			bool called = false;
 			message = build(m => { called = true; return m.IsSuccess; });
 			if (!message.Send()) return "not sent (the message declined to send)";
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!called && clock.Elapsed.TotalSeconds < REPLY_TIMEOUT_SECONDS) {
-				Engine.Step();
-				Thread.Sleep(1);
-			}
-			return called ? null : "no callback within " + REPLY_TIMEOUT_SECONDS + " s";
+			return Shell.Until(() => called, REPLY_TIMEOUT_SECONDS) ? null : "no callback within " + REPLY_TIMEOUT_SECONDS + " s";
 		}
 
 		static string Send(string[] args)

@@ -35,28 +35,18 @@ namespace Host
 			}
 		}
 
-		static GameObject Child(GameObject parent, string name, float x = 0, float y = 0, float z = 0)
+		static GameObject Child(GameObject parent, string name, float x, float y, float z)
 		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
+			GameObject go = Make.Child(parent, name);
 			go.transform.localPosition = new Vector3(x, y, z);
 			return go;
 		}
 
 		static void Path(GameObject parent, string name, params float[] xyz)
 		{
-			var path = Child(parent, name).AddComponent<iTweenPath>();
+			var path = Make.Child(parent, name).AddComponent<iTweenPath>();
 			path.pathName = name;
 			for (int i = 0; i + 2 < xyz.Length; i += 3) path.nodes.Add(new Vector3(xyz[i], xyz[i + 1], xyz[i + 2]));
-		}
-
-		static LabelButton Button(string name, string text, MonoBehaviour script, string method)
-		{
-			var button = new GameObject(name).AddComponent<LabelButton>();
-			button.Text = text;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return button;
 		}
 
 		static void Build()
@@ -101,22 +91,22 @@ namespace Host
 
 			GameObject info = new GameObject("PlayerInfo");
 			scene.playerInfoView = info;
-			scene.positionIcon = Child(info, "PositionIcon");
+			scene.positionIcon = Make.Child(info, "PositionIcon");
 			scene.positionIcon.AddComponent<Renderer>();
-			scene.countryIcon = Child(info, "CountryIcon");
+			scene.countryIcon = Make.Child(info, "CountryIcon");
 			scene.countryIcon.AddComponent<Renderer>();
-			scene.starPos = Child(info, "Stars");
-			scene.labelName = Child(info, "Name").AddComponent<Label>();
-			scene.labelYear = Child(info, "Year").AddComponent<Label>();
+			scene.starPos = Make.Child(info, "Stars");
+			scene.labelName = Make.Label(info, "Name");
+			scene.labelYear = Make.Label(info, "Year");
 			scene.starPrefab = Engine.Prefab("Star", go => go.AddComponent<PackedSprite>().width = 40).GetComponent<PackedSprite>();
 
 			scene.messageView = new GameObject("GetMessage");
-			Child(scene.messageView, "Text").AddComponent<Label>().text = "New player!";
+			Make.Label(scene.messageView, "Text").text = "New player!";
 			scene.maskView = new GameObject("Mask");
 			scene.shineView = new GameObject("GetMessageShine");
 			scene.shineView.AddComponent<ActionPlayer>();
 			scene.touchMessage = new GameObject("TouchMessage");
-			Child(scene.touchMessage, "Text").AddComponent<Label>().text = "Touch the screen";
+			Make.Label(scene.touchMessage, "Text").text = "Touch the screen";
 
 			GameObject fade = new GameObject("Fade");
 			fade.AddComponent<Renderer>().material.color = new Color(0, 0, 0, 1);
@@ -125,10 +115,10 @@ namespace Host
 			scene.particles = new GameObject[3];
 			for (int i = 0; i < 3; i++) {
 				scene.particles[i] = new GameObject("Particle" + i);
-				Child(scene.particles[i], "Emitter");
+				Make.Child(scene.particles[i], "Emitter");
 			}
-			scene.skipButton = Button("SkipButton", "Skip", scene, "SkipAction");
-			scene.screenButton = Button("ScreenButton", "", scene, "OnClickScreenButton");
+			scene.skipButton = Make.Button(null, "SkipButton", "Skip", scene, "SkipAction");
+			scene.screenButton = Make.Button(null, "ScreenButton", "", scene, "OnClickScreenButton");
 		}
 
 		/// <summary>Starts the presentation as the gacha would after drawing this owned footballer.</summary>

@@ -41,6 +41,7 @@ namespace Host
 			Engine.Scenes["Boot"] = () => new GameObject("Boot");
 			Commands["help"] = a => "commands: " + string.Join(", ", Commands.Keys.OrderBy(k => k)) + ", quit";
 			Commands["frames"] = a => { Engine.Step(a.Length > 0 ? int.Parse(a[0]) : 1); return ""; };
+			Commands["wait"] = a => { Until(() => false, (a.Length > 0 ? int.Parse(a[0]) : 300) / 1000.0); return ""; };
 			Commands["show"] = a => Show();
 			Commands["tap"] = a => Tap(string.Join(" ", a));
 			Commands["load"] = a => { Application.LoadLevel(a[0]); return "scene " + Application.loadedLevelName; };
@@ -54,6 +55,17 @@ namespace Host
 		{
 			foreach (Action step in StartSteps) step();
 			Application.LoadLevel(scene);
+		}
+
+		/// <summary>Runs frames until done holds or the seconds have passed (the game server answers on its own thread); then whether done holds.</summary>
+		public static bool Until(Func<bool> done, double seconds)
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!done() && clock.Elapsed.TotalSeconds < seconds) {
+				Engine.Step();
+				System.Threading.Thread.Sleep(1);
+			}
+			return done();
 		}
 
 		public static string Execute(string line)
@@ -91,10 +103,16 @@ namespace Host
 			return sb.ToString().TrimEnd();
 		}
 
+		/// <summary>The first active object of that name (or path), or null.</summary>
+		public static GameObject Find(string name)
+		{
+			return Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PathOf(g) == name));
+		}
+
 		/// <summary>Presses the active button of that name (or path).</summary>
 		public static string Tap(string name)
 		{
-			GameObject go = Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PathOf(g) == name));
+			GameObject go = Find(name);
 			if (go == null) return "no active object " + name;
 			foreach (var tap in Tappers) if (tap(go)) return "tapped " + PathOf(go);
 			return name + " is not a button";

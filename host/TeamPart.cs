@@ -46,27 +46,10 @@ namespace Host
 		static void LegendDialogPrefab(GameObject go)
 		{
 			var dialog = go.AddComponent<LegendDialog>();
-			dialog.textLabel = Child(go, "Text").AddComponent<Label>();
-			dialog.okButton = Button(go, "Ok", dialog, "OnClickYes");
-			dialog.yesButton = Button(go, "Yes", dialog, "OnClickYes");
-			dialog.noButton = Button(go, "No", dialog, "OnClickNo");
-		}
-
-		static GameObject Button(GameObject parent, string name, MonoBehaviour script, string method)
-		{
-			GameObject go = Child(parent, name);
-			var button = go.AddComponent<LabelButton>();
-			button.Text = name;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return go;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
+			dialog.textLabel = Make.Label(go, "Text");
+			dialog.okButton = Make.Button(go, "Ok", "Ok", dialog, "OnClickYes").gameObject;
+			dialog.yesButton = Make.Button(go, "Yes", "Yes", dialog, "OnClickYes").gameObject;
+			dialog.noButton = Make.Button(go, "No", "No", dialog, "OnClickNo").gameObject;
 		}
 
 		static void Build()
@@ -75,7 +58,7 @@ namespace Host
 			TeamManager manager = UnityEngine.Object.FindObjectOfType<TeamManager>();
 			manager.opposingTeam = GameObject.Find("OpposingTeam").GetComponent<Team>();
 			manager.nowShowing = manager.playerTeam;
-			manager.costLabel = Child(manager.gameObject, "Cost").AddComponent<Label>();
+			manager.costLabel = Make.Label(manager.gameObject, "Cost");
 			manager.pTeamBackUp = (TeamData)JsonHelper.FromJsonValue(JsonHelper.ToJson(GameStateManager.TeamData.Value), typeof(TeamData));
 			manager.change_formation_id = manager.playerTeam.SelectedFormationID;
 			manager.teamSetUp = true;

@@ -64,54 +64,19 @@ namespace Host
 			return "answered " + args[0];
 		}
 
+		/// <summary>Row N of the active list of that name (or path), or null.</summary>
+		public static GameObject Row(string listName, int index)
+		{
+			UIScrollList list = Shell.Find(listName)?.GetComponent<UIScrollList>();
+			return list != null && index >= 0 && index < list.Count ? list.GetItem(index).gameObject : null;
+		}
+
 		static string Select(string listName, int index)
 		{
-			GameObject go = Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && (g.name == listName || Shell.PathOf(g) == listName) && g.GetComponent<UIScrollList>() != null);
-			if (go == null) return "no list " + listName;
-			UIScrollList list = go.GetComponent<UIScrollList>();
-			if (index < 0 || index >= list.Count) return listName + " has " + list.Count + " rows";
-			GameObject row = list.GetItem(index).gameObject;
+			GameObject row = Row(listName, index);
+			if (row == null) return "no row " + index + " in list " + listName;
 			foreach (var tap in Shell.Tappers) if (tap(row)) return "tapped row " + index + " of " + listName;
 			return "row " + index + " of " + listName + " is not a button";
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static Label AddLabel(GameObject parent, string name)
-		{
-			return Child(parent, name).AddComponent<Label>();
-		}
-
-		/// <summary>Adds a script with its fields set before it wakes, as a scene file gives them.</summary>
-		static T Add<T>(GameObject go, Action<T> set) where T : Component
-		{
-			bool active = go.activeSelf;
-			go.SetActive(false);
-			T c = go.AddComponent<T>();
-			set(c);
-			go.SetActive(active);
-			return c;
-		}
-
-		static UIButton AddButton(GameObject go, string text, MonoBehaviour script, string method)
-		{
-			var button = go.AddComponent<UIButton>();
-			button.Text = text;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return button;
-		}
-
-		static T ListOf<T>(GameObject parent, string name, GameObject rowPrefab) where T : ListGenerator
-		{
-			GameObject go = Child(parent, name);
-			var list = go.AddComponent<UIScrollList>();
-			return Add<T>(go, g => { g.list = list; g.listItemPrefab = rowPrefab; });
 		}
 
 		static T[] FromJson<T>(string json)
@@ -132,19 +97,19 @@ namespace Host
 			GameObject matchRow = Engine.Prefab("MatchRow", go => {
 				go.AddComponent<UIListItem>();
 				var panel = go.AddComponent<NightCupMatchPanel>();
-				panel.opponentLabel = AddLabel(go, "Opponent");
-				panel.scoreLabel = AddLabel(go, "Score");
+				panel.opponentLabel = Make.Label(go, "Opponent");
+				panel.scoreLabel = Make.Label(go, "Score");
 			});
 			GameObject recordRow = Engine.Prefab("RecordRow", go => {
 				go.AddComponent<UIListItem>();
 				var panel = go.AddComponent<NightCupRecordPanel>();
-				panel.rankLabel = AddLabel(go, "Rank");
-				panel.nameLabel = AddLabel(go, "Name");
-				panel.pointLabel = AddLabel(go, "Point");
+				panel.rankLabel = Make.Label(go, "Rank");
+				panel.nameLabel = Make.Label(go, "Name");
+				panel.pointLabel = Make.Label(go, "Point");
 			});
-			ListOf<NightCupMatchListGenerator>(root, "MatchList", matchRow).SetupList(FromJson<NightCupResultInfo>(
+			Make.List<NightCupMatchListGenerator>(root, "MatchList", matchRow).SetupList(FromJson<NightCupResultInfo>(
 				"[{\"opponent_name\":\"FC Aoba\",\"score\":2,\"opponent_score\":1},{\"opponent_name\":\"Minato United\",\"score\":0,\"opponent_score\":0}]"));
-			ListOf<NightCupRecordListGenerator>(root, "RecordList", recordRow).SetupList(FromJson<NightCupRankingInfo>(
+			Make.List<NightCupRecordListGenerator>(root, "RecordList", recordRow).SetupList(FromJson<NightCupRankingInfo>(
 				"[{\"user_name\":\"Kaito\",\"point\":9},{\"user_name\":\"Hana\",\"point\":7},{\"user_name\":\"Ren\",\"point\":4}]"), 1);
 		}
 
@@ -153,15 +118,15 @@ namespace Host
 			return Engine.Prefab("PlayerRow", go => {
 				go.AddComponent<UIListItem>();
 				var panel = go.AddComponent<PlayerListPanel>();
-				panel.nameLabel = AddLabel(go, "Name");
-				panel.levelLabel = AddLabel(go, "Level");
-				AddButton(go, "", panel, "OnClick");
+				panel.nameLabel = Make.Label(go, "Name");
+				panel.levelLabel = Make.Label(go, "Level");
+				Make.Button<UIButton>(go, "", panel, "OnClick");
 			});
 		}
 
 		static void PlayerListScene()
 		{
-			ListOf<PlayerListGenerator>(new GameObject("PlayerListScreen"), "PlayerList", PlayerRow())
+			Make.List<PlayerListGenerator>(new GameObject("PlayerListScreen"), "PlayerList", PlayerRow())
 				.setupListCallback = () => Debug.Log("player list ready");
 		}
 
@@ -174,14 +139,6 @@ namespace Host
 			return "";
 		}
 
-		static GameObject LabelRow(string name, string text)
-		{
-			return Engine.Prefab(name, go => {
-				go.AddComponent<UIListItem>();
-				go.AddComponent<Label>().text = text;
-			});
-		}
-
 		// SelfTrainingScene is not in src: its lists get the team's starters, then the reserves.
 		static void SelfTrainingScene()
 		{
@@ -190,30 +147,30 @@ namespace Host
 			GameObject memberRow = Engine.Prefab("MemberRow", go => {
 				go.AddComponent<UIListItem>();
 				var item = go.AddComponent<MemberListItem>();
-				item.nameLabel = AddLabel(go, "Name");
-				item.levelLabel = AddLabel(go, "Level");
+				item.nameLabel = Make.Label(go, "Name");
+				item.levelLabel = Make.Label(go, "Level");
 			});
 			GameObject reserveLabel = Engine.Prefab("ReservesLabel", go => {
 				go.AddComponent<UIListItem>();
 				go.AddComponent<Label>().text = "Reserves";
 				go.AddComponent<SelfTrainingReserveMemberControl>();
 			});
-			GameObject membersObject = Child(root, "MemberList");
+			GameObject membersObject = Make.Child(root, "MemberList");
 			var memberScroll = membersObject.AddComponent<UIScrollList>();
-			var members = Add<SelfTrainingMemberList>(membersObject, m => {
+			var members = Make.Add<SelfTrainingMemberList>(membersObject, m => {
 				m.list = memberScroll;
 				m.listItem = memberRow;
-				m.startingLineupsLabel = LabelRow("StartingLabel", "Starting eleven");
-				m.subLabel = LabelRow("SubLabel", "Substitutes");
+				m.startingLineupsLabel = Make.LabelRow("StartingLabel", "Starting eleven");
+				m.subLabel = Make.LabelRow("SubLabel", "Substitutes");
 				m.reserveLabel = reserveLabel;
 			});
-			GameObject reservesObject = Child(root, "ReserveList");
+			GameObject reservesObject = Make.Child(root, "ReserveList");
 			var reserveScroll = reservesObject.AddComponent<UIScrollList>();
-			var reserves = Add<SelfTrainingReserveList>(reservesObject, r => {
+			var reserves = Make.Add<SelfTrainingReserveList>(reservesObject, r => {
 				r.list = reserveScroll;
 				r.listItem = memberRow;
 				r.reserveLabel = reserveLabel;
-				r.noFootballerLabel = LabelRow("NoFootballerLabel", "No footballers");
+				r.noFootballerLabel = Make.LabelRow("NoFootballerLabel", "No footballers");
 			});
 
 			TeamData team = GameStateManager.TeamData.Value;
@@ -232,31 +189,30 @@ namespace Host
 			if (rest.Length == 0) reserves.AddNoFootballerLabel();
 		}
 
+		/// <summary>The sale choice's two rows (check box, info, picture) under parent, as the panel holds them.</summary>
+		public static PanelSelectSaleItem SaleRows(GameObject parent, PanelSelectSaleItem panel)
+		{
+			panel.m_checkBoxController = new CheckBoxController[2];
+			panel.m_itemInfo = new Label[2];
+			panel.m_itemImage = new Renderer[2];
+			for (int i = 0; i < 2; i++) {
+				GameObject row = Make.Child(parent, "Row" + i);
+				GameObject box = Make.Child(row, "CheckBox");
+				panel.m_checkBoxController[i] = box.AddComponent<CheckBoxController>();
+				panel.m_checkBoxController[i].m_index = i + 1;
+				Make.Button<UIButton>(box, "", panel.m_checkBoxController[i], "OnClick");
+				panel.m_itemInfo[i] = Make.Label(row, "Info");
+				panel.m_itemImage[i] = Make.Child(row, "Image").AddComponent<Renderer>();
+			}
+			return panel;
+		}
+
 		static void SaleItemScene()
 		{
 			var root = new GameObject("SaleItem");
-			var boxes = new CheckBoxController[2];
-			var infos = new Label[2];
-			var images = new Renderer[2];
-			for (int i = 0; i < 2; i++) {
-				GameObject row = Child(root, "Row" + i);
-				GameObject box = Child(row, "CheckBox");
-				boxes[i] = box.AddComponent<CheckBoxController>();
-				boxes[i].m_index = i + 1;
-				AddButton(box, "", boxes[i], "OnClick");
-				infos[i] = AddLabel(row, "Info");
-				images[i] = Child(row, "Image").AddComponent<Renderer>();
-			}
-			GameObject confirm = Child(root, "Confirm");
-			confirm.SetActive(false);
-			var confirmButton = confirm.AddComponent<LabelButton>();
-			confirmButton.Text = "OK";
-			Add<PanelSelectSaleItem>(root, p => {
-				p.m_checkBoxController = boxes;
-				p.m_itemInfo = infos;
-				p.m_itemImage = images;
-				p.m_confirmButton = confirmButton;
-			});
+			PanelSelectSaleItem panel = SaleRows(root, root.AddComponent<PanelSelectSaleItem>());
+			panel.m_confirmButton = Make.Button(root, "Confirm", "OK", null, "");
+			panel.m_confirmButton.gameObject.SetActive(false);
 		}
 
 		// The sale dialog's owner would pass the footballer being sold and its price.
@@ -273,18 +229,18 @@ namespace Host
 			root.AddComponent<PlayerInformationText>();
 			PlayerInformationText.SetTextData();
 			foreach (PlayerInformationText.labelIndex i in Enum.GetValues(typeof(PlayerInformationText.labelIndex))) {
-				AddLabel(root, i.ToString()).Text = PlayerInformationText.textData[(int)i];
+				Make.Label(root, i.ToString()).Text = PlayerInformationText.textData[(int)i];
 			}
 		}
 
 		static void TeamScene()
 		{
 			var root = new GameObject("Team");
-			GameObject girl = Child(root, "LoadingGirl");
+			GameObject girl = Make.Child(root, "LoadingGirl");
 			girl.AddComponent<Renderer>().material.name = "LoadingGirlMat";
 			girl.AddComponent<TeamGirlLoader>();
-			GameObject help = Child(root, "HelpButton");
-			AddButton(help, "?", help.AddComponent<TeamHelpButton>(), "buttonPushed");
+			GameObject help = Make.Child(root, "HelpButton");
+			Make.Button<UIButton>(help, "?", help.AddComponent<TeamHelpButton>(), "buttonPushed");
 		}
 	}
 }

@@ -64,9 +64,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(0);
-		static int seedValue;
 
-		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 
 		/// <summary>max is exclusive, as in Unity; an empty range gives min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Collider (Unity cannot be had here): a box of `size` around the object's
-// position plus `center`. Once a frame (Engine.FrameTasks) every pair of active colliders of which one
+// Stand-in for UnityEngine.Collider (Unity cannot be had here): a unit box around the object's
+// position. Once a frame (Engine.FrameTasks) every pair of active colliders of which one
 // is a trigger is checked, and when a pair begins to overlap both objects get OnTriggerEnter(other),
 // as physics would report it.
 using System;
@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public Vector3 size = Vector3.one;
 
 		static HashSet<long> touching = new HashSet<long>();
 
@@ -23,10 +22,8 @@ namespace UnityEngine
 
 		bool Overlaps(Collider other)
 		{
-			Vector3 a = transform.position, b = other.transform.position;
-			return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
-				&& Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
-				&& Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;
+			Vector3 d = transform.position - other.transform.position;
+			return Math.Abs(d.x) < 1 && Math.Abs(d.y) < 1 && Math.Abs(d.z) < 1;
 		}
 
 		static void CheckTriggers()

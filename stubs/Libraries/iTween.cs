@@ -11,7 +11,7 @@ public class iTween
 {
 	public enum EaseType { linear, easeInOutQuad, easeInOutExpo }
 
-	public enum LoopType { none, loop, pingpong }
+	public enum LoopType { none, pingpong }
 
 	static readonly List<iTween> tweens = new List<iTween>();
 
@@ -85,9 +85,7 @@ public class iTween
 			}
 			t.elapsed += Time.deltaTime;
 			float run = t.time <= 0f ? 1f : t.elapsed / t.time;
-			float p = t.loopType == LoopType.none ? Math.Min(run, 1f)
-				: t.loopType == LoopType.loop ? run % 1f
-				: run % 2f <= 1f ? run % 2f : 2f - run % 2f;
+			float p = t.loopType == LoopType.none ? Math.Min(run, 1f) : run % 2f <= 1f ? run % 2f : 2f - run % 2f;
 			t.apply(Ease(t.easeType, p));
 			if (t.loopType == LoopType.none && run >= 1f) {
 				tweens.Remove(t);
