@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Application (Unity cannot be had here): LoadLevel builds the named scene
-// with the builder the host registered, after destroying what is not kept.
+// Stand-ins for UnityEngine.Application, Time, Debug and Random (Unity cannot be had here): LoadLevel
+// builds the named scene with the builder the host registered, after destroying what is not kept.
 using System;
 using System.IO;
 

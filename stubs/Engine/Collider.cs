@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.Collider (Unity cannot be had here): a unit box around the object's
-// position. Once a frame (Engine.FrameTasks) every pair of active colliders of which one
-// is a trigger is checked, and when a pair begins to overlap both objects get OnTriggerEnter(other),
-// as physics would report it.
+// Stand-in for UnityEngine.Collider (Unity cannot be had here): a unit box around the object's position.
+// Once a frame (Engine.FrameTasks) every pair of active colliders of which one is a trigger is checked,
+// and when a pair begins to overlap both objects get OnTriggerEnter(other), as physics would report it.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.MonoBehaviour (Unity cannot be had here): the lifecycle messages found by
-// name as Unity finds them, coroutines and SendMessage.
+// Stand-in for UnityEngine.MonoBehaviour, Coroutine and WaitForSeconds (Unity cannot be had here): the
+// lifecycle messages found by name as Unity finds them, and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;

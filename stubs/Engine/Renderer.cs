@@ -1,4 +1,4 @@
-// Stand-ins for UnityEngine.Renderer and Material (Unity cannot be had here): nothing is drawn; the
+// Stand-ins for UnityEngine.Renderer, Material and Shader (Unity cannot be had here): nothing is drawn; the
 // material keeps the texture a script sets so that it can be read back.
 namespace UnityEngine
 {

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Resources and PlayerPrefs (Unity cannot be had here). Resources.Load gives
-// the text under Resources/, a prefab the host registered, or a blank placeholder for missing art.
+// Stand-ins for UnityEngine.Resources, TextAsset, Texture(2D) and PlayerPrefs (Unity cannot be had
+// here). Resources.Load gives a prefab the host registered, the text of a .json file under Resources/,
+// or a blank placeholder for missing art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,12 +12,10 @@ namespace UnityEngine
 		/// <summary>Prefabs by path, registered by the host (what the Resources folder holds in Unity).</summary>
 		public static readonly Dictionary<string, Object> Prefabs = new Dictionary<string, Object>();
 
-		/// <summary>The Resources folder: UNITY_RESOURCES_PATH, else the nearest Resources/ above the program.</summary>
+		/// <summary>The Resources folder: the nearest Resources/ above the program.</summary>
 		public static string Root
 		{
 			get {
-				string env = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
-				if (env != null) return env;
 				for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent) {
 					string candidate = Path.Combine(dir.FullName, "Resources");
 					if (Directory.Exists(Path.Combine(candidate, "Master"))) return candidate;
@@ -28,10 +27,8 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			if (Prefabs.TryGetValue(path, out Object prefab)) return prefab;
-			foreach (string ext in new[] { ".json", ".txt", ".bytes" }) {
-				string file = Path.Combine(Root, path + ext);
-				if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-			}
+			string file = Path.Combine(Root, path + ".json");
+			if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 			return new Texture2D { name = Path.GetFileName(path) };
 		}
 

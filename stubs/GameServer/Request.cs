@@ -27,11 +27,6 @@ namespace GameServer
 			}
 		}
 
-		public bool Has(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
 		/// <summary>The number at key (sent as a number or as text); 0 when missing or not a number.</summary>
 		public long Long(string key)
 		{

@@ -12,14 +12,6 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public static partial class Codes
-	{
-		public const int GACHA_NG_DIFF_BFB_POINT = 421;
-		public const int GACHA_NG_DIFF_CLUB_MOMEY = 422;
-		public const int GACHA_NG_DIFF_FRIEND_POINT = 423;
-		public const int GACHA_NOT_ACTIVE = 100150;
-	}
-
 	public partial class State
 	{
 		/// <summary>The results a draw answers (the game's MessagePlayGacha.Status).</summary>

@@ -19,9 +19,4 @@ namespace GameServer
 			return Reply();
 		}
 	}
-
-	public static partial class Codes
-	{
-		public const int LEGEND_NOT_PARTICIPATION = 2004;
-	}
 }
