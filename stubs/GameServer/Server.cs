@@ -59,14 +59,12 @@ namespace GameServer
 		void Loop()
 		{
 			while (listener.IsListening) {
-				HttpListenerContext context;
 				try {
-					context = listener.GetContext();
+					Answer(listener.GetContext());
 				}
 				catch (Exception) {
-					return;
+					// closed (Dispose) while waiting or answering, or the client went away
 				}
-				Answer(context);
 			}
 		}
 
