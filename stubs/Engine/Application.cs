@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Application (Unity cannot be had here): LoadLevel builds the named scene
-// with the builder the host registered, after destroying what is not kept.
+// Stand-ins for UnityEngine.Application, Time, Debug and Random (Unity cannot be had here): LoadLevel
+// builds the named scene with the builder the host registered, after destroying what is not kept.
 using System;
 using System.IO;
 
@@ -64,9 +64,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(0);
-		static int seedValue;
 
-		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 
 		/// <summary>max is exclusive, as in Unity; an empty range gives min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-
-		public static int Min(int a, int b) { return Math.Min(a, b); }
 	}
 
 	public struct Vector3
@@ -29,8 +27,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 
