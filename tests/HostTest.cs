@@ -1,9 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using GameServer;
 using Host;
 using Network;
@@ -18,7 +15,6 @@ using Xunit;
 /// </summary>
 public abstract class HostTest : IDisposable
 {
-	static readonly HttpClient probe = new HttpClient();
 	protected readonly Server server = new Server();
 	readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
@@ -36,12 +32,6 @@ public abstract class HostTest : IDisposable
 
 	public void Dispose()
 	{
-		// The server answers one request at a time: once it has answered this one it is done with the game's.
-		try {
-			probe.GetStringAsync(server.Url).Wait();
-		}
-		catch (AggregateException) {
-		}
 		server.Dispose();
 		Environment.SetEnvironmentVariable(Message.SERVER_URL_SETTING, null);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
@@ -53,12 +43,7 @@ public abstract class HostTest : IDisposable
 	/// <summary>Runs frames until the condition holds (the server answers on its own thread), then one more.</summary>
 	protected static void Until(Func<bool> condition)
 	{
-		var clock = Stopwatch.StartNew();
-		while (!condition()) {
-			Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-			Engine.Step();
-			Thread.Sleep(1);
-		}
+		Assert.True(Shell.Until(condition, 5), "timed out");
 		Engine.Step();
 	}
 
