@@ -66,15 +66,7 @@ public class Team : MonoBehaviour
 			reserves[i] = CreatePlayer(others[0], PlayerPositionLabel.INDEX_START_RESERVER + i, others);
 		}
 
-		captainPositionCategory = Player.category.None;
-		for (int i = 0; i < fieldPlayers.Length; i++) {
-			if (fieldPlayers[i].GetComponent<Player>().NumberInTheClub == captainPlayerID) {
-				captainPositionCategory = Formation.GetPositionType(formationID, i);
-			}
-		}
-		if (goalKeeper.GetComponent<Player>().NumberInTheClub == captainPlayerID) {
-			captainPositionCategory = Player.category.GK;
-		}
+		SetCaptainCategory();
 
 		FieldPlayer.InitCoachSys();
 		MaxNationality maxNationality = GetMaxNationalityNum();
@@ -146,6 +138,22 @@ public class Team : MonoBehaviour
 			}
 		}
 		return go;
+	}
+
+	/// <summary>
+	/// キャプテンのいる枠の、今のフォーメーションでのポジション区分にする。
+	/// </summary>
+	void SetCaptainCategory()
+	{
+		captainPositionCategory = Player.category.None;
+		for (int i = 0; i < fieldPlayers.Length; i++) {
+			if (fieldPlayers[i].GetComponent<Player>().NumberInTheClub == captainPlayerID) {
+				captainPositionCategory = Formation.GetPositionType(formationID, i);
+			}
+		}
+		if (goalKeeper.GetComponent<Player>().NumberInTheClub == captainPlayerID) {
+			captainPositionCategory = Player.category.GK;
+		}
 	}
 
 	/// <summary>
@@ -241,6 +249,7 @@ public class Team : MonoBehaviour
 		set {
 			formationID = value;
 			roleIndex = Formation.GetRoleIndex(formationID);
+			SetCaptainCategory();
 			foreach (FieldPlayer fp in GetComponentsInChildren<FieldPlayer>()) {
 				fp.formationID = formationID;
 				fp.Positioning();
