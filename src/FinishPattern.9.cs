@@ -211,6 +211,11 @@ public partial class FinishPattern : MonoBehaviour
 			isKeeperYaocho = isYaocho();
 		}
 
+		// ShortRange_FreeKick が二人目のキッカー (GK のこともある) に蹴らせるときは、その選手がシューター.
+		if (secondKickersShot)
+		{
+			shooter = secondFreeKicker;
+		}
 		TheGoalKeeper = (team == playerTeam ? opposingTeam : playerTeam).goalKeeper;
 		GoalKeeper keeper = TheGoalKeeper.GetComponent<GoalKeeper>();
 		Player shooterScript = shooter.GetComponent<Player>();

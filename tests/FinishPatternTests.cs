@@ -65,6 +65,13 @@ public class FinishPatternTests : HostTest
 	}
 
 	[Fact]
+	public void AShortRangeFreeKickGivenToTheSecondKickerIsHisShot()
+	{
+		Assert.Matches(" shot FreeKick\n.* shooter=Rafael Costa secondFreeKicker=Rafael Costa ", Chance(2, "ShortRange_FreeKick"));
+		Assert.Equal("Rafael Costa", GameResult.playerTeamsScoreres[0]);
+	}
+
+	[Fact]
 	public void AFoulOrAnInterceptionHandsThePlayOn()
 	{
 		// Markers with no speed and no defence foul the attackers.
