@@ -35,11 +35,13 @@ namespace Host
 			manager.playerTeam = playerTeam;
 			for (int i = 0; i < manager.fieldPlayersLabel.Length; i++) {
 				manager.fieldPlayersLabel[i] = Make.Label(managerGo, "Field" + i);
+				manager.fieldPlayersLabel[i].gameObject.AddComponent<Renderer>();
 				manager.fieldPlayerIcons[i] = manager.fieldPlayersLabel[i].gameObject.AddComponent<PositionIcon>();
 				Show(manager.fieldPlayersLabel[i], manager.fieldPlayerIcons[i], playerTeam.fieldPlayers[i]);
 			}
 			for (int i = 0; i < manager.subMembersLabel.Length; i++) {
 				manager.subMembersLabel[i] = Make.Label(managerGo, "Sub" + i);
+				manager.subMembersLabel[i].gameObject.AddComponent<Renderer>();
 				manager.subMembersIcons[i] = manager.subMembersLabel[i].gameObject.AddComponent<PositionIcon>();
 				Show(manager.subMembersLabel[i], manager.subMembersIcons[i], playerTeam.subPlayers[i]);
 			}

@@ -86,6 +86,7 @@ public class MatchTests : HostTest
 		Run("swap 10 14");
 		Assert.Same(benchKeeper.gameObject, team.subPlayers[0]);
 		Assert.Equal(14, captain.positionID);
+		Assert.Contains("TeamManager/Sub0  \"Koji Yamada\"  picture position4", Run("show"));
 	}
 
 	[Fact]
