@@ -100,6 +100,7 @@ public class GachaTests : HostTest
 		Open();
 		Draw(3);
 		ToResult();
+		Assert.Equal("You already have this player: level up!", Dialog());
 		Assert.Equal(1, Held(11));
 		Assert.Equal(1, GameStateManager.HaveItemStack(11));
 		Assert.Equal(6, State.Num(server.State.Footballer(12), "level"));

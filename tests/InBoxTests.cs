@@ -86,7 +86,7 @@ public class InBoxTests : HostTest
 
 		Run("rowtap InBoxList 2 Receive");
 		Assert.Equal("You already have this player. Receive him as a level-up?", Answer("Yes"));
-		Assert.Equal("You already have this player: level up to Lv2!", Answer("Ok"));
+		Assert.Equal("You already have this player: level up!", Answer("Ok"));
 		Assert.Equal(2, State.Num(Owned(101), "level"));
 
 		Run("rowtap InBoxList 2 Receive");
