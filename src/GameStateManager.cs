@@ -154,11 +154,23 @@ public class GameStateManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 画面を移る。_isReload なら今の画面でも読み直す。
+	/// 画面を移る。_isReload なら今の画面でも、ユーザーの状態をサーバーから受け直して (起動時と同じメッセージ) 読み直す。
 	/// </summary>
 	public static void GotoScene(GameScene scene, bool _isReload = false)
 	{
 		if (!_isReload && Application.loadedLevelName == scene.ToString()) {
+			return;
+		}
+		if (_isReload) {
+			new Network.MessageGetUser(user => new Network.MessageGetUserTeam(team => {
+				if (user.IsSuccess && team.IsSuccess) {
+					UserData.UpdateData(((Network.MessageGetUser)user).UserData);
+					TeamData.UpdateData(((Network.MessageGetUserTeam)team).TeamData);
+					OwnedFootballerData.UpdateData(((Network.MessageGetUserTeam)team).OwnedFootballers);
+				}
+				Application.LoadLevel(scene.ToString());
+				return true;
+			}).Send()).Send();
 			return;
 		}
 		Application.LoadLevel(scene.ToString());

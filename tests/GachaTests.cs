@@ -197,20 +197,20 @@ public class GachaTests : HostTest
 	{
 		Open();
 		server.State.gacha_play_histories["2"] = "2026-01-01 00:00:00";
+		server.State.user["Money"] = 700L;
 		Draw(1);
 		Until(() => Dialog() != null);
 		Assert.Equal("Your BFB points differ from the server's. The screen will reload.", Dialog());
-		Assert.Equal(100, User("Money"));
+		Assert.Equal(700, User("Money"));
 		Run("answer Ok");
-		Until(() => Find("Gachapon/Category/GachaList") != null && List.Count > 0);
+		Until(() => Find("Gachapon/Category/GachaList/GachListItem2/Remain") != null && Text("Gachapon/Category/GachaList/GachListItem2/Remain") == "You have 700");
 		server.State.gacha_groups["5"]["end_at"] = "2021-01-01 00:00:00";
 		Draw(4);
 		Until(() => Dialog() != null);
 		Assert.Equal("This gacha is over.", Dialog());
 		Assert.Equal(5000, User("game_point"));
 		Run("answer Ok");
-		Engine.Step();
-		Assert.NotNull(Find("Gachapon/Boot"));
+		Until(() => Find("Gachapon/Boot") != null);
 		Until(() => Find("Gachapon/Category/GachaList") != null && List.Count > 0);
 	}
 
