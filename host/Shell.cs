@@ -48,6 +48,11 @@ namespace Host
 			foreach (Type t in typeof(Shell).Assembly.GetTypes().Where(t => typeof(IHostPart).IsAssignableFrom(t) && !t.IsInterface).OrderBy(t => t.Name)) {
 				((IHostPart)Activator.CreateInstance(t)).Register();
 			}
+			// A player's taps are frames apart: one frame runs after each.
+			foreach (string name in new[] { "tap", "select", "rowtap", "answer" }) {
+				Func<string[], string> command = Commands[name];
+				Commands[name] = a => { string output = command(a); Engine.Step(); return output; };
+			}
 		}
 
 		/// <summary>Runs the start steps, then loads the first scene.</summary>

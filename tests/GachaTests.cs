@@ -16,12 +16,11 @@ public class GachaTests : HostTest
 		Until(() => Find("Gachapon/Category/GachaList") != null && List.Count > 0);
 	}
 
-	/// <summary>Picks the row and presses the candidate panel's draw button.</summary>
+	/// <summary>Picks the row and presses the candidate panel's draw button, a command after the other.</summary>
 	void Draw(int row)
 	{
 		Run("select GachaList " + row);
 		Assert.NotNull(Find("Gachapon/Candidate"));
-		Engine.Step();
 		Run("tap Button_Start");
 	}
 
