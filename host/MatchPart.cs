@@ -8,9 +8,10 @@ namespace Host
 	/// <summary>
 	/// The Match scene: TheGame, the user's team set up from their TeamData and OwnedFootballerData, an
 	/// opponent set up from the same data, and the TeamManager with a label and icon for each slot.
-	/// `players [opp]` prints each player's slot, stats and bonuses; `swap A B` drops player A onto
-	/// player B's place (by name or slot) as the formation editor does; `matchtype T` sets the match type
-	/// and decides the coach and partner systems again.
+	/// `players [opp]` prints each player's slot, stats and bonuses; `player SLOT|GK` what one player sends
+	/// to the server, its tamper checks and its totals from saved data; `swap A B` drops the player on slot A
+	/// onto slot B's place as the formation editor does; `matchtype T` sets the match type and decides the
+	/// coach and partner systems again. With no team from the game server the scene is refused.
 	/// </summary>
 	public class MatchPart : IHostPart
 	{
@@ -18,12 +19,14 @@ namespace Host
 		{
 			Engine.Scenes["Match"] = Build;
 			Shell.Commands["players"] = a => Players(a.Length > 0 && a[0] == "opp" ? "OpposingTeam" : "PlayerTeam");
-			Shell.Commands["swap"] = a => Swap(a[0], a[1]);
+			Shell.Commands["player"] = a => PlayerData(a[0] == "GK" ? -1 : int.Parse(a[0]));
+			Shell.Commands["swap"] = a => Swap(int.Parse(a[0]), int.Parse(a[1]));
 			Shell.Commands["matchtype"] = a => MatchType(a[0]);
 		}
 
 		static void Build()
 		{
+			if (GameStateManager.TeamData.Value == null) throw new InvalidOperationException("the user's team was not fetched from the game server: the scene " + Application.loadedLevelName + " is refused");
 			new GameObject("TheGame").AddComponent<TheGame>();
 			Team playerTeam = new GameObject("PlayerTeam").AddComponent<Team>();
 			playerTeam.Setup(GameStateManager.TeamData.Value, GameStateManager.OwnedFootballerData.Value);
@@ -80,15 +83,36 @@ namespace Host
 			return sb.ToString().TrimEnd();
 		}
 
-		static Player Find(Team team, string nameOrSlot)
+		static Player Find(Team team, int slot)
 		{
-			int slot;
-			bool isSlot = int.TryParse(nameOrSlot, out slot);
-			return team.GetComponentsInChildren<Player>().First(p => isSlot ? p.positionID == slot : p.name == nameOrSlot);
+			return team.GetComponentsInChildren<Player>().First(p => p.positionID == slot);
+		}
+
+		static string Json(object value)
+		{
+			return JsonHelper.Serialize(JsonHelper.ToJson(value));
+		}
+
+		/// <summary>
+		/// The user's player on that slot: GetFootballer, GetFootballerBonusData, the three tamper checks, and
+		/// from the saved team and footballers GetBonusTotalPoint (on the pitch; the keeper's defence as the
+		/// keeper's data holds it) and GetPositionBonusIdnt, or GetGKBonusTotalPoint for a keeper.
+		/// </summary>
+		public static string PlayerData(int slot)
+		{
+			TeamData team = GameStateManager.TeamData.Value;
+			var owned = GameStateManager.OwnedFootballerData.Value;
+			Player p = Find(TeamNamed("PlayerTeam"), slot);
+			if (p is GoalKeeper) return "GetGKBonusTotalPoint " + FieldPlayer.GetGKBonusTotalPoint(team, owned[p.NumberInTheClub].commonData.nationality_id);
+			var fp = (FieldPlayer)p;
+			return string.Format("GetFootballer {0}\nGetFootballerBonusData {1}\nChecksum {2} BonusChecksum {3} BonusConstantChecksum {4}\n{5}GetPositionBonusIdnt {6}",
+				Json(fp.GetFootballer()), Json(fp.GetFootballerBonusData()), fp.Checksum(), fp.BonusChecksum(), FieldPlayer.BonusConstantChecksum(),
+				slot < 10 ? "GetBonusTotalPoint " + FieldPlayer.GetBonusTotalPoint(owned[fp.NumberInTheClub], team, slot, owned[team.goalKeeper].dynamicData.defense) + " " : "",
+				fp.GetPositionBonusIdnt(slot));
 		}
 
 		/// <summary>Drags player A onto B: DropIntoThePosition, or ChangeKeeperOnTheBench when B is a keeper on the bench.</summary>
-		public static string Swap(string a, string b)
+		public static string Swap(int a, int b)
 		{
 			Team team = TeamNamed("PlayerTeam");
 			var dragged = (FieldPlayer)Find(team, a);

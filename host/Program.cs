@@ -17,7 +17,13 @@ namespace Host
 				Console.Error.WriteLine("unknown scene " + scene + "; scenes: " + string.Join(", ", Engine.Scenes.Keys));
 				return 2;
 			}
-			Shell.Start(scene);
+			try {
+				Shell.Start(scene);
+			}
+			catch (InvalidOperationException e) {
+				Console.Error.WriteLine(e.Message);
+				return 1;
+			}
 			Console.WriteLine("scene " + Application.loadedLevelName + " loaded; type help for commands");
 			string line;
 			while ((line = Console.ReadLine()) != null) {

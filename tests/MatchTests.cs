@@ -105,6 +105,17 @@ public class MatchTests : HostTest
 	}
 
 	[Fact]
+	public void ThePlayerCommandPrintsWhatIsSentTheChecksAndTheSavedTotals()
+	{
+		string costa = Run("player 8");
+		Assert.StartsWith("GetFootballer {\"user_footballer_id\":12,\"footballer_id\":102,", costa);
+		Assert.Contains("\nGetFootballerBonusData {\"user_footballer_id\":12,", costa);
+		Assert.EndsWith("\nChecksum True BonusChecksum True BonusConstantChecksum True\nGetBonusTotalPoint 35 GetPositionBonusIdnt 8", costa);
+		Assert.EndsWith("\nGetPositionBonusIdnt -1", Run("player 10"));
+		Assert.Equal("GetGKBonusTotalPoint 15", Run("player GK"));
+	}
+
+	[Fact]
 	public void PlayersExportTheirStatsAndBonusesForTheServer()
 	{
 		FieldPlayer fp = At(8);

@@ -50,6 +50,23 @@ public class StartTests : HostTest
 	}
 
 	[Fact]
+	public void WithNoServerTheMatchSceneIsRefused()
+	{
+		server.Dispose();
+		GameStateManager.TeamData.UpdateData(null);
+		TextWriter stderr = Console.Error;
+		var output = new StringWriter();
+		Console.SetError(output);
+		try {
+			Assert.Equal(1, Program.Main(new[] { "Match" }));
+		}
+		finally {
+			Console.SetError(stderr);
+		}
+		Assert.Equal("the user's team was not fetched from the game server: the scene Match is refused\n", output.ToString());
+	}
+
+	[Fact]
 	public void StatusNumbersMapToStatusCodes()
 	{
 		Assert.Equal(StatusCode.USER_NOT_FOUND, StatusCodeUtil.Change(6));
