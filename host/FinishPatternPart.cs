@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -9,13 +10,20 @@ namespace Host
 	/// Chances in the Match scene, as the match plays them: `chance PATTERN [opp]` puts a FinishPattern
 	/// on a new object with the two teams (the user's attacking, or the opponent's with opp), sets
 	/// FinishPatternID and sends the pattern's method name, then prints the result, the chosen players,
-	/// the skills used, degreesOfSuccess and the score. `result [reset|clear]` prints GameResult's score,
+	/// the skills used, degreesOfSuccess and the score; it refuses a name that is not a pattern and one
+	/// that only a cross enters (naming the cross). `result [reset|clear]` prints GameResult's score,
 	/// outcome and checksum (reset: ResetThemAll; clear: DestroyFinishPatternObjects). `half` starts the
 	/// second half: TheGame.is2ndHalf and the score board built again, as the second half shows it.
-	/// `seed N` sets Random.seed, so that a run repeats.
+	/// `seed N` sets Random.seed, so that the game's own rolls repeat.
 	/// </summary>
 	public class FinishPatternPart : IHostPart
 	{
+		/// <summary>The patterns that only a cross enters, having chosen their players (SideToC_Cross, SideToC_EarlyCross): the crosses.</summary>
+		static readonly Dictionary<string, string> FromCross = new Dictionary<string, string> {
+			{ "LtoC_Cross_backpass", "LtoC_Cross" }, { "RtoC_Cross_backpass", "RtoC_Cross" },
+			{ "LtoC_CutInDribble", "LtoC_Cross or LtoC_EarlyCross" }, { "RtoC_CutInDribble", "RtoC_Cross or RtoC_EarlyCross" },
+		};
+
 		public void Register()
 		{
 			Shell.Commands["chance"] = a => Chance(a[0], a.Length > 1 && a[1] == "opp");
@@ -40,6 +48,8 @@ namespace Host
 
 		public static string Chance(string pattern, bool opponentAttacks)
 		{
+			if (!Enum.IsDefined(typeof(Formation.FinishPattern), pattern)) return "no Formation.FinishPattern " + pattern + "; patterns: " + string.Join(", ", Enum.GetNames(typeof(Formation.FinishPattern)));
+			if (FromCross.ContainsKey(pattern)) return pattern + " is entered only from " + FromCross[pattern] + ", which chooses its players: play that";
 			var playerTeam = GameObject.Find("PlayerTeam").GetComponent<Team>();
 			var opposingTeam = GameObject.Find("OpposingTeam").GetComponent<Team>();
 			FinishPattern chance = new GameObject("FinishPattern").AddComponent<FinishPattern>();

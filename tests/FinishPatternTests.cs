@@ -56,6 +56,15 @@ public class FinishPatternTests : HostTest
 	}
 
 	[Fact]
+	public void APatternOnlyACrossEntersAndANameThatIsNoPatternAreRefused()
+	{
+		Assert.Equal("LtoC_CutInDribble is entered only from LtoC_Cross or LtoC_EarlyCross, which chooses its players: play that", Run("chance LtoC_CutInDribble"));
+		Assert.Equal("RtoC_Cross_backpass is entered only from RtoC_Cross, which chooses its players: play that", Run("chance RtoC_Cross_backpass"));
+		Assert.StartsWith("no Formation.FinishPattern 3; ", Run("chance 3"));
+		Assert.Null(Find("FinishPattern"));
+	}
+
+	[Fact]
 	public void SetPiecesPickTheirKickerAndEndInAResult()
 	{
 		Assert.Matches(@"^PenaltyKick by PlayerTeam: PK (Goaled|ShotSaved) .*\nplayers shooter=(.*) shooter_PK=\2 TheGoalKeeper=", Chance(1, "PenaltyKick"));
