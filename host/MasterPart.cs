@@ -5,7 +5,8 @@ namespace Host
 {
 	/// <summary>
 	/// Master data: loads the stores before the first scene; `master STORE ID|KEY` prints a row,
-	/// `skillname TYPE LEVEL` a skill's name.
+	/// `store STORE save|clear|load` saves the store under the persistent folder, clears it or loads it
+	/// (the saved copy when there is one) and prints its rows and version; `skillname TYPE LEVEL` a skill's name.
 	/// </summary>
 	public class MasterPart : IHostPart
 	{
@@ -13,6 +14,7 @@ namespace Host
 		{
 			Shell.StartSteps.Add(Load);
 			Shell.Commands["master"] = a => Row(a[0], a[1]);
+			Shell.Commands["store"] = a => Keep(a[0], a[1]);
 			Shell.Commands["skillname"] = a => GameText.GetSkillNameByTypeAndLevel(int.Parse(a[0]), int.Parse(a[1]));
 		}
 
@@ -28,10 +30,30 @@ namespace Host
 			NationalityDataManager.Instance.Load();
 		}
 
+		/// <summary>Store NAME's manager type (NameDataManager), or null.</summary>
+		static Type Manager(string store)
+		{
+			return typeof(GameText).Assembly.GetType(store + "DataManager");
+		}
+
+		/// <summary>ManagerBase's Save, Clear or Load on store NAME's instance; then its rows and version.</summary>
+		public static string Keep(string store, string what)
+		{
+			Type manager = Manager(store);
+			if (manager == null) return "no store " + store;
+			var instance = (DataBase.IManagerBase)manager.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
+			string loaded = "";
+			if (what == "save") instance.Save();
+			else if (what == "clear") instance.Clear();
+			else if (what == "load") loaded = "Load " + instance.Load() + ": ";
+			else return "usage: store STORE save|clear|load";
+			return loaded + instance.DatebaseNameWithLocale + " " + manager.GetProperty("Count", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null) + " rows, version " + instance.MasterVersion;
+		}
+
 		/// <summary>The row of store NAME (NameDataManager) by id, or by key when it is not a number.</summary>
 		public static string Row(string store, string idOrKey)
 		{
-			Type manager = typeof(GameText).Assembly.GetType(store + "DataManager");
+			Type manager = Manager(store);
 			if (manager == null) return "no store " + store;
 			int id;
 			object arg = int.TryParse(idOrKey, out id) ? (object)id : idOrKey;

@@ -107,7 +107,7 @@ namespace Host
 			return ctor.Invoke(values);
 		}
 
-		/// <summary>Each public property and field of the message, one a line.</summary>
+		/// <summary>Each public property, field and parameterless bool method (below Message) of the message, one a line.</summary>
 		static string Describe(Message message)
 		{
 			var sb = new StringBuilder();
@@ -116,6 +116,11 @@ namespace Host
 			}
 			foreach (FieldInfo f in message.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
 				sb.AppendLine(f.Name + ": " + Format(f.GetValue(message)));
+			}
+			foreach (MethodInfo m in message.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)) {
+				if (m.ReturnType == typeof(bool) && m.GetParameters().Length == 0 && !m.IsSpecialName && m.DeclaringType.IsSubclassOf(typeof(Message))) {
+					sb.AppendLine(m.Name + "(): " + m.Invoke(message, null));
+				}
 			}
 			return sb.ToString().TrimEnd();
 		}
