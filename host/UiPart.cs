@@ -9,8 +9,8 @@ namespace Host
 	/// The UI part: what `show` prints for labels, buttons, check boxes, dialogs and loaded pictures; `tap`
 	/// on buttons and list rows; `answer BUTTON` answers the newest dialog; `select LIST N` taps row N of a
 	/// list. Scenes holding the small lists and widgets, fed as their callers in the game would:
-	/// NightCup, PlayerList (`playerlist START LENGTH`), SelfTraining, SaleItem (`sale FOOTBALLER_ID PRICE`),
-	/// PlayerInfo and Team.
+	/// NightCup (`nightresults JSON`, `nightranking SCHEDULE_ID JSON`), PlayerList (`playerlist START LENGTH`),
+	/// SelfTraining, SaleItem (`sale FOOTBALLER_ID PRICE`), PlayerInfo and Team.
 	/// </summary>
 	public class UiPart : IHostPart
 	{
@@ -23,6 +23,8 @@ namespace Host
 			Shell.Commands["select"] = a => Select(a[0], int.Parse(a[1]));
 			Shell.Commands["playerlist"] = a => PlayerList(int.Parse(a[0]), int.Parse(a[1]));
 			Shell.Commands["sale"] = a => Sale(int.Parse(a[0]), int.Parse(a[1]));
+			Shell.Commands["nightresults"] = a => NightCupResults(string.Join(" ", a));
+			Shell.Commands["nightranking"] = a => NightCupRanking(int.Parse(a[0]), string.Join(" ", a.Skip(1)));
 			Engine.Scenes["NightCup"] = NightCupScene;
 			Engine.Scenes["PlayerList"] = PlayerListScene;
 			Engine.Scenes["SelfTraining"] = SelfTrainingScene;
@@ -90,7 +92,8 @@ namespace Host
 			return owned == null ? new OwnedFootballerData[0] : owned.Values.OrderBy(o => o.id).ToArray();
 		}
 
-		// The night cup screen is not in src: it would pass the results and the ranking from the server.
+		// The night cup screen is not in src: it would pass the results and the ranking from the server,
+		// which `nightresults` and `nightranking` hand to the lists.
 		static void NightCupScene()
 		{
 			var root = new GameObject("NightCup");
@@ -107,10 +110,20 @@ namespace Host
 				panel.nameLabel = Make.Label(go, "Name");
 				panel.pointLabel = Make.Label(go, "Point");
 			});
-			Make.List<NightCupMatchListGenerator>(root, "MatchList", matchRow).SetupList(FromJson<NightCupResultInfo>(
-				"[{\"opponent_name\":\"FC Aoba\",\"score\":2,\"opponent_score\":1},{\"opponent_name\":\"Minato United\",\"score\":0,\"opponent_score\":0}]"));
-			Make.List<NightCupRecordListGenerator>(root, "RecordList", recordRow).SetupList(FromJson<NightCupRankingInfo>(
-				"[{\"user_name\":\"Kaito\",\"point\":9},{\"user_name\":\"Hana\",\"point\":7},{\"user_name\":\"Ren\",\"point\":4}]"), 1);
+			Make.List<NightCupMatchListGenerator>(root, "MatchList", matchRow);
+			Make.List<NightCupRecordListGenerator>(root, "RecordList", recordRow);
+		}
+
+		static string NightCupResults(string json)
+		{
+			UnityEngine.Object.FindObjectOfType<NightCupMatchListGenerator>().SetupList(FromJson<NightCupResultInfo>(json));
+			return "";
+		}
+
+		static string NightCupRanking(int scheduleId, string json)
+		{
+			UnityEngine.Object.FindObjectOfType<NightCupRecordListGenerator>().SetupList(FromJson<NightCupRankingInfo>(json), scheduleId);
+			return "";
 		}
 
 		static GameObject PlayerRow()
@@ -139,7 +152,7 @@ namespace Host
 			return "";
 		}
 
-		// SelfTrainingScene is not in src: its lists get the team's starters, then the reserves.
+		// SelfTrainingScene is not in src: its lists get the team's starters, its substitutes, then the reserves.
 		static void SelfTrainingScene()
 		{
 			var root = new GameObject("SelfTraining");
@@ -175,16 +188,21 @@ namespace Host
 
 			TeamData team = GameStateManager.TeamData.Value;
 			var starters = team == null ? new List<long>() : new[] { team.goalKeeper }.Concat(team.fieldPlayers).Where(id => id != 0).ToList();
+			var subs = team == null ? new List<long>() : team.subPlayers.Where(id => id != 0).ToList();
 			OwnedFootballerData[] owned = Owned();
-			members.AddStartingLineupsLabel();
 			int index = 0;
-			foreach (long id in starters) {
-				OwnedFootballerData data = owned.FirstOrDefault(o => o.id == id);
-				if (data != null) members.AddPlayer(index++, id, data);
-			}
+			Action<List<long>> add = ids => {
+				foreach (long id in ids) {
+					OwnedFootballerData data = owned.FirstOrDefault(o => o.id == id);
+					if (data != null) members.AddPlayer(index++, id, data);
+				}
+			};
+			members.AddStartingLineupsLabel();
+			add(starters);
 			members.AddSubLabel();
+			add(subs);
 			reserves.AddReservesLabel(scene);
-			OwnedFootballerData[] rest = owned.Where(o => !starters.Contains(o.id)).ToArray();
+			OwnedFootballerData[] rest = owned.Where(o => !starters.Contains(o.id) && !subs.Contains(o.id)).ToArray();
 			for (int i = 0; i < rest.Length; i++) reserves.AddPlayer(i, rest[i].id, rest[i]);
 			if (rest.Length == 0) reserves.AddNoFootballerLabel();
 		}

@@ -11,7 +11,7 @@ public class UiTests : HostTest
 		var owned = new Dictionary<long, OwnedFootballerData>();
 		for (int i = 1; i <= 4; i++) owned[100 + i] = new OwnedFootballerData { id = 100 + i, footballer_id = 100 + i, level = 10 * i };
 		GameStateManager.OwnedFootballerData.UpdateData(owned);
-		GameStateManager.TeamData.UpdateData(new TeamData { goalKeeper = 101, fieldPlayers = new long[] { 102, 103 } });
+		GameStateManager.TeamData.UpdateData(new TeamData { goalKeeper = 101, fieldPlayers = new long[] { 102, 103 }, subPlayers = new long[] { 104 } });
 	}
 
 	static string[] Texts(UIScrollList list)
@@ -23,6 +23,8 @@ public class UiTests : HostTest
 	public void NightCupListsShowOneRowPerEntry()
 	{
 		Application.LoadLevel("NightCup");
+		Run("nightresults [{\"opponent_name\":\"FC Aoba\",\"score\":2,\"opponent_score\":1},{\"opponent_name\":\"Minato United\",\"score\":0,\"opponent_score\":0}]");
+		Run("nightranking 1 [{\"user_name\":\"Kaito\",\"point\":9},{\"user_name\":\"Hana\",\"point\":7},{\"user_name\":\"Ren\",\"point\":4}]");
 		Assert.Equal(new[] { "FC Aoba 2 - 1", "Minato United 0 - 0" }, Texts(Object.FindObjectOfType<NightCupMatchListGenerator>().list));
 		Assert.Equal(new[] { "1 Kaito 9", "2 Hana 7", "3 Ren 4" }, Texts(Object.FindObjectOfType<NightCupRecordListGenerator>().list));
 	}
@@ -48,9 +50,9 @@ public class UiTests : HostTest
 	{
 		GiveUserTeam();
 		Application.LoadLevel("SelfTraining");
-		Assert.Equal(new[] { "Starting eleven", "Taro Yamada Lv10", "Kenji Sato Lv20", "Daiki Ito Lv30", "Substitutes" },
+		Assert.Equal(new[] { "Starting eleven", "Taro Yamada Lv10", "Kenji Sato Lv20", "Daiki Ito Lv30", "Substitutes", "Shun Kato Lv40" },
 			Texts(Object.FindObjectOfType<SelfTrainingMemberList>().list));
-		Assert.Equal(new[] { "Reserves", "Shun Kato Lv40" }, Texts(Object.FindObjectOfType<SelfTrainingReserveList>().list));
+		Assert.Equal(new[] { "Reserves", "No footballers" }, Texts(Object.FindObjectOfType<SelfTrainingReserveList>().list));
 	}
 
 	[Fact]
