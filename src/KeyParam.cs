@@ -46,4 +46,6 @@ public static class KeyParam
 	public const string gacha_play_histories = "gacha_play_histories";
 	public const string campaign = "campaign";
 	public const string eleven_results = "eleven_results";
+	public const string circle_now = "circle_now";
+	public const string stage_now = "stage_now";
 }

@@ -88,10 +88,10 @@ public class DeckTests : HostTest
 	[Fact]
 	public void SavingALegendFormationOutsideTheMissionShowsTheError()
 	{
-		server.State.legend_info["participation"] = 0L;
-		Run("legend 1 1");
+		Run("legend 1 2");
 		Run("formation 2");
 		Run("check");
+		Run("tap LegendDialog/Ok");
 		Run("saveformation");
 		Run("tap LegendDialog/Yes");
 		Assert.Equal("You have not entered this legend mission.", LegendDialogAfterReply());

@@ -27,6 +27,9 @@ namespace Network
 			url = GetUrlWithStandardParam(Command);
 			data = new Dictionary<string, object>();
 			data.Add(KeyParam.user_team, JsonHelper.ToJson(teamData));
+			// どのミッションのチームか (今挑んでいるサークルとステージ)
+			data.Add(KeyParam.circle_now, GameStateManager.LegendInfo.Value.circle_now);
+			data.Add(KeyParam.stage_now, GameStateManager.LegendInfo.Value.stage_now);
 			return true;
 		}
 

@@ -1,5 +1,5 @@
-// Part of the game server stand-in: legend missions. legend_info says whether the user has entered
-// the current mission; save_Legend_user_team keeps the team sent for it.
+// Part of the game server stand-in: legend missions. legend_info says, by "circle_stage", whether the
+// user has entered a mission; save_Legend_user_team keeps the team sent for the mission it names.
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -12,7 +12,7 @@ namespace GameServer
 		[Handler("save_Legend_user_team")]
 		object SaveLegendUserTeam(Request request)
 		{
-			if (Num(legend_info, "participation") == 0) return Server.Status(Codes.LEGEND_NOT_PARTICIPATION);
+			if (Num(legend_info, request.Long("circle_now") + "_" + request.Long("stage_now")) == 0) return Server.Status(Codes.LEGEND_NOT_PARTICIPATION);
 			JsonObject team = JsonNode.Parse(request.Text("user_team") ?? "null") as JsonObject;
 			if (team == null) return Server.Status(Codes.INVALID_REQUEST_PARAMETER);
 			legend_user_team = team;
