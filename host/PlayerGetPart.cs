@@ -129,7 +129,7 @@ namespace Host
 			var owned = GameStateManager.OwnedFootballerData.Value;
 			OwnedFootballerData footballer = null;
 			if (owned != null) owned.TryGetValue(ownedId, out footballer);
-			PcFootballerData data = footballer == null ? null : PcFootballerDataManager.Get(footballer.footballer_id);
+			CommonFootballerData data = footballer == null ? null : footballer.commonData;
 			UserData user = GameStateManager.UserData.Value;
 			UniformAvatarInfomation uniform = data == null || user == null ? null
 				: data.position_id == FootballerPositionType.GK ? user.keeper_uniform : user.field_uniform;

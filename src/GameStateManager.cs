@@ -90,20 +90,33 @@ public class GameStateManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 所持しているアイテムの個数。ユーザーがいなければ 0。
+	/// 所持しているアイテムの個数。フレンドポイントのアイテムはユーザーのフレンドポイント (greeting_point)。
+	/// ユーザーがいなければ 0。
 	/// </summary>
 	public static int HaveItemStack(int itemId)
 	{
 		int num;
 		global::UserData user = UserData.Value;
+		if (user != null && IsFriendPoint(itemId)) {
+			return user.greeting_point;
+		}
 		return user != null && user.item_stacks.TryGetValue(itemId, out num) ? num : 0;
 	}
 
 	public static void IncItemStack(int itemId, int num)
 	{
-		if (UserData.Value != null) {
+		if (UserData.Value != null && IsFriendPoint(itemId)) {
+			UserData.Value.greeting_point += num;
+		}
+		else if (UserData.Value != null) {
 			UserData.Value.item_stacks[itemId] = HaveItemStack(itemId) + num;
 		}
+	}
+
+	static bool IsFriendPoint(int itemId)
+	{
+		ItemData item = ItemDataManager.Get(itemId);
+		return item != null && item.category_id == ItemCategoryId.FRIEND_POINT;
 	}
 
 	public static void DecItemStack(int itemId, int num)

@@ -40,7 +40,7 @@ public class GachaTests : HostTest
 			List.items.Select(i => i.gameObject.name));
 		Assert.Equal("Free today", Text("Gachapon/Category/GachaList/GachListItem1/Price"));
 		Assert.Equal("First play 100 BFB", Text("Gachapon/Category/GachaList/GachListItem2/Price"));
-		Assert.Equal("You have 100", Text("Gachapon/Category/GachaList/GachListItem2/Remain"));
+		Assert.Equal("You have 3100", Text("Gachapon/Category/GachaList/GachListItem2/Remain"));
 		Assert.Equal("You have 2 tickets", Text("Gachapon/Category/GachaList/GachListItem4/Remain"));
 		Assert.Equal("Bonus: Bronze ticket x1", Text("Gachapon/Category/GachaList/ItemGachListItem2/PriceSub"));
 	}
@@ -71,7 +71,7 @@ public class GachaTests : HostTest
 		Assert.Equal("gacha_large_icon_2", Find("Gachapon/Candidate/Banner").GetComponent<Renderer>().material.mainTexture.name);
 		Assert.Equal("Carlos Mendes", Text("Gachapon/Candidate/Name"));
 		Assert.Equal("Cannot be gifted", Text("Gachapon/Candidate/Present"));
-		Assert.Equal("You can draw 1 times", Text("Gachapon/Candidate/Rest"));
+		Assert.Equal("You can draw 11 times", Text("Gachapon/Candidate/Rest"));
 		Run("tap Button_Right");
 		Assert.Equal("Yuki Hoshino", Text("Gachapon/Candidate/Name"));
 		Run("tap Button_Left");
@@ -87,9 +87,11 @@ public class GachaTests : HostTest
 		Draw(1);
 		Until(() => Find("Gachapon/Gachapon/Capsule") != null);
 		Assert.Equal("7 stars", Text("Gachapon/Gachapon/Capsule"));
-		Assert.Equal(0, User("Money"));
+		Assert.Equal(3000, User("Money"));
 		Assert.Contains(GameStateManager.OwnedFootballerData.Value.Values, f => f.footballer_id == 201 && f.commonData.name == "Carlos Mendes");
 		Assert.Equal(201, State.Num(server.State.gacha_footballer_histories[0], "pc_footballer_id"));
+		Run("load Match");
+		Assert.Contains(" Carlos Mendes (", Run("players"));
 	}
 
 	[Fact]
@@ -107,6 +109,17 @@ public class GachaTests : HostTest
 	}
 
 	[Fact]
+	public void APlayerDrawnAtHisLevelCapIsSentToTheBox()
+	{
+		server.State.gacha_groups["4"]["footballers"] = new JsonArray(102L);
+		Open();
+		Draw(3);
+		ToResult();
+		Assert.Equal("Kenji Sato", (string)server.State.user_box.Last()["name"]);
+		Assert.Equal(12, User("user_box_cnt"));
+	}
+
+	[Fact]
 	public void TheResultShowsTheBalanceAndTheOutcomeAndARareDrawIsPosted()
 	{
 		server.State.gacha_groups["2"]["footballers"] = new JsonArray(201L);
@@ -115,8 +128,8 @@ public class GachaTests : HostTest
 		Draw(1);
 		ToResult();
 		Assert.Equal("Carlos Mendes", Text("Gachapon/Result/Name"));
-		Assert.Equal("BFB points left: 0", Text("Gachapon/Result/Balance"));
-		Assert.Equal(0, GameStateManager.UserData.Value.Money);
+		Assert.Equal("BFB points left: 3000", Text("Gachapon/Result/Balance"));
+		Assert.Equal(3000, GameStateManager.UserData.Value.Money);
 		Assert.Equal("The player joined your team!", Dialog());
 		Run("answer Ok");
 		Assert.StartsWith("Post this on Facebook?\n", Dialog());
@@ -199,7 +212,7 @@ public class GachaTests : HostTest
 		Draw(1);
 		Until(() => Dialog() != null);
 		Assert.Equal("Your BFB points differ from the server's. The screen will reload.", Dialog());
-		Assert.Equal(100, User("Money"));
+		Assert.Equal(3100, User("Money"));
 		Run("answer Ok");
 		Until(() => Find("Gachapon/Category/GachaList") != null && List.Count > 0);
 		server.State.gacha_groups["5"]["end_at"] = "2021-01-01 00:00:00";

@@ -63,15 +63,15 @@ public class InBoxTests : HostTest
 		Open();
 		Run("rowtap InBoxList 0 Receive");
 		Assert.Equal("Received Friend point 30pt.", Answer("Ok"));
-		Assert.Equal(50, Held(1));
-		Assert.Equal(50, GameStateManager.HaveItemStack(1));
+		Assert.Equal(530, User("greeting_point"));
+		Assert.Equal(530, GameStateManager.UserData.Value.greeting_point);
 		Assert.Equal("BFB point x50", Rows()[0]);
 
 		GameStateManager.UserData.Value.Money = 9990;
 		Run("rowtap InBoxList 0 Receive");
 		Assert.Equal("You cannot hold any more BFB point.", Answer("Ok"));
 		Assert.True(InBox(2));
-		Assert.Equal(100, User("Money"));
+		Assert.Equal(3100, User("Money"));
 	}
 
 	[Fact]
@@ -98,6 +98,8 @@ public class InBoxTests : HostTest
 		Assert.Equal(15, State.Num(Owned(102), "levelMax"));
 		Assert.Equal(0, Held(204));
 		Assert.Equal(0, GameStateManager.HaveItemStack(204));
+		Run("load Match");
+		Assert.Contains(" Naoki Fujita (", Run("players"));
 	}
 
 	[Fact]
@@ -122,7 +124,7 @@ public class InBoxTests : HostTest
 		Owned(101)["level"] = 10L;
 		Owned(102)["is_extra_level"] = 1L;
 		Open();
-		GameStateManager.UserData.Value.item_stacks[1] = 990;
+		GameStateManager.UserData.Value.greeting_point = 990;
 		Run("tap ReceiveAll");
 		Assert.Equal("You cannot hold any more Friend point.", Answer("Ok"));
 		Run("rowtap InBoxList 2 Receive");
@@ -143,9 +145,9 @@ public class InBoxTests : HostTest
 		Open();
 		Run("tap ReceiveAll");
 		Assert.Equal("Received:\nBFB point x 50\nFriend point x 30pt", Answer("Ok"));
-		Assert.Equal(150, User("Money"));
-		Assert.Equal(150, GameStateManager.UserData.Value.Money);
-		Assert.Equal(50, GameStateManager.HaveItemStack(1));
+		Assert.Equal(3150, User("Money"));
+		Assert.Equal(3150, GameStateManager.UserData.Value.Money);
+		Assert.Equal(530, GameStateManager.HaveItemStack(1));
 		Until(() => Rows()[0] == "Naoki Fujita");
 		Assert.False(InBox(1) || InBox(2));
 	}

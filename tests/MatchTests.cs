@@ -29,10 +29,10 @@ public class MatchTests : HostTest
 	[Fact]
 	public void PositioningGivesSlotBonusesAndABenchSlotZeroesThem()
 	{
-		// Daiki Mori, centre back: heading 70, tactics 55, rate 0.4 → 8, plus 3 for five Japanese players.
-		Assert.Contains("0 Daiki Mori (Center Back) stats 40 70 30 35 40 74 50 72 60 55 bonus 0 11 0 0 0 17 4 9 4 Total 516 PlayerPower 471 bonusTotal 45", Run("players"));
+		// Shun Kato, centre back: heading 70, tactics 55, rate 0.4 → 8; the nationality bonus goes to the Japanese, not to him.
+		Assert.Contains("0 Shun Kato (Center Back) stats 40 70 30 35 40 74 50 72 60 55 bonus 0 8 0 0 0 14 1 6 1 Total 501 PlayerPower 471 bonusTotal 30", Run("players"));
 		FieldPlayer captain = At(4);
-		Assert.Equal(56, captain.bonusTotal);
+		Assert.Equal(51, captain.bonusTotal);
 		captain.Positioning(10, false);
 		Assert.Equal(0, captain.bonusTotal);
 		Assert.Equal(captain.PlayerPower, captain.Total);
@@ -44,7 +44,7 @@ public class MatchTests : HostTest
 		TeamData team = GameStateManager.TeamData.Value;
 		OwnedFootballerData mori = GameStateManager.OwnedFootballerData.Value[14];
 		Assert.Equal(At(0).bonusTotal, FieldPlayer.GetBonusTotalPoint(mori, team, 0, 75));
-		Assert.Equal(15, FieldPlayer.GetGKBonusTotalPoint(team, 1));
+		Assert.Equal(10, FieldPlayer.GetGKBonusTotalPoint(team, 1));
 		FieldPlayer.checkNationalityBonus(3, 2);
 		Assert.Equal(2, FieldPlayer.nationalityBonus);
 		FieldPlayer.checkNationalityBonus(1, 3);
@@ -81,7 +81,7 @@ public class MatchTests : HostTest
 		Assert.Null(team.captainPlayerID);
 		Assert.Equal(22, GameStateManager.TeamData.Value.fieldPlayers[4]);
 		Assert.Equal("Ren Takagi", UnityEngine.Object.FindObjectOfType<TeamManager>().fieldPlayersLabel[4].text);
-		Assert.Equal(42, At(5).bonusTotal);
+		Assert.Equal(37, At(5).bonusTotal);
 		GoalKeeper benchKeeper = (GoalKeeper)team.subPlayers[4].GetComponent<Player>();
 		Run("swap 10 14");
 		Assert.Same(benchKeeper.gameObject, team.subPlayers[0]);

@@ -26,6 +26,7 @@ public class NetworkTests : HostTest
 		string refused = Send("MessageUseItem 9999");
 		Assert.Contains("StatusCode: ITEM_COUNT_NOT_ENOUGH", refused);
 		Assert.Contains("UserData: null", refused);
+		Assert.Contains("StatusCode: ITEM_CANNOT_BE_USED", Send("MessageUseItem 204"));
 	}
 
 	[Fact]
@@ -113,7 +114,7 @@ public class NetworkTests : HostTest
 		server.State.MarkPaid("PP100");
 		var paid = Exchange(cb => new MessageVerifyPlayparkTransaction(cb, "PP100", "token", false));
 		Assert.Equal(MessageVerifyPlayparkTransaction.TransactionStatus.SUCCUSS, paid.Status);
-		Assert.Equal(600, paid.User.Money);
+		Assert.Equal(3600, paid.User.Money);
 	}
 
 	[Fact]

@@ -3,8 +3,8 @@
 // money (104) or a ticket item (100, 102, 200). The first play of a group (and, for a "daily" group,
 // the first of each day) costs init_price, or nothing for friend points. A cost the request did not
 // expect, or a balance short of it, answers GACHA_NG_DIFF_* for that currency. The footballer joins
-// the user's footballers; one already owned levels up instead, or is sent to the box at its level
-// cap. Plays are recorded for the play and footballer histories.
+// the user's footballers; one already owned levels up instead, or is sent to the box as a gift at his
+// level cap. Plays are recorded for the play and footballer histories.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -143,11 +143,7 @@ namespace GameServer
 			JsonObject owned = (JsonObject)user_footballers.FirstOrDefault(f => Num(f, "footballer_id") == footballerId);
 			long result;
 			if (owned == null) {
-				joined = new JsonObject {
-					["id"] = user_footballers.Max(f => Num(f, "id")) + 1, ["footballer_id"] = footballerId, ["level"] = 1L, ["levelMax"] = 10L,
-					["exp"] = 0L, ["bonus_point"] = 0L, ["status_bonus"] = 0L, ["skill_id1"] = 0L, ["skill_id2"] = 0L, ["skill_id3"] = 0L, ["footballer_type"] = 1L
-				};
-				user_footballers.Add(joined);
+				joined = Join(footballerId, 1L);
 				result = JOINED_TEAM;
 			}
 			else if (Num(owned, "level") < Num(owned, "levelMax")) {
@@ -155,7 +151,11 @@ namespace GameServer
 				result = LEVEL_UP;
 			}
 			else {
-				user["user_box_cnt"] = Num(user, "user_box_cnt") + 1;
+				user_box.Add(new JsonObject {
+					["id"] = user_box.Select(g => Num(g, "id")).DefaultIfEmpty().Max() + 1, ["target_type"] = PC_FOOTBALLER, ["target_id"] = footballerId,
+					["name"] = (string)footballer_master[footballerId.ToString()]["commonData"]["name"], ["cnt"] = 1L, ["reason_id"] = 0L
+				});
+				CountBox();
 				result = SAME_AND_SEND_TO_BOX;
 			}
 			gacha_footballer_histories.Insert(0, new JsonObject {

@@ -1,7 +1,7 @@
-// Part of the game server stand-in: the gift box. Gifts are items (credited to the user's BFB
-// points, club money or item stacks) or footballers (PC footballers by master id, barcode
-// footballers by their own id). A footballer is received as a new owned one, as a level-up of the
-// one owned, or past its level cap with a level-up stone; a friend's present costs club money to
+// Part of the game server stand-in: the gift box. Gifts are items (credited by the item's category to
+// the user's friend points, BFB points or club money, else to the item stacks) or footballers (PC
+// footballers by master id, barcode footballers by their own id). A footballer is received as a new
+// owned one, as a level-up of the one owned, or past its level cap with a level-up stone; a friend's present costs club money to
 // receive. Footballers can also be sold or sent on to a friend. What leaves the box is kept in the
 // received or sent history.
 using System;
@@ -18,10 +18,11 @@ namespace GameServer
 		public JsonArray user_box = new JsonArray();
 		/// <summary>What left the box: {"name", "cnt", "user_name" (sent to), "created_at", "is_send"}.</summary>
 		public JsonArray user_box_histories = new JsonArray();
-		/// <summary>Items credited to a user field rather than to the item stacks: item id → "Money" or "game_point".</summary>
-		public JsonObject currency_items = new JsonObject();
-		public long friend_point_item_id;
-		/// <summary>PC footballer master by id: "rarity_id", "sell_price", "sell_item_id", "sell_item_count".</summary>
+		/// <summary>
+		/// Footballer facts by id (barcode footballers by their own): "sell_price", "sell_item_id", "sell_item_count",
+		/// "commonData" (the master row's id, name, position_id, nationality_id, playing_year, rarity_id, person) and
+		/// "dynamicData" (the stats of one who joins).
+		/// </summary>
 		public JsonObject footballer_master = new JsonObject();
 		/// <summary>A present's costs by "footballer type (1 PC, 2 barcode)_rarity": "receive_cost", "present_sale_price".</summary>
 		public JsonObject present_costs = new JsonObject();
@@ -47,7 +48,7 @@ namespace GameServer
 		JsonNode PresentCost(JsonNode gift)
 		{
 			bool pc = Num(gift, "target_type") == PC_FOOTBALLER;
-			long rarity = pc ? Num(footballer_master[Num(gift, "target_id").ToString()], "rarity_id") : 1;
+			long rarity = pc ? Num(footballer_master[Num(gift, "target_id").ToString()]["commonData"], "rarity_id") : 1;
 			return present_costs[(pc ? 1 : 2) + "_" + rarity];
 		}
 
@@ -71,17 +72,30 @@ namespace GameServer
 		void TakeOut(JsonNode gift, string userName)
 		{
 			user_box.Remove(gift);
+			CountBox();
 			user_box_histories.Add(new JsonObject {
 				["name"] = (string)gift["name"], ["cnt"] = Num(gift, "cnt"), ["user_name"] = userName,
 				["created_at"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"), ["is_send"] = userName == null ? 0L : 1L,
 			});
 		}
 
-		/// <summary>Adds an item gift to the BFB points, the club money or the item stacks.</summary>
+		void CountBox()
+		{
+			user["user_box_cnt"] = (long)user_box.Count;
+		}
+
+		/// <summary>The user's field for an item of a currency category (1 friend points, 2 BFB points, 3 club money), else null.</summary>
+		string Currency(JsonNode gift)
+		{
+			long category = Num(items[Num(gift, "target_id").ToString()], "category_id");
+			return category == 1 ? "greeting_point" : category == 2 ? "Money" : category == 3 ? "game_point" : null;
+		}
+
+		/// <summary>Adds an item gift to its currency or to the item stacks.</summary>
 		void CreditItem(JsonNode gift)
 		{
 			string id = Num(gift, "target_id").ToString();
-			string field = currency_items.ContainsKey(id) ? (string)currency_items[id] : null;
+			string field = Currency(gift);
 			if (field != null) user[field] = Num(user, field) + Num(gift, "cnt");
 			else Stacks[id] = Held(Num(gift, "target_id")) + Num(gift, "cnt");
 		}
@@ -101,13 +115,7 @@ namespace GameServer
 			if (!PayPresent(gift)) return Server.Status(Codes.NOT_ENOUGH_GAME_POINT);
 			JsonObject footballer = null;
 			if (IsFootballer(gift)) {
-				footballer = new JsonObject {
-					["id"] = user_footballers.Max(f => Num(f, "id")) + 1, ["footballer_id"] = Num(gift, "target_id"),
-					["level"] = 1L, ["levelMax"] = level_max, ["exp"] = 0L, ["bonus_point"] = 0L, ["status_bonus"] = 0L,
-					["skill_id1"] = 0L, ["skill_id2"] = 0L, ["skill_id3"] = 0L,
-					["footballer_type"] = Num(gift, "target_type") == PC_FOOTBALLER ? 1L : 2L, ["is_extra_level"] = 0L,
-				};
-				user_footballers.Add(footballer);
+				footballer = Join(Num(gift, "target_id"), Num(gift, "target_type") == PC_FOOTBALLER ? 1L : 2L);
 			}
 			else {
 				CreditItem(gift);
@@ -159,10 +167,9 @@ namespace GameServer
 			var received = new JsonArray();
 			long money = 0, point = 0;
 			foreach (JsonNode gift in user_box.ToArray()) {
-				long target = Num(gift, "target_id");
-				bool bfb = currency_items.ContainsKey(target.ToString()) && (string)currency_items[target.ToString()] == "Money";
-				if (!ids.Contains(Num(gift, "id")) || Num(gift, "target_type") != ITEM || !(bfb || target == friend_point_item_id)) continue;
-				if (bfb) money += Num(gift, "cnt");
+				string field = Num(gift, "target_type") == ITEM ? Currency(gift) : null;
+				if (!ids.Contains(Num(gift, "id")) || (field != "Money" && field != "greeting_point")) continue;
+				if (field == "Money") money += Num(gift, "cnt");
 				else point += Num(gift, "cnt");
 				CreditItem(gift);
 				received.Add(Num(gift, "id"));

@@ -6,7 +6,7 @@ namespace GameServer
 {
 	public partial class State
 	{
-		/// <summary>Item master by id: "use" is the command that uses it; "exp" and "skill_id" its effect.</summary>
+		/// <summary>Item master by id: "category_id" (Item.json's); "use" is the command that uses it; "exp" and "skill_id" its effect.</summary>
 		public JsonObject items;
 		/// <summary>Experience that makes one level.</summary>
 		public long exp_per_level;
@@ -23,7 +23,7 @@ namespace GameServer
 		{
 			if (Held(itemId) <= 0) return Codes.ITEM_COUNT_NOT_ENOUGH;
 			JsonNode item = items[itemId.ToString()];
-			return (string)item["use"] == use ? Codes.Success : Codes.ITEM_CANNOT_BE_USED;
+			return item != null && (string)item["use"] == use ? Codes.Success : Codes.ITEM_CANNOT_BE_USED;
 		}
 
 		/// <summary>A held item the command uses, for the requests that name none; 0 when none is held.</summary>

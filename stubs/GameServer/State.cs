@@ -3,6 +3,7 @@
 // [Handler] methods in its own piece of this class.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -42,6 +43,22 @@ namespace GameServer
 				if (Num(f, "id") == id) return (JsonObject)f;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// A footballer who joins (type 1 PC, 2 barcode), stored as the seed's are: level 1 up to level_max, no
+		/// skills, and a copy of his facts' commonData and dynamicData.
+		/// </summary>
+		JsonObject Join(long footballerId, long type)
+		{
+			JsonNode facts = footballer_master[footballerId.ToString()];
+			var footballer = new JsonObject {
+				["id"] = user_footballers.Max(f => Num(f, "id")) + 1, ["footballer_id"] = footballerId, ["level"] = 1L, ["levelMax"] = level_max,
+				["exp"] = 0L, ["bonus_point"] = 0L, ["status_bonus"] = 0L, ["skill_id1"] = 0L, ["skill_id2"] = 0L, ["skill_id3"] = 0L,
+				["footballer_type"] = type, ["dynamicData"] = facts["dynamicData"].DeepClone(), ["commonData"] = facts["commonData"].DeepClone()
+			};
+			user_footballers.Add(footballer);
+			return footballer;
 		}
 
 		/// <summary>The team, the owned footballers and the formation ids, with the pairs given.</summary>
