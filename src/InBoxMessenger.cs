@@ -62,6 +62,13 @@ public class InBoxMessenger
 	public void sendReceiveUserBoxItem(MessageGetUserBoxItems.InBoxItemData itemData)
 	{
 		new MessageReceiveUserBoxItem(message => {
+			if (message.StatusCode == StatusCode.TOO_MANY_USER_FOOTBALLERS
+				|| message.StatusCode == StatusCode.HAS_SAME_FOOTBALLER
+				|| message.StatusCode == StatusCode.HAS_SAME_BARCODE_FOOTBALLER) {
+				// 受け取れない選手: 枠が一杯なら選手一覧へ、同じ選手がいれば売却を勧める
+				mInBoxScene.requestPlayerSale(itemData, message.StatusCode != StatusCode.TOO_MANY_USER_FOOTBALLERS);
+				return true;
+			}
 			if (!message.IsSuccess) {
 				return false;
 			}

@@ -116,7 +116,7 @@ public class GachaTests : HostTest
 		Draw(3);
 		ToResult();
 		Assert.Equal("Kenji Sato", (string)server.State.user_box.Last()["name"]);
-		Assert.Equal(12, User("user_box_cnt"));
+		Assert.Equal(13, User("user_box_cnt"));
 	}
 
 	[Fact]

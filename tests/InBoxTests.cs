@@ -44,6 +44,7 @@ public class InBoxTests : HostTest
 	[Fact]
 	public void PagingAndRefreshingFetchTheCurrentPage()
 	{
+		server.State.user_box.RemoveAt(11);
 		Open();
 		Run("tap Next");
 		Until(() => Rows()[0] == "Barcode Kid");
@@ -135,8 +136,27 @@ public class InBoxTests : HostTest
 		Run("rowtap InBoxList 4 Receive");
 		Assert.Equal("He is past his level cap already and cannot go further.", Answer("Ok"));
 		Engine.Step(5);
-		Assert.Equal(11, server.State.user_box.Count);
+		Assert.Equal(12, server.State.user_box.Count);
 		Assert.Equal(100, User("game_point"));
+	}
+
+	[Fact]
+	public void AFootballerTheTeamCannotTakeIsOfferedForSaleOrLeadsToThePlayerList()
+	{
+		server.State.user_box = new JsonArray(server.State.user_box.Where(g => State.Num(g, "id") == 3 || State.Num(g, "id") == 12).Select(g => g.DeepClone()).ToArray());
+		Open();
+		Run("rowtap InBoxList 1 Receive");
+		Until(() => Find("Message") != null);
+		Assert.Equal("You already have this player and he cannot level up from this gift. Sell him instead?", Text("Message"));
+		Run("tap Confirm");
+		Assert.Equal("Sold Shun Kato.", Answer("Ok"));
+		Until(() => Rows().Length == 1);
+		server.State.max_user_footballers = 18;
+		Run("rowtap InBoxList 0 Receive");
+		Answer("Yes");
+		Assert.Equal("Your team is full. Go to the player list to make room?", Answer("Yes"));
+		Assert.Equal("PlayerList", Application.loadedLevelName);
+		Assert.Equal(5100, User("game_point"));
 	}
 
 	[Fact]

@@ -9,9 +9,12 @@ namespace GameServer
 		public const int INVALID_JSON = 2;
 		public const int INVALID_REQUEST_PARAMETER = 5;
 		public const int USER_FOOTBALLER_NOT_FOUND = 8;
+		public const int TOO_MANY_USER_FOOTBALLERS = 13;
+		public const int HAS_SAME_FOOTBALLER = 17;
 		public const int ALREADY_FRIEND = 20;
 		public const int NOT_FRIEND = 21;
 		public const int NOT_ENOUGH_GAME_POINT = 44;
+		public const int HAS_SAME_BARCODE_FOOTBALLER = 50;
 		public const int USER_BOX_ITEM_NOT_FOUND = 60;
 		public const int USER_BOX_RAISED_LEVEL = 62;
 		public const int ITEM_CANNOT_BE_USED = 91;

@@ -1,7 +1,8 @@
 // Part of the game server stand-in: the gift box. Gifts are items (credited by the item's category to
 // the user's friend points, BFB points or club money, else to the item stacks) or footballers (PC
 // footballers by master id, barcode footballers by their own id). A footballer is received as a new
-// owned one, as a level-up of the one owned, or past its level cap with a level-up stone; a friend's present costs club money to
+// owned one (refused while the same footballer is held or the team is full), as a level-up of the
+// one owned, or past its level cap with a level-up stone; a friend's present costs club money to
 // receive. Footballers can also be sold or sent on to a friend. What leaves the box is kept in the
 // received or sent history.
 using System;
@@ -30,6 +31,8 @@ namespace GameServer
 		/// <summary>The level cap of a footballer who joins, and how far a stone raises it.</summary>
 		public long level_max;
 		public long exceed_level_limit;
+		/// <summary>How many footballers the team holds at most.</summary>
+		public long max_user_footballers;
 		/// <summary>Other users' names by id.</summary>
 		public JsonObject user_names = new JsonObject();
 
@@ -112,6 +115,9 @@ namespace GameServer
 		{
 			JsonObject gift = BoxItem(request);
 			if (gift == null) return Server.Status(Codes.USER_BOX_ITEM_NOT_FOUND);
+			JsonNode held = IsFootballer(gift) ? user_footballers.FirstOrDefault(f => Num(f, "footballer_id") == Num(gift, "target_id")) : null;
+			if (held != null) return Server.Status(Num(held, "footballer_type") == 2 ? Codes.HAS_SAME_BARCODE_FOOTBALLER : Codes.HAS_SAME_FOOTBALLER);
+			if (IsFootballer(gift) && user_footballers.Count >= max_user_footballers) return Server.Status(Codes.TOO_MANY_USER_FOOTBALLERS);
 			if (!PayPresent(gift)) return Server.Status(Codes.NOT_ENOUGH_GAME_POINT);
 			JsonObject footballer = null;
 			if (IsFootballer(gift)) {
