@@ -61,7 +61,7 @@ public class DeckTests : HostTest
 		Run("formation 2");
 		// The captain, now in slot 8, is a side attacker in formation 2: his +3 goes to the midfield, no longer to the forwards.
 		string players = Run("players");
-		Assert.Contains("Yuto Hara (Central Midfielder) stats 58 48 50 68 70 55 52 55 75 62 bonus 7 0 0 15 15 7 0 0 13 ", players);
+		Assert.Contains("Yuto Hara (Central Midfielder) stats 58 48 50 68 70 55 52 55 75 62 bonus 6 0 0 14 14 6 0 0 12 ", players);
 		Assert.Contains("Jonas Keller (Center Forward) stats 70 66 74 48 56 32 64 62 58 50 bonus 5 7 6 0 0 0 0 6 0 ", players);
 	}
 

@@ -76,8 +76,8 @@ public class FinishPatternTests : HostTest
 	[Fact]
 	public void AShortRangeFreeKickGivenToTheSecondKickerIsHisShot()
 	{
-		Assert.Matches(" shot FreeKick\n.* shooter=Rafael Costa secondFreeKicker=Rafael Costa ", Chance(2, "ShortRange_FreeKick"));
-		Assert.Equal("Rafael Costa", GameResult.playerTeamsScoreres[0]);
+		Assert.Matches(" shot FreeKick\n.* shooter=Kenji Sato secondFreeKicker=Kenji Sato ", Chance(2, "ShortRange_FreeKick"));
+		Assert.Equal("Kenji Sato", GameResult.playerTeamsScoreres[0]);
 	}
 
 	[Fact]
@@ -100,27 +100,27 @@ public class FinishPatternTests : HostTest
 	[Fact]
 	public void SkillsRankByPriorityThenByValue()
 	{
-		FieldPlayer costa = At("PlayerTeam", 8);
-		Own(costa, 0, 33);		// Direct Shot Lv3: ratio 40
-		Own(costa, 1, 131);		// Super Shoot Lv1: ratio 10, in Direct Shot's category with a higher priority
-		Own(costa, 2, 23);		// Dribbling Lv3: ratio 40, in the dribble group
+		FieldPlayer sato = At("PlayerTeam", 8);
+		Own(sato, 0, 33);		// Direct Shot Lv3: ratio 40
+		Own(sato, 1, 131);		// Super Shoot Lv1: ratio 10, in Direct Shot's category with a higher priority
+		Own(sato, 2, 23);		// Dribbling Lv3: ratio 40, in the dribble group
 		FinishPatternUtil.SKillSet set;
-		Assert.True(FinishPatternUtil.GetHigherSkillRatios(out set, costa, Player.SkillID.DirectShot));
+		Assert.True(FinishPatternUtil.GetHigherSkillRatios(out set, sato, Player.SkillID.DirectShot));
 		Assert.Equal(new[] { Player.SkillID.SuperShoot, Player.SkillID.DirectShot }, new[] { set.Ids(0), set.Ids(1) });
 		Assert.Equal(new[] { 10, 40 }, new[] { set.Values(0), set.Values(1) });
 		Assert.Equal(120, set.IntensityRatio);
-		Assert.True(FinishPatternUtil.GetHigherSkillLevels(out set, costa, Player.SkillID.DirectShot, Player.SkillID.SuperShoot));
+		Assert.True(FinishPatternUtil.GetHigherSkillLevels(out set, sato, Player.SkillID.DirectShot, Player.SkillID.SuperShoot));
 		Assert.Equal(1, set.Count);
 		Assert.Equal(3, set.Value);
-		Assert.False(FinishPatternUtil.GetHigherSkillRatios(out set, costa, Player.SkillID.Chasing));
+		Assert.False(FinishPatternUtil.GetHigherSkillRatios(out set, sato, Player.SkillID.Chasing));
 		Assert.True(FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.DirectShot, Player.SkillID.SuperShoot));
 		Assert.False(FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.DirectShot, Player.SkillID.Dribbling));
 		Assert.Equal(120, FinishPatternUtil.GetIntensityRatio(Player.SkillID.DirectShot, Player.SkillID.SuperShoot));
 		Assert.Equal(100, FinishPatternUtil.GetIntensityRatio(Player.SkillID.Intercept, Player.SkillID.SuperShoot));
-		Assert.True(FinishPatternUtil.GetHigherSkillLevelsInGroup(out set, costa, SkillGroupCategory.Dribble));
+		Assert.True(FinishPatternUtil.GetHigherSkillLevelsInGroup(out set, sato, SkillGroupCategory.Dribble));
 		Assert.Equal(Player.SkillID.Dribbling, set.Id);
-		Assert.Equal(40, FinishPatternUtil.GetTotalRatioInGroup(costa, SkillGroupCategory.Dribble));
-		Assert.Equal(0, FinishPatternUtil.GetTotalRatioInGroup(costa, SkillGroupCategory.Dribble, Player.SkillID.Dribbling));
+		Assert.Equal(40, FinishPatternUtil.GetTotalRatioInGroup(sato, SkillGroupCategory.Dribble));
+		Assert.Equal(0, FinishPatternUtil.GetTotalRatioInGroup(sato, SkillGroupCategory.Dribble, Player.SkillID.Dribbling));
 		// A tired player's ratios fall; the owned skills' own do not.
 		costa.Energy = Player.MAX_ENERGY / 2;
 		Assert.Equal(20, FinishPatternUtil.GetTotalRatioInGroup(costa, SkillGroupCategory.Dribble));

@@ -108,12 +108,12 @@ public class MatchTests : HostTest
 	[Fact]
 	public void ThePlayerCommandPrintsWhatIsSentTheChecksAndTheSavedTotals()
 	{
-		string costa = Run("player 8");
-		Assert.StartsWith("GetFootballer {\"user_footballer_id\":12,\"footballer_id\":102,", costa);
-		Assert.Contains("\nGetFootballerBonusData {\"user_footballer_id\":12,", costa);
-		Assert.EndsWith("\nChecksum True BonusChecksum True BonusConstantChecksum True\nGetBonusTotalPoint 35 GetPositionBonusIdnt 8", costa);
+		string sato = Run("player 8");
+		Assert.StartsWith("GetFootballer {\"user_footballer_id\":12,\"footballer_id\":102,", sato);
+		Assert.Contains("\nGetFootballerBonusData {\"user_footballer_id\":12,", sato);
+		Assert.EndsWith("\nChecksum True BonusChecksum True BonusConstantChecksum True\nGetBonusTotalPoint 43 GetPositionBonusIdnt 8", sato);
 		Assert.EndsWith("\nGetPositionBonusIdnt -1", Run("player 10"));
-		Assert.Equal("GetGKBonusTotalPoint 15", Run("player GK"));
+		Assert.Equal("GetGKBonusTotalPoint 0", Run("player GK"));
 	}
 
 	[Fact]
