@@ -122,9 +122,9 @@ public class FinishPatternTests : HostTest
 		Assert.Equal(40, FinishPatternUtil.GetTotalRatioInGroup(sato, SkillGroupCategory.Dribble));
 		Assert.Equal(0, FinishPatternUtil.GetTotalRatioInGroup(sato, SkillGroupCategory.Dribble, Player.SkillID.Dribbling));
 		// A tired player's ratios fall; the owned skills' own do not.
-		costa.Energy = Player.MAX_ENERGY / 2;
-		Assert.Equal(20, FinishPatternUtil.GetTotalRatioInGroup(costa, SkillGroupCategory.Dribble));
-		Assert.Equal(40, FinishPatternUtil.GetTotalRatioInGroup(costa.ownedSkill, SkillGroupCategory.Dribble));
+		sato.Energy = Player.MAX_ENERGY / 2;
+		Assert.Equal(20, FinishPatternUtil.GetTotalRatioInGroup(sato, SkillGroupCategory.Dribble));
+		Assert.Equal(40, FinishPatternUtil.GetTotalRatioInGroup(sato.ownedSkill, SkillGroupCategory.Dribble));
 	}
 
 	[Fact]
