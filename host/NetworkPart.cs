@@ -28,16 +28,12 @@ namespace Host
 
 		static void FetchUser()
 		{
-			Message user, team;
-			Exchange(cb => new MessageGetUser(cb), out user);
-			Exchange(cb => new MessageGetUserTeam(cb), out team);
-			if (!user.IsSuccess || !team.IsSuccess) {
-				Debug.LogWarning("the user's state was not fetched from the game server (" + user.StatusCode + ", " + team.StatusCode + ")");
-				return;
+			Message user = null, team = null;
+			GameStateManager.FetchUserState((u, t) => { user = u; team = t; });
+			Shell.Until(() => team != null, 2 * REPLY_TIMEOUT_SECONDS);
+			if (team == null || !user.IsSuccess || !team.IsSuccess) {
+				Debug.LogWarning("the user's state was not fetched from the game server (" + (team == null ? "no reply" : user.StatusCode + ", " + team.StatusCode) + ")");
 			}
-			GameStateManager.UserData.UpdateData(((MessageGetUser)user).UserData);
-			GameStateManager.TeamData.UpdateData(((MessageGetUserTeam)team).TeamData);
-			GameStateManager.OwnedFootballerData.UpdateData(((MessageGetUserTeam)team).OwnedFootballers);
 		}
 
 		/// <summary>

@@ -105,10 +105,13 @@ public class GameStateManager : MonoBehaviour
 
 	public static void IncItemStack(int itemId, int num)
 	{
-		if (UserData.Value != null && IsFriendPoint(itemId)) {
+		if (UserData.Value == null) {
+			return;
+		}
+		if (IsFriendPoint(itemId)) {
 			UserData.Value.greeting_point += num;
 		}
-		else if (UserData.Value != null) {
+		else {
 			UserData.Value.item_stacks[itemId] = HaveItemStack(itemId) + num;
 		}
 	}
@@ -175,18 +178,27 @@ public class GameStateManager : MonoBehaviour
 			return;
 		}
 		if (_isReload) {
-			new Network.MessageGetUser(user => new Network.MessageGetUserTeam(team => {
-				if (user.IsSuccess && team.IsSuccess) {
-					UserData.UpdateData(((Network.MessageGetUser)user).UserData);
-					TeamData.UpdateData(((Network.MessageGetUserTeam)team).TeamData);
-					OwnedFootballerData.UpdateData(((Network.MessageGetUserTeam)team).OwnedFootballers);
-				}
-				Application.LoadLevel(scene.ToString());
-				return true;
-			}).Send()).Send();
+			FetchUserState((user, team) => Application.LoadLevel(scene.ToString()));
 			return;
 		}
 		Application.LoadLevel(scene.ToString());
+	}
+
+	/// <summary>
+	/// ユーザー・チーム・保有選手をサーバーから受け直す (起動時と読み直し)。両方受け取れたときだけ差し替え、
+	/// 終わったら done に二つのメッセージを渡す。
+	/// </summary>
+	public static void FetchUserState(System.Action<Network.Message, Network.Message> done)
+	{
+		new Network.MessageGetUser(user => new Network.MessageGetUserTeam(team => {
+			if (user.IsSuccess && team.IsSuccess) {
+				UserData.UpdateData(((Network.MessageGetUser)user).UserData);
+				TeamData.UpdateData(((Network.MessageGetUserTeam)team).TeamData);
+				OwnedFootballerData.UpdateData(((Network.MessageGetUserTeam)team).OwnedFootballers);
+			}
+			done(user, team);
+			return true;
+		}).Send()).Send();
 	}
 
 	/// <summary>
