@@ -10,8 +10,8 @@ namespace Host
 	/// opponent set up from the same data, and the TeamManager with a label and icon for each slot.
 	/// `players [opp]` prints each player's slot, stats and bonuses; `player SLOT|GK` what one player sends
 	/// to the server, its tamper checks and its totals from saved data; `swap A B` drops the player on slot A
-	/// onto slot B's place as the formation editor does; `matchtype T` sets the match type and decides the
-	/// coach and partner systems again. With no team from the game server the scene is refused.
+	/// onto slot B's place as the formation editor does; `matchtype T` sets the match type, decides the
+	/// coach and partner systems again and has both teams take their places under them. With no team from the game server the scene is refused.
 	/// </summary>
 	public class MatchPart : IHostPart
 	{
@@ -128,6 +128,7 @@ namespace Host
 		{
 			UnityEngine.Object.FindObjectOfType<TheGame>().matchType = (TheGame.MatchType)Enum.Parse(typeof(TheGame.MatchType), type);
 			FieldPlayer.InitCoachSys();
+			foreach (Team team in new[] { TeamNamed("PlayerTeam"), TeamNamed("OpposingTeam") }) team.SelectedFormationID = team.SelectedFormationID;
 			return string.Format("captain {0} star {1} supersub {2} nationality {3}", FieldPlayer.isUseCaptainBonus, FieldPlayer.isUseStarPlayerBonus, FieldPlayer.isUseSuperSubBonus, FieldPlayer.isUseNationalityBonus);
 		}
 	}

@@ -23,6 +23,10 @@ public class MatchTests : HostTest
 		Assert.Equal(200f, FieldPlayer.tacticalBonusDenomi);
 		Assert.Equal("captain True star True supersub True nationality True", Run("matchtype OfficialLeague"));
 		Assert.Equal("captain True star True supersub True nationality False", Run("matchtype FriendlyMatch"));
+		// Both teams take their places again: Sho Kato (slot 2) loses the nationality bonus, 36 → 26.
+		string shoKato = "2 Sho Kato (Side Back) stats 45 50 35 55 50 65 70 55 70 50 bonus 0 0 0 3 0 10 7 1 5 Total 521 PlayerPower 495 bonusTotal 26";
+		Assert.Contains(shoKato, Run("players"));
+		Assert.Contains(shoKato, Run("players opp"));
 		Assert.Equal("captain False star False supersub False nationality True", Run("matchtype LegendMission"));
 	}
 
