@@ -11,7 +11,8 @@ namespace Host
 	/// `players [opp]` prints each player's slot, stats and bonuses; `player SLOT|GK` what one player sends
 	/// to the server, its tamper checks and its totals from saved data; `swap A B` drops the player on slot A
 	/// onto slot B's place as the formation editor does; `matchtype T` sets the match type, decides the
-	/// coach and partner systems again and has both teams take their places under them. With no team from the game server the scene is refused.
+	/// coach and partner systems again and has both teams take their places under them. With no team from
+	/// the game server the scene is refused.
 	/// </summary>
 	public class MatchPart : IHostPart
 	{
