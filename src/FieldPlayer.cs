@@ -519,7 +519,7 @@ public class FieldPlayer : Player {
 		// one move can change the largest same-nationality count.
 		checkNationalityBonus(hisTeam.GetMaxNationalityNum().num, hisTeam.GetMaxNationalityNum().nationarityID);
 		
-		if (hisTeam == teamManager.playerTeam)
+		if (teamManager != null && hisTeam == teamManager.playerTeam)
 		{
 			// Every pitch player is repositioned with _isSendMe false, so captain and nationality
 			// bonuses on the other slots follow the new layout. Each field slot must hold a
@@ -531,7 +531,10 @@ public class FieldPlayer : Player {
 			}
 		}
 
-		teamManager.UpdateTheTotal(hisTeam);
+		if (teamManager != null)
+		{
+			teamManager.UpdateTheTotal(hisTeam);
+		}
 		this.Positioning();
 		player.Positioning();
 		
@@ -986,14 +989,14 @@ public class FieldPlayer : Player {
 				TeamData teamData = GameStateManager.TeamData.Value;
 				OwnedFootballerData gkData = null;
 				// Outside a match, the keeper's defence comes from owned data matched to the
-				// team's keeper ID. If none matches, gkData stays null.
+				// team's keeper ID. If none matches, there is no keeper share.
 				foreach (OwnedFootballerData ofd in GameStateManager.OwnedFootballerData.Value.Values) {
 					if (ofd.id == teamData.user_footballer_id_keeper) {
 						gkData = ofd;
 						break;
 					}
 				}
-                DefenseBonus = GetDefenseLineBonus(Tactics, Defense, tpbd.defense, teamData, gkData.dynamicData.defense);
+                DefenseBonus = GetDefenseLineBonus(Tactics, Defense, tpbd.defense, teamData, gkData == null ? 0 : gkData.dynamicData.defense);
 			}
 		}
 		else 

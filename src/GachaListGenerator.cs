@@ -106,8 +106,12 @@ public class GachaListGenerator : ListGenerator
         // Update and GetListCount read this array, so they fail until Setup has run at least once.
         data = tmpData.ToArray();
 		
-		// Clears the old rows before SetupList calls back into GetListCount and SetListItem for
-		// the new data.
+		// Clears the old rows, and their update subscriptions, before SetupList calls back into
+		// GetListCount and SetListItem for the new data.
+		foreach (GachaListItem oldItem in this.list.gameObject.GetComponentsInChildren<GachaListItem>(true))
+		{
+			gachaScene.updateGachaListItemHandler -= oldItem.SetupText;
+		}
 		this.list.ClearList(true);
 		this.SetupList();
 	}
@@ -175,8 +179,7 @@ public class GachaListGenerator : ListGenerator
 
                 gachaListItem.setGachaListItemData( this.data[item.Index], item.Index );
                 gachaListItem.SetupText(gachaScene);
-				// Each call adds another subscription, so a row that is set up again gets
-				// SetupText more than once per update event.
+				// One subscription per row; Setup removes it before the row is cleared.
 				gachaScene.updateGachaListItemHandler += 
 					gachaListItem.SetupText;
 			} 

@@ -54,6 +54,7 @@ public class PanelSelectSaleItem : MonoBehaviour
 			m_checkBoxController [i].setCallBack (new CheckBoxController._CallBack (CheckItemRadioButton));
 			m_checkBoxController [i].ECheckState = ECheckBoxState.CHECK;
 			m_checkBoxController [i].gameObject.SetActive (true);
+			m_checkBoxController [i].transform.parent.gameObject.SetActive (true);
 			if (i == 0) {
 				// For example, a sale price of 500 shows the title followed by "x500".
 				m_itemInfo [i].Text = TextDataManager.Change ("C_STATUSBAR_LABEL_GAMEPOINT_TITLE") + "x" + _salePrice;
@@ -99,7 +100,8 @@ public class PanelSelectSaleItem : MonoBehaviour
 				m_checkBoxController[i].transform.parent.gameObject.SetActive(false);
 			}
 		} else {
-			// Confirm stays hidden until the user picks a row.
+			// Confirm stays hidden until the user picks a row; no row is chosen yet.
+			m_checkBoxIndex = -1;
 			if (m_confirmButton != null && m_confirmButton.gameObject.activeSelf) {
 				m_confirmButton.gameObject.SetActive (false);
 			}

@@ -224,8 +224,18 @@ public class PlayerGetScene : MonoBehaviour {
 		
 		Sound.PlayBgmOnce( "10_gatya" );
 		
-		// Every StartStepN does nothing while this is false, and the last run left it false.
+		// Every StartStepN does nothing while this is false, and the last run left it false, with
+		// the skip button and the particle sets it showed.
 		this.enableSkip = true;
+		this.skipButton.controlIsEnabled = true;
+		GameStateManager.DeactivateChildren( this.skipButton.gameObject, true );
+		this.skipButton.gameObject.SetActiveRecursively( true );
+		if(particles!=null){
+			for(int i=0;i<particles.Length;i++){
+				GameStateManager.DeactivateChildren( particles[i], false );
+				particles[i].SetActiveRecursively( false );
+			}
+		}
 		this.fadeScreen.FadeIn();
 		
 		// 画面下のメニューバーを止める SetVisible( false )

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using GameServer;
 using Host;
@@ -177,6 +178,9 @@ public class GachaTests : HostTest
 		Assert.NotNull(Find("Gachapon/Category"));
 		Assert.Equal(7, List.Count);
 		Assert.Equal("200 friend pt", Text("Gachapon/Category/GachaList/GachListItem1/Price"));
+		// Only the new rows are updated: the cleared ones no longer listen.
+		var update = (System.Delegate)typeof(GachaScene).GetField("updateGachaListItemHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<GachaScene>());
+		Assert.Equal(List.items.Select(i => i.gameObject.GetComponent<GachaListItem>()), update.GetInvocationList().Select(d => d.Target));
 	}
 
 	[Fact]

@@ -77,5 +77,7 @@ public class PlayerGetTests : HostTest
 		Run("present 11");
 		Engine.Step();
 		Assert.Equal(2, Stars());
+		Assert.True(Shown("SkipButton"));
+		Assert.Equal(new[] { false, false, false }, new[] { "Particle0", "Particle1", "Particle2" }.Select(Shown));
 	}
 }

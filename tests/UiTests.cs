@@ -73,6 +73,12 @@ public class UiTests : HostTest
 		Assert.Null(Find("SaleItem/Row1"));
 		Assert.NotNull(Find("SaleItem/Confirm"));
 		Assert.True(Object.FindObjectOfType<PanelSelectSaleItem>().OnlySaleInPrice);
+		// The same panel set up again for a footballer with a sell item shows his row, and money can be picked.
+		Run("sale 102 500");
+		Assert.NotNull(Find("SaleItem/Row1"));
+		Assert.Null(Find("SaleItem/Confirm"));
+		Run("tap SaleItem/Row0/CheckBox");
+		Assert.NotNull(Find("SaleItem/Confirm"));
 	}
 
 	[Fact]
