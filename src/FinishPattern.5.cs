@@ -17,7 +17,7 @@ public partial class FinishPattern : MonoBehaviour
 		float lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("LAST_PASS_BASE_DEFENSE_RATE").floatValue;
 		float lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("LAST_PASS_BASE_ATTACK_RATE").floatValue;
 
-		int SkillRandomRatio;
+		int SkillRandomRatio = 0;
 		int ChasingRatio = 0;
 		int AppliedSkillValue = 0;
 
@@ -150,6 +150,8 @@ public partial class FinishPattern : MonoBehaviour
 			}
 		}
 		#endregion
+		int opponentChasingRatio = ChasingRatio;
+		int opponentSkillRandomRatio = SkillRandomRatio;
 
 		#region 自分のスキル参照
 
@@ -233,11 +235,11 @@ public partial class FinishPattern : MonoBehaviour
 			usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.NULL;
 			useSkillChecking [4] = "-1(H),-1(H),-1(H),-1(H)";
 		}
-		// The log entry written here uses the SkillRandomRatio and ChasingRatio left by the
-		// passer's own roll, not the opponent's.
+		// The log entry written here uses the opponent's roll and ratio, kept before the passer's
+		// own roll.
 		if (chasedClipAdjustment || isFoundOpponentSkill) {
-			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[4] = myPlayerUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
+			if (opponentSkillRandomRatio > 0) {
+				this.useSkillChecking[4] = myPlayerUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
 			}
 			this.lastPasserOponentSkill = myPlayerUsedSkill;
 			//固定スキルを保存

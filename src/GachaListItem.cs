@@ -105,9 +105,10 @@ public class GachaListItem : MonoBehaviour {
 		Debug.LogWarning("[GachaListItem]SetupText");
 		UserData _userData = GameStateManager.UserData.Value;
 
-        // The colour is reset first because rows are reused; each branch below turns it red only
-        // when the balance is zero or negative.
+        // The colour and the sub-price line are reset first because rows are reused; each branch
+        // below turns the colour red only when the balance is zero or negative.
         this.remainLabel.textColor = this.normalRemainLabelColor;
+        this.priceSubLabel.Text = string.Empty;
 
         if (this.dataType == typeof(GachaGroupData))
         {
@@ -146,8 +147,6 @@ public class GachaListItem : MonoBehaviour {
                 {
                     // 初回10連
                     this.priceLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_1ST_BFB_POINT"), groupData.init_price);
-                    // priceSubLabel is set only in some branches and is never cleared here, so a
-                    // reused row can keep text from its previous draw.
                     this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_UNIT_2ND_BFB_POINT2"), groupData.price);
                 }
                 else if (isSpecialCampaignPrice)

@@ -70,6 +70,7 @@ public class InBoxMessenger
 				return true;
 			}
 			if (!message.IsSuccess) {
+				mInBoxScene.isPushButton = false;
 				return false;
 			}
 			MessageReceiveUserBoxItem messageResult = (MessageReceiveUserBoxItem)message;

@@ -235,7 +235,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
             StopCoroutine("syncNextInBoxItemList");
             // Offset is (now_page - 1) * page size, floored at 0: page 3 with 10 per page asks
             // from offset 20; page 0 or 1 both ask from offset 0.
-            StartCoroutine(syncNextInBoxItemList(UnityEngine.Mathf.Max(0, mInBoxListPanel.now_page - 1) * mItemCountPerRequest));
+            StartCoroutine("syncNextInBoxItemList", UnityEngine.Mathf.Max(0, mInBoxListPanel.now_page - 1) * mItemCountPerRequest);
         }
         else
         {
@@ -244,8 +244,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Public so StartCoroutine gets an enumerator; StopCoroutine by name in getNextInBoxItemList
-    /// works only on coroutines started by name, so that stop may not cancel this one.
+    /// Started by name, so that StopCoroutine by name in getNextInBoxItemList cancels it.
     /// </summary>
     public IEnumerator syncNextInBoxItemList(int offset)
     {
@@ -773,7 +772,8 @@ public class InBoxScene : UnityEngine.MonoBehaviour
         else
         {
             // Plain receive: the result text is prepared now and the dialog shows once the server
-            // answers.
+            // answers; isPushButton is set again until that dialog is closed.
+            isPushButton = true;
             mResultMessage = getFormatedText(INBOX_MESSAGE_RESULT_RECEIVED, name);
             mInBoxMessenger.sendReceiveUserBoxItem(itemData);
             return;

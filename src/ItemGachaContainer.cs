@@ -37,6 +37,7 @@ public class ItemGachaContainer : MonoBehaviour {
 	public static void RemoveInstance(){
 		if(self != null && self.gameObject != null){
 			DestroyObject(self.gameObject);
+			self = null;
 			Debug.LogWarning("[ItemGachaContainer] RemoveInstance: removed");
 		}
 	}

@@ -14,10 +14,10 @@ public class TeamGirlLoader : MonoBehaviour
 		if(teamGirlAssetBundleCache!=null){
 
 			// 含まれていない最初の番号を探し、それより前の番号からランダムに読み込む
-			for(int i=1;i<=MAX_INDEX;i++){
-				if(!teamGirlAssetBundleCache.Contains( string.Format( resourceNamePattern , i.ToString() ) ) ){
-					// When picture 1 is missing nothing is loaded. If all ten exist the loop ends
-					// without loading.
+			for(int i=1;i<=MAX_INDEX+1;i++){
+				if(i>MAX_INDEX || !teamGirlAssetBundleCache.Contains( string.Format( resourceNamePattern , i.ToString() ) ) ){
+					// When picture 1 is missing nothing is loaded. If all ten exist, 1-10 are
+					// chosen from.
 					if(i>1){
 						// Random.Range with ints excludes the upper bound, so this picks 1..i-1,
 						// only numbers found present. Example: pictures 1-4 exist, i=5, result

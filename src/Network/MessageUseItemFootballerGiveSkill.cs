@@ -41,7 +41,7 @@ namespace Network
 			: base(Command.GetUseItemFootballerGiveSkill, in_callback, callbackErrorDialog)
         {
             RequestGiveSkill = in_cRequestSkill;
-			UnityEngine.Debug.Log(RequestGiveSkill.ToString());
+			UnityEngine.Debug.Log(RequestGiveSkill);
         }
 
 		public cRequestGiveSkill RequestGiveSkill { get; private set; }

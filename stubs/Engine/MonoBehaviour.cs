@@ -49,8 +49,16 @@ namespace UnityEngine
 			return co;
 		}
 
-		/// <summary>As in Unity, stops only coroutines started by name, and none are here.</summary>
-		public void StopCoroutine(string methodName) { }
+		/// <summary>Starts the named method's coroutine with its one argument, so that StopCoroutine(name) can stop it.</summary>
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			Coroutine co = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, new[] { value }));
+			co.name = methodName;
+			return co;
+		}
+
+		/// <summary>As in Unity, stops only coroutines started by name.</summary>
+		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.name == methodName); }
 
 		/// <summary>One frame of this script's coroutines.</summary>
 		internal void StepCoroutines()
@@ -77,6 +85,7 @@ namespace UnityEngine
 		readonly IEnumerator routine;
 		object waiting;
 		internal bool done;
+		internal string name;
 
 		internal Coroutine(IEnumerator routine) { this.routine = routine; }
 
