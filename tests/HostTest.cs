@@ -50,7 +50,7 @@ public abstract class HostTest : IDisposable
 	/// <summary>The active object with that path (or name), or null.</summary>
 	protected static GameObject Find(string path)
 	{
-		return Engine.SceneObjects.FirstOrDefault(g => g.activeInHierarchy && (g.name == path || Shell.PathOf(g) == path));
+		return Shell.Find(path);
 	}
 
 	protected static string Text(string path) { return Find(path).GetComponent<Label>().text; }

@@ -5,7 +5,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The inbox jobs, driven through the host's InBox scene against the test's game server stand-in.</summary>
+/// <summary>The inbox, driven through the host's InBox scene against the test's game server stand-in.</summary>
 public class InBoxTests : HostTest
 {
 	static string[] Rows()
