@@ -10,7 +10,7 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 		readonly Task task;
 
-		public WWW(string url) : this(url, (byte[])null) { }
+		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, byte[] postData)
 		{

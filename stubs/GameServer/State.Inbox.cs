@@ -231,7 +231,7 @@ namespace GameServer
 		[Handler("get_friendships")]
 		object GetFriendships(Request request)
 		{
-			return Reply("friendships", new JsonArray(friends.Select(id => (JsonNode)new JsonObject { ["user_id"] = id, ["name"] = (string)user_names[id.ToString()] }).ToArray()));
+			return Reply("friendships", new JsonArray(friends.Select(id => new JsonObject { ["user_id"] = id, ["name"] = (string)user_names[id.ToString()] }).ToArray()));
 		}
 	}
 }
