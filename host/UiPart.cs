@@ -26,7 +26,7 @@ namespace Host
 			Shell.Commands["nightresults"] = a => NightCupResults(string.Join(" ", a));
 			Shell.Commands["nightranking"] = a => NightCupRanking(int.Parse(a[0]), string.Join(" ", a.Skip(1)));
 			Engine.Scenes["NightCup"] = NightCupScene;
-			Engine.Scenes["PlayerList"] = PlayerListScene;
+			Engine.Scenes[GameScene.PlayerList.ToString()] = PlayerListScene;
 			Engine.Scenes["SelfTraining"] = SelfTrainingScene;
 			Engine.Scenes["SaleItem"] = SaleItemScene;
 			Engine.Scenes["PlayerInfo"] = PlayerInfoScene;
