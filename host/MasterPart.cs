@@ -14,7 +14,7 @@ namespace Host
 		{
 			Shell.StartSteps.Add(Load);
 			Shell.Commands["master"] = a => Row(a[0], a[1]);
-			Shell.Commands["store"] = a => Keep(a[0], a[1]);
+			Shell.Commands["store"] = a => Store(a[0], a[1]);
 			Shell.Commands["skillname"] = a => GameText.GetSkillNameByTypeAndLevel(int.Parse(a[0]), int.Parse(a[1]));
 		}
 
@@ -37,7 +37,7 @@ namespace Host
 		}
 
 		/// <summary>ManagerBase's Save, Clear or Load on store NAME's instance; then its rows and version.</summary>
-		public static string Keep(string store, string what)
+		public static string Store(string store, string what)
 		{
 			Type manager = Manager(store);
 			if (manager == null) return "no store " + store;
