@@ -159,9 +159,9 @@ public class GachaListGenerator : ListGenerator
                 {
                     goName = "GachListItem" + ((GachaGroupData)this.data[item.Index]).id;
 
-                    // The row for group id 3 is the one the tutorial points at, so its object name
+                    // The tutorial gacha's row is the one the tutorial points at, so its object name
                     // is passed to the scene.
-                    if( ((GachaGroupData)this.data[item.Index]).id == 3 )
+                    if( ((GachaGroupData)this.data[item.Index]).id == GachaScene.TUTO_GACHA_GROUP_ID )
                     {
                         gachaScene.setButtonNameForTutorial( goName );						
                     }

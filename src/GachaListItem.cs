@@ -117,9 +117,9 @@ public class GachaListItem : MonoBehaviour {
             bool isSpecialPrice = gachaScene.isSpecialPrice(groupData);
             bool isSpecialCampaignPrice = gachaScene.isSpecialCampaignPrice(groupData);
 
-            // Category 1 is paid with greeting_point; categories 2, 3 and 4 with Money; 104 with
-            // game_point; 100, 102 and 200 with items held.
-            if (groupData.category_id == 1)
+            // FRIEND is paid with greeting_point; ELEVEN, PREMIUM and OLYMPIC with Money; SILVER with
+            // game_point; BRONZE, GOLD and CAMPAIGN with items held.
+            if (groupData.category_id == (int)GachaScene.Category.FRIEND)
             {
                 // フレンドガチャ
 
@@ -139,7 +139,7 @@ public class GachaListItem : MonoBehaviour {
                     }
                 }
             }
-            else if (groupData.category_id == 3 || groupData.category_id == 2 || groupData.category_id == 4)
+            else if (groupData.category_id == (int)GachaScene.Category.ELEVEN || groupData.category_id == (int)GachaScene.Category.PREMIUM || groupData.category_id == (int)GachaScene.Category.OLYMPIC)
             {
                 // ポイントガチャ
 
@@ -167,7 +167,7 @@ public class GachaListItem : MonoBehaviour {
                     this.remainLabel.textColor = this.invalidRemainLabelColor;
                 }
             }
-            else if (groupData.category_id == 104)
+            else if (groupData.category_id == (int)GachaScene.Category.SILVER)
             {
                 // クラブコインガチャ
 
@@ -194,19 +194,19 @@ public class GachaListItem : MonoBehaviour {
                     this.remainLabel.textColor = this.invalidRemainLabelColor;
                 }
             }
-            else if (groupData.category_id == 100 || groupData.category_id == 102 || groupData.category_id == 200)
+            else if (groupData.category_id == (int)GachaScene.Category.BRONZE || groupData.category_id == (int)GachaScene.Category.GOLD || groupData.category_id == (int)GachaScene.Category.CAMPAIGN)
             {
                 // チケットガチャ
 
                 int itemId = 0;
 
-                // 100 and 102 use fixed ticket ids from the constant table, while 200 takes its
-                // ticket id from the group's payment_item_id.
-                if (groupData.category_id == 100)
+                // BRONZE and GOLD use fixed ticket ids from the constant table, while CAMPAIGN takes
+                // its ticket id from the group's payment_item_id.
+                if (groupData.category_id == (int)GachaScene.Category.BRONZE)
                 {
                     itemId = GameConstantDataManager.Get("BRONZE_TICKET_ITEM_ID").intValue;        // ガチャチケット
                 }
-                else if (groupData.category_id == 102)
+                else if (groupData.category_id == (int)GachaScene.Category.GOLD)
                 {
                     itemId = GameConstantDataManager.Get("GOLD_TICKET_ITEM_ID").intValue;        // ガチャチケット
                 }
@@ -220,9 +220,9 @@ public class GachaListItem : MonoBehaviour {
                 int ownTicketCount = GameStateManager.HaveItemStack(itemId);
                 this.remainLabel.Text = string.Format(TextDataManager.Change("C_GACHA_LABEL_OWN_TICKET"), ownTicketCount);
 
-                // For category 102, MY_GOLD tickets add to the shown total: 3 gold plus 2 MY_GOLD
-                // shows 5, with the 2 given separately.
-                if (groupData.category_id == 102)
+                // For GOLD, MY_GOLD tickets add to the shown total: 3 gold plus 2 MY_GOLD shows 5,
+                // with the 2 given separately.
+                if (groupData.category_id == (int)GachaScene.Category.GOLD)
                 {
                     int myGoldTicketCount = GameStateManager.HaveItemStack(GameConstantDataManager.Get("MY_GOLD_TICKET_ITEM_ID").intValue);
                     if (myGoldTicketCount > 0)

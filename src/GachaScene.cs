@@ -16,8 +16,7 @@ public class GachaScene : MonoBehaviour
 	public enum Category
 	{
 		/// <summary>
-		/// These values are compared with category_id from data. GOLD is also tested as the literal
-		/// 102.
+		/// These values are compared with category_id from data.
 		/// </summary>
 		NONE =		0,
 		FRIEND =	1,
@@ -521,14 +520,14 @@ public class GachaScene : MonoBehaviour
 		// ゴールドガチャは、マイゴールドガチャチケットを所持していなければ確認メッセージを表示させないが、
 		// 所持していれば、マイゴールドガチャチケットについてのメッセージを表示させる
 		isUseMyGoldGacha = false;
-		// First pass: with My Gold tickets held on a GOLD group (category 102), show the notice
+		// First pass: with My Gold tickets held on a GOLD group, show the notice
 		// and stop. The dialog callback sets the flag and calls back in.
 		if (!isMyGoldGachaPopUp)
 		{
 			GachaGroupData gachaGroupData = selectedGachaGroupData;
 			int myGoldGachaTicketCount = 0;
 			int ticketItemID = 0;
-			if (gachaGroupData.category_id == 102)	// ゴールドガチャ時
+			if (gachaGroupData.category_id == (int)Category.GOLD)	// ゴールドガチャ時
 			{
 				ticketItemID = DataBase.ManagerBase<GameConstantDataManager, GameConstantData>.Get(MY_GOLD_GACHA_TICKET_ITEM_ID).intValue;
 				myGoldGachaTicketCount = GameStateManager.HaveItemStack(ticketItemID);
@@ -580,7 +579,7 @@ public class GachaScene : MonoBehaviour
 		GachaGroupData groupData = selectedGachaGroupData;
 
 		// The free friend play shows a notice first. The draw starts from the dialog callback.
-		if (isSpecialPrice(groupData) && groupData.category_id == 1)
+		if (isSpecialPrice(groupData) && groupData.category_id == (int)Category.FRIEND)
 		{
 			DialogManager.Instance.CallAppliDialog(
 			TextDataManager.Change(GACHA_MESSAGE_START_FRIEND_POINT_FREE),
@@ -711,8 +710,7 @@ public class GachaScene : MonoBehaviour
 			updateGachaListItemHandler(this);
 		}
 
-		// Unseen eleven results remain; leaving asks first. Result 1 is the Yes button. The list
-		// is kept either way.
+		// Unseen eleven results remain; leaving asks first. The list is kept either way.
 		if (ElevenResultDataList.Count > 0)
 		{
 			string title = "C_GACHA_RESULT_ELEVEN_CONFIRM";
@@ -721,7 +719,7 @@ public class GachaScene : MonoBehaviour
 			//botton yes to go back to main sentence
 			DialogManager.Instance.CallAppliDialog(title, SystemDialog.AppearanceType.Confirm, SystemDialog.ButtonType.YesNo, (Dialog dialog, int result) =>
 			{
-				if (result == 1)
+				if (result == Dialog.RESULT_YES)
 				{
 					mPanelManager.BringIn((int)Panel.CATEGORY);
 				}
@@ -1216,7 +1214,7 @@ public class GachaScene : MonoBehaviour
 				dialogManager.CallAppliDialog(TextDataManager.Change("BFB_PURCHASE_MESSAGE"),
 					SystemDialog.AppearanceType.Confirm, SystemDialog.ButtonType.YesNo, (Dialog _dialog, int _result) =>
 					{
-						if (_result == 1)
+						if (_result == Dialog.RESULT_YES)
 						{
 							GameStateManager.GotoSceneFromMenuBar(GameScene.Shop, ShopScene.DELIVERY_FLAG_BUY_BFB_POINTS);
 						}
@@ -1845,7 +1843,7 @@ public class GachaScene : MonoBehaviour
 	private void CallBackFacebookDialog(Dialog _dialog, int _result)
 	{
 		DialogManager _DM = DialogManager.Instance;
-		if (_result == 1)
+		if (_result == Dialog.RESULT_YES)
 		{
 			_DM.AddNetworkAccess();
 			FacebookHelper.FacebookFeedMessage(fbMessage, CallBackSocial);
