@@ -167,9 +167,9 @@ public class GachaMessenger
 					
 					mSelectedPcFootballerID = messageResult.GachaPcFootballerId;
 					
-					int footballerExp = 0;
-					int footballerSkillExp = 0;
-					int footballerAwakingState = 0;	
+					int oldLevel = 0;
+					int newLevel = 0;
+					int maxLevel = 0;
 					
 					
 					// 選手を保有選手リストに加える。
@@ -200,9 +200,9 @@ public class GachaMessenger
 					
 					mGachaScene.setResult(mResultCode, 
                         						mSelectedPcFootballerID,
-												footballerExp,
-												footballerSkillExp,
-												footballerAwakingState);
+												oldLevel,
+												newLevel,
+												maxLevel);
 					
 					// ログ
 					this.sendGetGachaPlayCampaignsHistories(mMessageOnCompletedCallback);
@@ -293,10 +293,6 @@ public class GachaMessenger
                                 break;
                             }
                         }
-
-                        int footballerExp = 0;
-                        int footballerSkillExp = 0;
-                        int footballerAwakingState = 0;
 
                         // 選手を保有選手リストに加える。
                         if (receiveData.gacha_result == (int)Network.MessagePlayGacha.Status.JOINED_TEAM)
