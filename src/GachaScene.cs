@@ -391,7 +391,7 @@ public class GachaScene : MonoBehaviour
 			return;
 		}
 		isPushButton = true;
-		bool isFromScene = true;
+		bool canPlay = true;
 		UserData userData = GameStateManager.UserData.Value;
 
 		// Payment item 7 is checked against userData.Money and 8 against game_point. Any other id
@@ -401,7 +401,7 @@ public class GachaScene : MonoBehaviour
 			Debug.Log(GameStateManager.HaveItemStack(itemGachaData.payment_item_id));
 			if (GameStateManager.HaveItemStack(itemGachaData.payment_item_id) < itemGachaData.payment_item_count)
 			{
-				isFromScene = false;
+				canPlay = false;
 				mErrorMessage = string.Format(TextDataManager.Change(GACHA_MESSAGE_LESS_GACHA_TICKET),
 					DataBase.ManagerBase<ItemDataManager, ItemData>.Get(itemGachaData.payment_item_id).name);
 				DialogManager.Instance.CallAppliDialog(
@@ -415,7 +415,7 @@ public class GachaScene : MonoBehaviour
 			if (userData.Money < itemGachaData.payment_item_count)
 			{
 				mErrorMessage = TextDataManager.Change(GACHA_MESSAGE_LESS_BFB_POINT);
-				isFromScene = false;
+				canPlay = false;
 				isJumpShop = true;
 				showErrorDialog();
 				isPushButton = false;
@@ -427,11 +427,11 @@ public class GachaScene : MonoBehaviour
 			{
 				mErrorMessage = TextDataManager.Change(C_GACHA_MESSAGE_LESS_CLUB_MONEY);
 				showErrorDialog();
-				isFromScene = false;
+				canPlay = false;
 				isPushButton = false;
 			}
 		}
-		if (isFromScene)
+		if (canPlay)
 		{
 			ItemGachaContainer.GetOrCreateInstance().selectedItemGachaData = itemGachaData;
 			GameStateManager.GotoScene(GameScene.ItemGacha, false);
@@ -905,7 +905,6 @@ public class GachaScene : MonoBehaviour
 		// Same cost selection as consumePoint. Keep both in step, or the confirmation text will
 		// disagree with what is charged.
 		int cost = gachaGroupData.price;
-		int first_cost = gachaGroupData.init_price;
 		// キャンペーン初回ガチャの場合
 		if (CampaginSchedulesDataManager.IsGachaPrice(gachaGroupData.id))
 		{
@@ -1007,7 +1006,6 @@ public class GachaScene : MonoBehaviour
 		// init_price_campaign for a first campaign play. After that, the category switch may still
 		// replace it with 0 or init_price.
 		int cost = gachaGroupData.price;
-		int first_cost = gachaGroupData.init_price;
 		// キャンペーン初回ガチャの場合
 		if (CampaginSchedulesDataManager.IsGachaPrice(gachaGroupData.id))
 		{
@@ -1245,10 +1243,10 @@ public class GachaScene : MonoBehaviour
 			}
 			else
 			{
-				string buffer = GameConstantDataManager.GetConstantData("SPECIAL_FOOTBALLER_IDS").stringValue;
+				string specialFootballerIds = GameConstantDataManager.GetConstantData("SPECIAL_FOOTBALLER_IDS").stringValue;
 				// Every entry must parse as an int. A blank entry, such as one from a trailing
 				// comma, makes int.Parse throw.
-				string[] splittedFootballerIdString = buffer.Split(new char[] { ',' });
+				string[] splittedFootballerIdString = specialFootballerIds.Split(new char[] { ',' });
 				bool isSpecialPriceFootballer = false;
 				foreach (string footballerIdString in splittedFootballerIdString)
 				{
@@ -1276,21 +1274,21 @@ public class GachaScene : MonoBehaviour
 						{
 							// 新規メッセージ
 							string FbUserMessageId = "NX_FACEBOOK_MESSAGE_SEVEN_STAR_GATCHA_{0}";
-							// Picks a random message variant from 1 to score.
+							// Picks a random message variant from 1 to maxNumber.
 							// TextDataManager.Change returning the key unchanged counts as "no
 							// text", and the range then shrinks to below the failed number. For
 							// example, with variants 1–30 defined, a roll of 50 narrows the range
-							// to 1–49. The loop ends at the first defined variant, or when score
+							// to 1–49. The loop ends at the first defined variant, or when maxNumber
 							// reaches 0.
-							int score = 81;
-							while (score != 0)
+							int maxNumber = 81;
+							while (maxNumber != 0)
 							{
-								int number = UnityEngine.Random.Range(0, score) + 1;
+								int number = UnityEngine.Random.Range(0, maxNumber) + 1;
 								string messageId = string.Format(FbUserMessageId, number);
 								fbMessage = string.Format(TextDataManager.Change(messageId), _tempFootballer.name);
 								if (fbMessage.Equals(messageId))
 								{
-									score = number - 1;
+									maxNumber = number - 1;
 								}
 								else
 								{
@@ -1299,17 +1297,17 @@ public class GachaScene : MonoBehaviour
 								}
 							}
 
-							string str = fbMessage;
+							string preview = fbMessage;
 							// Keeps the preview short. A 150-character message becomes its first
 							// 109 characters plus "...", which is 112 characters.
-							if (str.Length > 110)
+							if (preview.Length > 110)
 							{
-								str = str.Substring(0, 109) + "...";
+								preview = preview.Substring(0, 109) + "...";
 							}
 							DialogManager.Instance.CallAppliDialog(
 							string.Format(
 								TextDataManager.Change("C_FRIEND_MESSAGE_INVITE_FACEBOOK_POST_CONFIRM"),
-								str),
+								preview),
 							SystemDialog.AppearanceType.Confirm,
 							SystemDialog.ButtonType.YesNo,
 							new Dialog.Callback(CallBackFacebookDialog));
@@ -1347,7 +1345,6 @@ public class GachaScene : MonoBehaviour
 		playedDateTime = playedDateTime.Subtract(timeZoneOffset);
 		DateTime serverDateTime = DateTime.Now;
 		serverDateTime = serverDateTime.Subtract(timeZoneOffset);
-		TimeSpan sa = serverDateTime - playedDateTime;
 
 		// True when the shifted calendar dates differ. With a 5h offset, a play at 23:00 and "now"
 		// at 03:00 the next day both fall on the same shifted day (18:00 and 22:00), so this
