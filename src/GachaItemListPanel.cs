@@ -41,7 +41,6 @@ public class GachaItemListPanel : MonoBehaviour
 			Debug.Log(ItemGachaRewardDataManager.Get(data.item_gacha_reward_id).package_name);
 
 			string assetPath = string.Empty;
-			assetPath = string.Empty;
 			// The item's image_id, as a string, is the asset name looked up in the item bundle.
 			assetPath += ItemDataManager.Get(data.item_id).image_id;
 

@@ -214,12 +214,12 @@ public class GachaListGenerator : ListGenerator
     /// </summary>
     public void OnClickGachaLeftArrow()
     {
-		// pos is the number of scroll steps; with 10 rows and 4 visible that is 6, so one step is
+		// stepCount is the number of scroll steps; with 10 rows and 4 visible that is 6, so one step is
 		// 1/6 of the scroll range.
-		float pos = this.list.items.Count - DISPLAY_GACHA_COUNT;
-        // Steps back to the previous whole row: at 0.5 with pos 6, floor((0.5 - 0.002) * 6) / 6 =
+		float stepCount = this.list.items.Count - DISPLAY_GACHA_COUNT;
+        // Steps back to the previous whole row: at 0.5 with stepCount 6, floor((0.5 - 0.002) * 6) / 6 =
         // 2/6. The 0.002 nudge makes an exact row boundary move a full row instead of staying put.
-        this.list.ScrollPosition = Mathf.Floor((this.list.ScrollPosition - 0.002f) * pos) / pos - SCROLL_LIST_OFFSET;
+        this.list.ScrollPosition = Mathf.Floor((this.list.ScrollPosition - 0.002f) * stepCount) / stepCount - SCROLL_LIST_OFFSET;
     }
 
     /// <summary>
@@ -227,9 +227,9 @@ public class GachaListGenerator : ListGenerator
     /// </summary>
     public void OnClickGachaRightArrow()
     {
-		float pos = this.list.items.Count - DISPLAY_GACHA_COUNT;
-        // Mirror of the left arrow: at 2/6 with pos 6, ceil((0.333 + 0.002) * 6) / 6 = 3/6, plus
+		float stepCount = this.list.items.Count - DISPLAY_GACHA_COUNT;
+        // Mirror of the left arrow: at 2/6 with stepCount 6, ceil((0.333 + 0.002) * 6) / 6 = 3/6, plus
         // the small offset.
-        this.list.ScrollPosition = Mathf.Ceil((this.list.ScrollPosition + 0.002f) * pos) / pos + SCROLL_LIST_OFFSET;
+        this.list.ScrollPosition = Mathf.Ceil((this.list.ScrollPosition + 0.002f) * stepCount) / stepCount + SCROLL_LIST_OFFSET;
     }
 }

@@ -240,30 +240,30 @@ public class GachaListItem : MonoBehaviour {
         }
         else if (this.dataType == typeof(ItemGachaData))
         {
-            ItemGachaData groupData = (ItemGachaData)this.data;
+            ItemGachaData itemGachaData = (ItemGachaData)this.data;
 
             // LINE1
-            this.priceLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_ITEM" + groupData.payment_item_id + "_CATEGORY_LINE1"),
-                                                 groupData.payment_item_count,
-                                                 ItemDataManager.Get(groupData.payment_item_id).name);
+            this.priceLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_ITEM" + itemGachaData.payment_item_id + "_CATEGORY_LINE1"),
+                                                 itemGachaData.payment_item_count,
+                                                 ItemDataManager.Get(itemGachaData.payment_item_id).name);
 
             // LINE2
             long ownCount = 0;
-            string name = ItemDataManager.Get(groupData.payment_item_id).name; // 個数の単位（ビレッジコインなど）を求める
+            string name = ItemDataManager.Get(itemGachaData.payment_item_id).name; // 個数の単位（ビレッジコインなど）を求める
 
             // Items 7 and 8 are read from the Money and game_point balances on UserData instead of
             // from the item stack.
-            if (groupData.payment_item_id == 7)
+            if (itemGachaData.payment_item_id == 7)
             {
                 ownCount = _userData.Money;
             }
-            else if (groupData.payment_item_id == 8)
+            else if (itemGachaData.payment_item_id == 8)
             {
                 ownCount = _userData.game_point;
             }
             else
             {
-                ownCount = GameStateManager.HaveItemStack(groupData.payment_item_id);
+                ownCount = GameStateManager.HaveItemStack(itemGachaData.payment_item_id);
             }
 
             this.remainLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_CATEGORY_LINE2"), ownCount, name);
@@ -274,11 +274,11 @@ public class GachaListItem : MonoBehaviour {
             }
 
             // LINE3（省略可能）
-            if (groupData.bonus_item_id != 0)
+            if (itemGachaData.bonus_item_id != 0)
             {
                 this.priceSubLabel.Text = string.Format(TextDataManager.Change("C_ITEM_GACHA_CATEGORY_LINE3"),
-                                                        groupData.bonus_item_count,
-                                                        ItemDataManager.Get(groupData.bonus_item_id).name);
+                                                        itemGachaData.bonus_item_count,
+                                                        ItemDataManager.Get(itemGachaData.bonus_item_id).name);
             }
         }
 	}
