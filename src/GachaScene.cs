@@ -381,11 +381,6 @@ public class GachaScene : MonoBehaviour
 
 	public void onClick_ItemGatcha(ItemGachaData itemGachaData)
 	{
-		_onClick_ItemGatcha(itemGachaData);
-	}
-
-	public void _onClick_ItemGatcha(ItemGachaData itemGachaData)
-	{
 		if (isPushButton)
 		{
 			return;
@@ -771,14 +766,14 @@ public class GachaScene : MonoBehaviour
 		nextButtonGacha.gameObject.SetActiveRecursively(true);
 		backButtonGacha.gameObject.SetActiveRecursively(true);
 
-		int SelectedPlayerNo = 0;
+		int selectedPlayerNo = 0;
 		// Eleven results: "next" is shown while results remain queued, and "back" once the last
 		// one is showing.
 		if (selectedGachaGroupData.gacha_eleven_id > 0) // 11枚揃えの結果を見ているかどうか
 		{
 			GameStateManager.DeactivateChildren(screenMask);
 			screenMask.SetActiveRecursively(true);
-			SelectedPlayerNo = ResultElevenPlayerNo;
+			selectedPlayerNo = ResultElevenPlayerNo;
 			if (ElevenResultDataList.Count > 0)
 			{
 				GameStateManager.DeactivateChildren(nextButtonGacha.gameObject);
@@ -803,15 +798,15 @@ public class GachaScene : MonoBehaviour
 			// -1 falls back to the first candidate.
 			if (mGachaMessenger.getSelectedPlayerNo() == -1)
 			{
-				SelectedPlayerNo = 0;
+				selectedPlayerNo = 0;
 			}
 			else
 			{
-				SelectedPlayerNo = mGachaMessenger.getSelectedPlayerNo();
+				selectedPlayerNo = mGachaMessenger.getSelectedPlayerNo();
 			}
 		}
 
-		PcFootballerData tempFootballer = mGachaResultPanel.setup(selectedGachaGroupData, SelectedPlayerNo);
+		PcFootballerData tempFootballer = mGachaResultPanel.setup(selectedGachaGroupData, selectedPlayerNo);
 		showResultDialog(tempFootballer);
 		/* ここまで */
 	}
@@ -1484,16 +1479,16 @@ public class GachaScene : MonoBehaviour
 		case MessagePlayGacha.Status.LEVEL_UP:
 			// レベル表示のマイゴールドガチャ判断
 			m_isMaxLevel = (new_level >= max_level) ? true : false;
-			string mResultMessageID = string.Empty;
+			string resultMessageId = string.Empty;
 			if (isLvUpPresentOkMessage)
 			{
-				mResultMessageID = GACHA_MESSAGE_LEVEL_UP_MY_GOLD_GACHA;
+				resultMessageId = GACHA_MESSAGE_LEVEL_UP_MY_GOLD_GACHA;
 			}
 			else
 			{
-				mResultMessageID = GACHA_MESSAGE_LEVEL_UP;
+				resultMessageId = GACHA_MESSAGE_LEVEL_UP;
 			}
-			mResultMessage = string.Format(TextDataManager.Change(mResultMessageID), new_level);
+			mResultMessage = string.Format(TextDataManager.Change(resultMessageId), new_level);
 			break;
 		case MessagePlayGacha.Status.EX_LEVEL_UP:
 			m_isExLevelUp = true;
