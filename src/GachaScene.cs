@@ -16,8 +16,7 @@ public class GachaScene : MonoBehaviour
 	public enum Category
 	{
 		/// <summary>
-		/// These values are compared with category_id from data. GOLD is also tested as the literal
-		/// 102.
+		/// These values are compared with category_id from data.
 		/// </summary>
 		NONE =		0,
 		FRIEND =	1,
@@ -382,17 +381,12 @@ public class GachaScene : MonoBehaviour
 
 	public void onClick_ItemGatcha(ItemGachaData itemGachaData)
 	{
-		_onClick_ItemGatcha(itemGachaData);
-	}
-
-	public void _onClick_ItemGatcha(ItemGachaData itemGachaData)
-	{
 		if (isPushButton)
 		{
 			return;
 		}
 		isPushButton = true;
-		bool isFromScene = true;
+		bool canPlay = true;
 		UserData userData = GameStateManager.UserData.Value;
 
 		// Payment item 7 is checked against userData.Money and 8 against game_point. Any other id
@@ -402,7 +396,7 @@ public class GachaScene : MonoBehaviour
 			Debug.Log(GameStateManager.HaveItemStack(itemGachaData.payment_item_id));
 			if (GameStateManager.HaveItemStack(itemGachaData.payment_item_id) < itemGachaData.payment_item_count)
 			{
-				isFromScene = false;
+				canPlay = false;
 				mErrorMessage = string.Format(TextDataManager.Change(GACHA_MESSAGE_LESS_GACHA_TICKET),
 					DataBase.ManagerBase<ItemDataManager, ItemData>.Get(itemGachaData.payment_item_id).name);
 				DialogManager.Instance.CallAppliDialog(
@@ -416,7 +410,7 @@ public class GachaScene : MonoBehaviour
 			if (userData.Money < itemGachaData.payment_item_count)
 			{
 				mErrorMessage = TextDataManager.Change(GACHA_MESSAGE_LESS_BFB_POINT);
-				isFromScene = false;
+				canPlay = false;
 				isJumpShop = true;
 				showErrorDialog();
 				isPushButton = false;
@@ -428,11 +422,11 @@ public class GachaScene : MonoBehaviour
 			{
 				mErrorMessage = TextDataManager.Change(C_GACHA_MESSAGE_LESS_CLUB_MONEY);
 				showErrorDialog();
-				isFromScene = false;
+				canPlay = false;
 				isPushButton = false;
 			}
 		}
-		if (isFromScene)
+		if (canPlay)
 		{
 			ItemGachaContainer.GetOrCreateInstance().selectedItemGachaData = itemGachaData;
 			GameStateManager.GotoScene(GameScene.ItemGacha, false);
@@ -521,14 +515,14 @@ public class GachaScene : MonoBehaviour
 		// ゴールドガチャは、マイゴールドガチャチケットを所持していなければ確認メッセージを表示させないが、
 		// 所持していれば、マイゴールドガチャチケットについてのメッセージを表示させる
 		isUseMyGoldGacha = false;
-		// First pass: with My Gold tickets held on a GOLD group (category 102), show the notice
+		// First pass: with My Gold tickets held on a GOLD group, show the notice
 		// and stop. The dialog callback sets the flag and calls back in.
 		if (!isMyGoldGachaPopUp)
 		{
 			GachaGroupData gachaGroupData = selectedGachaGroupData;
 			int myGoldGachaTicketCount = 0;
 			int ticketItemID = 0;
-			if (gachaGroupData.category_id == 102)	// ゴールドガチャ時
+			if (gachaGroupData.category_id == (int)Category.GOLD)	// ゴールドガチャ時
 			{
 				ticketItemID = DataBase.ManagerBase<GameConstantDataManager, GameConstantData>.Get(MY_GOLD_GACHA_TICKET_ITEM_ID).intValue;
 				myGoldGachaTicketCount = GameStateManager.HaveItemStack(ticketItemID);
@@ -580,7 +574,7 @@ public class GachaScene : MonoBehaviour
 		GachaGroupData groupData = selectedGachaGroupData;
 
 		// The free friend play shows a notice first. The draw starts from the dialog callback.
-		if (isSpecialPrice(groupData) && groupData.category_id == 1)
+		if (isSpecialPrice(groupData) && groupData.category_id == (int)Category.FRIEND)
 		{
 			DialogManager.Instance.CallAppliDialog(
 			TextDataManager.Change(GACHA_MESSAGE_START_FRIEND_POINT_FREE),
@@ -711,8 +705,7 @@ public class GachaScene : MonoBehaviour
 			updateGachaListItemHandler(this);
 		}
 
-		// Unseen eleven results remain; leaving asks first. Result 1 is the Yes button. The list
-		// is kept either way.
+		// Unseen eleven results remain; leaving asks first. The list is kept either way.
 		if (ElevenResultDataList.Count > 0)
 		{
 			string title = "C_GACHA_RESULT_ELEVEN_CONFIRM";
@@ -721,7 +714,7 @@ public class GachaScene : MonoBehaviour
 			//botton yes to go back to main sentence
 			DialogManager.Instance.CallAppliDialog(title, SystemDialog.AppearanceType.Confirm, SystemDialog.ButtonType.YesNo, (Dialog dialog, int result) =>
 			{
-				if (result == 1)
+				if (result == Dialog.RESULT_YES)
 				{
 					mPanelManager.BringIn((int)Panel.CATEGORY);
 				}
@@ -773,14 +766,14 @@ public class GachaScene : MonoBehaviour
 		nextButtonGacha.gameObject.SetActiveRecursively(true);
 		backButtonGacha.gameObject.SetActiveRecursively(true);
 
-		int SelectedPlayerNo = 0;
+		int selectedPlayerNo = 0;
 		// Eleven results: "next" is shown while results remain queued, and "back" once the last
 		// one is showing.
 		if (selectedGachaGroupData.gacha_eleven_id > 0) // 11枚揃えの結果を見ているかどうか
 		{
 			GameStateManager.DeactivateChildren(screenMask);
 			screenMask.SetActiveRecursively(true);
-			SelectedPlayerNo = ResultElevenPlayerNo;
+			selectedPlayerNo = ResultElevenPlayerNo;
 			if (ElevenResultDataList.Count > 0)
 			{
 				GameStateManager.DeactivateChildren(nextButtonGacha.gameObject);
@@ -805,15 +798,15 @@ public class GachaScene : MonoBehaviour
 			// -1 falls back to the first candidate.
 			if (mGachaMessenger.getSelectedPlayerNo() == -1)
 			{
-				SelectedPlayerNo = 0;
+				selectedPlayerNo = 0;
 			}
 			else
 			{
-				SelectedPlayerNo = mGachaMessenger.getSelectedPlayerNo();
+				selectedPlayerNo = mGachaMessenger.getSelectedPlayerNo();
 			}
 		}
 
-		PcFootballerData tempFootballer = mGachaResultPanel.setup(selectedGachaGroupData, SelectedPlayerNo);
+		PcFootballerData tempFootballer = mGachaResultPanel.setup(selectedGachaGroupData, selectedPlayerNo);
 		showResultDialog(tempFootballer);
 		/* ここまで */
 	}
@@ -907,7 +900,6 @@ public class GachaScene : MonoBehaviour
 		// Same cost selection as consumePoint. Keep both in step, or the confirmation text will
 		// disagree with what is charged.
 		int cost = gachaGroupData.price;
-		int first_cost = gachaGroupData.init_price;
 		// キャンペーン初回ガチャの場合
 		if (CampaginSchedulesDataManager.IsGachaPrice(gachaGroupData.id))
 		{
@@ -1009,7 +1001,6 @@ public class GachaScene : MonoBehaviour
 		// init_price_campaign for a first campaign play. After that, the category switch may still
 		// replace it with 0 or init_price.
 		int cost = gachaGroupData.price;
-		int first_cost = gachaGroupData.init_price;
 		// キャンペーン初回ガチャの場合
 		if (CampaginSchedulesDataManager.IsGachaPrice(gachaGroupData.id))
 		{
@@ -1216,7 +1207,7 @@ public class GachaScene : MonoBehaviour
 				dialogManager.CallAppliDialog(TextDataManager.Change("BFB_PURCHASE_MESSAGE"),
 					SystemDialog.AppearanceType.Confirm, SystemDialog.ButtonType.YesNo, (Dialog _dialog, int _result) =>
 					{
-						if (_result == 1)
+						if (_result == Dialog.RESULT_YES)
 						{
 							GameStateManager.GotoSceneFromMenuBar(GameScene.Shop, ShopScene.DELIVERY_FLAG_BUY_BFB_POINTS);
 						}
@@ -1247,10 +1238,10 @@ public class GachaScene : MonoBehaviour
 			}
 			else
 			{
-				string buffer = GameConstantDataManager.GetConstantData("SPECIAL_FOOTBALLER_IDS").stringValue;
+				string specialFootballerIds = GameConstantDataManager.GetConstantData("SPECIAL_FOOTBALLER_IDS").stringValue;
 				// Every entry must parse as an int. A blank entry, such as one from a trailing
 				// comma, makes int.Parse throw.
-				string[] splittedFootballerIdString = buffer.Split(new char[] { ',' });
+				string[] splittedFootballerIdString = specialFootballerIds.Split(new char[] { ',' });
 				bool isSpecialPriceFootballer = false;
 				foreach (string footballerIdString in splittedFootballerIdString)
 				{
@@ -1278,21 +1269,21 @@ public class GachaScene : MonoBehaviour
 						{
 							// 新規メッセージ
 							string FbUserMessageId = "NX_FACEBOOK_MESSAGE_SEVEN_STAR_GATCHA_{0}";
-							// Picks a random message variant from 1 to score.
+							// Picks a random message variant from 1 to maxNumber.
 							// TextDataManager.Change returning the key unchanged counts as "no
 							// text", and the range then shrinks to below the failed number. For
 							// example, with variants 1–30 defined, a roll of 50 narrows the range
-							// to 1–49. The loop ends at the first defined variant, or when score
+							// to 1–49. The loop ends at the first defined variant, or when maxNumber
 							// reaches 0.
-							int score = 81;
-							while (score != 0)
+							int maxNumber = 81;
+							while (maxNumber != 0)
 							{
-								int number = UnityEngine.Random.Range(0, score) + 1;
+								int number = UnityEngine.Random.Range(0, maxNumber) + 1;
 								string messageId = string.Format(FbUserMessageId, number);
 								fbMessage = string.Format(TextDataManager.Change(messageId), _tempFootballer.name);
 								if (fbMessage.Equals(messageId))
 								{
-									score = number - 1;
+									maxNumber = number - 1;
 								}
 								else
 								{
@@ -1301,17 +1292,17 @@ public class GachaScene : MonoBehaviour
 								}
 							}
 
-							string str = fbMessage;
+							string preview = fbMessage;
 							// Keeps the preview short. A 150-character message becomes its first
 							// 109 characters plus "...", which is 112 characters.
-							if (str.Length > 110)
+							if (preview.Length > 110)
 							{
-								str = str.Substring(0, 109) + "...";
+								preview = preview.Substring(0, 109) + "...";
 							}
 							DialogManager.Instance.CallAppliDialog(
 							string.Format(
 								TextDataManager.Change("C_FRIEND_MESSAGE_INVITE_FACEBOOK_POST_CONFIRM"),
-								str),
+								preview),
 							SystemDialog.AppearanceType.Confirm,
 							SystemDialog.ButtonType.YesNo,
 							new Dialog.Callback(CallBackFacebookDialog));
@@ -1349,7 +1340,6 @@ public class GachaScene : MonoBehaviour
 		playedDateTime = playedDateTime.Subtract(timeZoneOffset);
 		DateTime serverDateTime = DateTime.Now;
 		serverDateTime = serverDateTime.Subtract(timeZoneOffset);
-		TimeSpan sa = serverDateTime - playedDateTime;
 
 		// True when the shifted calendar dates differ. With a 5h offset, a play at 23:00 and "now"
 		// at 03:00 the next day both fall on the same shifted day (18:00 and 22:00), so this
@@ -1489,16 +1479,16 @@ public class GachaScene : MonoBehaviour
 		case MessagePlayGacha.Status.LEVEL_UP:
 			// レベル表示のマイゴールドガチャ判断
 			m_isMaxLevel = (new_level >= max_level) ? true : false;
-			string mResultMessageID = string.Empty;
+			string resultMessageId = string.Empty;
 			if (isLvUpPresentOkMessage)
 			{
-				mResultMessageID = GACHA_MESSAGE_LEVEL_UP_MY_GOLD_GACHA;
+				resultMessageId = GACHA_MESSAGE_LEVEL_UP_MY_GOLD_GACHA;
 			}
 			else
 			{
-				mResultMessageID = GACHA_MESSAGE_LEVEL_UP;
+				resultMessageId = GACHA_MESSAGE_LEVEL_UP;
 			}
-			mResultMessage = string.Format(TextDataManager.Change(mResultMessageID), new_level);
+			mResultMessage = string.Format(TextDataManager.Change(resultMessageId), new_level);
 			break;
 		case MessagePlayGacha.Status.EX_LEVEL_UP:
 			m_isExLevelUp = true;
@@ -1845,7 +1835,7 @@ public class GachaScene : MonoBehaviour
 	private void CallBackFacebookDialog(Dialog _dialog, int _result)
 	{
 		DialogManager _DM = DialogManager.Instance;
-		if (_result == 1)
+		if (_result == Dialog.RESULT_YES)
 		{
 			_DM.AddNetworkAccess();
 			FacebookHelper.FacebookFeedMessage(fbMessage, CallBackSocial);
