@@ -410,8 +410,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
 
     public void ExLevelUp(Dialog dialog , int result)
     {
-        // Result 1 is the Yes button of the confirm dialog.
-        if (result == 1)
+        if (result == Dialog.RESULT_YES)
         {
             // userExLevelId is the stone item chosen in receiveStartInBox.
             mInBoxMessenger.sendReceivePlayerExLevelUp(giftPlayerData, userExLevelId);
@@ -419,7 +418,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
     }
     public void LevelUp(Dialog dialog , int result)
     {
-        if (result == 1)
+        if (result == Dialog.RESULT_YES)
         {
             mInBoxMessenger.sendReceivePlayerLevelUp(giftPlayerData);
         }
@@ -470,7 +469,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
                     {
                         // Cleared on both Yes and No so the screen unlocks whatever the answer.
                         isPushButton = false;
-                        if (result == 1)
+                        if (result == Dialog.RESULT_YES)
                         {
                             // Only checks; _pay false leaves mClubMoney unchanged.
                             if (!checkClubMoney(price, false))
@@ -526,7 +525,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
             else if (item.category_id == ItemCategoryId.BFB_POINT)
             {
                 UserData userData = GameStateManager.UserData.Value;
-                int maxBfbPoint = (int)GameConstantDataManager.Get("MAX_BFB_POINT").intValue;
+                int maxBfbPoint = GameConstantDataManager.Get("MAX_BFB_POINT").intValue;
                 // Compared as long so the sum does not overflow before it is compared.
                 long bfbPointValue = userData.Money + itemData.cnt;
                 if (bfbPointValue > maxBfbPoint)
@@ -604,7 +603,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
         int itemId_bfbPoint = GameConstantDataManager.Get("BFB_POINT_ITEM_ID").intValue;
         int maxFriendPoint = GameConstantDataManager.Get("MAX_FRIEND_POINT").intValue;
         int friendPoint = GameStateManager.HaveItemStack(GameConstantDataManager.Get("FRIEND_POINT_ITEM_ID").intValue);
-        int maxMoney = (int)GameConstantDataManager.Get("MAX_BFB_POINT").intValue;
+        int maxMoney = GameConstantDataManager.Get("MAX_BFB_POINT").intValue;
         int money = GameStateManager.UserData.Value.Money;
         // Each list is [cap, running total]; index 1 grows as gifts are added.
         currencyDataMap.Add(itemId_friendPoint, new List<int> { maxFriendPoint, friendPoint });
@@ -885,7 +884,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
                 SystemDialog.AppearanceType.Confirm, SystemDialog.ButtonType.YesNo,
                 delegate (Dialog dialog, int result)
                 {
-                    if (result == 1)
+                    if (result == Dialog.RESULT_YES)
                     {
                         GameStateManager.GotoScene(GameScene.PlayerList);
                     }
@@ -946,16 +945,16 @@ public class InBoxScene : UnityEngine.MonoBehaviour
 
         if (itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER)
         {
-            footballerType = 1;//OwnedFootballerType.Pc;
+            footballerType = (int)OwnedFootballerType.Pc;
             PcFootballerData pdata = PcFootballerDataManager.Get(itemData.target_id);
             if (pdata != null)
             {
-                rarity = pdata.rarity_id; ;
+                rarity = pdata.rarity_id;
             }
         }
         else if (itemData.target_type == MessageSellItem.ItemType.BC_FOOTBALLER)
         {
-            footballerType = 2;// OwnedFootballerType.Barcode;
+            footballerType = (int)OwnedFootballerType.Barcode;
         }
         FootballersPresentCostData costdata = FootballersPresentCostDataManager.Get(footballerType, rarity);
         if (costdata != null)
@@ -1258,7 +1257,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
             // Throws when the player data is missing, unlike the lookups elsewhere.
             gainPrice = pdata.sell_price;
             // プレゼントではなく貰う場合の価格
-            var data = FootballersPresentCostDataManager.Get(1, pdata.rarity_id);
+            var data = FootballersPresentCostDataManager.Get((int)OwnedFootballerType.Pc, pdata.rarity_id);
             if (data != null)
             {
                 getPrice = data.present_sale_price;// 購入金額
@@ -1266,7 +1265,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
         }
         else
         {
-            var data = FootballersPresentCostDataManager.Get(2, 1);
+            var data = FootballersPresentCostDataManager.Get((int)OwnedFootballerType.Barcode, 1);
             if (data != null)
             {
                 getPrice = data.present_sale_price;// 購入金額
@@ -1305,7 +1304,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
         //--------------------------------------------------
         // 上限チェック
         //--------------------------------------------------
-        long maxClubMoney = (long)GameConstantDataManager.Get("MAX_GAME_POINT").longValue;
+        long maxClubMoney = GameConstantDataManager.Get("MAX_GAME_POINT").longValue;
         if (mClubMoney > maxClubMoney)
         {
             mClubMoney = maxClubMoney;
@@ -1358,7 +1357,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
             UnityEngine.Object.Instantiate(prefabObject);
                 
             // UI関連のTutorialSceneでの起動
-            objectT2scene = (Tutorial2Scene)UnityEngine.Object.FindObjectOfType(typeof(Tutorial2Scene)) as Tutorial2Scene;
+            objectT2scene = (Tutorial2Scene)UnityEngine.Object.FindObjectOfType(typeof(Tutorial2Scene));
             if( objectT2scene != null )
             {
                 objectT2scene.StartScene(CallbackTutorial2);
