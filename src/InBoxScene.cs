@@ -979,7 +979,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
     {
         if (mPlayerSaleDialog != null)
         {
-            var mPlayerSaleDialogPrefab = (PlayerSaleDialog)Instantiate(mPlayerSaleDialog);
+            var playerSaleDialog = (PlayerSaleDialog)Instantiate(mPlayerSaleDialog);
 
             var footballerName = itemData.name;
             if (itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER)
@@ -994,11 +994,11 @@ public class InBoxScene : UnityEngine.MonoBehaviour
 
             int gainPrice = getPresentSaleManey(itemData);
 
-            mPlayerSaleDialogPrefab.InitSelectSalesPanel(saleMessage, gainPrice, itemData.target_type,itemData.target_id);
+            playerSaleDialog.InitSelectSalesPanel(saleMessage, gainPrice, itemData.target_type,itemData.target_id);
 
             // saleReturnType 1 trades the player for its sell item; that item's holding cap is
             // checked before any request, and the dialog stays open on refusal.
-            mPlayerSaleDialogPrefab.SetSaleConfirmCallBack((saleReturnType) => {
+            playerSaleDialog.SetSaleConfirmCallBack((saleReturnType) => {
                 // プレイヤーで、受け取った場合に上限判定を行う
                 if ((saleReturnType == 1)
                     && (itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER))
@@ -1035,9 +1035,9 @@ public class InBoxScene : UnityEngine.MonoBehaviour
             
 
                     //  ダイアログ削除
-                    if (mPlayerSaleDialogPrefab != null)
+                    if (playerSaleDialog != null)
                     {
-                        UnityEngine.Object.Destroy(mPlayerSaleDialogPrefab.gameObject);
+                        UnityEngine.Object.Destroy(playerSaleDialog.gameObject);
                     }
 
 
@@ -1045,11 +1045,11 @@ public class InBoxScene : UnityEngine.MonoBehaviour
                 });
             });
 
-            mPlayerSaleDialogPrefab.SetCallBack(() => {
-                UnityEngine.Debug.LogError(mPlayerSaleDialogPrefab + ":");
-                if (mPlayerSaleDialogPrefab != null)
+            playerSaleDialog.SetCallBack(() => {
+                UnityEngine.Debug.LogError(playerSaleDialog + ":");
+                if (playerSaleDialog != null)
                 {
-                    UnityEngine.Object.Destroy(mPlayerSaleDialogPrefab.gameObject);
+                    UnityEngine.Object.Destroy(playerSaleDialog.gameObject);
                 }
             });
         }
