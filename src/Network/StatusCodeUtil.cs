@@ -12,12 +12,11 @@ namespace Network
 		{
 			StatusCode statusCode = StatusCode.Non;
 			try {
-				int num = (int)data;
-				if (System.Enum.IsDefined(typeof(StatusCode), (int)num)) {
-					statusCode = (StatusCode)num;
+				if (System.Enum.IsDefined(typeof(StatusCode), data)) {
+					statusCode = (StatusCode)data;
 				}
 				else {
-					Debug.LogWarning("StatusCode#Change not found data=[" + data + "] num=" + num);
+					Debug.LogWarning("StatusCode#Change not found data=[" + data + "] num=" + data);
 					statusCode = StatusCode.UNKNOWN_ERROR;
 				}
 			}
