@@ -59,8 +59,7 @@ public class PanelSelectSaleItem : MonoBehaviour
 				// For example, a sale price of 500 shows the title followed by "x500".
 				m_itemInfo [i].Text = TextDataManager.Change ("C_STATUSBAR_LABEL_GAMEPOINT_TITLE") + "x" + _salePrice;
 				ItemData itemData = ItemDataManager.GetItemFromCategoryID(ItemCategoryId.CLUB_MONEY, 0);
-				string imageID = itemData.image_id;
-				m_itemImage[i].material.mainTexture = loadImageFromAssetBundle( imageID );
+				m_itemImage[i].material.mainTexture = loadImageFromAssetBundle( itemData.image_id );
 			} else {
 				if (_footballer_type == OwnedFootballerType.Pc)
 				{
@@ -80,8 +79,7 @@ public class PanelSelectSaleItem : MonoBehaviour
 					if (dataPc.sell_item_count > 0 && itemData != null) {
 						onlySaleInPrice = false;
 						m_itemInfo [i].Text = itemData.name + "x" + dataPc.sell_item_count;
-						string imageID = itemData.image_id;
-						m_itemImage[i].material.mainTexture = loadImageFromAssetBundle( imageID );
+						m_itemImage[i].material.mainTexture = loadImageFromAssetBundle( itemData.image_id );
 					} 
 				}
 			}
