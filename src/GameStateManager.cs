@@ -69,21 +69,21 @@ public class GameStateManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// メニューバーのバッジ (贈り物ボックスの数)。メニューバーはここには無い。
+	/// メニューバーのバッジ (贈り物ボックスの数)。
 	/// </summary>
-	public static void SetInboxNum(int num)
+	public static void SetInboxNum(int count)
 	{
 	}
 
 	/// <summary>
-	/// メニューバーのバッジ (招待した友達の数)。メニューバーはここには無い。
+	/// メニューバーのバッジ (招待した友達の数)。
 	/// </summary>
-	public static void SetInvitedNum(int num)
+	public static void SetInvitedNum(int count)
 	{
 	}
 
 	/// <summary>
-	/// 画面をフルスクリーン表示にするか。切り替える画面はここには無い。
+	/// 画面をフルスクリーン表示にするか。
 	/// </summary>
 	public static void SetUseFullScreen(bool use)
 	{
@@ -95,24 +95,24 @@ public class GameStateManager : MonoBehaviour
 	/// </summary>
 	public static int HaveItemStack(int itemId)
 	{
-		int num;
+		int count;
 		global::UserData user = UserData.Value;
 		if (user != null && IsFriendPoint(itemId)) {
 			return user.greeting_point;
 		}
-		return user != null && user.item_stacks.TryGetValue(itemId, out num) ? num : 0;
+		return user != null && user.item_stacks.TryGetValue(itemId, out count) ? count : 0;
 	}
 
-	public static void IncItemStack(int itemId, int num)
+	public static void IncItemStack(int itemId, int count)
 	{
 		if (UserData.Value == null) {
 			return;
 		}
 		if (IsFriendPoint(itemId)) {
-			UserData.Value.greeting_point += num;
+			UserData.Value.greeting_point += count;
 		}
 		else {
-			UserData.Value.item_stacks[itemId] = HaveItemStack(itemId) + num;
+			UserData.Value.item_stacks[itemId] = HaveItemStack(itemId) + count;
 		}
 	}
 
@@ -122,9 +122,9 @@ public class GameStateManager : MonoBehaviour
 		return item != null && item.category_id == ItemCategoryId.FRIEND_POINT;
 	}
 
-	public static void DecItemStack(int itemId, int num)
+	public static void DecItemStack(int itemId, int count)
 	{
-		IncItemStack(itemId, -num);
+		IncItemStack(itemId, -count);
 	}
 
 	/// <summary>
@@ -202,8 +202,7 @@ public class GameStateManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// メニューバーから画面を移る。deliveryFlag は移り先の画面 (ショップ) が開くページの指示で、
-	/// その画面はここには無い。
+	/// メニューバーから画面を移る。deliveryFlag は移り先の画面 (ショップ) が開くページの指示。
 	/// </summary>
 	public static void GotoSceneFromMenuBar(GameScene scene, int deliveryFlag)
 	{
