@@ -13,7 +13,7 @@ public class PlayerListPanel : MonoBehaviour
 	private PlayerListGenerator.Callback callback;
 
 	/// <summary>
-	/// _isSelected は選択中の印。印はここでは描かない。
+	/// _isSelected は選択中の印 (使わない)。
 	/// </summary>
 	public void SetData(int _index, OwnedFootballerData _data, PlayerListGenerator.Callback _callback, bool _isSelected)
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 効果音と BGM。鳴らす先が無いので、鳴らした音をログに出す。
+/// 効果音と BGM。鳴らした音をログに出す。
 /// </summary>
 public static class Sound
 {
