@@ -157,17 +157,17 @@ namespace Network
 				if (!GetData(data, KeyParam.formation_ids, out idnt)) {
 					return false;
 				}
-				var matches = new List<int>();
+				var formationIds = new List<int>();
 				try {
 					foreach (var no in idnt) {
-						matches.Add(System.Convert.ToInt32(no));
+						formationIds.Add(System.Convert.ToInt32(no));
 					}
 				}
 				catch (System.Exception e) {
 					UnityEngine.Debug.LogWarning("wrong formation_ids idnt=[" + idnt + "] e=" + e);
 					return false;
 				}
-				formations = matches;
+				formations = formationIds;
 			}else{
 				formations = new List<int>();
 			}
