@@ -87,9 +87,9 @@ public static class JsonHelper
 		if (type.IsInstanceOfType(value) && !(value is IDictionary) && !(value is IList)) {
 			return value;
 		}
-		Type nullable = Nullable.GetUnderlyingType(type);
-		if (nullable != null) {
-			return FromJsonValue(value, nullable);
+		Type underlying = Nullable.GetUnderlyingType(type);
+		if (underlying != null) {
+			return FromJsonValue(value, underlying);
 		}
 		if (type.IsEnum) {
 			return Enum.ToObject(type, Convert.ToInt64(value));
@@ -167,8 +167,8 @@ public static class JsonHelper
 		case JsonValueKind.String:
 			return element.GetString();
 		case JsonValueKind.Number:
-			long l;
-			return element.TryGetInt64(out l) ? (object)l : element.GetDouble();
+			long integer;
+			return element.TryGetInt64(out integer) ? (object)integer : element.GetDouble();
 		case JsonValueKind.True:
 			return true;
 		case JsonValueKind.False:

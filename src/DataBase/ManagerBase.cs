@@ -155,13 +155,13 @@ namespace DataBase
 			Clear();
 			foreach (TData row in rows) {
 				datas.Add(row);
-				var id = typeof(TData).GetField("id");
-				if (id != null) {
-					idTable[System.Convert.ToInt32(id.GetValue(row))] = row;
+				var idField = typeof(TData).GetField("id");
+				if (idField != null) {
+					idTable[System.Convert.ToInt32(idField.GetValue(row))] = row;
 				}
-				var key = typeof(TData).GetField("key");
-				if (key != null && key.GetValue(row) != null) {
-					keyTable[(string)key.GetValue(row)] = row;
+				var keyField = typeof(TData).GetField("key");
+				if (keyField != null && keyField.GetValue(row) != null) {
+					keyTable[(string)keyField.GetValue(row)] = row;
 				}
 			}
 			sourceText = text;
