@@ -45,7 +45,7 @@ public class InBoxMessenger
 	public void sendGetUserBoxItems(int offset, int count, MessageGetUserBoxItems.Filter filter)
 	{
 		mInBoxItemList = null;
-		new MessageGetUserBoxItems(new Message.Callback(callbackGetUserBoxItems), offset, count, filter).Send();
+		new MessageGetUserBoxItems(callbackGetUserBoxItems, offset, count, filter).Send();
 	}
 
 	private bool callbackGetUserBoxItems(Message message)
