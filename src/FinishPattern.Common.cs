@@ -9,7 +9,7 @@ using DataBase;
 public partial class FinishPattern : MonoBehaviour
 {
 	/*----------------------------------------------------------------
-	 * パラメタ補正コールバック（FinishPattern.7.csの実装を指す）
+	 * パラメタ補正コールバック（FinishPattern.SkillsAndParams.csの実装を指す）
 	 */
 	PlayerParamReferer pr_cross_lastPasser = ApplyLastPassCrossAdvanceRate;
 	PlayerParamReferer pr_cross_shooter = ApplyCanShootCrossAdvanceRate;
