@@ -96,7 +96,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		
 		///////// Sprint Skill
-        if (FinishPatternID == 6 || FinishPatternID == 10)
+        if (FinishPatternID == (int)Formation.FinishPattern.CtoC_Counter || FinishPatternID == (int)Formation.FinishPattern.CtoC_Dribble)
         {
             opponentSkillIntensityRatio = 0;
             if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.Sprint))
@@ -275,7 +275,7 @@ public partial class FinishPattern : MonoBehaviour
 				degreesOfSuccess[4] = lastPassBonus;
 				// Patterns 2 and 3 show the overlap as a diving header, and all other patterns
 				// show a standing header.
-				if(FinishPatternID == 2 || FinishPatternID == 3)
+				if(FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross)
 					whichTypeOfShot = ShotType.DivingHead;
 				else
 					whichTypeOfShot = ShotType.Head;

@@ -34,26 +34,26 @@ public partial class FinishPattern : MonoBehaviour
 		bool chasedClipAdjustment = false;
 		// These per-pattern overrides run in order, so when an ID matched two blocks the later one
 		// would win. Patterns 4 and 5 replace only the attack rate and keep the base defense rate.
-		if (this.FinishPatternID == 2 || this.FinishPatternID == 3) {
+		if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("EARLY_CROSS_ATTACK_RATE").floatValue;
 			lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("EARLY_CROSS_DEFENSE_RATE").floatValue;
 		}
-		if (this.FinishPatternID == 8 || this.FinishPatternID == 9) {
+		if (this.FinishPatternID == (int)Formation.FinishPattern.CtoL_OneTwo || this.FinishPatternID == (int)Formation.FinishPattern.CtoR_OneTwo) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("ONE_TWO_ATTACK_RATE").floatValue;
 			lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("ONE_TWO_DEFENSE_RATE").floatValue;
 		}
-		if (this.FinishPatternID == 7) {
+		if (this.FinishPatternID == (int)Formation.FinishPattern.CtoC_Through) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("THROUGH_PASS_ATTACK_RATE").floatValue;
 			lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("THROUGH_PASS_DEFENSE_RATE").floatValue;
 		}
-		if (this.FinishPatternID == 4 || this.FinishPatternID == 5) {
+		if (this.FinishPatternID == (int)Formation.FinishPattern.LtoL_ShortPass || this.FinishPatternID == (int)Formation.FinishPattern.RtoR_ShortPass) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("TRIPLE_ATTACK_LAST_PASS_FACTOR").floatValue;
 		}
-		if (FinishPatternID == 0 || FinishPatternID == 1) {
+		if (FinishPatternID == (int)Formation.FinishPattern.LtoC_Cross || FinishPatternID == (int)Formation.FinishPattern.RtoC_Cross) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("CROSS_ATTACK_RATE").floatValue;
 			lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("CROSS_DEFENSE_RATE").floatValue;
 		}
-		if (FinishPatternID == 27 || FinishPatternID == 28) {
+		if (FinishPatternID == (int)Formation.FinishPattern.LtoC_Cross_backpass || FinishPatternID == (int)Formation.FinishPattern.RtoC_Cross_backpass) {
 			lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("CROSS_BACKPASS_ATTACK_RATE").floatValue;
 			lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("CROSS_BACKPASS_DEFENSE_RATE").floatValue;
 		}

@@ -192,7 +192,7 @@ public partial class FinishPattern : MonoBehaviour
 		// and a short-range free kick.
 		didSuccess = isFauled (lastPasser, lastPasserOpponent, 8, 9);
 		if (didSuccess) {
-			FinishPatternID = 31;
+			FinishPatternID = (int)Formation.FinishPattern.ShortRange_FreeKick;
 			ShortRange_FreeKick ();
 			return;
 		}
@@ -708,10 +708,10 @@ public partial class FinishPattern : MonoBehaviour
 			this.reverseFlag = true;
 		}
 		if (side == Side.Left) {			
-			FinishPatternID = 27;
+			FinishPatternID = (int)Formation.FinishPattern.LtoC_Cross_backpass;
 			SelectShooter (2, 2, true, false);
 		} else {			
-			FinishPatternID = 28;
+			FinishPatternID = (int)Formation.FinishPattern.RtoC_Cross_backpass;
 			SelectShooter (2, 2, true, false);
 		}
 		
@@ -720,9 +720,9 @@ public partial class FinishPattern : MonoBehaviour
 			// On an interception, the index passed is the opposite side's: 1 for Left and 0 for
 			// Right.
 			if (side == Side.Left) {
-				Intercepted (1);
+				Intercepted ((int)Formation.FinishPattern.RtoC_Cross);
 			} else {
-				Intercepted (0);
+				Intercepted ((int)Formation.FinishPattern.LtoC_Cross);
 			}
 			return;
 		}
@@ -738,7 +738,7 @@ public partial class FinishPattern : MonoBehaviour
 		// turns this into pattern 25, a left free kick, whichever side attacked.
 		didSuccess = isFauled (lastPasser, lastPasserOpponent, 4, 4);		
 		if (didSuccess) {
-			FinishPatternID = 25;
+			FinishPatternID = (int)Formation.FinishPattern.L_FreeKick;
 			L_FreeKick ();
 			return;
 		}
@@ -786,7 +786,7 @@ public partial class FinishPattern : MonoBehaviour
 			this.reverseFlag = true;
 		}
 		if (side == Side.Left) {
-			FinishPatternID = 29;
+			FinishPatternID = (int)Formation.FinishPattern.LtoC_CutInDribble;
 			SelectCutInDribbler (Side.Left);			
 			// The dribbler carries the ball and also shoots, so lastPasser is pointed at the
 			// shooter. Later steps that read lastPasser then see the dribbler.
@@ -795,7 +795,7 @@ public partial class FinishPattern : MonoBehaviour
 			SelectShooterOpponent (13, 9);
 
 		} else {
-			FinishPatternID = 30;
+			FinishPatternID = (int)Formation.FinishPattern.RtoC_CutInDribble;
 			SelectCutInDribbler (Side.Right);			
 			lastPasser = this.shooter;
 			SelectInitiatorOpponent (9, 9, Player.SkillID.Intercept);

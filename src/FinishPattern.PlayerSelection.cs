@@ -719,7 +719,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		
 		//--------------------
-		if(FinishPatternID == 4 || FinishPatternID == 5)
+		if(FinishPatternID == (int)Formation.FinishPattern.LtoL_ShortPass || FinishPatternID == (int)Formation.FinishPattern.RtoR_ShortPass)
 		{
 			FieldPlayer firstShooter = shooter.GetComponent<FieldPlayer>();
 			FieldPlayer secondShooter = initiatorOpponent.GetComponent<FieldPlayer>(); //相手初期位置は一つ二つのクロスに絡んでる板としがない
@@ -808,7 +808,7 @@ public partial class FinishPattern : MonoBehaviour
 		// Both sides roll from their value up to value times randomAdjuster.
 		rand = (int)Random.Range(offenceParam , offenceParam * randomAdjuster);
 		
-		if(FinishPatternID != 4 && FinishPatternID != 5) //zero for P4, P5 because redundant
+		if(FinishPatternID != (int)Formation.FinishPattern.LtoL_ShortPass && FinishPatternID != (int)Formation.FinishPattern.RtoR_ShortPass) //zero for P4, P5 because redundant
 			degreesOfSuccess[0] += rand;                      //遠距離の枠が飲まれる時の前半成功ポイント
 		int opponentDefenceRandom = (int)Random.Range(opponentDefenceParam , opponentDefenceParam * randomAdjuster);
 		

@@ -344,11 +344,11 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         int num = 0;
         // Only patterns 0..3 get a cut-in base rate; any other pattern starts from 0 and relies on
         // the other terms alone.
-        if (this.FinishPatternID == 0 || this.FinishPatternID == 1)
+        if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_Cross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_Cross)
         {
             num = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_CROSS").intValue;
         }
-        else if (this.FinishPatternID == 2 || this.FinishPatternID == 3)
+        else if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross)
         {
             num = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_EARLY_CROSS").intValue;
         }
@@ -399,7 +399,7 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         }
         // Patterns 2 and 3 (the early-cross branch above) never retreat: a failed cut-in roll goes
         // straight to No.
-        if (this.FinishPatternID == 2 || this.FinishPatternID == 3)
+        if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross)
         {
             return FinishPattern.CutInOrRetreat.No;
         }

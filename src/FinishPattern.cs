@@ -451,9 +451,9 @@ public partial class FinishPattern : MonoBehaviour
 			// The argument differs by side, so the interception is mirrored for left and right
 			// crosses.
 			if (side == Side.Left)
-				Intercepted(1);
+				Intercepted((int)Formation.FinishPattern.RtoC_Cross);
 			else
-				Intercepted(0);
+				Intercepted((int)Formation.FinishPattern.LtoC_Cross);
 			return;
 		}
 		
@@ -471,7 +471,7 @@ public partial class FinishPattern : MonoBehaviour
 
 			if (didSuccess == true)
 			{
-				FinishPatternID = 25;
+				FinishPatternID = (int)Formation.FinishPattern.L_FreeKick;
 				this.L_FreeKick();
 				return;
 			}
@@ -986,7 +986,7 @@ public partial class FinishPattern : MonoBehaviour
 		
 		if (!didSuccess)
 		{
-			Intercepted(11);
+			Intercepted((int)Formation.FinishPattern.CtoC_Middle);
 			return;
 		}
 
