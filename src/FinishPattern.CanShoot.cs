@@ -65,7 +65,7 @@ public partial class FinishPattern : MonoBehaviour
 
         if (opponentSkillIntensityRatio > 0)
         {
-            this.useSkillChecking[8] = string.Concat(new object[]
+            this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
             {
             logic_defenderSkill,
             ",",
@@ -107,7 +107,7 @@ public partial class FinishPattern : MonoBehaviour
             rand = UnityEngine.Random.Range(0, (int)100);
             if (opponentSkillIntensityRatio > 0)
             {
-                this.useSkillChecking[8] = string.Concat(new object[]
+                this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
                 {
                     skillSet.Id,
                     ",",
@@ -170,7 +170,7 @@ public partial class FinishPattern : MonoBehaviour
                 // useSkillChecking[8].
                 if (Player.GetSkillUseRatioByLogicID(Player.SkillID.MayaClear, shooterOpponentScript.ownedSkill) > 0)
                 {
-                    this.useSkillChecking[8] = string.Concat(new object[]
+                    this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
                     {
                         Player.SkillID.MayaClear,
                         ",",
@@ -201,7 +201,7 @@ public partial class FinishPattern : MonoBehaviour
             shooterOpponentParam = 0;
 			if (overlappedSkillRatio > 0)
 			{
-				useSkillChecking[5] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
 				{
 				Player.SkillID.Overlap,
 				",",
@@ -243,7 +243,7 @@ public partial class FinishPattern : MonoBehaviour
 			///////////// Maya and Yoshida Overlap
 			shooterOpponentParam = 0;
 			if (mayaOverlappedSkillRatio > 0) {
-				useSkillChecking[5] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
 				{
 					Player.SkillID.MayaHead,
 					",",
@@ -346,11 +346,11 @@ public partial class FinishPattern : MonoBehaviour
 				// new one overwrites the primary slots.
 				if(lastPasserUsedSkill != Player.SkillID.NULL)
 					{
-						useSkillChecking[3] = useSkillChecking[2];
+						useSkillChecking[(int)UseSkillIndex.LastPasserSecondSkill] = useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill];
                         lastPasserSecondSkill = lastPasserUsedSkill;
                         this.usedBaseSkills.lastPasserSecondSkill_base = this.usedBaseSkills.lastPasserUsedSkill_base;
 					}
-                useSkillChecking[2] = string.Concat(new object[]
+                useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = string.Concat(new object[]
 				{
 					logic_lastPasserSkill,
 					",",
@@ -375,7 +375,7 @@ public partial class FinishPattern : MonoBehaviour
 			}
 			else if (logic_lastPasserSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_lastPasserSkill, lastPlayerScript.ownedSkill) > 0)
             {
-				useSkillChecking[2] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = string.Concat(new object[]
 				{
 					logic_lastPasserSkill,
 					",",
@@ -464,7 +464,7 @@ public partial class FinishPattern : MonoBehaviour
 
             if (logic_shooterSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_shooterSkill, shooterScript.ownedSkill) > 0)
 			{
-                useSkillChecking[5] = string.Concat(new object[]
+                useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
                 {
                     logic_shooterSkill,
                     ",",

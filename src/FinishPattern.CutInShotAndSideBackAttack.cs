@@ -264,7 +264,7 @@ public partial class FinishPattern : MonoBehaviour {
 		if (tempValue > 0)
 		{
 			int random = UnityEngine.Random.Range(0, 100);
-			useSkillChecking[5] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
 			if (random < tempValue)
 			{
 				shooterUseSkill = true;
@@ -295,7 +295,7 @@ public partial class FinishPattern : MonoBehaviour {
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[5] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
 			}
 			if (random < tempValue)
 			{
@@ -327,7 +327,7 @@ public partial class FinishPattern : MonoBehaviour {
 		int rand = UnityEngine.Random.Range(0, 100);
 		if (tempValue > 0)
 		{
-			useSkillChecking[10] = skillSet.Id + "," + rand + "," + tempValue + "," + sb2p.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.SideBackSkillInCutInShotScene] = skillSet.Id + "," + rand + "," + tempValue + "," + sb2p.GetSkillRatioMutiplier();
 		}
 		if (rand < tempValue)
 		{
@@ -386,7 +386,7 @@ public partial class FinishPattern : MonoBehaviour {
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[8] = skillSet.Id + "," + random + "," + tempValue + "," + fw2p.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = skillSet.Id + "," + random + "," + tempValue + "," + fw2p.GetSkillRatioMutiplier();
 			}
 			if (random < tempValue)
 			{ 
@@ -571,7 +571,7 @@ public partial class FinishPattern : MonoBehaviour {
 		// GetHigherSkillRatios.
 		if (Player.GetSkillUseRatioByLogicID(skillSet.Id, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
 		{
-			useSkillChecking[0] = skillSet.Id + "," + random + "," + tempValue + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = skillSet.Id + "," + random + "," + tempValue + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 		}
 		if (random < tempValue)
 		{
@@ -639,7 +639,7 @@ public partial class FinishPattern : MonoBehaviour {
 		// The log marks this as "100(H)".
 		if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Sprint, initiaterUsedSkill))
 		{
-			useSkillChecking[11] = initiaterUsedSkill + ", 100(H), 100(H)," + sbp.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = initiaterUsedSkill + ", 100(H), 100(H)," + sbp.GetSkillRatioMutiplier();
 			sideBackSecondSprint = initiaterUsedSkill;
 			usedBaseSkills.sideBackSecondSprint_base = Player.SkillID.Sprint;
 			lastPassBonus += sbp.GetSkillIntensityByLogicID(Player.SkillID.Sprint, initiaterUsedSkill);
@@ -656,7 +656,7 @@ public partial class FinishPattern : MonoBehaviour {
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[11] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
 			}
 
 			// Overlap is only tried when the side back has no sprint ratio at all. It reuses the
@@ -672,7 +672,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 				if (tempValue > 0)
 				{
-					useSkillChecking[11] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
+					useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
 				}
 
 				if (random < tempValue)

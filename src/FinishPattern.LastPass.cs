@@ -109,7 +109,7 @@ public partial class FinishPattern : MonoBehaviour
 
 			ChasingRatio = UnityEngine.Random.Range(0, 100);
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[4] = opponentSkillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentSkillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
 			}
 			// Random.Range(0,100) with ints gives 0..99, so a ratio of 100 always triggers and 0
 			// never does.
@@ -146,7 +146,7 @@ public partial class FinishPattern : MonoBehaviour
 			}
 
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[4] = myPlayerUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = myPlayerUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
 			}
 		}
 		#endregion
@@ -196,7 +196,7 @@ public partial class FinishPattern : MonoBehaviour
 			ChasingRatio = SkillRandomRatio - 1;
 		}
 		if (logic_skillID != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_skillID, fp2.ownedSkill) > 0) {
-			this.useSkillChecking[2] = logic_skillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp2.GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = logic_skillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp2.GetSkillRatioMutiplier();
 		}
 
 		if (ChasingRatio < SkillRandomRatio) {
@@ -233,13 +233,13 @@ public partial class FinishPattern : MonoBehaviour
 			isFoundOpponentSkill = false;
 			this.lastPasserOponentSkill = Player.SkillID.NULL;
 			usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.NULL;
-			useSkillChecking [4] = "-1(H),-1(H),-1(H),-1(H)";
+			useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = "-1(H),-1(H),-1(H),-1(H)";
 		}
 		// The log entry written here uses the opponent's roll and ratio, kept before the passer's
 		// own roll.
 		if (chasedClipAdjustment || isFoundOpponentSkill) {
 			if (opponentSkillRandomRatio > 0) {
-				this.useSkillChecking[4] = myPlayerUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = myPlayerUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
 			}
 			this.lastPasserOponentSkill = myPlayerUsedSkill;
 			//固定スキルを保存

@@ -173,11 +173,11 @@ public partial class FinishPattern : MonoBehaviour
 		// InitiateAttack instead of rolling again. When the marker cannot use a skill, slot 8 gets
 		// the -1 placeholders and both skill fields are cleared to NULL.
 		if(shooterOpponent.GetComponent<FieldPlayer>().CanUseSkill()){
-			useSkillChecking[8] = initiaterOpponentSkill + ",100(H)," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier() + "," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = initiaterOpponentSkill + ",100(H)," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier() + "," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 			shooterOpponentSkill = initiaterOpponentSkill;
 			usedBaseSkills.shooterOpponentSkill_base = usedBaseSkills.initiaterOpponentSkill_base;
 		}else{
-			useSkillChecking[8] = "-1(H),-1(H),-1(H),-1(H)";
+			useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = "-1(H),-1(H),-1(H),-1(H)";
 			shooterOpponentSkill = Player.SkillID.NULL;
 			usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.NULL;
 		}
@@ -415,7 +415,7 @@ public partial class FinishPattern : MonoBehaviour
 		// probability stays 0 and the roll always fails.
 		int result = Random.Range (0, 100);
 		if (Player.GetSkillUseRatioByLogicID (Player.SkillID.CutInShot, player.ownedSkill) > 0) {
-			useSkillChecking [2] = Player.SkillID.CutInShot + "," + result + "," + probability + "," + player.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = Player.SkillID.CutInShot + "," + result + "," + probability + "," + player.GetSkillRatioMutiplier ();
 		}
 		if (result < probability) {
 			float factor = MatchConstantDataManager.Get("LAST_PASS_BASE_DEFENSE_RATE").floatValue;
@@ -643,7 +643,7 @@ public partial class FinishPattern : MonoBehaviour
 			diceRolled = probability - 1;
 		}
 		if (probability > 0) {
-			useSkillChecking [4] = UsedSkillID + "," + diceRolled + "," + probability + "," + opponent.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = UsedSkillID + "," + diceRolled + "," + probability + "," + opponent.GetSkillRatioMutiplier ();
 		}
 		if (diceRolled < probability) {
 			skillIntensity = opponent.GetSkillIntensityByLogicID (Player.SkillID.Chasing, UsedSkillID);
@@ -676,7 +676,7 @@ public partial class FinishPattern : MonoBehaviour
 			useSkill = true;
 		}
 		if (Player.GetSkillUseRatioByLogicID (PostPlaySkillID, player.ownedSkill) > 0) {
-			useSkillChecking [2] = PostPlaySkillID + "," + diceRolled + "," + probability + "," + player.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = PostPlaySkillID + "," + diceRolled + "," + probability + "," + player.GetSkillRatioMutiplier ();
 		}
 		if (useSkill) {
 			skillIntensity = player.GetSkillIntensityByLogicID (Player.SkillID.PostPlay, PostPlaySkillID);
@@ -817,7 +817,7 @@ public partial class FinishPattern : MonoBehaviour
 			int result = Random.Range (0, 100);
 			// This inner test repeats the outer one and is always true.
 			if (probability > 0) {
-				useSkillChecking [4] = opponentInitiatorSkillID + "," + result + "," + probability + "," + opponentInitiator.GetSkillRatioMutiplier ();
+				useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = opponentInitiatorSkillID + "," + result + "," + probability + "," + opponentInitiator.GetSkillRatioMutiplier ();
 			}
 			if (result < probability) {
 				int intensity = opponentInitiator.GetSkillIntensityByLogicID (Player.SkillID.Chasing, opponentInitiatorSkillID);

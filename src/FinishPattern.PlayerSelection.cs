@@ -667,7 +667,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				initiaterOpponentSkill = defaultChasingSkillId;
 				usedBaseSkills.initiaterOpponentSkill_base = Player.SkillID.Chasing;
-                useSkillChecking[1] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 				GainEXP(opponentFieldPlayer);
 				ChasedAndTired(useSkillRatio, atackInitiator);
 				// A successful chase both tires the initiator and subtracts the skill ratio from
@@ -680,7 +680,7 @@ public partial class FinishPattern : MonoBehaviour
 				initiaterOpponentSkill = defaultInterceptSkillId;
 				usedBaseSkills.initiaterOpponentSkill_base = Player.SkillID.Intercept;
 				interceptor = initiatorOpponent;
-                useSkillChecking[1] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 				return false;
 			}
 			else if(!isDefaultSkillIntercept)
@@ -696,11 +696,11 @@ public partial class FinishPattern : MonoBehaviour
 			//失敗じゃけど、T&Rが動いた時だけ継続するというね
 			if(isDefaultSkillChasing &&Player.GetSkillUseRatioByLogicID(defaultChasingSkillId, opponentFieldPlayer.ownedSkill) > 0)
 			{
-                useSkillChecking[1] = defaultChasingSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = defaultChasingSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 			}
 			if(isDefaultSkillIntercept && !isIntercepted &&Player.GetSkillUseRatioByLogicID(defaultInterceptSkillId, opponentFieldPlayer.ownedSkill) > 0)
 			{
-                useSkillChecking[1] = defaultInterceptSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = defaultInterceptSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 			}
 		}
 		
@@ -763,7 +763,7 @@ public partial class FinishPattern : MonoBehaviour
 			
 			if(Player.GetSkillUseRatioByLogicID(tempDefaultSkillId, firstShooter.ownedSkill) > 0)
 			{
-                useSkillChecking[7] = tempDefaultSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.ShooterThirdSkill] = tempDefaultSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
 			}
 
 			if(useSkillRatio > 0)
@@ -844,7 +844,7 @@ public partial class FinishPattern : MonoBehaviour
 			
             if(Player.GetSkillUseRatioByLogicID(initiatorSkillID, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
             {
-                useSkillChecking[0] = initiatorSkillID + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = initiatorSkillID + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
             }
 			
 
@@ -875,7 +875,7 @@ public partial class FinishPattern : MonoBehaviour
 					rand = UnityEngine.Random.Range(0,100);
                     if(Player.GetSkillUseRatioByLogicID(secondInitiatorSkill, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
                     {
-                        useSkillChecking[0] = secondInitiatorSkill + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+                        useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = secondInitiatorSkill + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
                     }
 					
 					if(rand < useSkillRatio)

@@ -434,7 +434,7 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         // A new list of 12 placeholder entries of four -1 fields each; code that indexes it
         // expects exactly 12 slots.
         this.useSkillChecking = new System.Collections.Generic.List<string>();
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < (int)UseSkillIndex.All; i++)
         {
             this.useSkillChecking.Add("-1,-1,-1,-1");
         }

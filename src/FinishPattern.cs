@@ -156,7 +156,7 @@ public partial class FinishPattern : MonoBehaviour
 		
 		// Twelve slots of "-1" placeholders are created up front, because the patterns write to
 		// fixed indices such as 0 and 1 instead of appending.
-		for (int i=0; i<12; i++)
+		for (int i=0; i<(int)UseSkillIndex.All; i++)
 		{
 			useSkillChecking.Add("-1,-1,-1,-1"); // skill_ID, Random, Max, Level
 		}
@@ -405,7 +405,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				skillID = skillSet.Id;
 			}
-			this.useSkillChecking[0] = skillID+",100(H),100(H),"+this.initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = skillID+",100(H),100(H),"+this.initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 			this.initiaterUsedSkill = skillID;
 			this.usedBaseSkills.initiaterUsedSkill_base = Player.SkillID.Intercept;
 			this.initiaterOpponentSkill = Player.SkillID.NULL;
@@ -1068,7 +1068,7 @@ public partial class FinishPattern : MonoBehaviour
 		// for players who don't.
 		if (Player.GetSkillUseRatioByLogicID(skillID, fieldPlayer.ownedSkill) > 0)
 		{ 
-			this.useSkillChecking[1] = skillID + "," + opponentRandom + "," + opponentThreshold + "," + initiatorOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = skillID + "," + opponentRandom + "," + opponentThreshold + "," + initiatorOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 		} 
 		
 		// A successful intercept ends the dribble, and the intercepting player is stored so that
