@@ -30,7 +30,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		player = center.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[13].Length;
+		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		// With 2 or 3 entries the left side back is fieldPlayers[0], and with 4 it is
 		// fieldPlayers[2]. For any other count the field keeps its previous value.
@@ -443,7 +443,7 @@ public partial class FinishPattern : MonoBehaviour {
 			reverseFlag = true;
 		}
 
-		int sideBackLength = team.roleIndex[13].Length;
+		int sideBackLength = team.roleIndex[(int)Team.Roles.LastLine].Length;
 
 
 		if (side == Side.Left)
@@ -740,7 +740,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		player = center.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[13].Length;
+		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		if (side == Side.Left)
 		{
@@ -795,7 +795,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		int skillParam = 0, value = 0, param = 0;
 
-		foreach (int no in team.roleIndex[20])		//Shooter
+		foreach (int no in team.roleIndex[(int)Team.Roles.All])		//Shooter
 		{
 			target = team.fieldPlayers[no];
 
@@ -961,7 +961,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		int skillParam = 0, value = 0, param = 0;
 
-		foreach (int no in team.roleIndex[20])		//Shooter
+		foreach (int no in team.roleIndex[(int)Team.Roles.All])		//Shooter
 		{
 			target = team.fieldPlayers[no];
 

@@ -688,22 +688,22 @@ public partial class FinishPattern : MonoBehaviour
 		// Opponents are picked by fixed field-player indices that depend on how many players fill
 		// role slot 13; with any count other than 2, 3 or 4, the three opponent fields keep their
 		// earlier values.
-		int	fwFieldPlayersCount = opponent.roleIndex[13].Length;
+		int	lastLineCount = opponent.roleIndex[(int)Team.Roles.LastLine].Length;
 		if (side == Side.Left)
 		{
-			if(fwFieldPlayersCount == 3)
+			if(lastLineCount == 3)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[2];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[0];
 			}
-			else if(fwFieldPlayersCount == 4)
+			else if(lastLineCount == 4)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[1];
 				lastPasserOpponent	= opponent.fieldPlayers[0];
 				shooterOpponent		= opponent.fieldPlayers[2];
 			}
-			else if(fwFieldPlayersCount == 2)
+			else if(lastLineCount == 2)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[1];
 				lastPasserOpponent	= opponent.fieldPlayers[2];
@@ -712,19 +712,19 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		else if (side == Side.Right)
 		{
-			if(fwFieldPlayersCount == 3)
+			if(lastLineCount == 3)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[2];
 			}
-			else if(fwFieldPlayersCount == 4)
+			else if(lastLineCount == 4)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[3];
 			}
-			else if(fwFieldPlayersCount == 2)
+			else if(lastLineCount == 2)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[2];
