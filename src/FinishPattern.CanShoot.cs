@@ -59,7 +59,7 @@ public partial class FinishPattern : MonoBehaviour
         // When the fixed-result flag is set for the opposing side, rand is forced to ratio - 1,
         // which is always below the ratio. This guarantees the defender's skill fires whenever it
         // has any chance at all.
-        rand = UnityEngine.Random.Range(0, (int)100);	
+        rand = UnityEngine.Random.Range(0, 100);	
 		if (opponentSkillIntensityRatio > 0 && isShooterOpponentYaocho)
             rand = opponentSkillIntensityRatio - 1;
 
@@ -104,7 +104,7 @@ public partial class FinishPattern : MonoBehaviour
                 opponentSkillIntensityRatio = skillSet.Value;
             }
 
-            rand = UnityEngine.Random.Range(0, (int)100);
+            rand = UnityEngine.Random.Range(0, 100);
             if (opponentSkillIntensityRatio > 0)
             {
                 this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
@@ -158,7 +158,7 @@ public partial class FinishPattern : MonoBehaviour
             // fires, the shot fails at once and the shooter is tired.
             if (logic_defenderSkill == Player.SkillID.SuperClear)
             {
-                rand = UnityEngine.Random.Range(0, (int)100);
+                rand = UnityEngine.Random.Range(0, 100);
 
                 if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.MayaClear))
                 {
@@ -326,7 +326,7 @@ public partial class FinishPattern : MonoBehaviour
 				// used earlier in the move. For example, a ratio of 30 becomes 45.
 				if (lastPasserUsedSkill != Player.SkillID.NULL)
 				{
-					skillUseRatio = (int)((float)skillUseRatio * 1.5f);
+					skillUseRatio = (int)(skillUseRatio * 1.5f);
 				}
 			}
 			else
@@ -334,7 +334,7 @@ public partial class FinishPattern : MonoBehaviour
 				skillUseRatio = 0;
 			}
 			
-			rand = UnityEngine.Random.Range(0, (int)100);	
+			rand = UnityEngine.Random.Range(0, 100);	
 			if (skillUseRatio > 0 && isLastPasserYaocho)
                 rand = skillUseRatio - 1;
 
@@ -442,7 +442,7 @@ public partial class FinishPattern : MonoBehaviour
                 }
             }
 
-            rand = UnityEngine.Random.Range(0, (int)100);	
+            rand = UnityEngine.Random.Range(0, 100);	
 			if (skillUseRatio > 0 && isLastPasserYaocho)
                 rand = skillUseRatio - 1;
 
@@ -458,7 +458,7 @@ public partial class FinishPattern : MonoBehaviour
 				{
 					shKey = key;
 					skillUseRatio = shooterScript.GetSkillUseRatioByLogicID(logic_shooterSkill);
-					rand = UnityEngine.Random.Range(0, (int)100);
+					rand = UnityEngine.Random.Range(0, 100);
 				}
 			}
 
@@ -609,7 +609,7 @@ public partial class FinishPattern : MonoBehaviour
                 int opponentCounter = rand - addTo;
                 if (opponentCounter < 0)
                 {
-                    opponentCounter = (int)0;
+                    opponentCounter = 0;
                 }
                 lastPassBonus += opponentCounter;
                 degreesOfSuccess[4] = lastPassBonus;

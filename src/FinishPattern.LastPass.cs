@@ -200,7 +200,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 
 		if (ChasingRatio < SkillRandomRatio) {
-			AppliedSkillValue = (int)fp2.GetSkillIntensityByLogicID(logic_skillID, tempIntensityRatio);
+			AppliedSkillValue = fp2.GetSkillIntensityByLogicID(logic_skillID, tempIntensityRatio);
 			Debug.Log(fp2.GetSkillNameByLogicID(logic_skillID));
 			Debug.Log("<color=lime>lastPasserUsedSkill =" +logic_skillID + "</color>");
 			this.lastPasserUsedSkill = logic_skillID;

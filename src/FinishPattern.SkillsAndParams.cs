@@ -479,14 +479,14 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
     /// </summary>
     private static void ApplyLastPassCrossAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_CROSS_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_CROSS_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_CROSS_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_CROSS_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyCanShootCrossAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_CROSS_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_CROSS_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_CROSS_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_CROSS_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private bool CalcTwoTopCounterFirstPassParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
@@ -510,8 +510,8 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         offenseParam = (int)num;
         defenseParam = (int)num2;
         // Scaling is applied after truncation to int, so the value is truncated twice.
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
         return true;
     }
 
@@ -526,8 +526,8 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         // ShotType is only set by the can-shoot stages; the other calculators leave the caller's
         // value unchanged.
         shotType = FinishPattern.ShotType.Kick;
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_TWOTOP_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_TWOTOP_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_TWOTOP_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_TWOTOP_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
         return true;
     }
 
@@ -574,37 +574,37 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private static void ApplyCanShootCounterAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyCanShootPostPlayAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_POSTPLAY_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_POSTPLAY_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyLastPassEarlyCrossAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_EARLY_CROSS_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_EARLY_CROSS_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_EARLY_CROSS_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_EARLY_CROSS_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyCanShootEarlyCrossAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_EARLY_CROSS_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_EARLY_CROSS_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_EARLY_CROSS_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_EARLY_CROSS_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyCanShootSidePostPlayAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_LR_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_LR_POSTPLAY_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_LR_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_LR_POSTPLAY_DEFENSE_ADVANCE_RATE", 1f));
     }
 
     private static void ApplyCanShootSideBackAttackAdvanceRate(ref int offenseParam, ref int defenseParam)
     {
-        offenseParam = (int)((float)offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_SIDEBACK_ATTACK_OFFENSE_ADVANCE_RATE", 1f));
-        defenseParam = (int)((float)defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_SIDEBACK_ATTACK_DEFENSE_ADVANCE_RATE", 1f));
+        offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_SIDEBACK_ATTACK_OFFENSE_ADVANCE_RATE", 1f));
+        defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("CANSHOOT_SIDEBACK_ATTACK_DEFENSE_ADVANCE_RATE", 1f));
     }
 }
