@@ -163,7 +163,7 @@ public partial class FinishPattern : MonoBehaviour
 			SkillRandomRatio = fp2.GetSkillUseRatioByLogicID(logic_skillID);
 			tempIntensityRatio = FinishPatternUtil.GetIntensityRatio(logic_skillID, Player.SkillID.NULL);
 			Formation.FinishPattern finishType = (Formation.FinishPattern)FinishPatternID;
-			if (FinishPatternUtil.IsEqual(finishType,new Formation.FinishPattern[]{Formation.FinishPattern.LtoC_TikiTaka,Formation.FinishPattern.RtoC_TikiTaka})) {
+			if (FinishPatternUtil.IsEqual(finishType, Formation.FinishPattern.LtoC_TikiTaka, Formation.FinishPattern.RtoC_TikiTaka)) {
 				// In the tiki-taka patterns, a previous TechnicalPass use by the last passer makes
 				// the higher TechnicalPass skill fire for certain.
 				if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.TechnicalPass, exLastPasserUsedSkills[1]) && FinishPatternUtil.GetHigherSkillRatios(out skillSet, fp2, Player.SkillID.TechnicalPass)) {

@@ -407,7 +407,7 @@ public partial class FinishPattern : MonoBehaviour
 	{
 		FieldPlayer player = lastPasser.GetComponent<FieldPlayer> ();
 		int probability = 0;
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.CutInShot, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.CutInShot)) {
 			probability = skillSet.Value;
 		}
 
@@ -630,7 +630,7 @@ public partial class FinishPattern : MonoBehaviour
 
 		Player.SkillID UsedSkillID = Player.SkillID.Chasing;
 		probability = 0;
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponent, Player.SkillID.Chasing, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponent, Player.SkillID.Chasing)) {
 			probability = skillSet.Value;
 			UsedSkillID = skillSet.Id;
 		}
@@ -662,7 +662,7 @@ public partial class FinishPattern : MonoBehaviour
 
 		Player.SkillID PostPlaySkillID = Player.SkillID.PostPlay;
 		bool useSkill = false;
-        if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.PostPlay, new Player.SkillID[0])) {
+        if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.PostPlay)) {
             probability = skillSet.Value;
             PostPlaySkillID = skillSet.Id;
 		}
@@ -809,7 +809,7 @@ public partial class FinishPattern : MonoBehaviour
 		FieldPlayer opponentInitiator = lastPasserOpponent.GetComponent<FieldPlayer> ();
 		Player.SkillID opponentInitiatorSkillID = Player.SkillID.Chasing;
 		int probability = 0;		
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponentInitiator, Player.SkillID.Chasing, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponentInitiator, Player.SkillID.Chasing)) {
 			probability = skillSet.Value;
 			opponentInitiatorSkillID = skillSet.Id;
 		}
