@@ -31,12 +31,12 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         int skillLevelByLogicID = thisPlayer.GetSkillLevelByLogicID(mainInitiatorSkill);
         if (mainInitiatorSkill == Player.SkillID.Regista)
         {
-            int num = 0;
-            Player.SkillID result = Player.SkillID.NULL;
+            int bestLevel = 0;
+            Player.SkillID bestSkill = Player.SkillID.NULL;
             if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Regista, mainInitiatorSkill))
             {
-                num = this.skillSet.Value;
-                result = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 intensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.Regista;
             }
@@ -44,37 +44,37 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
             {
                 // Candidates are compared with >=, so on a tie the later candidate wins; the check
                 // order Regista, Dribbling, TechnicalPass is therefore the tie-break order.
-                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Dribbling) && this.skillSet.Value >= num)
+                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Dribbling) && this.skillSet.Value >= bestLevel)
                 {
-                    num = this.skillSet.Value;
-                    result = this.skillSet.Id;
+                    bestLevel = this.skillSet.Value;
+                    bestSkill = this.skillSet.Id;
                     intensityRatio = this.skillSet.IntensityRatio;
                     usedBaseSkill = Player.SkillID.Dribbling;
                 }
-                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= num)
+                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= bestLevel)
                 {
-                    num = this.skillSet.Value;
-                    result = this.skillSet.Id;
+                    bestLevel = this.skillSet.Value;
+                    bestSkill = this.skillSet.Id;
                     intensityRatio = this.skillSet.IntensityRatio;
                     usedBaseSkill = Player.SkillID.TechnicalPass;
                 }
             }
             else if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.CtoL_OneTwo, Formation.FinishPattern.CtoR_OneTwo))
             {
-                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= num)
+                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= bestLevel)
                 {
-                    num = this.skillSet.Value;
-                    result = this.skillSet.Id;
+                    bestLevel = this.skillSet.Value;
+                    bestSkill = this.skillSet.Id;
                     intensityRatio = this.skillSet.IntensityRatio;
                     usedBaseSkill = Player.SkillID.TechnicalPass;
                 }
             }
-            // The alternative replaces the main skill only if something was found (num > 0) and
+            // The alternative replaces the main skill only if something was found (bestLevel > 0) and
             // its level is at least the player's level in the main skill, so an equal level still
             // prefers the alternative.
-            if (num > 0 && num >= skillLevelByLogicID)
+            if (bestLevel > 0 && bestLevel >= skillLevelByLogicID)
             {
-                return result;
+                return bestSkill;
             }
         }
         if (mainInitiatorSkill == Player.SkillID.TechnicalPass && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass, mainInitiatorSkill))
@@ -95,50 +95,50 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
     {
         if (mainSkill == Player.SkillID.PinpointCross)
         {
-            int num = 0;
-            Player.SkillID result = Player.SkillID.NULL;
+            int bestLevel = 0;
+            Player.SkillID bestSkill = Player.SkillID.NULL;
             if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.PinpointCross))
             {
-                num = this.skillSet.Value;
-                result = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 intensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.PinpointCross;
             }
-            if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.L_CornerKick, Formation.FinishPattern.R_CornerKick) && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalKick) && this.skillSet.Value >= num)
+            if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.L_CornerKick, Formation.FinishPattern.R_CornerKick) && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalKick) && this.skillSet.Value >= bestLevel)
             {
-                num = this.skillSet.Value;
-                result = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 intensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.TechnicalKick;
             }
             // Unlike the initiator, the last passer has no comparison with the main skill's own
             // level here; any positive level is accepted.
-            if (num > 0)
+            if (bestLevel > 0)
             {
-                return result;
+                return bestSkill;
             }
         }
         if (mainSkill == Player.SkillID.KillerPass)
         {
-            int num2 = 0;
-            Player.SkillID result2 = Player.SkillID.NULL;
+            int bestLevel = 0;
+            Player.SkillID bestSkill = Player.SkillID.NULL;
             if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.KillerPass))
             {
-                num2 = this.skillSet.Value;
-                result2 = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 intensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.KillerPass;
             }
-            if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.LtoL_ShortPass, Formation.FinishPattern.RtoR_ShortPass) && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= num2)
+            if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.LtoL_ShortPass, Formation.FinishPattern.RtoR_ShortPass) && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.TechnicalPass) && this.skillSet.Value >= bestLevel)
             {
-                num2 = this.skillSet.Value;
-                result2 = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 intensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.TechnicalPass;
             }
-            if (num2 > 0)
+            if (bestLevel > 0)
             {
-                return result2;
+                return bestSkill;
             }
         }
         if (mainSkill == Player.SkillID.PostPlay && FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.PostPlay))
@@ -242,7 +242,7 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         }
         if (mainShooterSkill == Player.SkillID.Fantasista)
         {
-            int skillLevelByLogicID2 = thisPlayer.GetSkillLevelByLogicID(Player.SkillID.Fantasista);
+            int fantasistaLevel = thisPlayer.GetSkillLevelByLogicID(Player.SkillID.Fantasista);
             // Fantasista is passed both as the base and as an excluded id so the search skips the
             // skill itself.
             if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Fantasista, Player.SkillID.Fantasista, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID)
@@ -253,43 +253,43 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
             }
             if (FinishPatternUtil.IsEqual((Formation.FinishPattern)this.FinishPatternID, Formation.FinishPattern.CtoC_Counter))
             {
-                int num = 0;
-                Player.SkillID result = Player.SkillID.NULL;
-                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.CounterAttack, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID && this.skillSet.Value >= skillLevelByLogicID2)
+                int bestLevel = 0;
+                Player.SkillID bestSkill = Player.SkillID.NULL;
+                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.CounterAttack, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID && this.skillSet.Value >= fantasistaLevel)
                 {
-                    num = this.skillSet.Value;
-                    result = this.skillSet.Id;
+                    bestLevel = this.skillSet.Value;
+                    bestSkill = this.skillSet.Id;
                     intensityRatio = this.skillSet.IntensityRatio;
                     usedBaseSkill = Player.SkillID.CounterAttack;
                 }
                 // Sprint uses a strict > against the CounterAttack result, so on a tie
                 // CounterAttack is kept.
-                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Sprint, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID && this.skillSet.Value >= skillLevelByLogicID2 && this.skillSet.Value > num)
+                if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisPlayer, Player.SkillID.Sprint, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID && this.skillSet.Value >= fantasistaLevel && this.skillSet.Value > bestLevel)
                 {
-                    num = this.skillSet.Value;
-                    result = this.skillSet.Id;
+                    bestLevel = this.skillSet.Value;
+                    bestSkill = this.skillSet.Id;
                     intensityRatio = this.skillSet.IntensityRatio;
                     usedBaseSkill = Player.SkillID.Sprint;
                 }
-                if (num > 0)
+                if (bestLevel > 0)
                 {
-                    return result;
+                    return bestSkill;
                 }
             }
             // With no better alternative, Fantasista itself is returned whenever its raw level
             // beats the main shot skill's level, with the NULL pairing giving its default ratio.
-            if (skillLevelByLogicID2 > skillLevelByLogicID)
+            if (fantasistaLevel > skillLevelByLogicID)
             {
                 intensityRatio = FinishPatternUtil.GetIntensityRatio(Player.SkillID.Fantasista, Player.SkillID.NULL);
                 usedBaseSkill = Player.SkillID.Fantasista;
                 return Player.SkillID.Fantasista;
             }
         }
-        bool flag = mainShooterSkill == Player.SkillID.Dribbling;
-        bool flag2 = mainShooterSkill == Player.SkillID.CutInDribble;
+        bool isDribbling = mainShooterSkill == Player.SkillID.Dribbling;
+        bool isCutInDribble = mainShooterSkill == Player.SkillID.CutInDribble;
         // Dribbling and CutInDribble share the dribble group; both ids are excluded so only other
         // group skills can be picked.
-        if ((flag || flag2) && FinishPatternUtil.GetHigherSkillLevelsInGroup(out this.skillSet, thisPlayer, SkillGroupCategory.Dribble, Player.SkillID.Dribbling, Player.SkillID.CutInDribble, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID)
+        if ((isDribbling || isCutInDribble) && FinishPatternUtil.GetHigherSkillLevelsInGroup(out this.skillSet, thisPlayer, SkillGroupCategory.Dribble, Player.SkillID.Dribbling, Player.SkillID.CutInDribble, exceptedSkill) && this.skillSet.Value >= skillLevelByLogicID)
         {
             Player.SkillID baseLogicSkillIdInGroup = FinishPatternUtil.GetBaseLogicSkillIdInGroup(SkillGroupCategory.Dribble, this.skillSet.Id);
             intensityRatio = FinishPatternUtil.GetIntensityRatio(baseLogicSkillIdInGroup, this.skillSet.Id);
@@ -314,26 +314,26 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         if (mainKeeperSkill == Player.SkillID.PunchingSave)
         {
             int skillLevelByLogicID = thisKeeper.GetSkillLevelByLogicID(mainKeeperSkill);
-            int num = 0;
-            Player.SkillID result = Player.SkillID.NULL;
+            int bestLevel = 0;
+            Player.SkillID bestSkill = Player.SkillID.NULL;
             if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisKeeper, Player.SkillID.PunchingSave, exceptedSkill))
             {
-                num = this.skillSet.Value;
-                result = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 skillIntensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.PunchingSave;
             }
             // SuperSaving ignores exceptedSkill and wins ties with the PunchingSave result.
-            if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisKeeper, Player.SkillID.SuperSaving) && this.skillSet.Value >= num)
+            if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, thisKeeper, Player.SkillID.SuperSaving) && this.skillSet.Value >= bestLevel)
             {
-                num = this.skillSet.Value;
-                result = this.skillSet.Id;
+                bestLevel = this.skillSet.Value;
+                bestSkill = this.skillSet.Id;
                 skillIntensityRatio = this.skillSet.IntensityRatio;
                 usedBaseSkill = Player.SkillID.SuperSaving;
             }
-            if (num > 0 && num >= skillLevelByLogicID)
+            if (bestLevel > 0 && bestLevel >= skillLevelByLogicID)
             {
-                return result;
+                return bestSkill;
             }
         }
         return Player.SkillID.NULL;
@@ -341,59 +341,59 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private FinishPattern.CutInOrRetreat SelectCutIn(FieldPlayer ballHolder, FieldPlayer receiverInCenter, FieldPlayer defenderInCenter, FinishPattern.Side leftOrRight)
     {
-        int num = 0;
+        int cutInBaseRate = 0;
         // Only patterns 0..3 get a cut-in base rate; any other pattern starts from 0 and relies on
         // the other terms alone.
         if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_Cross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_Cross)
         {
-            num = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_CROSS").intValue;
+            cutInBaseRate = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_CROSS").intValue;
         }
         else if (this.FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || this.FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross)
         {
-            num = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_EARLY_CROSS").intValue;
+            cutInBaseRate = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_BASE_RATE_IN_EARLY_CROSS").intValue;
         }
-        int intValue = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_RETREAT_BASE_RATE").intValue;
-        int num2 = 0;
-        int num3 = 0;
-        int totalRatio = this.GetTotalRatio(ballHolder, Player.SkillID.KillerPass);
-        int totalRatio2 = this.GetTotalRatio(ballHolder, Player.SkillID.PinpointCross);
-        int totalRatio3 = this.GetTotalRatio(receiverInCenter, Player.SkillID.DirectShot);
-        int totalRatio4 = this.GetTotalRatio(receiverInCenter, Player.SkillID.SuperHeader);
+        int retreatBaseRate = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_RETREAT_BASE_RATE").intValue;
+        int dribbleRatioSum = 0;
+        int sideRole = 0;
+        int killerPassRatio = this.GetTotalRatio(ballHolder, Player.SkillID.KillerPass);
+        int pinpointCrossRatio = this.GetTotalRatio(ballHolder, Player.SkillID.PinpointCross);
+        int directShotRatio = this.GetTotalRatio(receiverInCenter, Player.SkillID.DirectShot);
+        int superHeaderRatio = this.GetTotalRatio(receiverInCenter, Player.SkillID.SuperHeader);
         // Difference of two independent rolls, so it can be negative; a strong central defender
         // pushes toward cutting in, a strong receiver pushes toward crossing. Range(0, n) with n
         // <= 0 returns 0 for that side.
-        int num4 = UnityEngine.Random.Range(0, this.GetParameter(defenderInCenter, 9)) - UnityEngine.Random.Range(0, this.GetParameter(receiverInCenter, 6));
-        int num5 = UnityEngine.Random.Range(0, 100);
+        int duelMargin = UnityEngine.Random.Range(0, this.GetParameter(defenderInCenter, 9)) - UnityEngine.Random.Range(0, this.GetParameter(receiverInCenter, 6));
+        int roll = UnityEngine.Random.Range(0, 100);
         // Side selects which entry of team.roleIndex supplies the players whose dribble ratios are
         // summed; any other Side value falls back to index 0.
         if (leftOrRight == FinishPattern.Side.Left)
         {
-            num3 = 0;
+            sideRole = 0;
         }
         else if (leftOrRight == FinishPattern.Side.Right)
         {
-            num3 = 1;
+            sideRole = 1;
         }
-        int intValue2 = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_RATE_MAX").intValue;
-        int num6 = 0;
-        foreach (int index in this.team.roleIndex[num3])
+        int cutInRateMax = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SELECT_CUTIN_DRIBBLE_RATE_MAX").intValue;
+        int cutInRate = 0;
+        foreach (int index in this.team.roleIndex[sideRole])
         {
             UnityEngine.GameObject gameObject = this.team.fieldPlayers[index];
             FieldPlayer fieldPlayer = gameObject.GetComponent<FieldPlayer>();
-            num2 += FinishPatternUtil.GetTotalRatioInGroup(fieldPlayer, SkillGroupCategory.Dribble);
+            dribbleRatioSum += FinishPatternUtil.GetTotalRatioInGroup(fieldPlayer, SkillGroupCategory.Dribble);
         }
         // Cut-in chance = random defender-vs-receiver margin + the summed dribble-group ratios of
         // every player in this side's role list + the pattern's base rate, minus the cross and
         // finishing ratios that argue for crossing instead. Example: margin 10, dribble sum 30,
         // base 20, cross 15, shot 5, header 5 gives 35, so a roll of 0..34 cuts in.
-        num6 = num4 + num2 + num - totalRatio2 - totalRatio3 - totalRatio4;
+        cutInRate = duelMargin + dribbleRatioSum + cutInBaseRate - pinpointCrossRatio - directShotRatio - superHeaderRatio;
         // The cut-in chance is capped at SELECT_CUTIN_DRIBBLE_RATE_MAX, but the retreat chance
         // below has no cap or floor, so a negative value simply never retreats.
-        if (num6 > intValue2)
+        if (cutInRate > cutInRateMax)
         {
-            num6 = intValue2;
+            cutInRate = cutInRateMax;
         }
-        if (num5 < num6)
+        if (roll < cutInRate)
         {
             return FinishPattern.CutInOrRetreat.CutInDribble;
         }
@@ -404,8 +404,8 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
             return FinishPattern.CutInOrRetreat.No;
         }
         // A fresh roll is drawn so the retreat test is independent of the cut-in roll.
-        num5 = UnityEngine.Random.Range(0, 100);
-        if (num5 < num4 + totalRatio + intValue - totalRatio2 - totalRatio3 - totalRatio4)
+        roll = UnityEngine.Random.Range(0, 100);
+        if (roll < duelMargin + killerPassRatio + retreatBaseRate - pinpointCrossRatio - directShotRatio - superHeaderRatio)
         {
             return FinishPattern.CutInOrRetreat.Retreat;
         }
@@ -446,15 +446,15 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
     /// </summary>
     private int GetTotalRatio(Player player, Player.SkillID logicSkillId)
     {
-        int num = 0;
+        int total = 0;
         if (FinishPatternUtil.GetHigherSkillRatios(out this.skillSet, player, logicSkillId))
         {
             for (int i = 0; i < this.skillSet.Count; i++)
             {
-                num += this.skillSet.Values(i);
+                total += this.skillSet.Values(i);
             }
         }
-        return num;
+        return total;
     }
 
     /// <summary>
@@ -462,15 +462,15 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
     /// </summary>
     private int GetTotalLevel(Player player, Player.SkillID logicSkillId)
     {
-        int num = 0;
+        int total = 0;
         if (FinishPatternUtil.GetHigherSkillLevels(out this.skillSet, player, logicSkillId))
         {
             for (int i = 0; i < this.skillSet.Count; i++)
             {
-                num += this.skillSet.Values(i);
+                total += this.skillSet.Values(i);
             }
         }
-        return num;
+        return total;
     }
 
     /// <summary>
@@ -491,11 +491,11 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private bool CalcTwoTopCounterFirstPassParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TWOTOP_COUNTER_ATTACK_1_CONTROL");
-        num += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TWOTOP_COUNTER_ATTACK_1_ASSIST");
-        float num2 = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_1_DEFENSE");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TWOTOP_COUNTER_ATTACK_1_CONTROL");
+        offense += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TWOTOP_COUNTER_ATTACK_1_ASSIST");
+        float defense = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_1_DEFENSE");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         // Only this first counter pass returns false; every other parameter calculator here
         // returns true.
         return false;
@@ -503,12 +503,12 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private bool CalcTwoTopCounterLastPassParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_ATTACK_2_SPEED");
-        num += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TWOTOP_COUNTER_ATTACK_2_ASSIST");
-        float num2 = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_2_DEFENSE");
-        num2 += this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_DEFENSE_2_SPEED");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_ATTACK_2_SPEED");
+        offense += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TWOTOP_COUNTER_ATTACK_2_ASSIST");
+        float defense = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_2_DEFENSE");
+        defense += this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_DEFENSE_2_SPEED");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         // Scaling is applied after truncation to int, so the value is truncated twice.
         offenseParam = (int)(offenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_OFFENSE_ADVANCE_RATE", 1f));
         defenseParam = (int)(defenseParam * MatchConstantDataManager.GetFloat("LASTPASS_TWOTOP_COUNTER_DEFENSE_ADVANCE_RATE", 1f));
@@ -517,12 +517,12 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private bool CalcTwoTopCounterCanShootParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_ATTACK_3_SPEED");
-        num += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TWOTOP_COUNTER_ATTACK_3_FINISH");
-        float num2 = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_3_DEFENSE");
-        num2 += this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_DEFENSE_3_SPEED");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_ATTACK_3_SPEED");
+        offense += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TWOTOP_COUNTER_ATTACK_3_FINISH");
+        float defense = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TWOTOP_COUNTER_DEFENSE_3_DEFENSE");
+        defense += this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Speed, "TWOTOP_COUNTER_DEFENSE_3_SPEED");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         // ShotType is only set by the can-shoot stages; the other calculators leave the caller's
         // value unchanged.
         shotType = FinishPattern.ShotType.Kick;
@@ -533,42 +533,42 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
 
     private bool CalcTwoTopCounterShotParams(Player attacker, GoalKeeper kepper, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TWOTOP_COUNTER_SHOT_FINISH");
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TWOTOP_COUNTER_SHOT_FINISH");
         // The keeper side sums jump and saving terms, while the tiki-taka shot uses saving alone.
-        float num2 = this.CalcPlayerParamGk(kepper, kepper.Jump, "TWOTOP_COUNTER_KEEPER_JUMP");
-        num2 += this.CalcPlayerParamGk(kepper, kepper.Saving, "TWOTOP_COUNTER_KEEPER_SAVING");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float defense = this.CalcPlayerParamGk(kepper, kepper.Jump, "TWOTOP_COUNTER_KEEPER_JUMP");
+        defense += this.CalcPlayerParamGk(kepper, kepper.Saving, "TWOTOP_COUNTER_KEEPER_SAVING");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         return true;
     }
 
     private bool CalcTikiTakaLastPassParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TIKI_TAKA_ATTACK_5_ASSIST");
-        num += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TIKI_TAKA_ATTACK_5_CONTROL");
-        float num2 = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TIKI_TAKA_DEFENSE_5_DEFENSE");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Assist, "TIKI_TAKA_ATTACK_5_ASSIST");
+        offense += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TIKI_TAKA_ATTACK_5_CONTROL");
+        float defense = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TIKI_TAKA_DEFENSE_5_DEFENSE");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         return true;
     }
 
     private bool CalcTikiTakaCanShootParams(FieldPlayer attacker, FieldPlayer defender, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TIKI_TAKA_ATTACK_6_CONTROL");
-        num += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TIKI_TAKA_ATTACK_6_FINISH");
-        float num2 = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TIKI_TAKA_DEFENSE_6_DEFENSE");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Control, "TIKI_TAKA_ATTACK_6_CONTROL");
+        offense += this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TIKI_TAKA_ATTACK_6_FINISH");
+        float defense = this.CalcPlayerParam(defender, FieldPlayer.parameterIDs.Defense, "TIKI_TAKA_DEFENSE_6_DEFENSE");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         shotType = FinishPattern.ShotType.Kick;
         return true;
     }
 
     private bool CalcTikiTakaShotParams(Player attacker, GoalKeeper kepper, out int offenseParam, out int defenseParam, ref FinishPattern.ShotType shotType)
     {
-        float num = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TIKI_TAKA_SHOT_FINISH");
-        float num2 = this.CalcPlayerParamGk(kepper, kepper.Saving, "TIKI_TAKA_KEEPER_SAVING");
-        offenseParam = (int)num;
-        defenseParam = (int)num2;
+        float offense = this.CalcPlayerParam(attacker, FieldPlayer.parameterIDs.Agility, "TIKI_TAKA_SHOT_FINISH");
+        float defense = this.CalcPlayerParamGk(kepper, kepper.Saving, "TIKI_TAKA_KEEPER_SAVING");
+        offenseParam = (int)offense;
+        defenseParam = (int)defense;
         return true;
     }
 
