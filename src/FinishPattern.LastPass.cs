@@ -23,12 +23,12 @@ public partial class FinishPattern : MonoBehaviour
 
 		int paramAdvantage;
 		int defAdvantage;
-		bool overlapOpponentCondition = false;
-		bool counterOpponentCondition = false;
+		bool isPasserYaocho = false;
+		bool isOpponentYaocho = false;
 		if (this.team == this.playerTeam) {
-			overlapOpponentCondition = this.isYaocho();
+			isPasserYaocho = this.isYaocho();
 		} else {
-			counterOpponentCondition = this.isYaocho();
+			isOpponentYaocho = this.isYaocho();
 		}
 
 		bool chasedClipAdjustment = false;
@@ -82,7 +82,7 @@ public partial class FinishPattern : MonoBehaviour
 		this.degreesOfSuccess[2] = paramAdvantage;
 
 		#region 相手のスキル参照
-		Player.SkillID myPlayerUsedSkill = Player.SkillID.Chasing;
+		Player.SkillID opponentUsedSkill = Player.SkillID.Chasing;
 		bool isFoundOpponentSkill = false;
 		int intensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 		Player.SkillID baseSkillID = opponentSkillID;
@@ -119,7 +119,7 @@ public partial class FinishPattern : MonoBehaviour
 				this.lastPasserOponentSkill = opponentSkillID;
 				//固定スキルを保存
 				usedBaseSkills.lastPasserOponentSkill_base = baseSkillID;
-				myPlayerUsedSkill = opponentSkillID;
+				opponentUsedSkill = opponentSkillID;
 			}
 		}
 
@@ -128,25 +128,25 @@ public partial class FinishPattern : MonoBehaviour
 			SkillRandomRatio = 0;
 			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, fp1, Player.SkillID.Chasing)) {
 				SkillRandomRatio = skillSet.Value;
-				myPlayerUsedSkill = skillSet.Id;
+				opponentUsedSkill = skillSet.Id;
 				intensityRatio = skillSet.IntensityRatio;
 			}
 			ChasingRatio = UnityEngine.Random.Range(0, 100);
 			// Setting the roll to ratio-1 makes any positive ratio trigger for sure when the
 			// isYaocho condition holds on the opponent's side.
-			if (SkillRandomRatio > 0 && counterOpponentCondition) {
+			if (SkillRandomRatio > 0 && isOpponentYaocho) {
 				ChasingRatio = SkillRandomRatio - 1;
 			}
 			if (ChasingRatio < SkillRandomRatio) {
 				chasedClipAdjustment = true;
 
 				//chasing minus condition
-				this.lastPasserOponentSkill = myPlayerUsedSkill;
+				this.lastPasserOponentSkill = opponentUsedSkill;
 
 			}
 
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = myPlayerUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
 			}
 		}
 		#endregion
@@ -192,7 +192,7 @@ public partial class FinishPattern : MonoBehaviour
 		ChasingRatio = UnityEngine.Random.Range(0, 100);
 		// Forces success for the passer's own skill under the isYaocho condition on the player's
 		// side.
-		if (SkillRandomRatio > 0 && overlapOpponentCondition) {
+		if (SkillRandomRatio > 0 && isPasserYaocho) {
 			ChasingRatio = SkillRandomRatio - 1;
 		}
 		if (logic_skillID != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_skillID, fp2.ownedSkill) > 0) {
@@ -225,10 +225,10 @@ public partial class FinishPattern : MonoBehaviour
 
 		// Overlap, Sprint or CounterAttack by the passer wipe out any opponent skill or chase
 		// already chosen, including the logged entry.
-		bool oponentOverlapCondition = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Overlap, this.lastPasserUsedSkill);
-		bool oponentSprintCondition = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Sprint, this.lastPasserUsedSkill);
-		bool oponentCaCondition = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.CounterAttack, this.lastPasserUsedSkill);
-		if (oponentOverlapCondition || oponentSprintCondition || oponentCaCondition) {
+		bool isOverlapUsed = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Overlap, this.lastPasserUsedSkill);
+		bool isSprintUsed = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Sprint, this.lastPasserUsedSkill);
+		bool isCounterAttackUsed = FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.CounterAttack, this.lastPasserUsedSkill);
+		if (isOverlapUsed || isSprintUsed || isCounterAttackUsed) {
 			chasedClipAdjustment = false;
 			isFoundOpponentSkill = false;
 			this.lastPasserOponentSkill = Player.SkillID.NULL;
@@ -239,13 +239,13 @@ public partial class FinishPattern : MonoBehaviour
 		// own roll.
 		if (chasedClipAdjustment || isFoundOpponentSkill) {
 			if (opponentSkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = myPlayerUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
 			}
-			this.lastPasserOponentSkill = myPlayerUsedSkill;
+			this.lastPasserOponentSkill = opponentUsedSkill;
 			//固定スキルを保存
 			usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.Chasing;
 
-			AppliedSkillValue = fp1.GetSkillIntensityByLogicID(Player.SkillID.Chasing,myPlayerUsedSkill);
+			AppliedSkillValue = fp1.GetSkillIntensityByLogicID(Player.SkillID.Chasing,opponentUsedSkill);
 			GainEXP(fp1);
 			ChasedAndTired(AppliedSkillValue, fp2);
 			ReduceFieldPlayerEnergy(fp1);
