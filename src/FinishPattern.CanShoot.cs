@@ -6,7 +6,7 @@ public partial class FinishPattern : MonoBehaviour
 {
     private bool CanShoot(ShotType shotType, Player.SkillID logic_lastPasserSkill, Player.SkillID logic_shooterSkill, Player.SkillID logic_defenderSkill, bool addKeeper, PlayerParamSetter paramSetCallback = null, PlayerParamReferer paramRefCallback = null)
 	{
-        int rand, addTo, skillUseRatio;
+        int rand, opponentRoll, skillUseRatio;
 
         ////////////Intensity of the shot
         int lastPasserIntensityRatio = 0, shooterIntensityRatio = 0, opponentIntensityRatio;
@@ -15,10 +15,10 @@ public partial class FinishPattern : MonoBehaviour
 		int shooterOpponentParam = 0;
 		bool isLastPasserYaocho = false;
 		bool isShooterOpponentYaocho = false;
-		Player.SkillID lastPasserPlayer = Player.SkillID.NULL;
+		Player.SkillID anotherLastPasserSkill = Player.SkillID.NULL;
         bool invalidSecondLastPasserSkill = false;
         bool invalidLastPasserSkill = false;
-        bool isDefenderSkillIsSand = false;
+        bool isDefenderSkillChasing = false;
 
 
         // Only one side can be under the fixed-result flag. For the player's team it favours the
@@ -41,7 +41,7 @@ public partial class FinishPattern : MonoBehaviour
         Player.SkillID originalDfSkill = logic_defenderSkill;
         if (logic_defenderSkill != Player.SkillID.NULL)
         {
-            isDefenderSkillIsSand = (logic_defenderSkill == Player.SkillID.Chasing);
+            isDefenderSkillChasing = (logic_defenderSkill == Player.SkillID.Chasing);
             opponentSkillIntensityRatio = 0;
 
             if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, logic_defenderSkill))
@@ -49,7 +49,7 @@ public partial class FinishPattern : MonoBehaviour
                 opponentSkillIntensityRatio = skillSet.Value;
                 logic_defenderSkill = skillSet.Id;
                 opponentIntensityRatio = skillSet.IntensityRatio;
-                if (isDefenderSkillIsSand)
+                if (isDefenderSkillChasing)
                 {
                     chasingModifiedDfSkill = skillSet.Id;
                 }
@@ -82,7 +82,7 @@ public partial class FinishPattern : MonoBehaviour
 			shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(logic_defenderSkill, opponentIntensityRatio);
 			shooterOpponentSkill = logic_defenderSkill;		
 			this.usedBaseSkills.shooterOpponentSkill_base = originalDfSkill;
-            if (isDefenderSkillIsSand)
+            if (isDefenderSkillChasing)
             {
                 // The Chasing case recomputes the strength with the base Chasing id and the
                 // upgraded id. It also records Chasing as the base skill. ChasedAndTired then
@@ -290,7 +290,7 @@ public partial class FinishPattern : MonoBehaviour
 			shooterOpponentParam = 0;
 			lastPasserIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 			Player.SkillID originalLastPasserSkill = logic_lastPasserSkill;
-			Player.SkillID skillKey = logic_lastPasserSkill;
+			Player.SkillID lastPasserBaseSkill = logic_lastPasserSkill;
 
             if (logic_lastPasserSkill != Player.SkillID.NULL)
 			{
@@ -302,7 +302,7 @@ public partial class FinishPattern : MonoBehaviour
                     {
                         logic_lastPasserSkill = skillSet.Id;
                         lastPasserIntensityRatio = skillSet.IntensityRatio;
-                        skillKey = Player.SkillID.PostPlay;
+                        lastPasserBaseSkill = Player.SkillID.PostPlay;
                     }
                 }
 
@@ -314,12 +314,12 @@ public partial class FinishPattern : MonoBehaviour
 				if (skillUseRatio == 0)
 				{
 					Player.SkillID key = originalLastPasserSkill;
-					lastPasserPlayer = AnotherLastPasserSkill(originalLastPasserSkill, lastPlayerScript, ref lastPasserIntensityRatio, ref key);
-					if (lastPasserPlayer != Player.SkillID.NULL)
+					anotherLastPasserSkill = AnotherLastPasserSkill(originalLastPasserSkill, lastPlayerScript, ref lastPasserIntensityRatio, ref key);
+					if (anotherLastPasserSkill != Player.SkillID.NULL)
 					{
-						skillUseRatio = lastPlayerScript.GetSkillUseRatioByLogicID(lastPasserPlayer);
-						logic_lastPasserSkill = lastPasserPlayer;
-						skillKey = key;
+						skillUseRatio = lastPlayerScript.GetSkillUseRatioByLogicID(anotherLastPasserSkill);
+						logic_lastPasserSkill = anotherLastPasserSkill;
+						lastPasserBaseSkill = key;
 					}
 				}
 				// A second skill from the last passer is 1.5× more likely when one was already
@@ -361,7 +361,7 @@ public partial class FinishPattern : MonoBehaviour
                     lastPlayerScript.GetSkillRatioMutiplier()
                 });
 				lastPasserUsedSkill = logic_lastPasserSkill;
-                this.usedBaseSkills.lastPasserUsedSkill_base = skillKey;
+                this.usedBaseSkills.lastPasserUsedSkill_base = lastPasserBaseSkill;
                 Debug.Log("<color=lime>lastPasserUsedSkill =" + logic_lastPasserSkill + "</color>");
                 if (team == playerTeam)
 					GainEXP(lastPlayerScript);
@@ -391,7 +391,7 @@ public partial class FinishPattern : MonoBehaviour
 			skillUseRatio = 0;
 			shooterOpponentParam = 0;
 			shooterIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
-			Player.SkillID shKey = logic_shooterSkill;
+			Player.SkillID shooterBaseSkill = logic_shooterSkill;
 			Player.SkillID originalShooterSkill = logic_shooterSkill;
 
             if (logic_shooterSkill != Player.SkillID.NULL)
@@ -436,7 +436,7 @@ public partial class FinishPattern : MonoBehaviour
                             skillUseRatio = 100;
                             logic_shooterSkill = skillSet.Id;
                             shooterIntensityRatio = skillSet.IntensityRatio;
-                            shKey = Player.SkillID.CounterAttack;
+                            shooterBaseSkill = Player.SkillID.CounterAttack;
                         }
                     }
                 }
@@ -456,7 +456,7 @@ public partial class FinishPattern : MonoBehaviour
 				logic_shooterSkill = AnotherShooterSkill(originalShooterSkill, logic_shooterSkill, shooterScript, ref shooterIntensityRatio, ref key);
 				if (logic_shooterSkill != Player.SkillID.NULL)
 				{
-					shKey = key;
+					shooterBaseSkill = key;
 					skillUseRatio = shooterScript.GetSkillUseRatioByLogicID(logic_shooterSkill);
 					rand = UnityEngine.Random.Range(0, 100);
 				}
@@ -481,7 +481,7 @@ public partial class FinishPattern : MonoBehaviour
 				shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(logic_shooterSkill, shooterIntensityRatio);
 				Debug.Log(shooterScript.GetSkillNameByLogicID(logic_shooterSkill));
 				shooterUsedSkill = logic_shooterSkill;
-                this.usedBaseSkills.shooterUsedSkill_base = shKey;
+                this.usedBaseSkills.shooterUsedSkill_base = shooterBaseSkill;
                 shooterSkillIntensityRatio = shooterIntensityRatio;
                 if (team == playerTeam)
 					GainEXP(shooterScript);
@@ -599,28 +599,28 @@ public partial class FinishPattern : MonoBehaviour
 			// 2nd Shooting Param Calculation concept is so that the minimum intensity is the parameter.
 			
 			rand = (int)UnityEngine.Random.Range(shooterShootPower, shooterShootPower * randomAdjuster);
-			addTo = (int)UnityEngine.Random.Range(opponentShootPower, opponentShootPower * randomAdjuster);
+			opponentRoll = (int)UnityEngine.Random.Range(opponentShootPower, opponentShootPower * randomAdjuster);
 
             // If the last passer or shooter already fired a skill, the shot always succeeds here.
             // A losing draw adds nothing to the bonus because the margin is floored at zero. For
             // example, a draw of 60 against 70 leaves lastPassBonus unchanged.
             if (invalidLastPasserSkill)
             {
-                int opponentCounter = rand - addTo;
-                if (opponentCounter < 0)
+                int margin = rand - opponentRoll;
+                if (margin < 0)
                 {
-                    opponentCounter = 0;
+                    margin = 0;
                 }
-                lastPassBonus += opponentCounter;
+                lastPassBonus += margin;
                 degreesOfSuccess[4] = lastPassBonus;
                 return true;
             }
 
             // A normal success stores the draw margin as the new bonus, replacing the old value
             // rather than adding to it. For example, 70 against 55 gives a bonus of 15.
-            if (rand > addTo)
+            if (rand > opponentRoll)
 			{
-				lastPassBonus = rand - addTo;
+				lastPassBonus = rand - opponentRoll;
 				degreesOfSuccess[4] = lastPassBonus;
 				ReduceFieldPlayerEnergy(shooterScript);
 				GainEXP(shooterScript);
@@ -630,7 +630,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				// Under the fixed-result flag a losing draw is still reported as success, but
 				// degreesOfSuccess[4] keeps the negative margin.
-				degreesOfSuccess[4] = degreesOfSuccess[3] - (addTo - rand);
+				degreesOfSuccess[4] = degreesOfSuccess[3] - (opponentRoll - rand);
 				if (isLastPasserYaocho)
 				{
 					Debug.LogWarning("Yaocho !!!!!!!!!!!!!!!!");
