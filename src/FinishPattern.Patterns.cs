@@ -252,9 +252,9 @@ public partial class FinishPattern : MonoBehaviour
         // Picks between a cut-in dribble and the cross. When the dribble is chosen, the whole
         // pattern is handed to the cut-in dribble variant and this method returns without
         // crossing.
-        CutInOrRetreat cAR = this.SelectCutIn (lastPasser.GetComponent<FieldPlayer> (), shooter.GetComponent<FieldPlayer> (), shooterOpponent.GetComponent<FieldPlayer> (), side);
+        CutInOrRetreat cutInOrRetreat = this.SelectCutIn (lastPasser.GetComponent<FieldPlayer> (), shooter.GetComponent<FieldPlayer> (), shooterOpponent.GetComponent<FieldPlayer> (), side);
 
-        if (cAR == CutInOrRetreat.CutInDribble)
+        if (cutInOrRetreat == CutInOrRetreat.CutInDribble)
         {
             if (side == Side.Left)
             {
@@ -413,11 +413,11 @@ public partial class FinishPattern : MonoBehaviour
 
 		// The roll is logged only if the player owns a CutInShot skill. Without that skill,
 		// probability stays 0 and the roll always fails.
-		int result = Random.Range (0, 100);
+		int roll = Random.Range (0, 100);
 		if (Player.GetSkillUseRatioByLogicID (Player.SkillID.CutInShot, player.ownedSkill) > 0) {
-			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = Player.SkillID.CutInShot + "," + result + "," + probability + "," + player.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = Player.SkillID.CutInShot + "," + roll + "," + probability + "," + player.GetSkillRatioMutiplier ();
 		}
-		if (result < probability) {
+		if (roll < probability) {
 			float factor = MatchConstantDataManager.Get("LAST_PASS_BASE_DEFENSE_RATE").floatValue;
 			float factorCutInShot = MatchConstantDataManager.Get("TRIPLE_ATTACK_LAST_PASS_FACTOR").floatValue;
 
@@ -492,7 +492,7 @@ public partial class FinishPattern : MonoBehaviour
             SelectShooterOpponent(13, 3);
         }
 
-        // This reads lastPasser, which is presumably set by SelectCornerKicker, since no
+        // This reads lastPasser, which SelectCornerKicker sets, since no
         // SelectLastPasser call appears here.
         FieldPlayer passer = lastPasser.GetComponent<FieldPlayer>();
         // The corner bonus is a weighted sum of the kicker's stats 8, 2 and 7. It is then drawn
@@ -609,15 +609,15 @@ public partial class FinishPattern : MonoBehaviour
 		int probability = 0;
 		int skillIntensity = 0;
 		int diceRolled = 0;
-		bool giveInitiatorOpponentYaocho = false;
-		bool giveShooterOpponentYaocho = false;
+		bool isPostPlayerYaocho = false;
+		bool isMarkerYaocho = false;
 		// Which side is favoured depends on whether the attacking team is the player's team: the
-		// marker's Chasing roll reads giveShooterOpponentYaocho, the PostPlay roll
-		// giveInitiatorOpponentYaocho.
+		// marker's Chasing roll reads isMarkerYaocho, the PostPlay roll
+		// isPostPlayerYaocho.
 		if (team == playerTeam) {
-			giveInitiatorOpponentYaocho = isYaocho();
+			isPostPlayerYaocho = isYaocho();
 		} else {
-			giveShooterOpponentYaocho = isYaocho();
+			isMarkerYaocho = isYaocho();
 		}
 		FieldPlayer player = lastPasser.GetComponent<FieldPlayer> ();
 		FieldPlayer anotherPlayer = anotherPostPlayerOpponent.GetComponent<FieldPlayer>();
@@ -637,7 +637,7 @@ public partial class FinishPattern : MonoBehaviour
 
 
 		diceRolled = Random.Range (0, 100);
-		if (probability > 0 && giveShooterOpponentYaocho) {
+		if (probability > 0 && isMarkerYaocho) {
 			// Setting the die to probability - 1 makes the skill roll succeed whenever there is
 			// any chance at all.
 			diceRolled = probability - 1;
@@ -669,7 +669,7 @@ public partial class FinishPattern : MonoBehaviour
 
 		diceRolled = Random.Range (0, 100);
 
-		if (probability > 0 && giveInitiatorOpponentYaocho) {
+		if (probability > 0 && isPostPlayerYaocho) {
 			diceRolled = probability - 1;
 		}
 		if (diceRolled < probability) {
@@ -806,24 +806,24 @@ public partial class FinishPattern : MonoBehaviour
 		lastPassBonus = DribblePower ();
 		// The chasing defender is read from lastPasserOpponent, which is not selected in this
 		// method. It must already be set before this point.
-		FieldPlayer opponentInitiator = lastPasserOpponent.GetComponent<FieldPlayer> ();
-		Player.SkillID opponentInitiatorSkillID = Player.SkillID.Chasing;
+		FieldPlayer chaser = lastPasserOpponent.GetComponent<FieldPlayer> ();
+		Player.SkillID chaserSkillID = Player.SkillID.Chasing;
 		int probability = 0;		
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponentInitiator, Player.SkillID.Chasing)) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, chaser, Player.SkillID.Chasing)) {
 			probability = skillSet.Value;
-			opponentInitiatorSkillID = skillSet.Id;
+			chaserSkillID = skillSet.Id;
 		}
 		if (probability > 0) {
-			int result = Random.Range (0, 100);
+			int roll = Random.Range (0, 100);
 			// This inner test repeats the outer one and is always true.
 			if (probability > 0) {
-				useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = opponentInitiatorSkillID + "," + result + "," + probability + "," + opponentInitiator.GetSkillRatioMutiplier ();
+				useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = chaserSkillID + "," + roll + "," + probability + "," + chaser.GetSkillRatioMutiplier ();
 			}
-			if (result < probability) {
-				int intensity = opponentInitiator.GetSkillIntensityByLogicID (Player.SkillID.Chasing, opponentInitiatorSkillID);
-				lastPasserOponentSkill = opponentInitiatorSkillID;
+			if (roll < probability) {
+				int intensity = chaser.GetSkillIntensityByLogicID (Player.SkillID.Chasing, chaserSkillID);
+				lastPasserOponentSkill = chaserSkillID;
 				usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.Chasing;
-				this.GainEXP (opponentInitiator);
+				this.GainEXP (chaser);
 				this.ChasedAndTired (intensity, shooter.GetComponent<FieldPlayer> ());
 				lastPassBonus -= intensity;
 			}
