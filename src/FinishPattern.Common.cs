@@ -16,8 +16,8 @@ public partial class FinishPattern : MonoBehaviour
 	PlayerParamReferer EarlyCrossPassParameter = ApplyLastPassEarlyCrossAdvanceRate;
 	PlayerParamReferer EarlyCrossShotParameter = ApplyCanShootEarlyCrossAdvanceRate;
 	PlayerParamReferer PostPlayShotParameter = ApplyCanShootSidePostPlayAdvanceRate;
-	PlayerParamReferer ue = ApplyCanShootSideBackAttackAdvanceRate;
-	PlayerParamReferer tp;
+	PlayerParamReferer SideBackAttackShotParameter = ApplyCanShootSideBackAttackAdvanceRate;
+	PlayerParamReferer sideBackAttackShotReferer;
 
 	PlayerParamSetter ps_2TopCounter_initiator { get { return CalcTwoTopCounterFirstPassParams; } }
 	PlayerParamSetter pst_2TopCounter_lastPasser { get { return CalcTwoTopCounterLastPassParams; } }

@@ -245,7 +245,7 @@ public partial class FinishPattern : MonoBehaviour {
 		DefenceMax = (int)UnityEngine.Random.Range(Defence, Defence * randomAdjuster);
 
 		bool shooterUseSkill = false;
-		bool checking = false;
+		bool cutInSkillFired = false;
 
 		Player.SkillID tempSkillID = Player.SkillID.CutInShot;
 		int tempIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
@@ -268,9 +268,9 @@ public partial class FinishPattern : MonoBehaviour {
 			if (random < tempValue)
 			{
 				shooterUseSkill = true;
-				// checking records that the cut-in skill itself fired. It later skips the covering
+				// cutInSkillFired records that the cut-in skill itself fired. It later skips the covering
 				// defence and the loss check, so the shot then always goes ahead.
-				checking = true;
+				cutInSkillFired = true;
 				shooterUsedSkill = tempSkillID;
 				usedBaseSkills.shooterUsedSkill_base = Player.SkillID.CutInShot;
 				shooterSkillIntensityRatio = tempIntensityRatio;
@@ -381,7 +381,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		// Covering is only tried when the cut-in skill did not fire. If covering fires, the shot
 		// fails at once whatever the rolls were.
-		if (!checking)
+		if (!cutInSkillFired)
 		{
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
@@ -400,7 +400,7 @@ public partial class FinishPattern : MonoBehaviour {
 			}
 		}
 
-		if (!checking)
+		if (!cutInSkillFired)
 		{
 			if (DefenceMax > OffenceMax)
 			{
@@ -495,12 +495,12 @@ public partial class FinishPattern : MonoBehaviour {
 		SideBackOffTheBall();
 
 		// The parameter referer is created lazily once and reused on later calls.
-		if (tp == null)
+		if (sideBackAttackShotReferer == null)
 		{
-			tp = new PlayerParamReferer(ue);
+			sideBackAttackShotReferer = new PlayerParamReferer(SideBackAttackShotParameter);
 		}
 
-		didSuccess = CanShoot(FinishPattern.ShotType.Kick, Player.SkillID.NULL, Player.SkillID.Shooting, Player.SkillID.CrossBonus, false, null, tp);
+		didSuccess = CanShoot(FinishPattern.ShotType.Kick, Player.SkillID.NULL, Player.SkillID.Shooting, Player.SkillID.CrossBonus, false, null, sideBackAttackShotReferer);
 
 		// LevelOfSuccess records the stage reached: the shot was stopped, the keeper saved it, or
 		// it was a goal.
