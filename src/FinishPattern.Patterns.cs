@@ -307,9 +307,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	private int PostPlayShort ()
 	{
-		int baseScore = 0;
-
-		return baseScore;
+		return 0;
 	}
 	
 	public void LtoL_ShortPass ()

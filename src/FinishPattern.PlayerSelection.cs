@@ -390,7 +390,6 @@ public partial class FinishPattern : MonoBehaviour
 		bool isSelected = false;
 		int topParam = highestParam;
 		float mayaFactor = MatchConstantDataManager.Get("OVERLAP_RANDOM_SELECT_FACTOR").floatValue;
-		int tu_tihua = 0;
 		foreach(int id in team.roleIndex[(int)roleId])
 		{
 			GameObject player = team.fieldPlayers[id];
@@ -415,7 +414,6 @@ public partial class FinishPattern : MonoBehaviour
 				int randNum = UnityEngine.Random.Range(0,100);
 				if(randNum < skillSet.Value)
 				{
-					tu_tihua = randNum;
 					int param = GetParameter(playerParam, paramId) + skillSet.Value;
                     
                     //randomization process

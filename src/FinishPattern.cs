@@ -600,12 +600,12 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				// SuperClear stays as the defending skill unless the last pass already used a
 				// CounterAttack-category skill; in that case no extra defending skill is tested.
-				Player.SkillID supersk = Player.SkillID.SuperClear;
+				Player.SkillID defenderSkill = Player.SkillID.SuperClear;
 				if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.CounterAttack, this.lastPasserUsedSkill))
 				{
-					supersk = Player.SkillID.NULL;
+					defenderSkill = Player.SkillID.NULL;
 				}
-				didSuccess = CanShoot(ShotType.Counter, Player.SkillID.KillerPass, Player.SkillID.CounterAttack, supersk, false, ps_2TopCounter_shooter);
+				didSuccess = CanShoot(ShotType.Counter, Player.SkillID.KillerPass, Player.SkillID.CounterAttack, defenderSkill, false, ps_2TopCounter_shooter);
 				if (!didSuccess)
 				{
 					result = Result.ShotFailed;
@@ -922,8 +922,6 @@ public partial class FinishPattern : MonoBehaviour
 		// matching skill found) never does.
 		int rand = UnityEngine.Random.Range(0, 100);
 
-		float orgEner = 0;
-		float nowEner = 0;
 		if (rand < skillThreshold)
 		{//Success
 			// The logged skill is the concrete variant found, while the base record keeps the
@@ -937,9 +935,7 @@ public partial class FinishPattern : MonoBehaviour
 			// defender cost nobody energy.
 			if(defender != null)
 			{
-				orgEner = defender.Energy;
 				ReduceFieldPlayerEnergy(defender);
-                nowEner = defender.Energy;
 			}
 		}
 		
@@ -1026,8 +1022,6 @@ public partial class FinishPattern : MonoBehaviour
 	 */
 	int	DribblePower()
 	{
-		int result;
-
 		FieldPlayer	shooterFp = shooter.GetComponent<FieldPlayer>();
 
 		int powerMax = (int)(GetParameter(shooterFp, 6) * 
@@ -1038,8 +1032,7 @@ public partial class FinishPattern : MonoBehaviour
 				ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLLE_CONTROL_FACTOR").floatValue);   
 		// The maximum is a sum of three weighted parameters, each truncated on its own; the
 		// integer Random.Range never returns it, and a total of 0 always gives 0.
-		result = UnityEngine.Random.Range(0, powerMax);
-		return	result;
+		return UnityEngine.Random.Range(0, powerMax);
 	}
 	
 	/*==============================================================
