@@ -10,9 +10,9 @@ public partial class FinishPattern : MonoBehaviour
 
         ////////////Intensity of the shot
         int lastPasserIntensityRatio = 0, shooterIntensityRatio = 0, opponentIntensityRatio;
-		int opponentSkillIntensityRatio = 0;
+		int opponentSkillUseRatio = 0;
 		//////////Added Intensity parameter
-		int shooterOpponentParam = 0;
+		int skillIntensity = 0;
 		bool isLastPasserYaocho = false;
 		bool isShooterOpponentYaocho = false;
 		Player.SkillID anotherLastPasserSkill = Player.SkillID.NULL;
@@ -42,11 +42,11 @@ public partial class FinishPattern : MonoBehaviour
         if (logic_defenderSkill != Player.SkillID.NULL)
         {
             isDefenderSkillChasing = (logic_defenderSkill == Player.SkillID.Chasing);
-            opponentSkillIntensityRatio = 0;
+            opponentSkillUseRatio = 0;
 
             if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, logic_defenderSkill))
             {
-                opponentSkillIntensityRatio = skillSet.Value;
+                opponentSkillUseRatio = skillSet.Value;
                 logic_defenderSkill = skillSet.Id;
                 opponentIntensityRatio = skillSet.IntensityRatio;
                 if (isDefenderSkillChasing)
@@ -60,10 +60,10 @@ public partial class FinishPattern : MonoBehaviour
         // which is always below the ratio. This guarantees the defender's skill fires whenever it
         // has any chance at all.
         rand = UnityEngine.Random.Range(0, 100);	
-		if (opponentSkillIntensityRatio > 0 && isShooterOpponentYaocho)
-            rand = opponentSkillIntensityRatio - 1;
+		if (opponentSkillUseRatio > 0 && isShooterOpponentYaocho)
+            rand = opponentSkillUseRatio - 1;
 
-        if (opponentSkillIntensityRatio > 0)
+        if (opponentSkillUseRatio > 0)
         {
             this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
             {
@@ -71,15 +71,15 @@ public partial class FinishPattern : MonoBehaviour
             ",",
             rand,
             ",",
-            opponentSkillIntensityRatio,
+            opponentSkillUseRatio,
             ",",
             shooterOpponentScript.GetSkillRatioMutiplier()
             });
         }
 
-		if (rand < opponentSkillIntensityRatio)
+		if (rand < opponentSkillUseRatio)
 		{
-			shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(logic_defenderSkill, opponentIntensityRatio);
+			skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(logic_defenderSkill, opponentIntensityRatio);
 			shooterOpponentSkill = logic_defenderSkill;		
 			this.usedBaseSkills.shooterOpponentSkill_base = originalDfSkill;
             if (isDefenderSkillChasing)
@@ -88,24 +88,24 @@ public partial class FinishPattern : MonoBehaviour
                 // upgraded id. It also records Chasing as the base skill. ChasedAndTired then
                 // applies the result to the shooter, and that result does not by itself end the
                 // shot, as the check below shows.
-                shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(Player.SkillID.Chasing, chasingModifiedDfSkill);
+                skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(Player.SkillID.Chasing, chasingModifiedDfSkill);
                 shooterOpponentSkill = chasingModifiedDfSkill;
                 this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.Chasing;
-                ChasedAndTired(shooterOpponentParam, shooterScript);
+                ChasedAndTired(skillIntensity, shooterScript);
             }
 		}
 		
 		///////// Sprint Skill
         if (FinishPatternID == (int)Formation.FinishPattern.CtoC_Counter || FinishPatternID == (int)Formation.FinishPattern.CtoC_Dribble)
         {
-            opponentSkillIntensityRatio = 0;
+            opponentSkillUseRatio = 0;
             if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.Sprint))
             {
-                opponentSkillIntensityRatio = skillSet.Value;
+                opponentSkillUseRatio = skillSet.Value;
             }
 
             rand = UnityEngine.Random.Range(0, 100);
-            if (opponentSkillIntensityRatio > 0)
+            if (opponentSkillUseRatio > 0)
             {
                 this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
                 {
@@ -113,15 +113,15 @@ public partial class FinishPattern : MonoBehaviour
                     ",",
                     rand,
                     ",",
-                    opponentSkillIntensityRatio,
+                    opponentSkillUseRatio,
                     ",",
                     shooterOpponentScript.GetSkillRatioMutiplier()
                 });
             }
 
-            if (rand < opponentSkillIntensityRatio)
+            if (rand < opponentSkillUseRatio)
             {
-                shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
                 shooterOpponentSkill = skillSet.Id;
                 this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.Sprint;
                 if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Chasing, shooterOpponentSkill))
@@ -142,7 +142,7 @@ public partial class FinishPattern : MonoBehaviour
         if ((shooterOpponentSkill != Player.SkillID.NULL && !isOpponentUseChasing) || invalidSecondLastPasserSkill)
 		{
             ReduceFieldPlayerEnergy(shooterScript);
-            degreesOfSuccess[4] = degreesOfSuccess[3] - shooterOpponentParam;
+            degreesOfSuccess[4] = degreesOfSuccess[3] - skillIntensity;
 			LevelOfSuccess = Result.ShotFailed;
 			if (team == opposingTeam)
 				GainEXP(shooterOpponentScript);
@@ -152,8 +152,8 @@ public partial class FinishPattern : MonoBehaviour
 		else
 		{
 
-            opponentSkillIntensityRatio = 0;
-            shooterOpponentParam = 0;
+            opponentSkillUseRatio = 0;
+            skillIntensity = 0;
             // SuperClear gives the defender one more chance via the MayaClear family. If that
             // fires, the shot fails at once and the shooter is tired.
             if (logic_defenderSkill == Player.SkillID.SuperClear)
@@ -162,7 +162,7 @@ public partial class FinishPattern : MonoBehaviour
 
                 if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.MayaClear))
                 {
-                    opponentSkillIntensityRatio = skillSet.Value;
+                    opponentSkillUseRatio = skillSet.Value;
                 }
 
                 // The log entry is written whenever MayaClear is owned with a nonzero use ratio,
@@ -176,29 +176,29 @@ public partial class FinishPattern : MonoBehaviour
                         ",",
                         rand,
                         ",",
-                        opponentSkillIntensityRatio,
+                        opponentSkillUseRatio,
                         ",",
                         shooterOpponentScript.GetSkillRatioMutiplier()
                     });
                 }
 
-                if (rand < opponentSkillIntensityRatio)
+                if (rand < opponentSkillUseRatio)
                 {
-                    shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                    skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
                     shooterOpponentSkill = skillSet.Id;
                     this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.MayaClear;
                     if (team == opposingTeam)
 						GainEXP(shooterOpponentScript);
                     ReduceFieldPlayerEnergy(shooterOpponentScript);
-                    degreesOfSuccess[4] = degreesOfSuccess[3] - shooterOpponentParam;
-					ChasedAndTired(shooterOpponentParam, shooterScript);
+                    degreesOfSuccess[4] = degreesOfSuccess[3] - skillIntensity;
+					ChasedAndTired(skillIntensity, shooterScript);
                     LevelOfSuccess = Result.ShotFailed;
                     return false;
                 }
             }
 			///////// Overlap
-			opponentSkillIntensityRatio = 0;
-            shooterOpponentParam = 0;
+			opponentSkillUseRatio = 0;
+            skillIntensity = 0;
 			if (overlappedSkillRatio > 0)
 			{
 				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
@@ -227,21 +227,21 @@ public partial class FinishPattern : MonoBehaviour
                 }
                 // skillSet here is whatever the last GetHigherSkillRatios call left behind if this
                 // lookup returned false.
-                shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
 				shooterSkillIntensityRatio = skillSet.IntensityRatio;
                 ReduceFieldPlayerEnergy(shooterOpponentScript);
                 if (lastPassBonus < 0)
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				degreesOfSuccess[4] = lastPassBonus;
 				if (team == playerTeam)
 					GainEXP(shooterScript);
             }
 			
 			///////////// Maya and Yoshida Overlap
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			if (mayaOverlappedSkillRatio > 0) {
 				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
 				{
@@ -268,10 +268,10 @@ public partial class FinishPattern : MonoBehaviour
                 {
                     shooterUsedSkill = skillSet.Id;
                 }
-                shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
 				shooterSkillIntensityRatio = skillSet.IntensityRatio;
                 ReduceFieldPlayerEnergy(shooterOpponentScript);
-                lastPassBonus += shooterOpponentParam;
+                lastPassBonus += skillIntensity;
 				degreesOfSuccess[4] = lastPassBonus;
 				// Patterns 2 and 3 show the overlap as a diving header, and all other patterns
 				// show a standing header.
@@ -287,7 +287,7 @@ public partial class FinishPattern : MonoBehaviour
 			}
 			
 			////////////last passer
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			lastPasserIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 			Player.SkillID originalLastPasserSkill = logic_lastPasserSkill;
 			Player.SkillID lastPasserBaseSkill = logic_lastPasserSkill;
@@ -340,7 +340,7 @@ public partial class FinishPattern : MonoBehaviour
 
             if (rand < skillUseRatio)
             {
-                shooterOpponentParam = lastPlayerScript.GetSkillIntensityByLogicID(logic_lastPasserSkill, lastPasserIntensityRatio);
+                skillIntensity = lastPlayerScript.GetSkillIntensityByLogicID(logic_lastPasserSkill, lastPasserIntensityRatio);
                 Debug.Log(lastPlayerScript.GetSkillNameByLogicID(logic_lastPasserSkill));
 				// The earlier skill and its log line are moved to the "second" slots before the
 				// new one overwrites the primary slots.
@@ -370,7 +370,7 @@ public partial class FinishPattern : MonoBehaviour
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				invalidLastPasserSkill = true;
 			}
 			else if (logic_lastPasserSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_lastPasserSkill, lastPlayerScript.ownedSkill) > 0)
@@ -389,7 +389,7 @@ public partial class FinishPattern : MonoBehaviour
 			
 			//////////Shooter's skill Correction
 			skillUseRatio = 0;
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			shooterIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 			Player.SkillID shooterBaseSkill = logic_shooterSkill;
 			Player.SkillID originalShooterSkill = logic_shooterSkill;
@@ -478,7 +478,7 @@ public partial class FinishPattern : MonoBehaviour
             
             if (rand < skillUseRatio)
 			{
-				shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(logic_shooterSkill, shooterIntensityRatio);
+				skillIntensity = shooterScript.GetSkillIntensityByLogicID(logic_shooterSkill, shooterIntensityRatio);
 				Debug.Log(shooterScript.GetSkillNameByLogicID(logic_shooterSkill));
 				shooterUsedSkill = logic_shooterSkill;
                 this.usedBaseSkills.shooterUsedSkill_base = shooterBaseSkill;
@@ -491,7 +491,7 @@ public partial class FinishPattern : MonoBehaviour
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				invalidLastPasserSkill = true;
 			}
 			// Both players lose energy on every path that reaches the power comparison, in
