@@ -6,13 +6,13 @@ using System;
 public partial class FinishPattern : MonoBehaviour
 {
 	/// <summary>
-	/// Settles the final pass: passer (fp2) against marking opponent (fp1). Always returns true;
+	/// Settles the final pass: the passer against the marking opponent. Always returns true;
 	/// the outcome is left in lastPassBonus and degreesOfSuccess[2] and [3].
 	/// </summary>
 	bool LastPass(int paramID, int defParamID, Player.SkillID logic_skillID, Player.SkillID opponentSkillID, bool isChasing, PlayerParamSetter paramSetCallback = null, PlayerParamReferer paramRefCallback = null)
 	{
-		FieldPlayer fp1 = this.lastPasserOpponent.GetComponent<FieldPlayer>();
-		FieldPlayer fp2 = this.lastPasser.GetComponent<FieldPlayer>();
+		FieldPlayer opponent = this.lastPasserOpponent.GetComponent<FieldPlayer>();
+		FieldPlayer passer = this.lastPasser.GetComponent<FieldPlayer>();
 
 		float lastPassDefenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("LAST_PASS_BASE_DEFENSE_RATE").floatValue;
 		float lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("LAST_PASS_BASE_ATTACK_RATE").floatValue;
@@ -60,13 +60,13 @@ public partial class FinishPattern : MonoBehaviour
 
 		// The 9 and 7 stat slots are added unscaled; only the pattern-specific stat is scaled by
 		// the rate, truncated toward zero by the int cast.
-		defAdvantage = GetParameter(fp1,9) + (int)(GetParameter(fp1,defParamID) * lastPassDefenseYochoParam);
-		paramAdvantage = (int)(GetParameter(fp2, paramID) * lastPassOffenseYochoParam)  + GetParameter(fp2,7) + this.lastPassBonus;
+		defAdvantage = GetParameter(opponent,9) + (int)(GetParameter(opponent,defParamID) * lastPassDefenseYochoParam);
+		paramAdvantage = (int)(GetParameter(passer, paramID) * lastPassOffenseYochoParam)  + GetParameter(passer,7) + this.lastPassBonus;
 		if (paramSetCallback != null) {
 			// When the callback returns true it has overwritten both values through out, so the
 			// carried bonus is added back. When it returns false the bonus is dropped from
 			// paramAdvantage.
-			if (paramSetCallback(fp2, fp1, out paramAdvantage, out defAdvantage, ref this.whichTypeOfShot)) {
+			if (paramSetCallback(passer, opponent, out paramAdvantage, out defAdvantage, ref this.whichTypeOfShot)) {
 				paramAdvantage += this.lastPassBonus;
 			}
 		}
@@ -92,7 +92,7 @@ public partial class FinishPattern : MonoBehaviour
 
 			// skillSet is a field, filled by GetHigherSkillRatios and read only when that call
 			// returns true.
-			if( FinishPatternUtil.GetHigherSkillRatios(out skillSet, fp1, opponentSkillID) )
+			if( FinishPatternUtil.GetHigherSkillRatios(out skillSet, opponent, opponentSkillID) )
 			{
 				SkillRandomRatio = skillSet.Value;
 				opponentSkillID = skillSet.Id;
@@ -109,7 +109,7 @@ public partial class FinishPattern : MonoBehaviour
 
 			ChasingRatio = UnityEngine.Random.Range(0, 100);
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentSkillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentSkillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
 			}
 			// Random.Range(0,100) with ints gives 0..99, so a ratio of 100 always triggers and 0
 			// never does.
@@ -126,7 +126,7 @@ public partial class FinishPattern : MonoBehaviour
 		// The chasing roll runs only when no opponent skill triggered above.
 		if (isChasing && this.lastPasserOponentSkill == Player.SkillID.NULL) {
 			SkillRandomRatio = 0;
-			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, fp1, Player.SkillID.Chasing)) {
+			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, opponent, Player.SkillID.Chasing)) {
 				SkillRandomRatio = skillSet.Value;
 				opponentUsedSkill = skillSet.Id;
 				intensityRatio = skillSet.IntensityRatio;
@@ -146,7 +146,7 @@ public partial class FinishPattern : MonoBehaviour
 			}
 
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
 			}
 		}
 		#endregion
@@ -160,13 +160,13 @@ public partial class FinishPattern : MonoBehaviour
 		int tempIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 		Player.SkillID baseLogicSkillID = logic_skillID;
 		if (logic_skillID != Player.SkillID.NULL) {
-			SkillRandomRatio = fp2.GetSkillUseRatioByLogicID(logic_skillID);
+			SkillRandomRatio = passer.GetSkillUseRatioByLogicID(logic_skillID);
 			tempIntensityRatio = FinishPatternUtil.GetIntensityRatio(logic_skillID, Player.SkillID.NULL);
 			Formation.FinishPattern finishType = (Formation.FinishPattern)FinishPatternID;
 			if (FinishPatternUtil.IsEqual(finishType, Formation.FinishPattern.LtoC_TikiTaka, Formation.FinishPattern.RtoC_TikiTaka)) {
 				// In the tiki-taka patterns, a previous TechnicalPass use by the last passer makes
 				// the higher TechnicalPass skill fire for certain.
-				if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.TechnicalPass, exLastPasserUsedSkills[1]) && FinishPatternUtil.GetHigherSkillRatios(out skillSet, fp2, Player.SkillID.TechnicalPass)) {
+				if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.TechnicalPass, exLastPasserUsedSkills[1]) && FinishPatternUtil.GetHigherSkillRatios(out skillSet, passer, Player.SkillID.TechnicalPass)) {
 					SkillRandomRatio = 100;
 					logic_skillID = skillSet.Id;
 					tempIntensityRatio = skillSet.IntensityRatio;
@@ -179,10 +179,10 @@ public partial class FinishPattern : MonoBehaviour
 			if (SkillRandomRatio == 0) {
 				Player.SkillID temporaryBaseIntensityRatioLogicId = logic_skillID;
 				//続いて使用したruleSkillを検索
-				Player.SkillID ruleSkillID = this.AnotherLastPasserSkill(logic_skillID, fp2,ref tempIntensityRatio, ref temporaryBaseIntensityRatioLogicId);
+				Player.SkillID ruleSkillID = this.AnotherLastPasserSkill(logic_skillID, passer,ref tempIntensityRatio, ref temporaryBaseIntensityRatioLogicId);
 				if (ruleSkillID != Player.SkillID.NULL) {
 					//続いてルールスキルが見つかればスキル乱数と更新する
-					SkillRandomRatio = fp2.GetSkillUseRatioByLogicID(ruleSkillID);
+					SkillRandomRatio = passer.GetSkillUseRatioByLogicID(ruleSkillID);
 					logic_skillID = ruleSkillID;
 					baseLogicSkillID = temporaryBaseIntensityRatioLogicId;
 				}
@@ -195,20 +195,20 @@ public partial class FinishPattern : MonoBehaviour
 		if (SkillRandomRatio > 0 && isPasserYaocho) {
 			ChasingRatio = SkillRandomRatio - 1;
 		}
-		if (logic_skillID != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_skillID, fp2.ownedSkill) > 0) {
-			this.useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = logic_skillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + fp2.GetSkillRatioMutiplier();
+		if (logic_skillID != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_skillID, passer.ownedSkill) > 0) {
+			this.useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = logic_skillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + passer.GetSkillRatioMutiplier();
 		}
 
 		if (ChasingRatio < SkillRandomRatio) {
-			AppliedSkillValue = fp2.GetSkillIntensityByLogicID(logic_skillID, tempIntensityRatio);
-			Debug.Log(fp2.GetSkillNameByLogicID(logic_skillID));
+			AppliedSkillValue = passer.GetSkillIntensityByLogicID(logic_skillID, tempIntensityRatio);
+			Debug.Log(passer.GetSkillNameByLogicID(logic_skillID));
 			Debug.Log("<color=lime>lastPasserUsedSkill =" +logic_skillID + "</color>");
 			this.lastPasserUsedSkill = logic_skillID;
 			//固定スキルを保存
 			usedBaseSkills.lastPasserUsedSkill_base = baseLogicSkillID;
 
-			GainEXP(fp2);
-			ReduceFieldPlayerEnergy(fp1);
+			GainEXP(passer);
+			ReduceFieldPlayerEnergy(opponent);
 
 			// A negative carried bonus is discarded and replaced; a non-negative one accumulates.
 			// Example: bonus 5, param 40, skill 10 gives 55.
@@ -239,16 +239,16 @@ public partial class FinishPattern : MonoBehaviour
 		// own roll.
 		if (chasedClipAdjustment || isFoundOpponentSkill) {
 			if (opponentSkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + fp1.GetSkillRatioMutiplier();		
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();		
 			}
 			this.lastPasserOponentSkill = opponentUsedSkill;
 			//固定スキルを保存
 			usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.Chasing;
 
-			AppliedSkillValue = fp1.GetSkillIntensityByLogicID(Player.SkillID.Chasing,opponentUsedSkill);
-			GainEXP(fp1);
-			ChasedAndTired(AppliedSkillValue, fp2);
-			ReduceFieldPlayerEnergy(fp1);
+			AppliedSkillValue = opponent.GetSkillIntensityByLogicID(Player.SkillID.Chasing,opponentUsedSkill);
+			GainEXP(opponent);
+			ChasedAndTired(AppliedSkillValue, passer);
+			ReduceFieldPlayerEnergy(opponent);
 		}
 
 		// A triggered passer skill settles the pass; the stat contest below is skipped.
@@ -266,12 +266,12 @@ public partial class FinishPattern : MonoBehaviour
 		// Ties go to the defender.
 		if (lastpasserCalculated > opponentCalculated) {
 
-			GainEXP(fp2);
-			ReduceFieldPlayerEnergy(fp2);
+			GainEXP(passer);
+			ReduceFieldPlayerEnergy(passer);
 		}
 		else {
-			ReduceFieldPlayerEnergy(fp1);
-			GainEXP(fp1);
+			ReduceFieldPlayerEnergy(opponent);
+			GainEXP(opponent);
 		}
 
 		// The bonus is the margin and may be negative. An opponent skill subtracts its intensity
@@ -280,10 +280,10 @@ public partial class FinishPattern : MonoBehaviour
 			this.lastPassBonus = lastpasserCalculated - opponentCalculated;
 		}
 		else {
-			GainEXP(fp1);
+			GainEXP(opponent);
 
-			ReduceFieldPlayerEnergy(fp2);
-			AppliedSkillValue = fp1.GetSkillIntensityByLogicID(this.lastPasserOponentSkill);
+			ReduceFieldPlayerEnergy(passer);
+			AppliedSkillValue = opponent.GetSkillIntensityByLogicID(this.lastPasserOponentSkill);
 			this.lastPassBonus = lastpasserCalculated - opponentCalculated - AppliedSkillValue;
 		}
 		this.degreesOfSuccess[3] = this.lastPassBonus;
@@ -295,15 +295,15 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	bool PostPlayForHighBall()
 	{
-		int finalResult;
+		int passerRoll;
 
-		FieldPlayer fp1 = this.lastPasserOpponent.GetComponent<FieldPlayer>();
-		FieldPlayer fp2 = this.lastPasser.GetComponent<FieldPlayer>();
+		FieldPlayer opponent = this.lastPasserOpponent.GetComponent<FieldPlayer>();
+		FieldPlayer passer = this.lastPasser.GetComponent<FieldPlayer>();
 
-		int defAdvantage = GetParameter(fp1,5) + GetParameter(fp1,9);
+		int defAdvantage = GetParameter(opponent,5) + GetParameter(opponent,9);
 		// Example: passer stat 5 of 40 and stat 6 of 30 gives 50 + 30 = 80 before the rate is
 		// applied.
-		int paramAdvantage = (int)(GetParameter(fp2,5) * 1.25f) + GetParameter(fp2,6);
+		int paramAdvantage = (int)(GetParameter(passer,5) * 1.25f) + GetParameter(passer,6);
 		// The rates default to 1 when no constant is found. The carried bonus is added after
 		// scaling, so the rate does not apply to it.
 		paramAdvantage = (int)(paramAdvantage * MatchConstantDataManager.GetFloat("LASTPASS_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f)) + this.lastPassBonus;
@@ -314,21 +314,21 @@ public partial class FinishPattern : MonoBehaviour
 
 		this.degreesOfSuccess[2] = paramAdvantage;
 
-		finalResult = (int)UnityEngine.Random.Range(paramAdvantage, paramAdvantage * this.randomAdjuster);
+		passerRoll = (int)UnityEngine.Random.Range(paramAdvantage, paramAdvantage * this.randomAdjuster);
 
-		int opponents = (int)UnityEngine.Random.Range(defAdvantage, defAdvantage * this.randomAdjuster);
+		int opponentRoll = (int)UnityEngine.Random.Range(defAdvantage, defAdvantage * this.randomAdjuster);
 
-		if (finalResult > opponents) {
+		if (passerRoll > opponentRoll) {
 
-			GainEXP(fp2);
-			ReduceFieldPlayerEnergy(fp2);
+			GainEXP(passer);
+			ReduceFieldPlayerEnergy(passer);
 		}
 		else {
-			ReduceFieldPlayerEnergy(fp1);
-			GainEXP(fp1);
+			ReduceFieldPlayerEnergy(opponent);
+			GainEXP(opponent);
 		}
 		// The bonus is replaced rather than accumulated; a loss makes it negative.
-		this.lastPassBonus = finalResult - opponents;
+		this.lastPassBonus = passerRoll - opponentRoll;
 		this.degreesOfSuccess[3] = this.lastPassBonus;
 
 		return true;
