@@ -156,7 +156,7 @@ public partial class FinishPattern : MonoBehaviour
 		
 		// Twelve slots of "-1" placeholders are created up front, because the patterns write to
 		// fixed indices such as 0 and 1 instead of appending.
-		for (int i=0; i<12; i++)
+		for (int i=0; i<(int)UseSkillIndex.All; i++)
 		{
 			useSkillChecking.Add("-1,-1,-1,-1"); // skill_ID, Random, Max, Level
 		}
@@ -405,7 +405,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				skillID = skillSet.Id;
 			}
-			this.useSkillChecking[0] = skillID+",100(H),100(H),"+this.initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = skillID+",100(H),100(H),"+this.initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 			this.initiaterUsedSkill = skillID;
 			this.usedBaseSkills.initiaterUsedSkill_base = Player.SkillID.Intercept;
 			this.initiaterOpponentSkill = Player.SkillID.NULL;
@@ -451,9 +451,9 @@ public partial class FinishPattern : MonoBehaviour
 			// The argument differs by side, so the interception is mirrored for left and right
 			// crosses.
 			if (side == Side.Left)
-				Intercepted(1);
+				Intercepted((int)Formation.FinishPattern.RtoC_Cross);
 			else
-				Intercepted(0);
+				Intercepted((int)Formation.FinishPattern.LtoC_Cross);
 			return;
 		}
 		
@@ -471,7 +471,7 @@ public partial class FinishPattern : MonoBehaviour
 
 			if (didSuccess == true)
 			{
-				FinishPatternID = 25;
+				FinishPatternID = (int)Formation.FinishPattern.L_FreeKick;
 				this.L_FreeKick();
 				return;
 			}
@@ -600,12 +600,12 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				// SuperClear stays as the defending skill unless the last pass already used a
 				// CounterAttack-category skill; in that case no extra defending skill is tested.
-				Player.SkillID supersk = Player.SkillID.SuperClear;
+				Player.SkillID defenderSkill = Player.SkillID.SuperClear;
 				if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.CounterAttack, this.lastPasserUsedSkill))
 				{
-					supersk = Player.SkillID.NULL;
+					defenderSkill = Player.SkillID.NULL;
 				}
-				didSuccess = CanShoot(ShotType.Counter, Player.SkillID.KillerPass, Player.SkillID.CounterAttack, supersk, false, ps_2TopCounter_shooter);
+				didSuccess = CanShoot(ShotType.Counter, Player.SkillID.KillerPass, Player.SkillID.CounterAttack, defenderSkill, false, ps_2TopCounter_shooter);
 				if (!didSuccess)
 				{
 					result = Result.ShotFailed;
@@ -688,22 +688,22 @@ public partial class FinishPattern : MonoBehaviour
 		// Opponents are picked by fixed field-player indices that depend on how many players fill
 		// role slot 13; with any count other than 2, 3 or 4, the three opponent fields keep their
 		// earlier values.
-		int	fwFieldPlayersCount = opponent.roleIndex[13].Length;
+		int	lastLineCount = opponent.roleIndex[(int)Team.Roles.LastLine].Length;
 		if (side == Side.Left)
 		{
-			if(fwFieldPlayersCount == 3)
+			if(lastLineCount == 3)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[2];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[0];
 			}
-			else if(fwFieldPlayersCount == 4)
+			else if(lastLineCount == 4)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[1];
 				lastPasserOpponent	= opponent.fieldPlayers[0];
 				shooterOpponent		= opponent.fieldPlayers[2];
 			}
-			else if(fwFieldPlayersCount == 2)
+			else if(lastLineCount == 2)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[1];
 				lastPasserOpponent	= opponent.fieldPlayers[2];
@@ -712,19 +712,19 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		else if (side == Side.Right)
 		{
-			if(fwFieldPlayersCount == 3)
+			if(lastLineCount == 3)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[2];
 			}
-			else if(fwFieldPlayersCount == 4)
+			else if(lastLineCount == 4)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[1];
 				shooterOpponent		= opponent.fieldPlayers[3];
 			}
-			else if(fwFieldPlayersCount == 2)
+			else if(lastLineCount == 2)
 			{
 				initiatorOpponent	= opponent.fieldPlayers[0];
 				lastPasserOpponent	= opponent.fieldPlayers[2];
@@ -922,8 +922,6 @@ public partial class FinishPattern : MonoBehaviour
 		// matching skill found) never does.
 		int rand = UnityEngine.Random.Range(0, 100);
 
-		float orgEner = 0;
-		float nowEner = 0;
 		if (rand < skillThreshold)
 		{//Success
 			// The logged skill is the concrete variant found, while the base record keeps the
@@ -937,9 +935,7 @@ public partial class FinishPattern : MonoBehaviour
 			// defender cost nobody energy.
 			if(defender != null)
 			{
-				orgEner = defender.Energy;
 				ReduceFieldPlayerEnergy(defender);
-                nowEner = defender.Energy;
 			}
 		}
 		
@@ -986,7 +982,7 @@ public partial class FinishPattern : MonoBehaviour
 		
 		if (!didSuccess)
 		{
-			Intercepted(11);
+			Intercepted((int)Formation.FinishPattern.CtoC_Middle);
 			return;
 		}
 
@@ -1026,8 +1022,6 @@ public partial class FinishPattern : MonoBehaviour
 	 */
 	int	DribblePower()
 	{
-		int result;
-
 		FieldPlayer	shooterFp = shooter.GetComponent<FieldPlayer>();
 
 		int powerMax = (int)(GetParameter(shooterFp, 6) * 
@@ -1038,8 +1032,7 @@ public partial class FinishPattern : MonoBehaviour
 				ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLLE_CONTROL_FACTOR").floatValue);   
 		// The maximum is a sum of three weighted parameters, each truncated on its own; the
 		// integer Random.Range never returns it, and a total of 0 always gives 0.
-		result = UnityEngine.Random.Range(0, powerMax);
-		return	result;
+		return UnityEngine.Random.Range(0, powerMax);
 	}
 	
 	/*==============================================================
@@ -1068,7 +1061,7 @@ public partial class FinishPattern : MonoBehaviour
 		// for players who don't.
 		if (Player.GetSkillUseRatioByLogicID(skillID, fieldPlayer.ownedSkill) > 0)
 		{ 
-			this.useSkillChecking[1] = skillID + "," + opponentRandom + "," + opponentThreshold + "," + initiatorOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = skillID + "," + opponentRandom + "," + opponentThreshold + "," + initiatorOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 		} 
 		
 		// A successful intercept ends the dribble, and the intercepting player is stored so that

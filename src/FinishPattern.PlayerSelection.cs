@@ -390,7 +390,6 @@ public partial class FinishPattern : MonoBehaviour
 		bool isSelected = false;
 		int topParam = highestParam;
 		float mayaFactor = MatchConstantDataManager.Get("OVERLAP_RANDOM_SELECT_FACTOR").floatValue;
-		int tu_tihua = 0;
 		foreach(int id in team.roleIndex[(int)roleId])
 		{
 			GameObject player = team.fieldPlayers[id];
@@ -415,7 +414,6 @@ public partial class FinishPattern : MonoBehaviour
 				int randNum = UnityEngine.Random.Range(0,100);
 				if(randNum < skillSet.Value)
 				{
-					tu_tihua = randNum;
 					int param = GetParameter(playerParam, paramId) + skillSet.Value;
                     
                     //randomization process
@@ -667,7 +665,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				initiaterOpponentSkill = defaultChasingSkillId;
 				usedBaseSkills.initiaterOpponentSkill_base = Player.SkillID.Chasing;
-                useSkillChecking[1] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 				GainEXP(opponentFieldPlayer);
 				ChasedAndTired(useSkillRatio, atackInitiator);
 				// A successful chase both tires the initiator and subtracts the skill ratio from
@@ -680,7 +678,7 @@ public partial class FinishPattern : MonoBehaviour
 				initiaterOpponentSkill = defaultInterceptSkillId;
 				usedBaseSkills.initiaterOpponentSkill_base = Player.SkillID.Intercept;
 				interceptor = initiatorOpponent;
-                useSkillChecking[1] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = initiaterOpponentSkill + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 				return false;
 			}
 			else if(!isDefaultSkillIntercept)
@@ -696,11 +694,11 @@ public partial class FinishPattern : MonoBehaviour
 			//失敗じゃけど、T&Rが動いた時だけ継続するというね
 			if(isDefaultSkillChasing &&Player.GetSkillUseRatioByLogicID(defaultChasingSkillId, opponentFieldPlayer.ownedSkill) > 0)
 			{
-                useSkillChecking[1] = defaultChasingSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = defaultChasingSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 			}
 			if(isDefaultSkillIntercept && !isIntercepted &&Player.GetSkillUseRatioByLogicID(defaultInterceptSkillId, opponentFieldPlayer.ownedSkill) > 0)
 			{
-                useSkillChecking[1] = defaultInterceptSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterOpponentSkill] = defaultInterceptSkillId + "," + rand + "," + useSkillRatio + "," + opponentFieldPlayer.GetSkillRatioMutiplier();
 			}
 		}
 		
@@ -719,7 +717,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		
 		//--------------------
-		if(FinishPatternID == 4 || FinishPatternID == 5)
+		if(FinishPatternID == (int)Formation.FinishPattern.LtoL_ShortPass || FinishPatternID == (int)Formation.FinishPattern.RtoR_ShortPass)
 		{
 			FieldPlayer firstShooter = shooter.GetComponent<FieldPlayer>();
 			FieldPlayer secondShooter = initiatorOpponent.GetComponent<FieldPlayer>(); //相手初期位置は一つ二つのクロスに絡んでる板としがない
@@ -763,7 +761,7 @@ public partial class FinishPattern : MonoBehaviour
 			
 			if(Player.GetSkillUseRatioByLogicID(tempDefaultSkillId, firstShooter.ownedSkill) > 0)
 			{
-                useSkillChecking[7] = tempDefaultSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.ShooterThirdSkill] = tempDefaultSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
 			}
 
 			if(useSkillRatio > 0)
@@ -808,7 +806,7 @@ public partial class FinishPattern : MonoBehaviour
 		// Both sides roll from their value up to value times randomAdjuster.
 		rand = (int)Random.Range(offenceParam , offenceParam * randomAdjuster);
 		
-		if(FinishPatternID != 4 && FinishPatternID != 5) //zero for P4, P5 because redundant
+		if(FinishPatternID != (int)Formation.FinishPattern.LtoL_ShortPass && FinishPatternID != (int)Formation.FinishPattern.RtoR_ShortPass) //zero for P4, P5 because redundant
 			degreesOfSuccess[0] += rand;                      //遠距離の枠が飲まれる時の前半成功ポイント
 		int opponentDefenceRandom = (int)Random.Range(opponentDefenceParam , opponentDefenceParam * randomAdjuster);
 		
@@ -844,7 +842,7 @@ public partial class FinishPattern : MonoBehaviour
 			
             if(Player.GetSkillUseRatioByLogicID(initiatorSkillID, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
             {
-                useSkillChecking[0] = initiatorSkillID + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = initiatorSkillID + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
             }
 			
 
@@ -875,7 +873,7 @@ public partial class FinishPattern : MonoBehaviour
 					rand = UnityEngine.Random.Range(0,100);
                     if(Player.GetSkillUseRatioByLogicID(secondInitiatorSkill, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
                     {
-                        useSkillChecking[0] = secondInitiatorSkill + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+                        useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = secondInitiatorSkill + "," + rand + "," + useSkillRatio + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
                     }
 					
 					if(rand < useSkillRatio)

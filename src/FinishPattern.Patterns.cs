@@ -173,11 +173,11 @@ public partial class FinishPattern : MonoBehaviour
 		// InitiateAttack instead of rolling again. When the marker cannot use a skill, slot 8 gets
 		// the -1 placeholders and both skill fields are cleared to NULL.
 		if(shooterOpponent.GetComponent<FieldPlayer>().CanUseSkill()){
-			useSkillChecking[8] = initiaterOpponentSkill + ",100(H)," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier() + "," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = initiaterOpponentSkill + ",100(H)," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier() + "," + shooterOpponent.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 			shooterOpponentSkill = initiaterOpponentSkill;
 			usedBaseSkills.shooterOpponentSkill_base = usedBaseSkills.initiaterOpponentSkill_base;
 		}else{
-			useSkillChecking[8] = "-1(H),-1(H),-1(H),-1(H)";
+			useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = "-1(H),-1(H),-1(H),-1(H)";
 			shooterOpponentSkill = Player.SkillID.NULL;
 			usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.NULL;
 		}
@@ -192,7 +192,7 @@ public partial class FinishPattern : MonoBehaviour
 		// and a short-range free kick.
 		didSuccess = isFauled (lastPasser, lastPasserOpponent, 8, 9);
 		if (didSuccess) {
-			FinishPatternID = 31;
+			FinishPatternID = (int)Formation.FinishPattern.ShortRange_FreeKick;
 			ShortRange_FreeKick ();
 			return;
 		}
@@ -252,9 +252,9 @@ public partial class FinishPattern : MonoBehaviour
         // Picks between a cut-in dribble and the cross. When the dribble is chosen, the whole
         // pattern is handed to the cut-in dribble variant and this method returns without
         // crossing.
-        CutInOrRetreat cAR = this.SelectCutIn (lastPasser.GetComponent<FieldPlayer> (), shooter.GetComponent<FieldPlayer> (), shooterOpponent.GetComponent<FieldPlayer> (), side);
+        CutInOrRetreat cutInOrRetreat = this.SelectCutIn (lastPasser.GetComponent<FieldPlayer> (), shooter.GetComponent<FieldPlayer> (), shooterOpponent.GetComponent<FieldPlayer> (), side);
 
-        if (cAR == CutInOrRetreat.CutInDribble)
+        if (cutInOrRetreat == CutInOrRetreat.CutInDribble)
         {
             if (side == Side.Left)
             {
@@ -307,9 +307,7 @@ public partial class FinishPattern : MonoBehaviour
 	/// </summary>
 	private int PostPlayShort ()
 	{
-		int baseScore = 0;
-
-		return baseScore;
+		return 0;
 	}
 	
 	public void LtoL_ShortPass ()
@@ -407,17 +405,17 @@ public partial class FinishPattern : MonoBehaviour
 	{
 		FieldPlayer player = lastPasser.GetComponent<FieldPlayer> ();
 		int probability = 0;
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.CutInShot, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.CutInShot)) {
 			probability = skillSet.Value;
 		}
 
 		// The roll is logged only if the player owns a CutInShot skill. Without that skill,
 		// probability stays 0 and the roll always fails.
-		int result = Random.Range (0, 100);
+		int roll = Random.Range (0, 100);
 		if (Player.GetSkillUseRatioByLogicID (Player.SkillID.CutInShot, player.ownedSkill) > 0) {
-			useSkillChecking [2] = Player.SkillID.CutInShot + "," + result + "," + probability + "," + player.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = Player.SkillID.CutInShot + "," + roll + "," + probability + "," + player.GetSkillRatioMutiplier ();
 		}
-		if (result < probability) {
+		if (roll < probability) {
 			float factor = MatchConstantDataManager.Get("LAST_PASS_BASE_DEFENSE_RATE").floatValue;
 			float factorCutInShot = MatchConstantDataManager.Get("TRIPLE_ATTACK_LAST_PASS_FACTOR").floatValue;
 
@@ -492,7 +490,7 @@ public partial class FinishPattern : MonoBehaviour
             SelectShooterOpponent(13, 3);
         }
 
-        // This reads lastPasser, which is presumably set by SelectCornerKicker, since no
+        // This reads lastPasser, which SelectCornerKicker sets, since no
         // SelectLastPasser call appears here.
         FieldPlayer passer = lastPasser.GetComponent<FieldPlayer>();
         // The corner bonus is a weighted sum of the kicker's stats 8, 2 and 7. It is then drawn
@@ -609,15 +607,15 @@ public partial class FinishPattern : MonoBehaviour
 		int probability = 0;
 		int skillIntensity = 0;
 		int diceRolled = 0;
-		bool giveInitiatorOpponentYaocho = false;
-		bool giveShooterOpponentYaocho = false;
+		bool isPostPlayerYaocho = false;
+		bool isMarkerYaocho = false;
 		// Which side is favoured depends on whether the attacking team is the player's team: the
-		// marker's Chasing roll reads giveShooterOpponentYaocho, the PostPlay roll
-		// giveInitiatorOpponentYaocho.
+		// marker's Chasing roll reads isMarkerYaocho, the PostPlay roll
+		// isPostPlayerYaocho.
 		if (team == playerTeam) {
-			giveInitiatorOpponentYaocho = isYaocho();
+			isPostPlayerYaocho = isYaocho();
 		} else {
-			giveShooterOpponentYaocho = isYaocho();
+			isMarkerYaocho = isYaocho();
 		}
 		FieldPlayer player = lastPasser.GetComponent<FieldPlayer> ();
 		FieldPlayer anotherPlayer = anotherPostPlayerOpponent.GetComponent<FieldPlayer>();
@@ -630,20 +628,20 @@ public partial class FinishPattern : MonoBehaviour
 
 		Player.SkillID UsedSkillID = Player.SkillID.Chasing;
 		probability = 0;
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponent, Player.SkillID.Chasing, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponent, Player.SkillID.Chasing)) {
 			probability = skillSet.Value;
 			UsedSkillID = skillSet.Id;
 		}
 
 
 		diceRolled = Random.Range (0, 100);
-		if (probability > 0 && giveShooterOpponentYaocho) {
+		if (probability > 0 && isMarkerYaocho) {
 			// Setting the die to probability - 1 makes the skill roll succeed whenever there is
 			// any chance at all.
 			diceRolled = probability - 1;
 		}
 		if (probability > 0) {
-			useSkillChecking [4] = UsedSkillID + "," + diceRolled + "," + probability + "," + opponent.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = UsedSkillID + "," + diceRolled + "," + probability + "," + opponent.GetSkillRatioMutiplier ();
 		}
 		if (diceRolled < probability) {
 			skillIntensity = opponent.GetSkillIntensityByLogicID (Player.SkillID.Chasing, UsedSkillID);
@@ -662,21 +660,21 @@ public partial class FinishPattern : MonoBehaviour
 
 		Player.SkillID PostPlaySkillID = Player.SkillID.PostPlay;
 		bool useSkill = false;
-        if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.PostPlay, new Player.SkillID[0])) {
+        if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, player, Player.SkillID.PostPlay)) {
             probability = skillSet.Value;
             PostPlaySkillID = skillSet.Id;
 		}
 
 		diceRolled = Random.Range (0, 100);
 
-		if (probability > 0 && giveInitiatorOpponentYaocho) {
+		if (probability > 0 && isPostPlayerYaocho) {
 			diceRolled = probability - 1;
 		}
 		if (diceRolled < probability) {
 			useSkill = true;
 		}
 		if (Player.GetSkillUseRatioByLogicID (PostPlaySkillID, player.ownedSkill) > 0) {
-			useSkillChecking [2] = PostPlaySkillID + "," + diceRolled + "," + probability + "," + player.GetSkillRatioMutiplier ();
+			useSkillChecking [(int)UseSkillIndex.LastPasserUsedSkill] = PostPlaySkillID + "," + diceRolled + "," + probability + "," + player.GetSkillRatioMutiplier ();
 		}
 		if (useSkill) {
 			skillIntensity = player.GetSkillIntensityByLogicID (Player.SkillID.PostPlay, PostPlaySkillID);
@@ -708,10 +706,10 @@ public partial class FinishPattern : MonoBehaviour
 			this.reverseFlag = true;
 		}
 		if (side == Side.Left) {			
-			FinishPatternID = 27;
+			FinishPatternID = (int)Formation.FinishPattern.LtoC_Cross_backpass;
 			SelectShooter (2, 2, true, false);
 		} else {			
-			FinishPatternID = 28;
+			FinishPatternID = (int)Formation.FinishPattern.RtoC_Cross_backpass;
 			SelectShooter (2, 2, true, false);
 		}
 		
@@ -720,9 +718,9 @@ public partial class FinishPattern : MonoBehaviour
 			// On an interception, the index passed is the opposite side's: 1 for Left and 0 for
 			// Right.
 			if (side == Side.Left) {
-				Intercepted (1);
+				Intercepted ((int)Formation.FinishPattern.RtoC_Cross);
 			} else {
-				Intercepted (0);
+				Intercepted ((int)Formation.FinishPattern.LtoC_Cross);
 			}
 			return;
 		}
@@ -738,7 +736,7 @@ public partial class FinishPattern : MonoBehaviour
 		// turns this into pattern 25, a left free kick, whichever side attacked.
 		didSuccess = isFauled (lastPasser, lastPasserOpponent, 4, 4);		
 		if (didSuccess) {
-			FinishPatternID = 25;
+			FinishPatternID = (int)Formation.FinishPattern.L_FreeKick;
 			L_FreeKick ();
 			return;
 		}
@@ -786,7 +784,7 @@ public partial class FinishPattern : MonoBehaviour
 			this.reverseFlag = true;
 		}
 		if (side == Side.Left) {
-			FinishPatternID = 29;
+			FinishPatternID = (int)Formation.FinishPattern.LtoC_CutInDribble;
 			SelectCutInDribbler (Side.Left);			
 			// The dribbler carries the ball and also shoots, so lastPasser is pointed at the
 			// shooter. Later steps that read lastPasser then see the dribbler.
@@ -795,7 +793,7 @@ public partial class FinishPattern : MonoBehaviour
 			SelectShooterOpponent (13, 9);
 
 		} else {
-			FinishPatternID = 30;
+			FinishPatternID = (int)Formation.FinishPattern.RtoC_CutInDribble;
 			SelectCutInDribbler (Side.Right);			
 			lastPasser = this.shooter;
 			SelectInitiatorOpponent (9, 9, Player.SkillID.Intercept);
@@ -806,24 +804,24 @@ public partial class FinishPattern : MonoBehaviour
 		lastPassBonus = DribblePower ();
 		// The chasing defender is read from lastPasserOpponent, which is not selected in this
 		// method. It must already be set before this point.
-		FieldPlayer opponentInitiator = lastPasserOpponent.GetComponent<FieldPlayer> ();
-		Player.SkillID opponentInitiatorSkillID = Player.SkillID.Chasing;
+		FieldPlayer chaser = lastPasserOpponent.GetComponent<FieldPlayer> ();
+		Player.SkillID chaserSkillID = Player.SkillID.Chasing;
 		int probability = 0;		
-		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, opponentInitiator, Player.SkillID.Chasing, new Player.SkillID[0])) {
+		if (FinishPatternUtil.GetHigherSkillRatios (out skillSet, chaser, Player.SkillID.Chasing)) {
 			probability = skillSet.Value;
-			opponentInitiatorSkillID = skillSet.Id;
+			chaserSkillID = skillSet.Id;
 		}
 		if (probability > 0) {
-			int result = Random.Range (0, 100);
+			int roll = Random.Range (0, 100);
 			// This inner test repeats the outer one and is always true.
 			if (probability > 0) {
-				useSkillChecking [4] = opponentInitiatorSkillID + "," + result + "," + probability + "," + opponentInitiator.GetSkillRatioMutiplier ();
+				useSkillChecking [(int)UseSkillIndex.LastPasserOpponentSkill] = chaserSkillID + "," + roll + "," + probability + "," + chaser.GetSkillRatioMutiplier ();
 			}
-			if (result < probability) {
-				int intensity = opponentInitiator.GetSkillIntensityByLogicID (Player.SkillID.Chasing, opponentInitiatorSkillID);
-				lastPasserOponentSkill = opponentInitiatorSkillID;
+			if (roll < probability) {
+				int intensity = chaser.GetSkillIntensityByLogicID (Player.SkillID.Chasing, chaserSkillID);
+				lastPasserOponentSkill = chaserSkillID;
 				usedBaseSkills.lastPasserOponentSkill_base = Player.SkillID.Chasing;
-				this.GainEXP (opponentInitiator);
+				this.GainEXP (chaser);
 				this.ChasedAndTired (intensity, shooter.GetComponent<FieldPlayer> ());
 				lastPassBonus -= intensity;
 			}

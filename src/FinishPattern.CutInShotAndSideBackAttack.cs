@@ -30,7 +30,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		player = center.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[13].Length;
+		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		// With 2 or 3 entries the left side back is fieldPlayers[0], and with 4 it is
 		// fieldPlayers[2]. For any other count the field keeps its previous value.
@@ -245,7 +245,7 @@ public partial class FinishPattern : MonoBehaviour {
 		DefenceMax = (int)UnityEngine.Random.Range(Defence, Defence * randomAdjuster);
 
 		bool shooterUseSkill = false;
-		bool checking = false;
+		bool cutInSkillFired = false;
 
 		Player.SkillID tempSkillID = Player.SkillID.CutInShot;
 		int tempIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
@@ -264,13 +264,13 @@ public partial class FinishPattern : MonoBehaviour {
 		if (tempValue > 0)
 		{
 			int random = UnityEngine.Random.Range(0, 100);
-			useSkillChecking[5] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
 			if (random < tempValue)
 			{
 				shooterUseSkill = true;
-				// checking records that the cut-in skill itself fired. It later skips the covering
+				// cutInSkillFired records that the cut-in skill itself fired. It later skips the covering
 				// defence and the loss check, so the shot then always goes ahead.
-				checking = true;
+				cutInSkillFired = true;
 				shooterUsedSkill = tempSkillID;
 				usedBaseSkills.shooterUsedSkill_base = Player.SkillID.CutInShot;
 				shooterSkillIntensityRatio = tempIntensityRatio;
@@ -295,7 +295,7 @@ public partial class FinishPattern : MonoBehaviour {
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[5] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = tempSkillID + "," + random + "," + tempValue + "," + sp.GetSkillRatioMutiplier();
 			}
 			if (random < tempValue)
 			{
@@ -327,7 +327,7 @@ public partial class FinishPattern : MonoBehaviour {
 		int rand = UnityEngine.Random.Range(0, 100);
 		if (tempValue > 0)
 		{
-			useSkillChecking[10] = skillSet.Id + "," + rand + "," + tempValue + "," + sb2p.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.SideBackSkillInCutInShotScene] = skillSet.Id + "," + rand + "," + tempValue + "," + sb2p.GetSkillRatioMutiplier();
 		}
 		if (rand < tempValue)
 		{
@@ -381,12 +381,12 @@ public partial class FinishPattern : MonoBehaviour {
 
 		// Covering is only tried when the cut-in skill did not fire. If covering fires, the shot
 		// fails at once whatever the rolls were.
-		if (!checking)
+		if (!cutInSkillFired)
 		{
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[8] = skillSet.Id + "," + random + "," + tempValue + "," + fw2p.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = skillSet.Id + "," + random + "," + tempValue + "," + fw2p.GetSkillRatioMutiplier();
 			}
 			if (random < tempValue)
 			{ 
@@ -400,7 +400,7 @@ public partial class FinishPattern : MonoBehaviour {
 			}
 		}
 
-		if (!checking)
+		if (!cutInSkillFired)
 		{
 			if (DefenceMax > OffenceMax)
 			{
@@ -443,7 +443,7 @@ public partial class FinishPattern : MonoBehaviour {
 			reverseFlag = true;
 		}
 
-		int sideBackLength = team.roleIndex[13].Length;
+		int sideBackLength = team.roleIndex[(int)Team.Roles.LastLine].Length;
 
 
 		if (side == Side.Left)
@@ -495,12 +495,12 @@ public partial class FinishPattern : MonoBehaviour {
 		SideBackOffTheBall();
 
 		// The parameter referer is created lazily once and reused on later calls.
-		if (tp == null)
+		if (sideBackAttackShotReferer == null)
 		{
-			tp = new PlayerParamReferer(ue);
+			sideBackAttackShotReferer = new PlayerParamReferer(SideBackAttackShotParameter);
 		}
 
-		didSuccess = CanShoot(FinishPattern.ShotType.Kick, Player.SkillID.NULL, Player.SkillID.Shooting, Player.SkillID.CrossBonus, false, null, tp);
+		didSuccess = CanShoot(FinishPattern.ShotType.Kick, Player.SkillID.NULL, Player.SkillID.Shooting, Player.SkillID.CrossBonus, false, null, sideBackAttackShotReferer);
 
 		// LevelOfSuccess records the stage reached: the shot was stopped, the keeper saved it, or
 		// it was a goal.
@@ -571,7 +571,7 @@ public partial class FinishPattern : MonoBehaviour {
 		// GetHigherSkillRatios.
 		if (Player.GetSkillUseRatioByLogicID(skillSet.Id, initiator.GetComponent<FieldPlayer>().ownedSkill) > 0)
 		{
-			useSkillChecking[0] = skillSet.Id + "," + random + "," + tempValue + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.InitiaterUsedSkill] = skillSet.Id + "," + random + "," + tempValue + "," + initiator.GetComponent<FieldPlayer>().GetSkillRatioMutiplier();
 		}
 		if (random < tempValue)
 		{
@@ -639,7 +639,7 @@ public partial class FinishPattern : MonoBehaviour {
 		// The log marks this as "100(H)".
 		if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Sprint, initiaterUsedSkill))
 		{
-			useSkillChecking[11] = initiaterUsedSkill + ", 100(H), 100(H)," + sbp.GetSkillRatioMutiplier();
+			useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = initiaterUsedSkill + ", 100(H), 100(H)," + sbp.GetSkillRatioMutiplier();
 			sideBackSecondSprint = initiaterUsedSkill;
 			usedBaseSkills.sideBackSecondSprint_base = Player.SkillID.Sprint;
 			lastPassBonus += sbp.GetSkillIntensityByLogicID(Player.SkillID.Sprint, initiaterUsedSkill);
@@ -656,7 +656,7 @@ public partial class FinishPattern : MonoBehaviour {
 			int random = UnityEngine.Random.Range(0, 100);
 			if (tempValue > 0)
 			{
-				useSkillChecking[11] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
+				useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
 			}
 
 			// Overlap is only tried when the side back has no sprint ratio at all. It reuses the
@@ -672,7 +672,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 				if (tempValue > 0)
 				{
-					useSkillChecking[11] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
+					useSkillChecking[(int)UseSkillIndex.SideBackSecondSprint] = skillSet.Id + "," + random + ", " + tempValue + "," + sbp.GetSkillRatioMutiplier();
 				}
 
 				if (random < tempValue)
@@ -740,7 +740,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		player = center.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[13].Length;
+		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		if (side == Side.Left)
 		{
@@ -795,7 +795,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		int skillParam = 0, value = 0, param = 0;
 
-		foreach (int no in team.roleIndex[20])		//Shooter
+		foreach (int no in team.roleIndex[(int)Team.Roles.All])		//Shooter
 		{
 			target = team.fieldPlayers[no];
 
@@ -961,7 +961,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		int skillParam = 0, value = 0, param = 0;
 
-		foreach (int no in team.roleIndex[20])		//Shooter
+		foreach (int no in team.roleIndex[(int)Team.Roles.All])		//Shooter
 		{
 			target = team.fieldPlayers[no];
 

@@ -6,19 +6,19 @@ public partial class FinishPattern : MonoBehaviour
 {
     private bool CanShoot(ShotType shotType, Player.SkillID logic_lastPasserSkill, Player.SkillID logic_shooterSkill, Player.SkillID logic_defenderSkill, bool addKeeper, PlayerParamSetter paramSetCallback = null, PlayerParamReferer paramRefCallback = null)
 	{
-        int rand, addTo, skillUseRatio;
+        int rand, opponentRoll, skillUseRatio;
 
         ////////////Intensity of the shot
         int lastPasserIntensityRatio = 0, shooterIntensityRatio = 0, opponentIntensityRatio;
-		int opponentSkillIntensityRatio = 0;
+		int opponentSkillUseRatio = 0;
 		//////////Added Intensity parameter
-		int shooterOpponentParam = 0;
+		int skillIntensity = 0;
 		bool isLastPasserYaocho = false;
 		bool isShooterOpponentYaocho = false;
-		Player.SkillID lastPasserPlayer = Player.SkillID.NULL;
+		Player.SkillID anotherLastPasserSkill = Player.SkillID.NULL;
         bool invalidSecondLastPasserSkill = false;
         bool invalidLastPasserSkill = false;
-        bool isDefenderSkillIsSand = false;
+        bool isDefenderSkillChasing = false;
 
 
         // Only one side can be under the fixed-result flag. For the player's team it favours the
@@ -41,15 +41,15 @@ public partial class FinishPattern : MonoBehaviour
         Player.SkillID originalDfSkill = logic_defenderSkill;
         if (logic_defenderSkill != Player.SkillID.NULL)
         {
-            isDefenderSkillIsSand = (logic_defenderSkill == Player.SkillID.Chasing);
-            opponentSkillIntensityRatio = 0;
+            isDefenderSkillChasing = (logic_defenderSkill == Player.SkillID.Chasing);
+            opponentSkillUseRatio = 0;
 
             if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, logic_defenderSkill))
             {
-                opponentSkillIntensityRatio = skillSet.Value;
+                opponentSkillUseRatio = skillSet.Value;
                 logic_defenderSkill = skillSet.Id;
                 opponentIntensityRatio = skillSet.IntensityRatio;
-                if (isDefenderSkillIsSand)
+                if (isDefenderSkillChasing)
                 {
                     chasingModifiedDfSkill = skillSet.Id;
                 }
@@ -59,69 +59,69 @@ public partial class FinishPattern : MonoBehaviour
         // When the fixed-result flag is set for the opposing side, rand is forced to ratio - 1,
         // which is always below the ratio. This guarantees the defender's skill fires whenever it
         // has any chance at all.
-        rand = UnityEngine.Random.Range(0, (int)100);	
-		if (opponentSkillIntensityRatio > 0 && isShooterOpponentYaocho)
-            rand = opponentSkillIntensityRatio - 1;
+        rand = UnityEngine.Random.Range(0, 100);	
+		if (opponentSkillUseRatio > 0 && isShooterOpponentYaocho)
+            rand = opponentSkillUseRatio - 1;
 
-        if (opponentSkillIntensityRatio > 0)
+        if (opponentSkillUseRatio > 0)
         {
-            this.useSkillChecking[8] = string.Concat(new object[]
+            this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
             {
             logic_defenderSkill,
             ",",
             rand,
             ",",
-            opponentSkillIntensityRatio,
+            opponentSkillUseRatio,
             ",",
             shooterOpponentScript.GetSkillRatioMutiplier()
             });
         }
 
-		if (rand < opponentSkillIntensityRatio)
+		if (rand < opponentSkillUseRatio)
 		{
-			shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(logic_defenderSkill, opponentIntensityRatio);
+			skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(logic_defenderSkill, opponentIntensityRatio);
 			shooterOpponentSkill = logic_defenderSkill;		
 			this.usedBaseSkills.shooterOpponentSkill_base = originalDfSkill;
-            if (isDefenderSkillIsSand)
+            if (isDefenderSkillChasing)
             {
                 // The Chasing case recomputes the strength with the base Chasing id and the
                 // upgraded id. It also records Chasing as the base skill. ChasedAndTired then
                 // applies the result to the shooter, and that result does not by itself end the
                 // shot, as the check below shows.
-                shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(Player.SkillID.Chasing, chasingModifiedDfSkill);
+                skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(Player.SkillID.Chasing, chasingModifiedDfSkill);
                 shooterOpponentSkill = chasingModifiedDfSkill;
                 this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.Chasing;
-                ChasedAndTired(shooterOpponentParam, shooterScript);
+                ChasedAndTired(skillIntensity, shooterScript);
             }
 		}
 		
 		///////// Sprint Skill
-        if (FinishPatternID == 6 || FinishPatternID == 10)
+        if (FinishPatternID == (int)Formation.FinishPattern.CtoC_Counter || FinishPatternID == (int)Formation.FinishPattern.CtoC_Dribble)
         {
-            opponentSkillIntensityRatio = 0;
+            opponentSkillUseRatio = 0;
             if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.Sprint))
             {
-                opponentSkillIntensityRatio = skillSet.Value;
+                opponentSkillUseRatio = skillSet.Value;
             }
 
-            rand = UnityEngine.Random.Range(0, (int)100);
-            if (opponentSkillIntensityRatio > 0)
+            rand = UnityEngine.Random.Range(0, 100);
+            if (opponentSkillUseRatio > 0)
             {
-                this.useSkillChecking[8] = string.Concat(new object[]
+                this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
                 {
                     skillSet.Id,
                     ",",
                     rand,
                     ",",
-                    opponentSkillIntensityRatio,
+                    opponentSkillUseRatio,
                     ",",
                     shooterOpponentScript.GetSkillRatioMutiplier()
                 });
             }
 
-            if (rand < opponentSkillIntensityRatio)
+            if (rand < opponentSkillUseRatio)
             {
-                shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
                 shooterOpponentSkill = skillSet.Id;
                 this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.Sprint;
                 if (FinishPatternUtil.IsEqualSkillCategory(Player.SkillID.Chasing, shooterOpponentSkill))
@@ -142,7 +142,7 @@ public partial class FinishPattern : MonoBehaviour
         if ((shooterOpponentSkill != Player.SkillID.NULL && !isOpponentUseChasing) || invalidSecondLastPasserSkill)
 		{
             ReduceFieldPlayerEnergy(shooterScript);
-            degreesOfSuccess[4] = degreesOfSuccess[3] - shooterOpponentParam;
+            degreesOfSuccess[4] = degreesOfSuccess[3] - skillIntensity;
 			LevelOfSuccess = Result.ShotFailed;
 			if (team == opposingTeam)
 				GainEXP(shooterOpponentScript);
@@ -152,17 +152,17 @@ public partial class FinishPattern : MonoBehaviour
 		else
 		{
 
-            opponentSkillIntensityRatio = 0;
-            shooterOpponentParam = 0;
+            opponentSkillUseRatio = 0;
+            skillIntensity = 0;
             // SuperClear gives the defender one more chance via the MayaClear family. If that
             // fires, the shot fails at once and the shooter is tired.
             if (logic_defenderSkill == Player.SkillID.SuperClear)
             {
-                rand = UnityEngine.Random.Range(0, (int)100);
+                rand = UnityEngine.Random.Range(0, 100);
 
                 if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, shooterOpponentScript, Player.SkillID.MayaClear))
                 {
-                    opponentSkillIntensityRatio = skillSet.Value;
+                    opponentSkillUseRatio = skillSet.Value;
                 }
 
                 // The log entry is written whenever MayaClear is owned with a nonzero use ratio,
@@ -170,38 +170,38 @@ public partial class FinishPattern : MonoBehaviour
                 // useSkillChecking[8].
                 if (Player.GetSkillUseRatioByLogicID(Player.SkillID.MayaClear, shooterOpponentScript.ownedSkill) > 0)
                 {
-                    this.useSkillChecking[8] = string.Concat(new object[]
+                    this.useSkillChecking[(int)UseSkillIndex.ShooterOpponentSkill] = string.Concat(new object[]
                     {
                         Player.SkillID.MayaClear,
                         ",",
                         rand,
                         ",",
-                        opponentSkillIntensityRatio,
+                        opponentSkillUseRatio,
                         ",",
                         shooterOpponentScript.GetSkillRatioMutiplier()
                     });
                 }
 
-                if (rand < opponentSkillIntensityRatio)
+                if (rand < opponentSkillUseRatio)
                 {
-                    shooterOpponentParam = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                    skillIntensity = shooterOpponentScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
                     shooterOpponentSkill = skillSet.Id;
                     this.usedBaseSkills.shooterOpponentSkill_base = Player.SkillID.MayaClear;
                     if (team == opposingTeam)
 						GainEXP(shooterOpponentScript);
                     ReduceFieldPlayerEnergy(shooterOpponentScript);
-                    degreesOfSuccess[4] = degreesOfSuccess[3] - shooterOpponentParam;
-					ChasedAndTired(shooterOpponentParam, shooterScript);
+                    degreesOfSuccess[4] = degreesOfSuccess[3] - skillIntensity;
+					ChasedAndTired(skillIntensity, shooterScript);
                     LevelOfSuccess = Result.ShotFailed;
                     return false;
                 }
             }
 			///////// Overlap
-			opponentSkillIntensityRatio = 0;
-            shooterOpponentParam = 0;
+			opponentSkillUseRatio = 0;
+            skillIntensity = 0;
 			if (overlappedSkillRatio > 0)
 			{
-				useSkillChecking[5] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
 				{
 				Player.SkillID.Overlap,
 				",",
@@ -227,23 +227,23 @@ public partial class FinishPattern : MonoBehaviour
                 }
                 // skillSet here is whatever the last GetHigherSkillRatios call left behind if this
                 // lookup returned false.
-                shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
 				shooterSkillIntensityRatio = skillSet.IntensityRatio;
                 ReduceFieldPlayerEnergy(shooterOpponentScript);
                 if (lastPassBonus < 0)
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				degreesOfSuccess[4] = lastPassBonus;
 				if (team == playerTeam)
 					GainEXP(shooterScript);
             }
 			
 			///////////// Maya and Yoshida Overlap
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			if (mayaOverlappedSkillRatio > 0) {
-				useSkillChecking[5] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
 				{
 					Player.SkillID.MayaHead,
 					",",
@@ -268,14 +268,14 @@ public partial class FinishPattern : MonoBehaviour
                 {
                     shooterUsedSkill = skillSet.Id;
                 }
-                shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
+                skillIntensity = shooterScript.GetSkillIntensityByLogicID(skillSet.Id, skillSet.IntensityRatio);
 				shooterSkillIntensityRatio = skillSet.IntensityRatio;
                 ReduceFieldPlayerEnergy(shooterOpponentScript);
-                lastPassBonus += shooterOpponentParam;
+                lastPassBonus += skillIntensity;
 				degreesOfSuccess[4] = lastPassBonus;
 				// Patterns 2 and 3 show the overlap as a diving header, and all other patterns
 				// show a standing header.
-				if(FinishPatternID == 2 || FinishPatternID == 3)
+				if(FinishPatternID == (int)Formation.FinishPattern.LtoC_EarlyCross || FinishPatternID == (int)Formation.FinishPattern.RtoC_EarlyCross)
 					whichTypeOfShot = ShotType.DivingHead;
 				else
 					whichTypeOfShot = ShotType.Head;
@@ -287,10 +287,10 @@ public partial class FinishPattern : MonoBehaviour
 			}
 			
 			////////////last passer
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			lastPasserIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
 			Player.SkillID originalLastPasserSkill = logic_lastPasserSkill;
-			Player.SkillID skillKey = logic_lastPasserSkill;
+			Player.SkillID lastPasserBaseSkill = logic_lastPasserSkill;
 
             if (logic_lastPasserSkill != Player.SkillID.NULL)
 			{
@@ -302,7 +302,7 @@ public partial class FinishPattern : MonoBehaviour
                     {
                         logic_lastPasserSkill = skillSet.Id;
                         lastPasserIntensityRatio = skillSet.IntensityRatio;
-                        skillKey = Player.SkillID.PostPlay;
+                        lastPasserBaseSkill = Player.SkillID.PostPlay;
                     }
                 }
 
@@ -314,19 +314,19 @@ public partial class FinishPattern : MonoBehaviour
 				if (skillUseRatio == 0)
 				{
 					Player.SkillID key = originalLastPasserSkill;
-					lastPasserPlayer = AnotherLastPasserSkill(originalLastPasserSkill, lastPlayerScript, ref lastPasserIntensityRatio, ref key);
-					if (lastPasserPlayer != Player.SkillID.NULL)
+					anotherLastPasserSkill = AnotherLastPasserSkill(originalLastPasserSkill, lastPlayerScript, ref lastPasserIntensityRatio, ref key);
+					if (anotherLastPasserSkill != Player.SkillID.NULL)
 					{
-						skillUseRatio = lastPlayerScript.GetSkillUseRatioByLogicID(lastPasserPlayer);
-						logic_lastPasserSkill = lastPasserPlayer;
-						skillKey = key;
+						skillUseRatio = lastPlayerScript.GetSkillUseRatioByLogicID(anotherLastPasserSkill);
+						logic_lastPasserSkill = anotherLastPasserSkill;
+						lastPasserBaseSkill = key;
 					}
 				}
 				// A second skill from the last passer is 1.5× more likely when one was already
 				// used earlier in the move. For example, a ratio of 30 becomes 45.
 				if (lastPasserUsedSkill != Player.SkillID.NULL)
 				{
-					skillUseRatio = (int)((float)skillUseRatio * 1.5f);
+					skillUseRatio = (int)(skillUseRatio * 1.5f);
 				}
 			}
 			else
@@ -334,23 +334,23 @@ public partial class FinishPattern : MonoBehaviour
 				skillUseRatio = 0;
 			}
 			
-			rand = UnityEngine.Random.Range(0, (int)100);	
+			rand = UnityEngine.Random.Range(0, 100);	
 			if (skillUseRatio > 0 && isLastPasserYaocho)
                 rand = skillUseRatio - 1;
 
             if (rand < skillUseRatio)
             {
-                shooterOpponentParam = lastPlayerScript.GetSkillIntensityByLogicID(logic_lastPasserSkill, lastPasserIntensityRatio);
+                skillIntensity = lastPlayerScript.GetSkillIntensityByLogicID(logic_lastPasserSkill, lastPasserIntensityRatio);
                 Debug.Log(lastPlayerScript.GetSkillNameByLogicID(logic_lastPasserSkill));
 				// The earlier skill and its log line are moved to the "second" slots before the
 				// new one overwrites the primary slots.
 				if(lastPasserUsedSkill != Player.SkillID.NULL)
 					{
-						useSkillChecking[3] = useSkillChecking[2];
+						useSkillChecking[(int)UseSkillIndex.LastPasserSecondSkill] = useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill];
                         lastPasserSecondSkill = lastPasserUsedSkill;
                         this.usedBaseSkills.lastPasserSecondSkill_base = this.usedBaseSkills.lastPasserUsedSkill_base;
 					}
-                useSkillChecking[2] = string.Concat(new object[]
+                useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = string.Concat(new object[]
 				{
 					logic_lastPasserSkill,
 					",",
@@ -361,7 +361,7 @@ public partial class FinishPattern : MonoBehaviour
                     lastPlayerScript.GetSkillRatioMutiplier()
                 });
 				lastPasserUsedSkill = logic_lastPasserSkill;
-                this.usedBaseSkills.lastPasserUsedSkill_base = skillKey;
+                this.usedBaseSkills.lastPasserUsedSkill_base = lastPasserBaseSkill;
                 Debug.Log("<color=lime>lastPasserUsedSkill =" + logic_lastPasserSkill + "</color>");
                 if (team == playerTeam)
 					GainEXP(lastPlayerScript);
@@ -370,12 +370,12 @@ public partial class FinishPattern : MonoBehaviour
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				invalidLastPasserSkill = true;
 			}
 			else if (logic_lastPasserSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_lastPasserSkill, lastPlayerScript.ownedSkill) > 0)
             {
-				useSkillChecking[2] = string.Concat(new object[]
+				useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = string.Concat(new object[]
 				{
 					logic_lastPasserSkill,
 					",",
@@ -389,9 +389,9 @@ public partial class FinishPattern : MonoBehaviour
 			
 			//////////Shooter's skill Correction
 			skillUseRatio = 0;
-			shooterOpponentParam = 0;
+			skillIntensity = 0;
 			shooterIntensityRatio = FinishPatternUtil.BASE_INTENSITY_RATIO;
-			Player.SkillID shKey = logic_shooterSkill;
+			Player.SkillID shooterBaseSkill = logic_shooterSkill;
 			Player.SkillID originalShooterSkill = logic_shooterSkill;
 
             if (logic_shooterSkill != Player.SkillID.NULL)
@@ -436,13 +436,13 @@ public partial class FinishPattern : MonoBehaviour
                             skillUseRatio = 100;
                             logic_shooterSkill = skillSet.Id;
                             shooterIntensityRatio = skillSet.IntensityRatio;
-                            shKey = Player.SkillID.CounterAttack;
+                            shooterBaseSkill = Player.SkillID.CounterAttack;
                         }
                     }
                 }
             }
 
-            rand = UnityEngine.Random.Range(0, (int)100);	
+            rand = UnityEngine.Random.Range(0, 100);	
 			if (skillUseRatio > 0 && isLastPasserYaocho)
                 rand = skillUseRatio - 1;
 
@@ -456,15 +456,15 @@ public partial class FinishPattern : MonoBehaviour
 				logic_shooterSkill = AnotherShooterSkill(originalShooterSkill, logic_shooterSkill, shooterScript, ref shooterIntensityRatio, ref key);
 				if (logic_shooterSkill != Player.SkillID.NULL)
 				{
-					shKey = key;
+					shooterBaseSkill = key;
 					skillUseRatio = shooterScript.GetSkillUseRatioByLogicID(logic_shooterSkill);
-					rand = UnityEngine.Random.Range(0, (int)100);
+					rand = UnityEngine.Random.Range(0, 100);
 				}
 			}
 
             if (logic_shooterSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_shooterSkill, shooterScript.ownedSkill) > 0)
 			{
-                useSkillChecking[5] = string.Concat(new object[]
+                useSkillChecking[(int)UseSkillIndex.ShooterUsedSkill] = string.Concat(new object[]
                 {
                     logic_shooterSkill,
                     ",",
@@ -478,10 +478,10 @@ public partial class FinishPattern : MonoBehaviour
             
             if (rand < skillUseRatio)
 			{
-				shooterOpponentParam = shooterScript.GetSkillIntensityByLogicID(logic_shooterSkill, shooterIntensityRatio);
+				skillIntensity = shooterScript.GetSkillIntensityByLogicID(logic_shooterSkill, shooterIntensityRatio);
 				Debug.Log(shooterScript.GetSkillNameByLogicID(logic_shooterSkill));
 				shooterUsedSkill = logic_shooterSkill;
-                this.usedBaseSkills.shooterUsedSkill_base = shKey;
+                this.usedBaseSkills.shooterUsedSkill_base = shooterBaseSkill;
                 shooterSkillIntensityRatio = shooterIntensityRatio;
                 if (team == playerTeam)
 					GainEXP(shooterScript);
@@ -491,7 +491,7 @@ public partial class FinishPattern : MonoBehaviour
 				{
 					lastPassBonus = 0;
 				}
-				lastPassBonus += shooterOpponentParam;
+				lastPassBonus += skillIntensity;
 				invalidLastPasserSkill = true;
 			}
 			// Both players lose energy on every path that reaches the power comparison, in
@@ -599,28 +599,28 @@ public partial class FinishPattern : MonoBehaviour
 			// 2nd Shooting Param Calculation concept is so that the minimum intensity is the parameter.
 			
 			rand = (int)UnityEngine.Random.Range(shooterShootPower, shooterShootPower * randomAdjuster);
-			addTo = (int)UnityEngine.Random.Range(opponentShootPower, opponentShootPower * randomAdjuster);
+			opponentRoll = (int)UnityEngine.Random.Range(opponentShootPower, opponentShootPower * randomAdjuster);
 
             // If the last passer or shooter already fired a skill, the shot always succeeds here.
             // A losing draw adds nothing to the bonus because the margin is floored at zero. For
             // example, a draw of 60 against 70 leaves lastPassBonus unchanged.
             if (invalidLastPasserSkill)
             {
-                int opponentCounter = rand - addTo;
-                if (opponentCounter < 0)
+                int margin = rand - opponentRoll;
+                if (margin < 0)
                 {
-                    opponentCounter = (int)0;
+                    margin = 0;
                 }
-                lastPassBonus += opponentCounter;
+                lastPassBonus += margin;
                 degreesOfSuccess[4] = lastPassBonus;
                 return true;
             }
 
             // A normal success stores the draw margin as the new bonus, replacing the old value
             // rather than adding to it. For example, 70 against 55 gives a bonus of 15.
-            if (rand > addTo)
+            if (rand > opponentRoll)
 			{
-				lastPassBonus = rand - addTo;
+				lastPassBonus = rand - opponentRoll;
 				degreesOfSuccess[4] = lastPassBonus;
 				ReduceFieldPlayerEnergy(shooterScript);
 				GainEXP(shooterScript);
@@ -630,7 +630,7 @@ public partial class FinishPattern : MonoBehaviour
 			{
 				// Under the fixed-result flag a losing draw is still reported as success, but
 				// degreesOfSuccess[4] keeps the negative margin.
-				degreesOfSuccess[4] = degreesOfSuccess[3] - (addTo - rand);
+				degreesOfSuccess[4] = degreesOfSuccess[3] - (opponentRoll - rand);
 				if (isLastPasserYaocho)
 				{
 					Debug.LogWarning("Yaocho !!!!!!!!!!!!!!!!");

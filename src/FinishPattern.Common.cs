@@ -9,15 +9,15 @@ using DataBase;
 public partial class FinishPattern : MonoBehaviour
 {
 	/*----------------------------------------------------------------
-	 * パラメタ補正コールバック（FinishPattern.7.csの実装を指す）
+	 * パラメタ補正コールバック（FinishPattern.SkillsAndParams.csの実装を指す）
 	 */
 	PlayerParamReferer pr_cross_lastPasser = ApplyLastPassCrossAdvanceRate;
 	PlayerParamReferer pr_cross_shooter = ApplyCanShootCrossAdvanceRate;
 	PlayerParamReferer EarlyCrossPassParameter = ApplyLastPassEarlyCrossAdvanceRate;
 	PlayerParamReferer EarlyCrossShotParameter = ApplyCanShootEarlyCrossAdvanceRate;
 	PlayerParamReferer PostPlayShotParameter = ApplyCanShootSidePostPlayAdvanceRate;
-	PlayerParamReferer ue = ApplyCanShootSideBackAttackAdvanceRate;
-	PlayerParamReferer tp;
+	PlayerParamReferer SideBackAttackShotParameter = ApplyCanShootSideBackAttackAdvanceRate;
+	PlayerParamReferer sideBackAttackShotReferer;
 
 	PlayerParamSetter ps_2TopCounter_initiator { get { return CalcTwoTopCounterFirstPassParams; } }
 	PlayerParamSetter pst_2TopCounter_lastPasser { get { return CalcTwoTopCounterLastPassParams; } }
