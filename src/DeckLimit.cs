@@ -609,16 +609,15 @@ public class DeckLimit
 		{
 			Debug.LogError(GameConstantDataManager.ContainsId(key));
 			string value = GameConstantDataManager.Get(key).value;
-			string[] array = value.Split(',');
+			string[] ids = value.Split(',');
 			cup_formation_limit = new List<int>();
 			// If parsing fails, the list keeps the ids read before the bad entry. For example,
 			// "1,2,x" gives [1, 2].
 			try
 			{
-				string[] array2 = array;
-				foreach (string value2 in array2)
+				foreach (string id in ids)
 				{
-					cup_formation_limit.Add(int.Parse(value2));
+					cup_formation_limit.Add(int.Parse(id));
 				}
 			}
 			catch (System.Exception)
@@ -644,7 +643,7 @@ public class DeckLimit
 		max_duplicated_footballer = GameConstantDataManager.Get("MAX_DUPLICATED_FOOTBALLER").intValue;
 		nowLegendNum = teamManager.playerTeam.GetLegendNum();
 		nowDuplicatedNum = teamManager.playerTeam.GetNowDuplicatedNum();
-		int num = 0;
+		int nameCount = 0;
 		mission[0] = pLegendData.mission_type_id1;
 		mission[1] = pLegendData.mission_type_id2;
 		mission[2] = pLegendData.mission_type_id3;
@@ -663,14 +662,14 @@ public class DeckLimit
 			if (mission[i] > 0 && mission[i] < 1100)
 			{
 				check_formation = mission[i];
-				mission_name[num] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
-				num++;
+				mission_name[nameCount] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
+				nameCount++;
 			}
 			if (mission[i] > 1100 && mission[i] < 2000)
 			{
 				deck_cost = mission[i] - 1100;
-				mission_name[num] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
-				num++;
+				mission_name[nameCount] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
+				nameCount++;
 			}
 		}
 		nowCost = teamManager.playerTeam.GetMaxRearityCost();
@@ -694,11 +693,11 @@ public class DeckLimit
 	{
 		if (GameStateManager.OwnedFootballerData.Value != null)
 		{
-			foreach (OwnedFootballerData value in GameStateManager.OwnedFootballerData.Value.Values)
+			foreach (OwnedFootballerData footballer in GameStateManager.OwnedFootballerData.Value.Values)
 			{
-				if (value.footballer_type == OwnedFootballerType.Pc && value.footballer_id == playerId)
+				if (footballer.footballer_type == OwnedFootballerType.Pc && footballer.footballer_id == playerId)
 				{
-					return value.pcData;
+					return footballer.pcData;
 				}
 			}
 		}
@@ -787,10 +786,10 @@ public class DeckLimit
 			{
 				GameObject original = Resources.Load("LegendMission/LegendDialog") as GameObject;
 				GameObject gameObject = Object.Instantiate(original) as GameObject;
-				string text2 = "C_LEGEND_MISSION_CONDITION";
+				string text = "C_LEGEND_MISSION_CONDITION";
 				LegendDialog component = gameObject.GetComponent<LegendDialog>();
-				text2 = string.Format(LegendTextDataManager.Change(text2), mission_name[0], mission_name[1], mission_name[2], mission_name[3]);
-				component.setTextLabel(text2);
+				text = string.Format(LegendTextDataManager.Change(text), mission_name[0], mission_name[1], mission_name[2], mission_name[3]);
+				component.setTextLabel(text);
 				component.setCallBack(null, null);
 				component.ELegendDialogButtonType = eLegendDialogButtonType.OK;
 				original = null;
@@ -800,9 +799,9 @@ public class DeckLimit
 			}
 			else
 			{
-				string text3 = "C_TEAM_MESSAGE_COST_OVER";
-				text3 = string.Format(TextDataManager.Change(text3), deck_cost);
-				DialogManager.Instance.CallAppliDialog(text3, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+				string text = "C_TEAM_MESSAGE_COST_OVER";
+				text = string.Format(TextDataManager.Change(text), deck_cost);
+				DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 				{
 				}, 0f, -1);
 			}
@@ -810,9 +809,9 @@ public class DeckLimit
 		}
 		if (max_rarities != 0 && nowMaxRarity > max_rarities)
 		{
-			string text4 = "C_TEAM_MESSAGE_RARITY_OVER";
-			text4 = string.Format(TextDataManager.Change(text4), max_rarities);
-			DialogManager.Instance.CallAppliDialog(text4, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			string text = "C_TEAM_MESSAGE_RARITY_OVER";
+			text = string.Format(TextDataManager.Change(text), max_rarities);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
@@ -823,17 +822,17 @@ public class DeckLimit
 		{
 			if (check_formation != formation_id + 1000)
 			{
-				GameObject original2 = Resources.Load("LegendMission/LegendDialog") as GameObject;
-				GameObject gameObject2 = Object.Instantiate(original2) as GameObject;
-				string text5 = "C_LEGEND_MISSION_CONDITION";
-				LegendDialog component2 = gameObject2.GetComponent<LegendDialog>();
-				text5 = string.Format(LegendTextDataManager.Change(text5), mission_name[0], mission_name[1], mission_name[2], mission_name[3]);
-				component2.setTextLabel(text5);
-				component2.setCallBack(null, null);
-				component2.ELegendDialogButtonType = eLegendDialogButtonType.OK;
-				original2 = null;
-				gameObject2 = null;
-				component2 = null;
+				GameObject original = Resources.Load("LegendMission/LegendDialog") as GameObject;
+				GameObject gameObject = Object.Instantiate(original) as GameObject;
+				string text = "C_LEGEND_MISSION_CONDITION";
+				LegendDialog component = gameObject.GetComponent<LegendDialog>();
+				text = string.Format(LegendTextDataManager.Change(text), mission_name[0], mission_name[1], mission_name[2], mission_name[3]);
+				component.setTextLabel(text);
+				component.setCallBack(null, null);
+				component.ELegendDialogButtonType = eLegendDialogButtonType.OK;
+				original = null;
+				gameObject = null;
+				component = null;
 				Resources.UnloadUnusedAssets();
 				return false;
 			}
@@ -862,27 +861,27 @@ public class DeckLimit
 		}
 		if (limit_friendsPlayer >= 0 && nowFriendPlayerNum > limit_friendsPlayer)
 		{
-			string text6 = "C_TEAM_MESSAGE_FRIEND_OVER";
-			text6 = string.Format(TextDataManager.Change(text6), limit_friendsPlayer);
-			DialogManager.Instance.CallAppliDialog(text6, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			string text = "C_TEAM_MESSAGE_FRIEND_OVER";
+			text = string.Format(TextDataManager.Change(text), limit_friendsPlayer);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
 		}
 		if (min_barcode > 0 && nowBarcodeNum < min_barcode)
 		{
-			string text7 = "C_TEAM_MESSAGE_BARCODE_LIMIT";
-			text7 = string.Format(TextDataManager.Change(text7), min_barcode);
-			DialogManager.Instance.CallAppliDialog(text7, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			string text = "C_TEAM_MESSAGE_BARCODE_LIMIT";
+			text = string.Format(TextDataManager.Change(text), min_barcode);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
 		}
 		if (max_duplicated_footballer > 0 && nowDuplicatedNum > max_duplicated_footballer)
 		{
-			string text8 = "C_TEAM_MESSAGE_DUPLICATED_LIMIT";
-			text8 = string.Format(TextDataManager.Change(text8), max_duplicated_footballer);
-			DialogManager.Instance.CallAppliDialog(text8, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			string text = "C_TEAM_MESSAGE_DUPLICATED_LIMIT";
+			text = string.Format(TextDataManager.Change(text), max_duplicated_footballer);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
@@ -891,9 +890,9 @@ public class DeckLimit
 		// legend player fails.
 		if (nowLegendNum > max_legend)
 		{
-			string text9 = "C_TEAM_MESSAGE_LEGEND_OVER";
-			text9 = string.Format(TextDataManager.Change(text9), max_legend);
-			DialogManager.Instance.CallAppliDialog(text9, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			string text = "C_TEAM_MESSAGE_LEGEND_OVER";
+			text = string.Format(TextDataManager.Change(text), max_legend);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
@@ -904,13 +903,13 @@ public class DeckLimit
 		{
 			NationalityData nationalityData = NationalityDataManager.Get(nationality);
 			string name = nationalityData.name;
-			string text10 = "C_TEAM_MESSAGE_NATIONALITY_LIMIT";
+			string text = "C_TEAM_MESSAGE_NATIONALITY_LIMIT";
 			if (nationality_foreigner > 0)
 			{
-				text10 = "C_TEAM_MESSAGE_NATIONALITY_HELPER_LIMIT";
+				text = "C_TEAM_MESSAGE_NATIONALITY_HELPER_LIMIT";
 			}
-			text10 = string.Format(TextDataManager.Change(text10), name, nationality_foreigner);
-			DialogManager.Instance.CallAppliDialog(text10, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
+			text = string.Format(TextDataManager.Change(text), name, nationality_foreigner);
+			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
 			return false;
@@ -953,7 +952,7 @@ public class DeckLimit
 				return false;
 			}
 		}
-		bool flag = true;
+		bool conditionsMet = true;
 		// For each condition key the user has, the count must lie within min to max inclusive. A
 		// key the user lacks fails only when its min is above 0, and that stops the loop.
 		// Out-of-range keys do not stop the loop, so each one is logged. Only one dialog is shown
@@ -967,17 +966,17 @@ public class DeckLimit
 					if (pair.Value.min_number > nowUserCupCondition[pair.Key] || pair.Value.max_number < nowUserCupCondition[pair.Key])
 					{
 						Debug.LogError(pair.Value.min_number + ":" + nowUserCupCondition[pair.Key] + ":" + pair.Value.max_number);
-						flag = false;
+						conditionsMet = false;
 					}
 				}
 				else if (pair.Value.min_number > 0)
 				{
 					Debug.Log("NO target condition " + pair.Key);
-					flag = false;
+					conditionsMet = false;
 					break;
 				}
 			}
-			if (!flag)
+			if (!conditionsMet)
 			{
 				string MessageId = "C_TEAM_MESSAGE_CUP_CONDITION_FAIL_" + cup_number;
 				if (matchType == TheGame.MatchType.NightRepresentationGame)
@@ -989,8 +988,8 @@ public class DeckLimit
 				{
 				}, 0f, -1);
 			}
-			Debug.LogError(flag);
-			return flag;
+			Debug.LogError(conditionsMet);
+			return conditionsMet;
 		}
 		// No cup condition loaded, or no user counts, means the condition check passes.
 		return true;
@@ -1001,18 +1000,18 @@ public class DeckLimit
 	/// </summary>
 	public int GetRareFootballerNum(int rare)
 	{
-		int num = 0;
+		int count = 0;
 		if (GameStateManager.OwnedFootballerData.Value != null)
 		{
-			foreach (OwnedFootballerData value in GameStateManager.OwnedFootballerData.Value.Values)
+			foreach (OwnedFootballerData footballer in GameStateManager.OwnedFootballerData.Value.Values)
 			{
-				if (value.footballer_type == OwnedFootballerType.Pc && value.pcData.legend == 1 && value.pcData.rarity_id == rare)
+				if (footballer.footballer_type == OwnedFootballerType.Pc && footballer.pcData.legend == 1 && footballer.pcData.rarity_id == rare)
 				{
-					num++;
+					count++;
 				}
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -1040,15 +1039,15 @@ public class DeckLimit
 	/// </summary>
 	public bool IsLegendMaxCheck()
 	{
-		int intValue = GameConstantDataManager.Get("MAX_LEGEND_FOOTBALLER").intValue;
+		int maxLegendFootballer = GameConstantDataManager.Get("MAX_LEGEND_FOOTBALLER").intValue;
 		if (teamManager.playerTeam != null)
 		{
 			nowLegendNum = teamManager.playerTeam.GetLegendNum();
 		}
-		if (nowLegendNum > intValue)
+		if (nowLegendNum > maxLegendFootballer)
 		{
 			string text = "C_TEAM_MESSAGE_LEGEND_OVER";
-			text = string.Format(TextDataManager.Change(text), intValue);
+			text = string.Format(TextDataManager.Change(text), maxLegendFootballer);
 			DialogManager.Instance.CallAppliDialog(text, SystemDialog.AppearanceType.Warning, SystemDialog.ButtonType.Ok, delegate
 			{
 			}, 0f, -1);
