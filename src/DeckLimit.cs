@@ -659,15 +659,15 @@ public class DeckLimit
 		for (int i = 0; i < 4; i++)
 		{
 			pMissionData[i] = LegendMissionTypesDataManager.GetData(mission[i]);
-			if (mission[i] > 0 && mission[i] < 1100)
+			if (mission[i] > 0 && mission[i] < MISSION_STAR)
 			{
 				check_formation = mission[i];
 				mission_name[nameCount] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
 				nameCount++;
 			}
-			if (mission[i] > 1100 && mission[i] < 2000)
+			if (mission[i] > MISSION_STAR && mission[i] < MISSION_STAR_END)
 			{
-				deck_cost = mission[i] - 1100;
+				deck_cost = mission[i] - MISSION_STAR;
 				mission_name[nameCount] = LegendTextDataManager.Change("C_LEGEND_PIRIODO") + pMissionData[i].text;
 				nameCount++;
 			}
@@ -820,7 +820,7 @@ public class DeckLimit
 		// formation_id 3. When that mission is active, the cup formation list is not checked.
 		if (check_formation != 0)
 		{
-			if (check_formation != formation_id + 1000)
+			if (check_formation != formation_id + MISSION_FORMATION)
 			{
 				GameObject original = Resources.Load("LegendMission/LegendDialog") as GameObject;
 				GameObject gameObject = Object.Instantiate(original) as GameObject;
