@@ -908,49 +908,49 @@ public class FieldPlayer : Player {
 		switch (bonusType)
 		{
 			case 4:
-				SideHalfType type = SelectSideHalfType();
+				SideHalfType sideHalfType = SelectSideHalfType();
 				
-				if (type == SideHalfType.SideHalf)
+				if (sideHalfType == SideHalfType.SideHalf)
 				{
 					bonusType = 4;
 				}
-				else if (type == SideHalfType.PlaceKicker)
+				else if (sideHalfType == SideHalfType.PlaceKicker)
 				{
 					bonusType = 12;
 				}
 				break;
 			case 5:
-				SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType();
+				SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType();
 				
-				if (type2 == SideAttackingMidFielderType.SideAttacker)
+				if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 				{
 					bonusType = 5;
 				}
-				else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+				else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 				{
 					bonusType = 11;
 				}
 				break;
 			case 6:
-				CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType();
+				CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType();
 				
-				if (type3 == CenterAttackingMidFielderType.PlayMaker)
+				if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 				{
 					bonusType = 6;
 				}
-				else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+				else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 				{
 					bonusType = 11;
 				}
 				break;
 			case 10:
-				OneTopType type4 = SelectOneTopType();
+				OneTopType oneTopType = SelectOneTopType();
 				
-				if (type4 == OneTopType.CenterForward)
+				if (oneTopType == OneTopType.CenterForward)
 				{
 					bonusType = 8;
 				}
-				else if (type4 == OneTopType.Striker)
+				else if (oneTopType == OneTopType.Striker)
 				{
 					bonusType = 10;
 				}
@@ -961,9 +961,9 @@ public class FieldPlayer : Player {
 
 		// The type, possibly swapped by role, is packed back with its tier. For example, type 11
 		// with tier 3 gives 311, which selects a different row from pbd.
-		int btr3 = bonusType + bonusTypeRate * bonusTypeRateDivider;
-		int backBonusType = getBonusType(btr3);
-        PositionBonusData tpbd = DataBase.ManagerBase<PositionBonusDataManager, PositionBonusData>.Get(btr3);
+		int roleBonusId = bonusType + bonusTypeRate * bonusTypeRateDivider;
+		int backBonusType = getBonusType(roleBonusId);
+        PositionBonusData tpbd = DataBase.ManagerBase<PositionBonusDataManager, PositionBonusData>.Get(roleBonusId);
 
         this.HeaderBonus = GetBonusPoint(this.Header, tpbd.heading);
         
@@ -1066,37 +1066,37 @@ public class FieldPlayer : Player {
 				case 2:
 					break;
 				case 4:
-					SideHalfType type = SelectSideHalfType();
+					SideHalfType sideHalfType = SelectSideHalfType();
 					
-					if (type == SideHalfType.SideHalf)
+					if (sideHalfType == SideHalfType.SideHalf)
 					{
 						bonusType = 4;
 					}
-					else if (type == SideHalfType.PlaceKicker)
+					else if (sideHalfType == SideHalfType.PlaceKicker)
 					{
 						bonusType = 12;
 					}
 					break;
 				case 5:
-					SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType();
+					SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType();
 					
-					if (type2 == SideAttackingMidFielderType.SideAttacker)
+					if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 					{
 						bonusType = 5;
 					}
-					else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+					else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
 					break;
 				case 6:
-					CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType();
+					CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType();
 					
-					if (type3 == CenterAttackingMidFielderType.PlayMaker)
+					if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 					{
 						bonusType = 6;
 					}
-					else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+					else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1108,13 +1108,13 @@ public class FieldPlayer : Player {
 				case 9:
 					break;
 				case 10:
-					OneTopType type4 = SelectOneTopType();
+					OneTopType oneTopType = SelectOneTopType();
 					
-					if (type4 == OneTopType.CenterForward)
+					if (oneTopType == OneTopType.CenterForward)
 					{
 						bonusType = 8;
 					}
-					else if (type4 == OneTopType.Striker)
+					else if (oneTopType == OneTopType.Striker)
 					{
 						bonusType = 10;
 					}
@@ -1521,13 +1521,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisDefendersTotalBonus(_data, bonus_id, _team, _gk_defense);
 					break;
 				case 4:
-					SideHalfType type = SelectSideHalfType_Static(_data);
+					SideHalfType sideHalfType = SelectSideHalfType_Static(_data);
 					
-					if (type == SideHalfType.SideHalf)
+					if (sideHalfType == SideHalfType.SideHalf)
 					{
 						bonusType = 4;
 					}
-					else if (type == SideHalfType.PlaceKicker)
+					else if (sideHalfType == SideHalfType.PlaceKicker)
 					{
 						bonusType = 12;
 					}
@@ -1536,13 +1536,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 5:
-					SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType_Static(_data);
+					SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType_Static(_data);
 					
-					if (type2 == SideAttackingMidFielderType.SideAttacker)
+					if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 					{
 						bonusType = 5;
 					}
-					else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+					else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1551,13 +1551,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 6:
-					CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType_Static(_data);
+					CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType_Static(_data);
 					
-					if (type3 == CenterAttackingMidFielderType.PlayMaker)
+					if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 					{
 						bonusType = 6;
 					}
-					else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+					else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1566,13 +1566,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 10:
-					OneTopType type4 = SelectOneTopType_Static(_data);
+					OneTopType oneTopType = SelectOneTopType_Static(_data);
 					
-					if (type4 == OneTopType.CenterForward)
+					if (oneTopType == OneTopType.CenterForward)
 					{
 						bonusType = 8;
 					}
-					else if (type4 == OneTopType.Striker)
+					else if (oneTopType == OneTopType.Striker)
 					{
 						bonusType = 10;
 					}
