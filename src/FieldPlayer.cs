@@ -1781,28 +1781,28 @@ public class FieldPlayer : Player {
 		int[] value = new int[4];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
         // Skill IDs of 0 or less mean an empty slot, which is left unset in the skill table.
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -1862,27 +1862,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
 
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -1942,27 +1942,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -2016,27 +2016,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
