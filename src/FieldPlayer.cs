@@ -1612,15 +1612,15 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
 			// A strict greater-than means ties keep the earlier type, and if every value is 0 or
 			// less the default set above is kept.
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1662,13 +1662,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1710,13 +1710,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1750,13 +1750,13 @@ public class FieldPlayer : Player {
 
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1830,13 +1830,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1909,13 +1909,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1983,13 +1983,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -2047,13 +2047,13 @@ public class FieldPlayer : Player {
         
         #region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
