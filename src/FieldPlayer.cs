@@ -575,8 +575,8 @@ public class FieldPlayer : Player {
 			if (teamManager != null)
 			{
 				teamManager.subMembersLabel[i - PlayerPositionLabel.INDEX_START_BENCH].text = keeper.gameObject.name;
-				// Icon 4 is passed directly for the keeper instead of a positionCategory.
-				teamManager.subMembersIcons[i - PlayerPositionLabel.INDEX_START_BENCH].SetIcon(4);
+				// The keeper's icon is passed directly instead of a positionCategory.
+				teamManager.subMembersIcons[i - PlayerPositionLabel.INDEX_START_BENCH].SetIcon((int)Player.category.GK);
 			}
 		} else {
 			userTeam.reserves[i - PlayerPositionLabel.INDEX_START_RESERVER] = keeper.gameObject;
@@ -1198,7 +1198,7 @@ public class FieldPlayer : Player {
 		// The keeper's defence is shared evenly across the players in roleIndex[13].
 		float value = goalKeeperComp.Defense;
 		
-		int div = this.hisTeam.roleIndex[13].Length;
+		int div = this.hisTeam.roleIndex[(int)Team.Roles.LastLine].Length;
 		
 		value /= div;
 		
