@@ -2220,7 +2220,7 @@ public class FieldPlayer : Player {
     /// </summary>
 	public FootballerData GetFootballer()
     {
-        var commonData = new FootballerData()
+        return new FootballerData()
         {
             user_footballer_id  = NumberInTheClub,
             footballer_id       = id,
@@ -2239,12 +2239,10 @@ public class FieldPlayer : Player {
             currectUsedPoint    = GetTotal() + AllocatablePt - _GetTotal(commonAbilities),
             calculatePoint      = _xor(ownedAbilities[0]),
         };
-        
-        return commonData;
     }
 
 	public FootballerBonusData GetFootballerBonusData() {
-		var fbd = new FootballerBonusData(){
+		return new FootballerBonusData(){
 			user_footballer_id = NumberInTheClub,
 			footballer_id = id,
 			footballer_type = (int)footballer_type,
@@ -2271,8 +2269,6 @@ public class FieldPlayer : Player {
 			bonus_total = GetBonusTotal(),
 			bonus_total_original = GetBonusTotalOriginal()
 		};
-
-		return fbd;
 	}
     
     /// <summary>
