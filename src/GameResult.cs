@@ -138,9 +138,9 @@ public class GameResult : MonoBehaviour
 	{
 		FinishPattern[] patterns = GameObject.FindObjectsOfType(typeof(FinishPattern)) as FinishPattern[];
 
-		foreach (FinishPattern i in patterns)
+		foreach (FinishPattern pattern in patterns)
 		{
-			Destroy(i.gameObject);
+			Destroy(pattern.gameObject);
 		}
 
 		return true;
