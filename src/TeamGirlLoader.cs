@@ -22,11 +22,11 @@ public class TeamGirlLoader : MonoBehaviour
 						// Random.Range with ints excludes the upper bound, so this picks 1..i-1,
 						// only numbers found present. Example: pictures 1-4 exist, i=5, result
 						// 1-4.
-						int ran=Random.Range(1,i);
+						int pictureNo=Random.Range(1,i);
 						ResourceLoader resourceLoader=gameObject.AddComponent<ResourceLoader>();
 						resourceLoader.assetBundleType=AssetBundleData.Type.CAMPAIGN;
 						resourceLoader.resFolder=string.Empty;
-						resourceLoader.resName=string.Format(resourceNamePattern,ran.ToString());
+						resourceLoader.resName=string.Format(resourceNamePattern,pictureNo.ToString());
 						resourceLoader.searchMaterialName="LoadingGirlMat";
 						resourceLoader.searchInChildren=false;
 					}
