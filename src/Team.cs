@@ -310,24 +310,24 @@ public class Team : MonoBehaviour
 
 	public int GetBarcodeFootBallerNum()
 	{
-		int num = 0;
+		int count = 0;
 		foreach (OwnedFootballerData data in GetMembers(true)) {
 			if (data.footballer_type == OwnedFootballerType.Barcode) {
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public int GetLegendNum()
 	{
-		int num = 0;
+		int count = 0;
 		foreach (OwnedFootballerData data in GetMembers(true)) {
 			if (data.footballer_type == OwnedFootballerType.Pc && data.pcData.legend == 1) {
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -335,13 +335,13 @@ public class Team : MonoBehaviour
 	/// </summary>
 	public int GetFriendPlayerNum()
 	{
-		int num = 0;
+		int count = 0;
 		foreach (OwnedFootballerData data in GetMembers(true)) {
 			if (!GameStateManager.OwnedFootballerData.Value.ContainsKey(data.id)) {
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -349,16 +349,16 @@ public class Team : MonoBehaviour
 	/// </summary>
 	public int GetNowDuplicatedNum()
 	{
-		int num = 0;
+		int count = 0;
 		var seen = new List<string>();
 		foreach (OwnedFootballerData data in GetMembers(true)) {
 			string key = data.footballer_type + ":" + data.footballer_id;
 			if (seen.Contains(key)) {
-				num++;
+				count++;
 			}
 			seen.Add(key);
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -380,13 +380,13 @@ public class Team : MonoBehaviour
 	/// </summary>
 	public int GetNationalityNum(int nationality)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (OwnedFootballerData data in GetMembers(false)) {
 			if (data.commonData.nationality_id == nationality) {
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
