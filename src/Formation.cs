@@ -95,7 +95,7 @@ public class Formation
 	/// </summary>
 	public static int GetLastLineNum(int formationId)
 	{
-		return roles[formationId][13].Length;
+		return roles[formationId][(int)Team.Roles.LastLine].Length;
 	}
 
 	/// <summary>
