@@ -4,7 +4,7 @@
 public static class CameraUtility
 {
 	/// <summary>
-	/// 画面の縦横比にカメラを合わせる。画面が無いので合わせるものは無い。
+	/// 画面の縦横比にカメラを合わせる。
 	/// </summary>
 	public static void setupCamera()
 	{

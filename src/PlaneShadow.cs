@@ -2,7 +2,6 @@ using UnityEngine;
 
 /// <summary>
 /// 選手の影を地面に平面で落とす。受ける地面 (setReceiver)、落とす骨 (setCaster)、影用の光 (changeLight)。
-/// 影を描くシェーダーはここには無いので、どれも何もしない。
 /// </summary>
 public static class PlaneShadow
 {

@@ -103,7 +103,7 @@ public class Player : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 選択を解除する。選択の印は編成画面のもので、ここには無い。
+	/// 選択を解除する。
 	/// </summary>
 	public void NotSelected()
 	{

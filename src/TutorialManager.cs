@@ -24,7 +24,7 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 押させるボタンを指のアイコンで指す。アイコンはここには無い。
+	/// 押させるボタンを指のアイコンで指す。
 	/// </summary>
 	public void SetPushIcon(GameObject target, bool isAnimation)
 	{
