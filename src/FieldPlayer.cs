@@ -1196,11 +1196,11 @@ public class FieldPlayer : Player {
 		GoalKeeper goalKeeperComp = goalKeeper.GetComponent<GoalKeeper>();
 		
 		// The keeper's defence is shared evenly across the players in roleIndex[13].
-		float value = goalKeeperComp.Defense;
+		float gkDefense = goalKeeperComp.Defense;
 		
 		int div = this.hisTeam.roleIndex[(int)Team.Roles.LastLine].Length;
 		
-		value /= div;
+		gkDefense /= div;
 		
 		float primaryMod = 0.0f;
 		
@@ -1212,15 +1212,15 @@ public class FieldPlayer : Player {
 		}
 
 		int bonus = (int)(parameter * rate * primaryMod);
-		int bonus2 = (int)(parameter * (value / gkBonusFactor) * primaryMod);
+		int gkBonus = (int)(parameter * (gkDefense / gkBonusFactor) * primaryMod);
 		
 		// The goalkeeper share is capped at the tactical part. For example, tactical 11 and GK 20
 		// gives 11 + 11 = 22 before the threshold cap, so the sum is at most double.
-		if (bonus < bonus2) {
-			bonus2 = bonus;
+		if (bonus < gkBonus) {
+			gkBonus = bonus;
 		}
 		
-		bonus += bonus2;
+		bonus += gkBonus;
 
 		if (bonus > (int)(parameter * threshold)) {
 			return (int)(parameter * threshold);
@@ -1234,10 +1234,10 @@ public class FieldPlayer : Player {
 	/// </summary>
 	static int GetDefenseLineBonus(int tactics, int parameter, float rate, TeamData _team, int _gk_defense)
 	{
-		float value = _gk_defense;
+		float gkDefense = _gk_defense;
 		// The static version divides by the formation's last-line count instead of roleIndex[13].
 		int div = Formation.GetLastLineNum(_team.formation_id);
-		value /= div;
+		gkDefense /= div;
 		float primaryMod = 0.0f;
 		// スケーリング。0.1から0.6くらいの範囲で、ポジショニングと戦術で決定される
 		if (parameter >= tactics) {
@@ -1247,15 +1247,15 @@ public class FieldPlayer : Player {
 		}
 
 		int bonus = (int)(parameter * rate * primaryMod);
-		int bonus2 = (int)(parameter * (value / gkBonusFactor) * primaryMod);
+		int gkBonus = (int)(parameter * (gkDefense / gkBonusFactor) * primaryMod);
 
-		Debug.Log("<color=yellow>Tactical Bonus is " + bonus + ". GK Bonus is " + bonus2 + "</color>");
+		Debug.Log("<color=yellow>Tactical Bonus is " + bonus + ". GK Bonus is " + gkBonus + "</color>");
         
-		if (bonus < bonus2) {
-			bonus2 = bonus;
+		if (bonus < gkBonus) {
+			gkBonus = bonus;
 		}
 		
-		bonus += bonus2;
+		bonus += gkBonus;
 
 		if (bonus > (int)(parameter * threshold)) {
 			return (int)(parameter * threshold);
