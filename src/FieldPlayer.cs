@@ -991,7 +991,7 @@ public class FieldPlayer : Player {
 				// Outside a match, the keeper's defence comes from owned data matched to the
 				// team's keeper ID. If none matches, there is no keeper share.
 				foreach (OwnedFootballerData ofd in GameStateManager.OwnedFootballerData.Value.Values) {
-					if (ofd.id == teamData.user_footballer_id_keeper) {
+					if (ofd.id == teamData.goalKeeper) {
 						gkData = ofd;
 						break;
 					}

@@ -14,8 +14,6 @@ public class TeamData
 	/// <summary>控えの所持選手 ID</summary>
 	public long[] subPlayers = new long[0];
 
-	public long user_footballer_id_keeper { get { return goalKeeper; } }
-
 	/// <summary>
 	/// サーバーの編成 (param) を画面で使う形 (work) にする。ここでは編成はフィールドのまま使うので、
 	/// 変えるものは無い。
