@@ -1045,7 +1045,7 @@ public class FieldPlayer : Player {
 		Debug.Log(this.name + " GetPositionBonusID" + _position_id);
 		
 		// Only pitch slots 0–9 resolve. Any other slot returns -1.
-		if (_position_id >= 0 && _position_id < 10)
+		if (_position_id >= 0 && _position_id < PlayerPositionLabel.INDEX_START_BENCH)
 		{
 			int bonus_id = Formation.GetPositionBonusId(this.formationID, _position_id);
             
