@@ -575,8 +575,8 @@ public class FieldPlayer : Player {
 			if (teamManager != null)
 			{
 				teamManager.subMembersLabel[i - PlayerPositionLabel.INDEX_START_BENCH].text = keeper.gameObject.name;
-				// Icon 4 is passed directly for the keeper instead of a positionCategory.
-				teamManager.subMembersIcons[i - PlayerPositionLabel.INDEX_START_BENCH].SetIcon(4);
+				// The keeper's icon is passed directly instead of a positionCategory.
+				teamManager.subMembersIcons[i - PlayerPositionLabel.INDEX_START_BENCH].SetIcon((int)Player.category.GK);
 			}
 		} else {
 			userTeam.reserves[i - PlayerPositionLabel.INDEX_START_RESERVER] = keeper.gameObject;
@@ -908,49 +908,49 @@ public class FieldPlayer : Player {
 		switch (bonusType)
 		{
 			case 4:
-				SideHalfType type = SelectSideHalfType();
+				SideHalfType sideHalfType = SelectSideHalfType();
 				
-				if (type == SideHalfType.SideHalf)
+				if (sideHalfType == SideHalfType.SideHalf)
 				{
 					bonusType = 4;
 				}
-				else if (type == SideHalfType.PlaceKicker)
+				else if (sideHalfType == SideHalfType.PlaceKicker)
 				{
 					bonusType = 12;
 				}
 				break;
 			case 5:
-				SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType();
+				SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType();
 				
-				if (type2 == SideAttackingMidFielderType.SideAttacker)
+				if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 				{
 					bonusType = 5;
 				}
-				else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+				else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 				{
 					bonusType = 11;
 				}
 				break;
 			case 6:
-				CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType();
+				CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType();
 				
-				if (type3 == CenterAttackingMidFielderType.PlayMaker)
+				if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 				{
 					bonusType = 6;
 				}
-				else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+				else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 				{
 					bonusType = 11;
 				}
 				break;
 			case 10:
-				OneTopType type4 = SelectOneTopType();
+				OneTopType oneTopType = SelectOneTopType();
 				
-				if (type4 == OneTopType.CenterForward)
+				if (oneTopType == OneTopType.CenterForward)
 				{
 					bonusType = 8;
 				}
-				else if (type4 == OneTopType.Striker)
+				else if (oneTopType == OneTopType.Striker)
 				{
 					bonusType = 10;
 				}
@@ -961,9 +961,9 @@ public class FieldPlayer : Player {
 
 		// The type, possibly swapped by role, is packed back with its tier. For example, type 11
 		// with tier 3 gives 311, which selects a different row from pbd.
-		int btr3 = bonusType + bonusTypeRate * bonusTypeRateDivider;
-		int backBonusType = getBonusType(btr3);
-        PositionBonusData tpbd = DataBase.ManagerBase<PositionBonusDataManager, PositionBonusData>.Get(btr3);
+		int roleBonusId = bonusType + bonusTypeRate * bonusTypeRateDivider;
+		int backBonusType = getBonusType(roleBonusId);
+        PositionBonusData tpbd = DataBase.ManagerBase<PositionBonusDataManager, PositionBonusData>.Get(roleBonusId);
 
         this.HeaderBonus = GetBonusPoint(this.Header, tpbd.heading);
         
@@ -991,7 +991,7 @@ public class FieldPlayer : Player {
 				// Outside a match, the keeper's defence comes from owned data matched to the
 				// team's keeper ID. If none matches, there is no keeper share.
 				foreach (OwnedFootballerData ofd in GameStateManager.OwnedFootballerData.Value.Values) {
-					if (ofd.id == teamData.user_footballer_id_keeper) {
+					if (ofd.id == teamData.goalKeeper) {
 						gkData = ofd;
 						break;
 					}
@@ -1045,7 +1045,7 @@ public class FieldPlayer : Player {
 		Debug.Log(this.name + " GetPositionBonusID" + _position_id);
 		
 		// Only pitch slots 0–9 resolve. Any other slot returns -1.
-		if (_position_id >= 0 && _position_id < 10)
+		if (_position_id >= 0 && _position_id < PlayerPositionLabel.INDEX_START_BENCH)
 		{
 			int bonus_id = Formation.GetPositionBonusId(this.formationID, _position_id);
             
@@ -1066,37 +1066,37 @@ public class FieldPlayer : Player {
 				case 2:
 					break;
 				case 4:
-					SideHalfType type = SelectSideHalfType();
+					SideHalfType sideHalfType = SelectSideHalfType();
 					
-					if (type == SideHalfType.SideHalf)
+					if (sideHalfType == SideHalfType.SideHalf)
 					{
 						bonusType = 4;
 					}
-					else if (type == SideHalfType.PlaceKicker)
+					else if (sideHalfType == SideHalfType.PlaceKicker)
 					{
 						bonusType = 12;
 					}
 					break;
 				case 5:
-					SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType();
+					SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType();
 					
-					if (type2 == SideAttackingMidFielderType.SideAttacker)
+					if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 					{
 						bonusType = 5;
 					}
-					else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+					else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
 					break;
 				case 6:
-					CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType();
+					CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType();
 					
-					if (type3 == CenterAttackingMidFielderType.PlayMaker)
+					if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 					{
 						bonusType = 6;
 					}
-					else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+					else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1108,13 +1108,13 @@ public class FieldPlayer : Player {
 				case 9:
 					break;
 				case 10:
-					OneTopType type4 = SelectOneTopType();
+					OneTopType oneTopType = SelectOneTopType();
 					
-					if (type4 == OneTopType.CenterForward)
+					if (oneTopType == OneTopType.CenterForward)
 					{
 						bonusType = 8;
 					}
-					else if (type4 == OneTopType.Striker)
+					else if (oneTopType == OneTopType.Striker)
 					{
 						bonusType = 10;
 					}
@@ -1196,11 +1196,11 @@ public class FieldPlayer : Player {
 		GoalKeeper goalKeeperComp = goalKeeper.GetComponent<GoalKeeper>();
 		
 		// The keeper's defence is shared evenly across the players in roleIndex[13].
-		float value = goalKeeperComp.Defense;
+		float gkDefense = goalKeeperComp.Defense;
 		
-		int div = this.hisTeam.roleIndex[13].Length;
+		int div = this.hisTeam.roleIndex[(int)Team.Roles.LastLine].Length;
 		
-		value /= div;
+		gkDefense /= div;
 		
 		float primaryMod = 0.0f;
 		
@@ -1212,15 +1212,15 @@ public class FieldPlayer : Player {
 		}
 
 		int bonus = (int)(parameter * rate * primaryMod);
-		int bonus2 = (int)(parameter * (value / gkBonusFactor) * primaryMod);
+		int gkBonus = (int)(parameter * (gkDefense / gkBonusFactor) * primaryMod);
 		
 		// The goalkeeper share is capped at the tactical part. For example, tactical 11 and GK 20
 		// gives 11 + 11 = 22 before the threshold cap, so the sum is at most double.
-		if (bonus < bonus2) {
-			bonus2 = bonus;
+		if (bonus < gkBonus) {
+			gkBonus = bonus;
 		}
 		
-		bonus += bonus2;
+		bonus += gkBonus;
 
 		if (bonus > (int)(parameter * threshold)) {
 			return (int)(parameter * threshold);
@@ -1234,10 +1234,10 @@ public class FieldPlayer : Player {
 	/// </summary>
 	static int GetDefenseLineBonus(int tactics, int parameter, float rate, TeamData _team, int _gk_defense)
 	{
-		float value = _gk_defense;
+		float gkDefense = _gk_defense;
 		// The static version divides by the formation's last-line count instead of roleIndex[13].
 		int div = Formation.GetLastLineNum(_team.formation_id);
-		value /= div;
+		gkDefense /= div;
 		float primaryMod = 0.0f;
 		// スケーリング。0.1から0.6くらいの範囲で、ポジショニングと戦術で決定される
 		if (parameter >= tactics) {
@@ -1247,15 +1247,15 @@ public class FieldPlayer : Player {
 		}
 
 		int bonus = (int)(parameter * rate * primaryMod);
-		int bonus2 = (int)(parameter * (value / gkBonusFactor) * primaryMod);
+		int gkBonus = (int)(parameter * (gkDefense / gkBonusFactor) * primaryMod);
 
-		Debug.Log("<color=yellow>Tactical Bonus is " + bonus + ". GK Bonus is " + bonus2 + "</color>");
+		Debug.Log("<color=yellow>Tactical Bonus is " + bonus + ". GK Bonus is " + gkBonus + "</color>");
         
-		if (bonus < bonus2) {
-			bonus2 = bonus;
+		if (bonus < gkBonus) {
+			gkBonus = bonus;
 		}
 		
-		bonus += bonus2;
+		bonus += gkBonus;
 
 		if (bonus > (int)(parameter * threshold)) {
 			return (int)(parameter * threshold);
@@ -1521,13 +1521,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisDefendersTotalBonus(_data, bonus_id, _team, _gk_defense);
 					break;
 				case 4:
-					SideHalfType type = SelectSideHalfType_Static(_data);
+					SideHalfType sideHalfType = SelectSideHalfType_Static(_data);
 					
-					if (type == SideHalfType.SideHalf)
+					if (sideHalfType == SideHalfType.SideHalf)
 					{
 						bonusType = 4;
 					}
-					else if (type == SideHalfType.PlaceKicker)
+					else if (sideHalfType == SideHalfType.PlaceKicker)
 					{
 						bonusType = 12;
 					}
@@ -1536,13 +1536,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 5:
-					SideAttackingMidFielderType type2 = SelectSideAttackingMidfielderType_Static(_data);
+					SideAttackingMidFielderType sideAttackerType = SelectSideAttackingMidfielderType_Static(_data);
 					
-					if (type2 == SideAttackingMidFielderType.SideAttacker)
+					if (sideAttackerType == SideAttackingMidFielderType.SideAttacker)
 					{
 						bonusType = 5;
 					}
-					else if (type2 == SideAttackingMidFielderType.ShadowStriker)
+					else if (sideAttackerType == SideAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1551,13 +1551,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 6:
-					CenterAttackingMidFielderType type3 = SelectCenterAttackingMidfielderType_Static(_data);
+					CenterAttackingMidFielderType centerAttackerType = SelectCenterAttackingMidfielderType_Static(_data);
 					
-					if (type3 == CenterAttackingMidFielderType.PlayMaker)
+					if (centerAttackerType == CenterAttackingMidFielderType.PlayMaker)
 					{
 						bonusType = 6;
 					}
-					else if (type3 == CenterAttackingMidFielderType.ShadowStriker)
+					else if (centerAttackerType == CenterAttackingMidFielderType.ShadowStriker)
 					{
 						bonusType = 11;
 					}
@@ -1566,13 +1566,13 @@ public class FieldPlayer : Player {
 					bonusTotal = GetThisPlayersTotalBonus(_data, bonus_id, _team);
 					break;
 				case 10:
-					OneTopType type4 = SelectOneTopType_Static(_data);
+					OneTopType oneTopType = SelectOneTopType_Static(_data);
 					
-					if (type4 == OneTopType.CenterForward)
+					if (oneTopType == OneTopType.CenterForward)
 					{
 						bonusType = 8;
 					}
-					else if (type4 == OneTopType.Striker)
+					else if (oneTopType == OneTopType.Striker)
 					{
 						bonusType = 10;
 					}
@@ -1612,15 +1612,15 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
 			// A strict greater-than means ties keep the earlier type, and if every value is 0 or
 			// less the default set above is kept.
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1662,13 +1662,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1710,13 +1710,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1750,13 +1750,13 @@ public class FieldPlayer : Player {
 
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1781,28 +1781,28 @@ public class FieldPlayer : Player {
 		int[] value = new int[4];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
         // Skill IDs of 0 or less mean an empty slot, which is left unset in the skill table.
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -1830,13 +1830,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1862,27 +1862,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
 
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -1909,13 +1909,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -1942,27 +1942,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -1983,13 +1983,13 @@ public class FieldPlayer : Player {
 		
 		#region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -2016,27 +2016,27 @@ public class FieldPlayer : Player {
 		int[] value = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
-        int skill_id1 = _data.skill_id1;
+        int skillId = _data.skill_id1;
         SkillData skill_data;
-        if (skill_id1 > 0)
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[0, 0] = skill_data.skill_id;
             skill[0, 1] = skill_data.level;
             skill[0, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id2;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id2;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[1, 0] = skill_data.skill_id;
             skill[1, 1] = skill_data.level;
             skill[1, 2] = skill_data.logic_skill_id;
         }
-        skill_id1 = _data.skill_id3;
-        if (skill_id1 > 0)
+        skillId = _data.skill_id3;
+        if (skillId > 0)
         {
-            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skill_id1);
+            skill_data = DataBase.ManagerBase<SkillDataManager, SkillData>.Get(skillId);
             skill[2, 0] = skill_data.skill_id;
             skill[2, 1] = skill_data.level;
             skill[2, 2] = skill_data.logic_skill_id;
@@ -2047,13 +2047,13 @@ public class FieldPlayer : Player {
         
         #region Final process
 		int index = 0;
-		int result = 0;
+		int maxValue = 0;
 		
 		while (index < value.Length)
 		{
-			if (result < value[index])
+			if (maxValue < value[index])
 			{
-				result = value[index];
+				maxValue = value[index];
 				
 				switch (index)
 				{
@@ -2220,7 +2220,7 @@ public class FieldPlayer : Player {
     /// </summary>
 	public FootballerData GetFootballer()
     {
-        var commonData = new FootballerData()
+        return new FootballerData()
         {
             user_footballer_id  = NumberInTheClub,
             footballer_id       = id,
@@ -2239,12 +2239,10 @@ public class FieldPlayer : Player {
             currectUsedPoint    = GetTotal() + AllocatablePt - _GetTotal(commonAbilities),
             calculatePoint      = _xor(ownedAbilities[0]),
         };
-        
-        return commonData;
     }
 
 	public FootballerBonusData GetFootballerBonusData() {
-		var fbd = new FootballerBonusData(){
+		return new FootballerBonusData(){
 			user_footballer_id = NumberInTheClub,
 			footballer_id = id,
 			footballer_type = (int)footballer_type,
@@ -2271,8 +2269,6 @@ public class FieldPlayer : Player {
 			bonus_total = GetBonusTotal(),
 			bonus_total_original = GetBonusTotalOriginal()
 		};
-
-		return fbd;
 	}
     
     /// <summary>
