@@ -137,7 +137,7 @@ public partial class FinishPattern : MonoBehaviour
 			GameResult.playerTeamScoredTime[GameResult.playerTeamScore] = whenItHappend;
 			GameResult.playerTeamsScoreresList.Add(scorer.NumberInTheClub);
 			GameResult.playerTeamScore++;
-			GameResult.PlayerGold();
+			GameResult.PlayerGoal();
 		}
 		else
 		{
@@ -145,7 +145,7 @@ public partial class FinishPattern : MonoBehaviour
 			GameResult.opposingTeamScoredTime[GameResult.opposingTeamScore] = whenItHappend;
 			GameResult.opposingTeamsScoreresList.Add(scorer.NumberInTheClub);
 			GameResult.opposingTeamScore++;
-			GameResult.OpposingGold();
+			GameResult.OpposingGoal();
 		}
 	}
 

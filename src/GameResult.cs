@@ -227,7 +227,7 @@ public class GameResult : MonoBehaviour
     /// advances the first checksum character one place along randomText. After two goals the index
     /// is 2.
     /// </summary>
-    public static void PlayerGold()
+    public static void PlayerGoal()
     {
         playerFraction += randomText[UnityEngine.Random.Range(1, randomText.Length) - 1];
         // The index is not wrapped, so a goal count at or beyond randomText's last index runs out
@@ -236,7 +236,7 @@ public class GameResult : MonoBehaviour
         checksum = string.Format("{0}{1}", randomText[nextIndex], checksum[1]);
     }
 
-    public static void OpposingGold()
+    public static void OpposingGoal()
     {
         opposingFraction += randomText[UnityEngine.Random.Range(1, randomText.Length) - 1];
         int nextIndex = randomText.IndexOf(checksum[1]) + 1;
@@ -245,7 +245,7 @@ public class GameResult : MonoBehaviour
 
     /// <summary>
     /// Passes only when the stored score, the fraction length and the checksum index agree for both
-    /// teams. A score changed without calling PlayerGold or OpposingGold fails the check.
+    /// teams. A score changed without calling PlayerGoal or OpposingGoal fails the check.
     /// </summary>
     public static bool ScoreChecksum()
     {
