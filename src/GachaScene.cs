@@ -1238,7 +1238,7 @@ public class GachaScene : MonoBehaviour
 			}
 			else
 			{
-				string specialFootballerIds = GameConstantDataManager.GetConstantData("SPECIAL_FOOTBALLER_IDS").stringValue;
+				string specialFootballerIds = GameConstantDataManager.Get("SPECIAL_FOOTBALLER_IDS").stringValue;
 				// Every entry must parse as an int. A blank entry, such as one from a trailing
 				// comma, makes int.Parse throw.
 				string[] splittedFootballerIdString = specialFootballerIds.Split(new char[] { ',' });
@@ -1265,7 +1265,7 @@ public class GachaScene : MonoBehaviour
 						// Rarity 7 or higher offers a feed post only when logged in to Facebook
 						// and the switch constant equals 1.
 						if (_tempFootballer.rarity_id >= 7 &&
-							FacebookHelper.IsFacebookLogin() && GameConstantDataManager.GetConstantData("ENABLE_SEVEN_STAR_GATCHA_FACEBOOK_SWITCH").intValue == 1)
+							FacebookHelper.IsFacebookLogin() && GameConstantDataManager.Get("ENABLE_SEVEN_STAR_GATCHA_FACEBOOK_SWITCH").intValue == 1)
 						{
 							// 新規メッセージ
 							string FbUserMessageId = "NX_FACEBOOK_MESSAGE_SEVEN_STAR_GATCHA_{0}";
@@ -1314,7 +1314,7 @@ public class GachaScene : MonoBehaviour
 							// This reassigns fbMessage, which the feed post in
 							// CallBackFacebookDialog reads only when the user answers.
 							fbMessage = string.Format(TextDataManager.Change("C_FACEBOOK_MESSAGE_SPECIAL_PLAYER"), _tempFootballer.name);
-							if (FacebookHelper.IsFacebookLogin() && GameConstantDataManager.GetConstantData("ENABLE_SPECIAL_PLAYER_FACEBOOK_SWITCH").intValue == 1)
+							if (FacebookHelper.IsFacebookLogin() && GameConstantDataManager.Get("ENABLE_SPECIAL_PLAYER_FACEBOOK_SWITCH").intValue == 1)
 							{
 								FacebookHelper.FacebookPostMessage(fbMessage, string.Empty, string.Empty,string.Empty);
 								Debug.Log("Send Message To Facebook" + fbMessage);

@@ -3,8 +3,4 @@
 /// </summary>
 public class GameConstantDataManager : DataBase.ManagerBase<GameConstantDataManager, GameConstantData>
 {
-	public static GameConstantData GetConstantData(string key)
-	{
-		return Get(key);
-	}
 }

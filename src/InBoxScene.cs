@@ -699,7 +699,7 @@ public class InBoxScene : UnityEngine.MonoBehaviour
         SystemDialog.AppearanceType appearType = SystemDialog.AppearanceType.Non;
 
         // バーコード選手は選手マスターに無いので、費用と同じくレアリティ 1 として石を選ぶ
-        int playerRarity = itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER ? PcFootballerDataManager.GetPcFootBaller(itemData.target_id).rarity_id : 1;
+        int playerRarity = itemData.target_type == MessageSellItem.ItemType.PC_FOOTBALLER ? PcFootballerDataManager.Get(itemData.target_id).rarity_id : 1;
 
         Dictionary<int, int[]> levelupStoneItemIdDic = new Dictionary<int, int[]>();
         /*******************************
