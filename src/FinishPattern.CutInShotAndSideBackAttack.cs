@@ -13,7 +13,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		GameObject player;
 
-		Team center;
+		Team defendingTeam;
 
 		int i = 0, addY = 0;
 
@@ -21,16 +21,16 @@ public partial class FinishPattern : MonoBehaviour {
 		// team.
 		if (team == playerTeam)
 		{
-			center = opposingTeam;
+			defendingTeam = opposingTeam;
 		}
 		else
 		{
-			center = playerTeam;
+			defendingTeam = playerTeam;
 		}
 
-		player = center.fieldPlayers[0];
+		player = defendingTeam.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
+		int sideBackLength = defendingTeam.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		// With 2 or 3 entries the left side back is fieldPlayers[0], and with 4 it is
 		// fieldPlayers[2]. For any other count the field keeps its previous value.
@@ -38,15 +38,15 @@ public partial class FinishPattern : MonoBehaviour {
 		{
 			if (sideBackLength == 2)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[0];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[0];
 			}
 			else if (sideBackLength == 3)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[0];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[0];
 			}
 			else if (sideBackLength == 4)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[2];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[2];
 			}
 
 		}
@@ -54,15 +54,15 @@ public partial class FinishPattern : MonoBehaviour {
 		{
 			if (sideBackLength == 2)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[1];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[1];
 			}
 			else if (sideBackLength == 3)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[2];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[2];
 			}
 			else if (sideBackLength == 4)
 			{
-				sideBackInCutInShotScene = center.fieldPlayers[3];
+				sideBackInCutInShotScene = defendingTeam.fieldPlayers[3];
 			}
 		}
 
@@ -72,19 +72,19 @@ public partial class FinishPattern : MonoBehaviour {
 		if (side == Side.Left)
 		{
 
-			addY = center.roleIndex[10].Length;
+			addY = defendingTeam.roleIndex[10].Length;
 
 			int[] roleIndex10 = new int[addY];
 
-			center.roleIndex[10].CopyTo(roleIndex10, 0);
+			defendingTeam.roleIndex[10].CopyTo(roleIndex10, 0);
 
 			// Setting i to addY ends the loop, so the first role-10 player who is not the side
 			// back becomes initiatorOpponent.
 			for (i = 0; i < addY; i++)
 			{
-				if (center.fieldPlayers[roleIndex10[i]] != sideBackInCutInShotScene)
+				if (defendingTeam.fieldPlayers[roleIndex10[i]] != sideBackInCutInShotScene)
 				{
-					initiatorOpponent = center.fieldPlayers[roleIndex10[i]];
+					initiatorOpponent = defendingTeam.fieldPlayers[roleIndex10[i]];
 					i = addY;
 				}
 			}
@@ -93,31 +93,31 @@ public partial class FinishPattern : MonoBehaviour {
 		else if (side == Side.Right)
 		{
 
-			addY = center.roleIndex[11].Length;
+			addY = defendingTeam.roleIndex[11].Length;
 
 			int[] roleIndex11 = new int[addY];
 
-			center.roleIndex[11].CopyTo(roleIndex11, 0);
+			defendingTeam.roleIndex[11].CopyTo(roleIndex11, 0);
 
 			Debug.Log(addY);
 			// The first role-11 player who is not the side back is taken, as on the left.
 			for (i = 0; i < addY; i++)
 			{
-				Debug.Log(center.fieldPlayers[roleIndex11[i]]);
-				if (center.fieldPlayers[roleIndex11[i]] != sideBackInCutInShotScene)
+				Debug.Log(defendingTeam.fieldPlayers[roleIndex11[i]]);
+				if (defendingTeam.fieldPlayers[roleIndex11[i]] != sideBackInCutInShotScene)
 				{
-					initiatorOpponent = center.fieldPlayers[roleIndex11[i]];
+					initiatorOpponent = defendingTeam.fieldPlayers[roleIndex11[i]];
 					i = addY;
 				}
 			}
 			i = 0;
 		}
 
-		int sb_fwLength = center.roleIndex[9].Length;
+		int sb_fwLength = defendingTeam.roleIndex[9].Length;
 
 		int[] sb_fwIndex = new int[sb_fwLength];
 
-		center.roleIndex[9].CopyTo(sb_fwIndex, 0);
+		defendingTeam.roleIndex[9].CopyTo(sb_fwIndex, 0);
 
 		// There is no break here, so the last match wins. On the left that is the last eligible
 		// role-9 entry in order.
@@ -126,7 +126,7 @@ public partial class FinishPattern : MonoBehaviour {
 			i = 0;
 			for (; i < sb_fwLength; i++)
 			{
-				player = center.fieldPlayers[sb_fwIndex[i]];
+				player = defendingTeam.fieldPlayers[sb_fwIndex[i]];
 				if (player != sideBackInCutInShotScene && player != initiatorOpponent)
 				{
 					lastPasserOpponent = player;
@@ -140,7 +140,7 @@ public partial class FinishPattern : MonoBehaviour {
 			i = (sb_fwLength - 1);
 			for (; i >= 0; i--)
 			{
-				player = center.fieldPlayers[sb_fwIndex[i]];
+				player = defendingTeam.fieldPlayers[sb_fwIndex[i]];
 				if (player != sideBackInCutInShotScene && player != initiatorOpponent)
 				{
 					lastPasserOpponent = player;
@@ -148,11 +148,11 @@ public partial class FinishPattern : MonoBehaviour {
 			}
 		}
 
-		int dh_chLength = center.roleIndex[12].Length;
+		int dh_chLength = defendingTeam.roleIndex[12].Length;
 
 		int[] dh_chIndex = new int[dh_chLength];
 
-		center.roleIndex[12].CopyTo(dh_chIndex, 0);
+		defendingTeam.roleIndex[12].CopyTo(dh_chIndex, 0);
 
 		// The shooter's marker is picked from role 12 with the same last-match rule, excluding all
 		// three defenders chosen above.
@@ -161,7 +161,7 @@ public partial class FinishPattern : MonoBehaviour {
 			i = 0;
 			for (; i < dh_chLength; i++)
 			{
-				player = center.fieldPlayers[dh_chIndex[i]];
+				player = defendingTeam.fieldPlayers[dh_chIndex[i]];
 				if (player != sideBackInCutInShotScene && player != initiatorOpponent && player != lastPasserOpponent)
 				{
 					shooterOpponent = player;
@@ -173,7 +173,7 @@ public partial class FinishPattern : MonoBehaviour {
 			i = (dh_chLength - 1);
 			for (; i >= 0; i--)
 			{
-				player = center.fieldPlayers[dh_chIndex[i]];
+				player = defendingTeam.fieldPlayers[dh_chIndex[i]];
 				if (player != sideBackInCutInShotScene && player != initiatorOpponent && player != lastPasserOpponent)
 				{
 					shooterOpponent = player;
@@ -725,42 +725,42 @@ public partial class FinishPattern : MonoBehaviour {
 
 		GameObject player;
 
-		Team center;
+		Team defendingTeam;
 
 		int i = 0, addY = 0;
 
 		if (team == playerTeam)
 		{
-			center = opposingTeam;
+			defendingTeam = opposingTeam;
 		}
 		else
 		{
-			center = playerTeam;
+			defendingTeam = playerTeam;
 		}
 
-		player = center.fieldPlayers[0];
+		player = defendingTeam.fieldPlayers[0];
 
-		int sideBackLength = center.roleIndex[(int)Team.Roles.LastLine].Length;
+		int sideBackLength = defendingTeam.roleIndex[(int)Team.Roles.LastLine].Length;
 
 		if (side == Side.Left)
 		{
 			if (sideBackLength == 2)
 			{
-				shooterOpponent = center.fieldPlayers[1];
-				defenderAinCutScene = center.fieldPlayers[0];
+				shooterOpponent = defendingTeam.fieldPlayers[1];
+				defenderAinCutScene = defendingTeam.fieldPlayers[0];
 			}
 			else if (sideBackLength == 3)
 			{
-				shooterOpponent = center.fieldPlayers[2];
-				defenderAinCutScene = center.fieldPlayers[0];
-				defenderBinCutScene = center.fieldPlayers[1];
+				shooterOpponent = defendingTeam.fieldPlayers[2];
+				defenderAinCutScene = defendingTeam.fieldPlayers[0];
+				defenderBinCutScene = defendingTeam.fieldPlayers[1];
 			}
 			else if (sideBackLength == 4)
 			{
-				shooterOpponent = center.fieldPlayers[1];
-				defenderAinCutScene = center.fieldPlayers[2];
-				defenderBinCutScene = center.fieldPlayers[0];
-				defenderCinCutScene = center.fieldPlayers[3];
+				shooterOpponent = defendingTeam.fieldPlayers[1];
+				defenderAinCutScene = defendingTeam.fieldPlayers[2];
+				defenderBinCutScene = defendingTeam.fieldPlayers[0];
+				defenderCinCutScene = defendingTeam.fieldPlayers[3];
 			}
 
 		}
@@ -768,21 +768,21 @@ public partial class FinishPattern : MonoBehaviour {
 		{
 			if (sideBackLength == 2)
 			{
-				shooterOpponent = center.fieldPlayers[0];
-				defenderAinCutScene = center.fieldPlayers[1];
+				shooterOpponent = defendingTeam.fieldPlayers[0];
+				defenderAinCutScene = defendingTeam.fieldPlayers[1];
 			}
 			else if (sideBackLength == 3)
 			{
-				shooterOpponent = center.fieldPlayers[0];
-				defenderAinCutScene = center.fieldPlayers[2];
-				defenderBinCutScene = center.fieldPlayers[1];
+				shooterOpponent = defendingTeam.fieldPlayers[0];
+				defenderAinCutScene = defendingTeam.fieldPlayers[2];
+				defenderBinCutScene = defendingTeam.fieldPlayers[1];
 			}
 			else if (sideBackLength == 4)
 			{
-				shooterOpponent = center.fieldPlayers[0];
-				defenderAinCutScene = center.fieldPlayers[3];
-				defenderBinCutScene = center.fieldPlayers[1];
-				defenderCinCutScene = center.fieldPlayers[2];
+				shooterOpponent = defendingTeam.fieldPlayers[0];
+				defenderAinCutScene = defendingTeam.fieldPlayers[3];
+				defenderBinCutScene = defendingTeam.fieldPlayers[1];
+				defenderCinCutScene = defendingTeam.fieldPlayers[2];
 			}
 		}
 	}
