@@ -18,7 +18,7 @@ public partial class FinishPattern : MonoBehaviour
 		float lastPassOffenseYochoParam = DataBase.ManagerBase<MatchConstantDataManager,MatchConstantData>.Get("LAST_PASS_BASE_ATTACK_RATE").floatValue;
 
 		int SkillRandomRatio = 0;
-		int ChasingRatio = 0;
+		int roll = 0;
 		int AppliedSkillValue = 0;
 
 		int paramAdvantage;
@@ -107,13 +107,13 @@ public partial class FinishPattern : MonoBehaviour
 				}
 			}
 
-			ChasingRatio = UnityEngine.Random.Range(0, 100);
+			roll = UnityEngine.Random.Range(0, 100);
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentSkillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentSkillID.ToString() + "," + roll + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
 			}
 			// Random.Range(0,100) with ints gives 0..99, so a ratio of 100 always triggers and 0
 			// never does.
-			if (ChasingRatio >= SkillRandomRatio) {
+			if (roll >= SkillRandomRatio) {
 				isFoundOpponentSkill = false;
 			} else {
 				this.lastPasserOponentSkill = opponentSkillID;
@@ -131,13 +131,13 @@ public partial class FinishPattern : MonoBehaviour
 				opponentUsedSkill = skillSet.Id;
 				intensityRatio = skillSet.IntensityRatio;
 			}
-			ChasingRatio = UnityEngine.Random.Range(0, 100);
+			roll = UnityEngine.Random.Range(0, 100);
 			// Setting the roll to ratio-1 makes any positive ratio trigger for sure when the
 			// isYaocho condition holds on the opponent's side.
 			if (SkillRandomRatio > 0 && isOpponentYaocho) {
-				ChasingRatio = SkillRandomRatio - 1;
+				roll = SkillRandomRatio - 1;
 			}
-			if (ChasingRatio < SkillRandomRatio) {
+			if (roll < SkillRandomRatio) {
 				chasedClipAdjustment = true;
 
 				//chasing minus condition
@@ -146,11 +146,11 @@ public partial class FinishPattern : MonoBehaviour
 			}
 
 			if (SkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + roll + "," + SkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();
 			}
 		}
 		#endregion
-		int opponentChasingRatio = ChasingRatio;
+		int opponentRoll = roll;
 		int opponentSkillRandomRatio = SkillRandomRatio;
 
 		#region 自分のスキル参照
@@ -189,17 +189,17 @@ public partial class FinishPattern : MonoBehaviour
 			}
 		}
 
-		ChasingRatio = UnityEngine.Random.Range(0, 100);
+		roll = UnityEngine.Random.Range(0, 100);
 		// Forces success for the passer's own skill under the isYaocho condition on the player's
 		// side.
 		if (SkillRandomRatio > 0 && isPasserYaocho) {
-			ChasingRatio = SkillRandomRatio - 1;
+			roll = SkillRandomRatio - 1;
 		}
 		if (logic_skillID != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_skillID, passer.ownedSkill) > 0) {
-			this.useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = logic_skillID.ToString() + "," + ChasingRatio + "," + SkillRandomRatio + "," + passer.GetSkillRatioMutiplier();
+			this.useSkillChecking[(int)UseSkillIndex.LastPasserUsedSkill] = logic_skillID.ToString() + "," + roll + "," + SkillRandomRatio + "," + passer.GetSkillRatioMutiplier();
 		}
 
-		if (ChasingRatio < SkillRandomRatio) {
+		if (roll < SkillRandomRatio) {
 			AppliedSkillValue = passer.GetSkillIntensityByLogicID(logic_skillID, tempIntensityRatio);
 			Debug.Log(passer.GetSkillNameByLogicID(logic_skillID));
 			Debug.Log("<color=lime>lastPasserUsedSkill =" +logic_skillID + "</color>");
@@ -239,7 +239,7 @@ public partial class FinishPattern : MonoBehaviour
 		// own roll.
 		if (chasedClipAdjustment || isFoundOpponentSkill) {
 			if (opponentSkillRandomRatio > 0) {
-				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + opponentChasingRatio + "," + opponentSkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();		
+				this.useSkillChecking[(int)UseSkillIndex.LastPasserOpponentSkill] = opponentUsedSkill.ToString() + "," + opponentRoll + "," + opponentSkillRandomRatio + "," + opponent.GetSkillRatioMutiplier();		
 			}
 			this.lastPasserOponentSkill = opponentUsedSkill;
 			//固定スキルを保存
