@@ -736,9 +736,9 @@ public partial class FinishPattern : MonoBehaviour
 			}
 			
 			//Post Play, SHooter は Through Through 2の人、　相手のGKと対戦する
-			Player.SkillID tempSkillId = Player.SkillID.NULL;
+			Player.SkillID baseSkillId = Player.SkillID.NULL;
 			useSkillRatio = 0;
-			Player.SkillID tempDefaultSkillId = Player.SkillID.NULL;
+			Player.SkillID usedSkillId = Player.SkillID.NULL;
 			
 			
 			// The higher of the PostPlay and TechnicalPass ratios is kept. On a tie, PostPlay
@@ -746,22 +746,22 @@ public partial class FinishPattern : MonoBehaviour
 			if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, firstShooter, Player.SkillID.PostPlay))
 			{
 				useSkillRatio = skillSet.Value;
-				tempDefaultSkillId = skillSet.Id;
-				tempSkillId = Player.SkillID.PostPlay;
+				usedSkillId = skillSet.Id;
+				baseSkillId = Player.SkillID.PostPlay;
 			}
 			if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, firstShooter, Player.SkillID.TechnicalPass))
 			{
 				if(useSkillRatio < skillSet.Value)
 				{
 					useSkillRatio = skillSet.Value;
-					tempDefaultSkillId = skillSet.Id;
-					tempSkillId = Player.SkillID.TechnicalPass;
+					usedSkillId = skillSet.Id;
+					baseSkillId = Player.SkillID.TechnicalPass;
 				}
 			}
 			
-			if(Player.GetSkillUseRatioByLogicID(tempDefaultSkillId, firstShooter.ownedSkill) > 0)
+			if(Player.GetSkillUseRatioByLogicID(usedSkillId, firstShooter.ownedSkill) > 0)
 			{
-                useSkillChecking[(int)UseSkillIndex.ShooterThirdSkill] = tempDefaultSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
+                useSkillChecking[(int)UseSkillIndex.ShooterThirdSkill] = usedSkillId + "," + rand + "," + useSkillRatio + "," + firstShooter.GetSkillRatioMutiplier();
 			}
 
 			if(useSkillRatio > 0)
@@ -771,11 +771,11 @@ public partial class FinishPattern : MonoBehaviour
 				if(rand < useSkillRatio)
 				{
 					GainEXP(firstShooter);
-					breakThru = breakThru + firstShooter.GetSkillIntensityByLogicID(tempSkillId, tempDefaultSkillId);
+					breakThru = breakThru + firstShooter.GetSkillIntensityByLogicID(baseSkillId, usedSkillId);
 					
 					//スキル補正
-					shooterThirdSkill = tempDefaultSkillId;
-					usedBaseSkills.shooterThirdSkill_base = tempSkillId;
+					shooterThirdSkill = usedSkillId;
+					usedBaseSkills.shooterThirdSkill_base = baseSkillId;
 				}
 			}
 			
