@@ -17,7 +17,7 @@ public partial class FinishPattern : MonoBehaviour
 		bool isShooterOpponentYaocho = false;
 		Player.SkillID anotherLastPasserSkill = Player.SkillID.NULL;
         bool invalidSecondLastPasserSkill = false;
-        bool invalidLastPasserSkill = false;
+        bool attackSkillFired = false;
         bool isDefenderSkillChasing = false;
 
 
@@ -371,7 +371,7 @@ public partial class FinishPattern : MonoBehaviour
 					lastPassBonus = 0;
 				}
 				lastPassBonus += skillIntensity;
-				invalidLastPasserSkill = true;
+				attackSkillFired = true;
 			}
 			else if (logic_lastPasserSkill != Player.SkillID.NULL && Player.GetSkillUseRatioByLogicID(logic_lastPasserSkill, lastPlayerScript.ownedSkill) > 0)
             {
@@ -492,7 +492,7 @@ public partial class FinishPattern : MonoBehaviour
 					lastPassBonus = 0;
 				}
 				lastPassBonus += skillIntensity;
-				invalidLastPasserSkill = true;
+				attackSkillFired = true;
 			}
 			// Both players lose energy on every path that reaches the power comparison, in
 			// addition to any skill-specific drain above.
@@ -580,7 +580,7 @@ public partial class FinishPattern : MonoBehaviour
 			// A fired last-passer or shooter skill skips this early failure, so a skilled shot is
 			// never rejected on raw power alone. Under the fixed-result flag, the shooter's power
 			// is lifted to the defender's + 1 so the random phase below can still run.
-			if (shooterShootPower < opponentShootPower && !invalidLastPasserSkill)
+			if (shooterShootPower < opponentShootPower && !attackSkillFired)
 			{
                 if (!isLastPasserYaocho)
                 {
@@ -604,7 +604,7 @@ public partial class FinishPattern : MonoBehaviour
             // If the last passer or shooter already fired a skill, the shot always succeeds here.
             // A losing draw adds nothing to the bonus because the margin is floored at zero. For
             // example, a draw of 60 against 70 leaves lastPassBonus unchanged.
-            if (invalidLastPasserSkill)
+            if (attackSkillFired)
             {
                 int margin = rand - opponentRoll;
                 if (margin < 0)
