@@ -840,7 +840,7 @@ public partial class FinishPattern : MonoBehaviour {
 
 		GameObject target;
 
-		int skillParam = 0, value = 0, param = 0;
+		int skillParam = 0, cutInDribbleRatio = 0, param = 0;
 
 		int index = 0;
 
@@ -863,23 +863,23 @@ public partial class FinishPattern : MonoBehaviour {
 				(int)(GetParameter(playerParam, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_SPEED_FACTOR").floatValue) + //ドリブル係数2：速度
 				(int)(GetParameter(playerParam, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_CONTROL_FACTOR").floatValue);   //ドリブル係数3：操作
 
-			value = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.CutInDribble);
-			int value2 = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.Dribbling);
+			cutInDribbleRatio = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.CutInDribble);
+			int dribblingRatio = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.Dribbling);
 
-			int value3 = FinishPatternUtil.GetTotalRatioInGroup(playerParam, SkillGroupCategory.Dribble, Player.SkillID.Dribbling, Player.SkillID.CutInDribble);
+			int dribbleGroupRatio = FinishPatternUtil.GetTotalRatioInGroup(playerParam, SkillGroupCategory.Dribble, Player.SkillID.Dribbling, Player.SkillID.CutInDribble);
 
-			if (value > 0)
+			if (cutInDribbleRatio > 0)
 			{
 				Debug.Log(target + " Has " + playerParam.GetSkillNameByLogicID(Player.SkillID.CutInDribble));
 			}
-			else if (value2 > 0)
+			else if (dribblingRatio > 0)
 			{
 				Debug.Log(target + " Has " + playerParam.GetSkillNameByLogicID(Player.SkillID.Dribbling));
 			}
 
 			// Dribbling counts at 60%, so a ratio of 50 adds 30, while CutInDribble counts in
 			// full.
-			param += value + (int)(value2 * 0.6f) + value3;
+			param += cutInDribbleRatio + (int)(dribblingRatio * 0.6f) + dribbleGroupRatio;
 
 			Debug.Log(target + "'s Parameter = " + param);
 
