@@ -1593,34 +1593,34 @@ public class FieldPlayer : Player {
 	{
 		// Only slots 0 and 1 are used. The extra slots stay zero and can never win, because the
 		// comparison is strict.
-		int[] value = new int[4];
+		int[] scores = new int[4];
 		CenterAttackingMidFielderType curType = CenterAttackingMidFielderType.PlayMaker;
         	
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_PlayMaker);
-		value[1] = 0;
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_PlayMaker);
+		scores[1] = 0;
 		
 		// The stat margin only feeds the winning side. For example, Control+Assist of 120 against
 		// Agility+Speed of 100 adds 20 to PlayMaker.
 		if (this.Control + this.Assist >= this.Agility + this.Speed)
 		{
-			value[0] = value[0] + ((this.Control + this.Assist) - (this.Agility + this.Speed));
+			scores[0] = scores[0] + ((this.Control + this.Assist) - (this.Agility + this.Speed));
 		}
 		else
 		{
-			value[1] = value[1] + ((this.Agility + this.Speed) - (this.Control + this.Assist));
+			scores[1] = scores[1] + ((this.Agility + this.Speed) - (this.Control + this.Assist));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			// A strict greater-than means ties keep the earlier type, and if every value is 0 or
+			// A strict greater-than means ties keep the earlier type, and if every score is 0 or
 			// less the default set above is kept.
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1645,30 +1645,30 @@ public class FieldPlayer : Player {
     /// </summary>
 	public SideAttackingMidFielderType SelectSideAttackingMidfielderType()
 	{
-		int[] value = new int[3];
+		int[] scores = new int[3];
 		SideAttackingMidFielderType curType = SideAttackingMidFielderType.SideAttacker;
 
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_SideAttacker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_SideAttacker);
         		
-		value[1] = 0;
+		scores[1] = 0;
 		if (this.Control + this.Assist >= this.Agility + this.Speed)
 		{
-			value[0] = value[0] + ((this.Control + this.Assist) - (this.Agility + this.Speed));
+			scores[0] = scores[0] + ((this.Control + this.Assist) - (this.Agility + this.Speed));
 		}
 		else
 		{
-			value[1] = value[1] + ((this.Agility + this.Speed) - (this.Control + this.Assist));
+			scores[1] = scores[1] + ((this.Agility + this.Speed) - (this.Control + this.Assist));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1694,29 +1694,29 @@ public class FieldPlayer : Player {
     public SideHalfType SelectSideHalfType()
 	{
 		SideHalfType curType = SideHalfType.SideHalf;
-		int[] value = new int[3];
+		int[] scores = new int[3];
 
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_SideHalf);
-        value[1] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_PlaceKicker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_SideHalf);
+        scores[1] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_PlaceKicker);
 			
 		if (this.Speed + this.Defense >= this.Control + this.ShotPower)
 		{
-			value[0] = value[0] + ((this.Speed + this.Defense) - (this.Control + this.ShotPower));
+			scores[0] = scores[0] + ((this.Speed + this.Defense) - (this.Control + this.ShotPower));
 		}
 		else
 		{
-			value[1] = value[1] + ((this.Control + this.ShotPower) - (this.Speed + this.Defense));
+			scores[1] = scores[1] + ((this.Control + this.ShotPower) - (this.Speed + this.Defense));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1743,20 +1743,20 @@ public class FieldPlayer : Player {
 	{
 		// With no skill ratio for either type, the default Striker is kept.
 		OneTopType curType = OneTopType.Striker;
-		int[] value = new int[3];
+		int[] scores = new int[3];
 
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_CenterForward);
-        value[1] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_Striker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_CenterForward);
+        scores[1] = FinishPatternUtil.GetTotalRatioInGroup(this, SkillGroupCategory.PS_Striker);
 
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1778,7 +1778,7 @@ public class FieldPlayer : Player {
     
     public static CenterAttackingMidFielderType SelectCenterAttackingMidfielderType_Static(OwnedFootballerData _data)
 	{
-		int[] value = new int[4];
+		int[] scores = new int[4];
         OwnedSkill skill = new OwnedSkill();
         
         int skillId = _data.skill_id1;
@@ -1810,8 +1810,8 @@ public class FieldPlayer : Player {
         
 		CenterAttackingMidFielderType curType = CenterAttackingMidFielderType.PlayMaker;
 		
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_PlayMaker);
-		value[1] = 0;
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_PlayMaker);
+		scores[1] = 0;
 		int ctrl = _data.dynamicData.control;
 		int asst = _data.dynamicData.assist;
 		int fncs = _data.dynamicData.finish;
@@ -1821,22 +1821,22 @@ public class FieldPlayer : Player {
 		// finish.
 		if (ctrl + asst >= fncs + spd)
 		{
-			value[0] = value[0] + ((ctrl + asst) - (fncs + spd));
+			scores[0] = scores[0] + ((ctrl + asst) - (fncs + spd));
 		}
 		else
 		{
-			value[1] = value[1] + ((fncs + spd) - (ctrl + asst));
+			scores[1] = scores[1] + ((fncs + spd) - (ctrl + asst));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1859,7 +1859,7 @@ public class FieldPlayer : Player {
 	
 	public static SideAttackingMidFielderType SelectSideAttackingMidfielderType_Static(OwnedFootballerData _data)
 	{
-		int[] value = new int[3];
+		int[] scores = new int[3];
         OwnedSkill skill = new OwnedSkill();
 
         int skillId = _data.skill_id1;
@@ -1889,10 +1889,10 @@ public class FieldPlayer : Player {
         }
 		SideAttackingMidFielderType curType = SideAttackingMidFielderType.SideAttacker;
 		
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_SideAttacker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_SideAttacker);
 
 		
-		value[1] = 0;
+		scores[1] = 0;
 		int ctrl = _data.dynamicData.control;
 		int asst = _data.dynamicData.assist;
 		int fncs = _data.dynamicData.finish;
@@ -1900,22 +1900,22 @@ public class FieldPlayer : Player {
 		
 		if (ctrl + asst >= fncs + spd)
 		{
-			value[0] = value[0] + ((ctrl + asst) - (fncs + spd));
+			scores[0] = scores[0] + ((ctrl + asst) - (fncs + spd));
 		}
 		else
 		{
-			value[1] = value[1] + ((fncs + spd) - (ctrl + asst));
+			scores[1] = scores[1] + ((fncs + spd) - (ctrl + asst));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -1939,7 +1939,7 @@ public class FieldPlayer : Player {
 	public static SideHalfType SelectSideHalfType_Static(OwnedFootballerData _data)
 	{
 		SideHalfType curType = SideHalfType.SideHalf;
-		int[] value = new int[3];
+		int[] scores = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
         int skillId = _data.skill_id1;
@@ -1968,28 +1968,28 @@ public class FieldPlayer : Player {
             skill[2, 2] = skill_data.logic_skill_id;
         }
 
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_SideHalf);
-        value[1] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_PlaceKicker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_SideHalf);
+        scores[1] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_PlaceKicker);
 		int ctrl = _data.dynamicData.control;
 		int kick = _data.dynamicData.kick;
 		int def  = _data.dynamicData.defense;
 		int spd  = _data.dynamicData.speed;
 		
 		if (spd  + def >= ctrl + kick) {
-			value[0] = value[0] + ((spd  + def) - (ctrl + kick));
+			scores[0] = scores[0] + ((spd  + def) - (ctrl + kick));
 		} else {
-			value[1] = value[1] + ((ctrl + kick) - (spd  + def));
+			scores[1] = scores[1] + ((ctrl + kick) - (spd  + def));
 		}
 		
 		#region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
@@ -2013,7 +2013,7 @@ public class FieldPlayer : Player {
 	public static OneTopType SelectOneTopType_Static(OwnedFootballerData _data)
 	{
 		OneTopType curType = OneTopType.Striker;
-		int[] value = new int[3];
+		int[] scores = new int[3];
         OwnedSkill skill = new OwnedSkill();
         
         int skillId = _data.skill_id1;
@@ -2042,18 +2042,18 @@ public class FieldPlayer : Player {
             skill[2, 2] = skill_data.logic_skill_id;
         }
         
-        value[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_CenterForward);
-        value[1] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_Striker);
+        scores[0] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_CenterForward);
+        scores[1] = FinishPatternUtil.GetTotalRatioInGroup(skill, SkillGroupCategory.PS_Striker);
         
         #region Final process
 		int index = 0;
 		int maxValue = 0;
 		
-		while (index < value.Length)
+		while (index < scores.Length)
 		{
-			if (maxValue < value[index])
+			if (maxValue < scores[index])
 			{
-				maxValue = value[index];
+				maxValue = scores[index];
 				
 				switch (index)
 				{
