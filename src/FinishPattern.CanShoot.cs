@@ -509,49 +509,49 @@ public partial class FinishPattern : MonoBehaviour
                 // presentations. DiveToCross and KickOrHead let SelectShotType pick the variant
                 // first, and the formula follows that choice. The parameter indices used here are
                 // 3, 4, 5, 6 and 9, and each factor name shows which attribute is scaled.
-                shooterShootPower = (int)(GetParameter(shooterScript, 4) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_SPEED_FACTOR").floatValue) + (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
-                opponentShootPower = (int)(GetParameter(shooterOpponentScript, 4) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_SPEED_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_DEFENSE_FACTOR_D").floatValue);
+                shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Speed) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_SPEED_FACTOR").floatValue) + (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
+                opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Speed) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_SPEED_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("COUNTER_SHOT_DEFENSE_FACTOR_D").floatValue);
                 whichTypeOfShot = ShotType.OneOnOne;
             break;
 			case ShotType.Kick:
-				shooterShootPower = GetParameter(shooterScript, 6) + lastPassBonus;
-				opponentShootPower = GetParameter(shooterOpponentScript, 9);
+				shooterShootPower = GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) + lastPassBonus;
+				opponentShootPower = GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense);
 				whichTypeOfShot = ShotType.Kick;
 				break;
 			case ShotType.Head:
-                shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, 5) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR").floatValue) + lastPassBonus;
-                opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, 5) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR_D").floatValue);
+                shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Toughness) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR").floatValue) + lastPassBonus;
+                opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Toughness) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR_D").floatValue);
                 whichTypeOfShot = ShotType.Head;
                 break;
 			case ShotType.DiveToCross:
                 whichTypeOfShot = SelectShotType(shotType, shooterScript);
                 if (whichTypeOfShot == ShotType.DivingHead)
                 {
-                    shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, 3) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_HEADER_FACTOR").floatValue) + lastPassBonus;
-                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, 4) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_SPEED_FACTOR_D").floatValue);
+                    shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Header) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_HEADER_FACTOR").floatValue) + lastPassBonus;
+                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Speed) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_HEADER_SPEED_FACTOR_D").floatValue);
                 }
                 else
                 {
-                    shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, 4) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_SPEED_FACTOR").floatValue) + lastPassBonus;
-                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, 4) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_SPEED_FACTOR_D").floatValue);
+                    shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Speed) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_SPEED_FACTOR").floatValue) + lastPassBonus;
+                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Speed) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DIVING_VOLLEY_SPEED_FACTOR_D").floatValue);
                 }
                 break;
             case ShotType.ControlShot:
-                shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
-                opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_DEFENSE_FACTOR_D").floatValue);
+                shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
+                opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_DEFENSE_FACTOR_D").floatValue);
                 whichTypeOfShot = ShotType.Kick;
                 break;
             case ShotType.KickOrHead:
                 whichTypeOfShot = SelectShotType(shotType, shooterScript);
                 if (whichTypeOfShot == ShotType.DirectShot)
                 {
-                    shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
-                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_DEFENSE_FACTOR_D").floatValue);
+                    shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_AGILITY_FACTOR").floatValue) + lastPassBonus;
+                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CONTROL_SHOT_DEFENSE_FACTOR_D").floatValue);
                 }
                 else
                 {
-                    shooterShootPower = (int)(GetParameter(shooterScript, 6) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, 5) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR").floatValue) + lastPassBonus;
-                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, 9) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, 5) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR_D").floatValue);
+                    shooterShootPower = (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Agility) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_AGILITY_FACTOR").floatValue) + (int)(GetParameter(shooterScript, (int)FieldPlayer.parameterIDs.Toughness) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR").floatValue) + lastPassBonus;
+                    opponentShootPower = (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Defense) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_DEFENSE_FACTOR_D").floatValue) + (int)(GetParameter(shooterOpponentScript, (int)FieldPlayer.parameterIDs.Toughness) * ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("HEADER_SHOT_TOUGHNESS_FACTOR_D").floatValue);
                 }
                 break;
 			}

@@ -196,9 +196,9 @@ public partial class FinishPattern : MonoBehaviour {
 		FieldPlayer fw1p = initiatorOpponent.GetComponent<FieldPlayer>();
 		FieldPlayer sb1p = lastPasserOpponent.GetComponent<FieldPlayer>();
 
-		Defence = (int)(GetParameter(fw1p, 9) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_1").floatValue) +	//DFレシオ1
-			(int)(GetParameter(sb1p, 9) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_2").floatValue);	//DFレシオ2
-		Offence = (int)(GetParameter(sp, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_CONTROL_RATIO_1").floatValue); //操レシオ1
+		Defence = (int)(GetParameter(fw1p, (int)FieldPlayer.parameterIDs.Defense) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_1").floatValue) +	//DFレシオ1
+			(int)(GetParameter(sb1p, (int)FieldPlayer.parameterIDs.Defense) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_2").floatValue);	//DFレシオ2
+		Offence = (int)(GetParameter(sp, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_CONTROL_RATIO_1").floatValue); //操レシオ1
 
 		Debug.Log("Offense Param = " + Offence);
 		Debug.Log("Defense Param = " + Defence);
@@ -234,8 +234,8 @@ public partial class FinishPattern : MonoBehaviour {
 		sp = shooter.GetComponent<FieldPlayer>();
 		FieldPlayer sb2p = sideBackInCutInShotScene.GetComponent<FieldPlayer>();
 
-		Defence = (int)(GetParameter(sb2p, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEF_SPEED_RATIO").floatValue);				//DSPDレシオ
-		Offence = (int)(GetParameter(sp, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_ATK_SPEED_RATIO").floatValue);				//SPDレシオ
+		Defence = (int)(GetParameter(sb2p, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEF_SPEED_RATIO").floatValue);				//DSPDレシオ
+		Offence = (int)(GetParameter(sp, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_ATK_SPEED_RATIO").floatValue);				//SPDレシオ
 
 		OffenceMax = (int)UnityEngine.Random.Range(Offence, Offence * randomAdjuster);
 
@@ -364,10 +364,10 @@ public partial class FinishPattern : MonoBehaviour {
 
 		FieldPlayer fw2p = shooterOpponent.GetComponent<FieldPlayer>();
 
-		Defence = (int)(GetParameter(fw2p, 9) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_3").floatValue);
+		Defence = (int)(GetParameter(fw2p, (int)FieldPlayer.parameterIDs.Defense) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_DEFENSE_RATIO_3").floatValue);
 		// The final control duel starts from the running bonus, so earlier wins carry into the
 		// shot.
-		Offence = (int)(GetParameter(sp, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_CONTROL_RATIO_2").floatValue) + lastPassBonus;
+		Offence = (int)(GetParameter(sp, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CUTIN_SHOT_CONTROL_RATIO_2").floatValue) + lastPassBonus;
 
 		OffenceMax = (int)UnityEngine.Random.Range(Offence, Offence * randomAdjuster);
 		DefenceMax = (int)UnityEngine.Random.Range(Defence, Defence * randomAdjuster);
@@ -536,8 +536,8 @@ public partial class FinishPattern : MonoBehaviour {
 		FieldPlayer sbp = initiator.GetComponent<FieldPlayer>();
 		FieldPlayer fwp = initiatorOpponent.GetComponent<FieldPlayer>();
 
-		Offence = (int)(GetParameter(sbp, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SIDEBACK_INITIAL_SPEED_RATIO").floatValue); //SPDレシオ
-		Defence = (int)(GetParameter(fwp, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FW_INITIAL_SPEED_RATIO").floatValue); //SPDレシオ
+		Offence = (int)(GetParameter(sbp, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("SIDEBACK_INITIAL_SPEED_RATIO").floatValue); //SPDレシオ
+		Defence = (int)(GetParameter(fwp, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FW_INITIAL_SPEED_RATIO").floatValue); //SPDレシオ
 
 		Debug.Log("Offense Param = " + Offence);
 		Debug.Log("Defense Param = " + Defence);
@@ -597,9 +597,9 @@ public partial class FinishPattern : MonoBehaviour {
 
 		float ControlCoef = DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CH_CONTROL_RATIO_IN_SIDE_ATTACK").floatValue;
 
-		var Defence = (int)(GetParameter(sb1p, 9) * DefenseCoef);
+		var Defence = (int)(GetParameter(sb1p, (int)FieldPlayer.parameterIDs.Defense) * DefenseCoef);
 
-		var Offence = (int)(GetParameter(ck1p, 8) * ControlCoef) + lastPassBonus;
+		var Offence = (int)(GetParameter(ck1p, (int)FieldPlayer.parameterIDs.Control) * ControlCoef) + lastPassBonus;
 
 		Debug.Log("Center Half Param = " + Offence);
 		Debug.Log("Opponent Param = " + Defence);
@@ -632,8 +632,8 @@ public partial class FinishPattern : MonoBehaviour {
 		ExpandUsedSkills(1, ref exInitiatorUsedSkills, ref usedBaseSkills.exInitiatorUsedSkills_base);
 
 		FieldPlayer sbp = initiator.GetComponent<FieldPlayer>();
-		int speed = GetParameter(sbp, 4);
-		int asist = GetParameter(sbp, 7);
+		int speed = GetParameter(sbp, (int)FieldPlayer.parameterIDs.Speed);
+		int asist = GetParameter(sbp, (int)FieldPlayer.parameterIDs.Assist);
 
 		// If the first run used a sprint-category skill, the second sprint applies without a roll.
 		// The log marks this as "100(H)".
@@ -801,9 +801,9 @@ public partial class FinishPattern : MonoBehaviour {
 
 			playerParam = target.GetComponent<FieldPlayer>();
 
-			param = (int)(GetParameter(playerParam, 6) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_AGILITY_FACTOR").floatValue) + //ドリブル係数1：俊敏
-				(int)(GetParameter(playerParam, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_SPEED_FACTOR").floatValue) + //ドリブル係数2：速度
-				(int)(GetParameter(playerParam, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_CONTROL_FACTOR").floatValue);   //ドリブル係数3：操作
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Agility) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_AGILITY_FACTOR").floatValue) + //ドリブル係数1：俊敏
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_SPEED_FACTOR").floatValue) + //ドリブル係数2：速度
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_CONTROL_FACTOR").floatValue);   //ドリブル係数3：操作
 
 			value = 0;
 			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.Dribbling))
@@ -859,9 +859,9 @@ public partial class FinishPattern : MonoBehaviour {
 
 			playerParam = target.GetComponent<FieldPlayer>();
 
-			param = (int)(GetParameter(playerParam, 6) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_AGILITY_FACTOR").floatValue) + //ドリブル係数1：俊敏
-				(int)(GetParameter(playerParam, 4) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_SPEED_FACTOR").floatValue) + //ドリブル係数2：速度
-				(int)(GetParameter(playerParam, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_CONTROL_FACTOR").floatValue);   //ドリブル係数3：操作
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Agility) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_AGILITY_FACTOR").floatValue) + //ドリブル係数1：俊敏
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Speed) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_SPEED_FACTOR").floatValue) + //ドリブル係数2：速度
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLER_SELECT_CONTROL_FACTOR").floatValue);   //ドリブル係数3：操作
 
 			cutInDribbleRatio = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.CutInDribble);
 			int dribblingRatio = playerParam.GetSkillUseRatioByLogicID(Player.SkillID.Dribbling);
@@ -914,9 +914,9 @@ public partial class FinishPattern : MonoBehaviour {
 			{
 				playerParam = target.GetComponent<FieldPlayer>();
 
-				param = (int)(GetParameter(playerParam, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_CONTROL_FACTOR").floatValue) +
-					(int)(GetParameter(playerParam, 2) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_KICK_FACTOR").floatValue) + //CKパス出人選択係数3：キック
-					(int)(GetParameter(playerParam, 7) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_ASSIST_FACTOR").floatValue);     //CKパス出人選択係数1：アシスト
+				param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_CONTROL_FACTOR").floatValue) +
+					(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.ShotPower) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_KICK_FACTOR").floatValue) + //CKパス出人選択係数3：キック
+					(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Assist) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("CK_SELECT_ASSIST_FACTOR").floatValue);     //CKパス出人選択係数1：アシスト
 
 				value = 0;
 				if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.PinpointCross))
@@ -967,9 +967,9 @@ public partial class FinishPattern : MonoBehaviour {
 
 			playerParam = target.GetComponent<FieldPlayer>();
 
-			param = (int)(GetParameter(playerParam, 8) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_CONTROL_FACTOR").floatValue) +
-				(int)(GetParameter(playerParam, 2) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_KICK_FACTOR").floatValue) + //FKシューター選択係数3：キック
-				(int)(GetParameter(playerParam, 5) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_TOUGHNESS_FACTOR").floatValue);     //FKシューター選択係数2：屈強
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_CONTROL_FACTOR").floatValue) +
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.ShotPower) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_KICK_FACTOR").floatValue) + //FKシューター選択係数3：キック
+				(int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Toughness) * DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("FK_SELECT_TOUGHNESS_FACTOR").floatValue);     //FKシューター選択係数2：屈強
 
 			value = 0;
 			if (FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.SpinlessShot))

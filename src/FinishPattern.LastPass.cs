@@ -60,8 +60,8 @@ public partial class FinishPattern : MonoBehaviour
 
 		// The 9 and 7 stat slots are added unscaled; only the pattern-specific stat is scaled by
 		// the rate, truncated toward zero by the int cast.
-		defAdvantage = GetParameter(opponent,9) + (int)(GetParameter(opponent,defParamID) * lastPassDefenseYochoParam);
-		paramAdvantage = (int)(GetParameter(passer, paramID) * lastPassOffenseYochoParam)  + GetParameter(passer,7) + this.lastPassBonus;
+		defAdvantage = GetParameter(opponent,(int)FieldPlayer.parameterIDs.Defense) + (int)(GetParameter(opponent,defParamID) * lastPassDefenseYochoParam);
+		paramAdvantage = (int)(GetParameter(passer, paramID) * lastPassOffenseYochoParam)  + GetParameter(passer,(int)FieldPlayer.parameterIDs.Assist) + this.lastPassBonus;
 		if (paramSetCallback != null) {
 			// When the callback returns true it has overwritten both values through out, so the
 			// carried bonus is added back. When it returns false the bonus is dropped from
@@ -300,10 +300,10 @@ public partial class FinishPattern : MonoBehaviour
 		FieldPlayer opponent = this.lastPasserOpponent.GetComponent<FieldPlayer>();
 		FieldPlayer passer = this.lastPasser.GetComponent<FieldPlayer>();
 
-		int defAdvantage = GetParameter(opponent,5) + GetParameter(opponent,9);
+		int defAdvantage = GetParameter(opponent,(int)FieldPlayer.parameterIDs.Toughness) + GetParameter(opponent,(int)FieldPlayer.parameterIDs.Defense);
 		// Example: passer stat 5 of 40 and stat 6 of 30 gives 50 + 30 = 80 before the rate is
 		// applied.
-		int paramAdvantage = (int)(GetParameter(passer,5) * 1.25f) + GetParameter(passer,6);
+		int paramAdvantage = (int)(GetParameter(passer,(int)FieldPlayer.parameterIDs.Toughness) * 1.25f) + GetParameter(passer,(int)FieldPlayer.parameterIDs.Agility);
 		// The rates default to 1 when no constant is found. The carried bonus is added after
 		// scaling, so the rate does not apply to it.
 		paramAdvantage = (int)(paramAdvantage * MatchConstantDataManager.GetFloat("LASTPASS_POSTPLAY_OFFENSE_ADVANCE_RATE", 1f)) + this.lastPassBonus;

@@ -54,7 +54,7 @@ public partial class FinishPattern : MonoBehaviour
 		// Pre-fills slot 3 with the sum of stats 4 and 6 because this counter has no pass step
 		// that would set it. The referer below scales both shot powers by the counter's advance
 		// rates.
-		degreesOfSuccess [3] = this.GetParameter (play, 4) + this.GetParameter (play, 6);
+		degreesOfSuccess [3] = this.GetParameter (play, (int)FieldPlayer.parameterIDs.Speed) + this.GetParameter (play, (int)FieldPlayer.parameterIDs.Agility);
 		
 		didSuccess = CanShoot (ShotType.Kick,
 		                       Player.SkillID.NULL,
@@ -423,10 +423,10 @@ public partial class FinishPattern : MonoBehaviour
 
 			// The defender score is stat 9 plus stat 9 times the base defense rate. For example,
 			// with stat 9 at 50 and a factor of 0.2, the score is 50 + 10 = 60.
-			int baseOpponent = this.GetParameter (opponent, 9) + (int)(this.GetParameter (opponent, 9) * factor);
+			int baseOpponent = this.GetParameter (opponent, (int)FieldPlayer.parameterIDs.Defense) + (int)(this.GetParameter (opponent, (int)FieldPlayer.parameterIDs.Defense) * factor);
 			// The passer score uses stat 8 scaled by the triple-attack factor, plus stat 7, plus
 			// any lastPassBonus already gained. The pre-random value goes into slot 2.
-			int basePasser = (int)(this.GetParameter (player, 8) * factorCutInShot) + this.GetParameter (player, 7) + lastPassBonus;
+			int basePasser = (int)(this.GetParameter (player, (int)FieldPlayer.parameterIDs.Control) * factorCutInShot) + this.GetParameter (player, (int)FieldPlayer.parameterIDs.Assist) + lastPassBonus;
 			degreesOfSuccess [2] = basePasser;
 
 			// Each score is widened upward at random by randomAdjuster. The float overload is used
@@ -495,7 +495,7 @@ public partial class FinishPattern : MonoBehaviour
         FieldPlayer passer = lastPasser.GetComponent<FieldPlayer>();
         // The corner bonus is a weighted sum of the kicker's stats 8, 2 and 7. It is then drawn
         // uniformly from 0 up to (but not including) that sum. A sum of 0 gives 0.
-        this.lastPassBonus = (int)(this.GetParameter(passer, 8) * MatchConstantDataManager.Get("CK_CONTROL_FACTOR").floatValue) + (int)(this.GetParameter(passer, 2) * MatchConstantDataManager.Get("CK_KICK_FACTOR").floatValue) + (int)(this.GetParameter(passer, 7) * MatchConstantDataManager.Get("CK_ASSIST_FACTOR").floatValue);
+        this.lastPassBonus = (int)(this.GetParameter(passer, (int)FieldPlayer.parameterIDs.Control) * MatchConstantDataManager.Get("CK_CONTROL_FACTOR").floatValue) + (int)(this.GetParameter(passer, (int)FieldPlayer.parameterIDs.ShotPower) * MatchConstantDataManager.Get("CK_KICK_FACTOR").floatValue) + (int)(this.GetParameter(passer, (int)FieldPlayer.parameterIDs.Assist) * MatchConstantDataManager.Get("CK_ASSIST_FACTOR").floatValue);
         lastPassBonus = Random.Range(0, lastPassBonus);
         degreesOfSuccess[3] = lastPassBonus;
         this.didSuccess = this.CanShoot(ShotType.Head, Player.SkillID.PinpointCross, Player.SkillID.NULL, Player.SkillID.SuperClear, false, null, null);
@@ -620,11 +620,11 @@ public partial class FinishPattern : MonoBehaviour
 		FieldPlayer player = lastPasser.GetComponent<FieldPlayer> ();
 		FieldPlayer anotherPlayer = anotherPostPlayerOpponent.GetComponent<FieldPlayer>();
 		FieldPlayer opponent = lastPasserOpponent.GetComponent<FieldPlayer> ();
-		result = (int)(this.GetParameter (player, 5) * MatchConstantDataManager.Get("POST_PLAY_LR_FORWARD_TOUGHNESS_FACTOR").floatValue) - (int)(this.GetParameter (anotherPlayer, 5) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_TOUGHNESS_FACTOR_1").floatValue);
+		result = (int)(this.GetParameter (player, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("POST_PLAY_LR_FORWARD_TOUGHNESS_FACTOR").floatValue) - (int)(this.GetParameter (anotherPlayer, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_TOUGHNESS_FACTOR_1").floatValue);
 		// Slot 2 records only the first toughness comparison plus the bonus brought in, before the
 		// assist and defense terms.
 		degreesOfSuccess [2] = result + lastPassBonus;
-		result += (int)(this.GetParameter (player, 7) * MatchConstantDataManager.Get("POST_PLAY_LR_FORWARD_ASSIST_FACTOR").floatValue) - (int)(this.GetParameter (opponent, 5) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_TOUGHNESS_FACTOR_2").floatValue) - (int)(this.GetParameter(opponent, 9) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_DEFENSE_FACTOR").floatValue);
+		result += (int)(this.GetParameter (player, (int)FieldPlayer.parameterIDs.Assist) * MatchConstantDataManager.Get("POST_PLAY_LR_FORWARD_ASSIST_FACTOR").floatValue) - (int)(this.GetParameter (opponent, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_TOUGHNESS_FACTOR_2").floatValue) - (int)(this.GetParameter(opponent, (int)FieldPlayer.parameterIDs.Defense) * MatchConstantDataManager.Get("POST_PLAY_LR_DEFENDER_DEFENSE_FACTOR").floatValue);
 
 		Player.SkillID UsedSkillID = Player.SkillID.Chasing;
 		probability = 0;
@@ -685,7 +685,7 @@ public partial class FinishPattern : MonoBehaviour
 		}
 		// Random.Range with ints excludes the upper bound. If stat 5 is 0, the range is empty and
 		// Unity returns result unchanged.
-		result = Random.Range (result, result + this.GetParameter (player, 5));
+		result = Random.Range (result, result + this.GetParameter (player, (int)FieldPlayer.parameterIDs.Toughness));
 		return result;
 	}
 

@@ -22,9 +22,9 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			player = team.fieldPlayers[id];
 			playerParam = player.GetComponent<FieldPlayer>();
-			param = (int)(GetParameter(playerParam, 8) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_CONTROL_FACTOR").floatValue); //control
-			param += (int)(GetParameter(playerParam, 2 ) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_KICK_FACTOR").floatValue);    //kick
-			param += (int)(GetParameter(playerParam, 5) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_CONTROL_FACTOR").floatValue); //control
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.ShotPower ) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_KICK_FACTOR").floatValue);    //kick
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("SHORTRANGE_FK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
 			
 			int skillValue = 0;
 			if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.TechnicalKick))
@@ -63,9 +63,9 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			player = team.fieldPlayers[id];
 			playerParam = player.GetComponent<FieldPlayer>();
-			param = (int)(GetParameter(playerParam, 8) * MatchConstantDataManager.Get("FK_SELECT_CONTROL_FACTOR").floatValue); //control
-			param += (int)(GetParameter(playerParam, 2) * MatchConstantDataManager.Get("FK_SELECT_KICK_FACTOR").floatValue);  //kick
-			param += (int)(GetParameter(playerParam, 5) * MatchConstantDataManager.Get("FK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * MatchConstantDataManager.Get("FK_SELECT_CONTROL_FACTOR").floatValue); //control
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.ShotPower) * MatchConstantDataManager.Get("FK_SELECT_KICK_FACTOR").floatValue);  //kick
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("FK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
 			
 			int skillValue = 0;
 			if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.SpinlessShot))
@@ -137,9 +137,9 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			player = team.fieldPlayers[id];
 			playerParam = player.GetComponent<FieldPlayer>();
-			param = (int)(GetParameter(playerParam, 8) * MatchConstantDataManager.Get("PK_SELECT_CONTROL_FACTOR").floatValue); //control
-			param += (int)(GetParameter(playerParam, 6) * MatchConstantDataManager.Get("PK_SELECT_AGILITY_FACTOR").floatValue);  //agility
-			param += (int)(GetParameter(playerParam, 5) * MatchConstantDataManager.Get("PK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
+			param = (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Control) * MatchConstantDataManager.Get("PK_SELECT_CONTROL_FACTOR").floatValue); //control
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Agility) * MatchConstantDataManager.Get("PK_SELECT_AGILITY_FACTOR").floatValue);  //agility
+			param += (int)(GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Toughness) * MatchConstantDataManager.Get("PK_SELECT_TOUGHNESS_FACTOR").floatValue);  //Toughness
 			
 			int skillValue = 0;
 			if(FinishPatternUtil.GetHigherSkillRatios(out skillSet, playerParam, Player.SkillID.Sp_Top, Player.SkillID.Sp_Top))
@@ -184,7 +184,7 @@ public partial class FinishPattern : MonoBehaviour
 		{
 			player = team.fieldPlayers[id];
 			playerParam = player.GetComponent<FieldPlayer>();
-			selectedPlayerParam = GetParameter(playerParam, 5);
+			selectedPlayerParam = GetParameter(playerParam, (int)FieldPlayer.parameterIDs.Toughness);
 			selectedPlayerParam = (int)Random.Range(selectedPlayerParam, selectedPlayerParam * playerSelectRandomFactor);
 			if(selectedPlayerParam > topParam)
 			{
@@ -723,8 +723,8 @@ public partial class FinishPattern : MonoBehaviour
 			FieldPlayer secondShooter = initiatorOpponent.GetComponent<FieldPlayer>(); //相手初期位置は一つ二つのクロスに絡んでる板としがない
 			// Example: shooter parameter 5 at 60 against the marker's 50 gives 10, then a roll
 			// between 10 and 70. Any result above 0 counts as a breakthrough.
-			int breakThru = GetParameter(firstShooter, 5) - GetParameter(secondShooter, 5); // shooter -　相手初期位置
-			breakThru = Random.Range(breakThru, breakThru + GetParameter(firstShooter, 5)); //パワー分調整
+			int breakThru = GetParameter(firstShooter, (int)FieldPlayer.parameterIDs.Toughness) - GetParameter(secondShooter, (int)FieldPlayer.parameterIDs.Toughness); // shooter -　相手初期位置
+			breakThru = Random.Range(breakThru, breakThru + GetParameter(firstShooter, (int)FieldPlayer.parameterIDs.Toughness)); //パワー分調整
 			if(breakThru > 0)
 			{
 				//パス成功やから、opponentFieldPlayerへのExpは要らない
@@ -791,7 +791,7 @@ public partial class FinishPattern : MonoBehaviour
 			factor = MatchConstantDataManager.Get("ATTACK_INITIATION_BASE_FACTOR").floatValue;
 		}
 		
-		int opponentDefenceParam = GetParameter(opponentFieldPlayer, 9);
+		int opponentDefenceParam = GetParameter(opponentFieldPlayer, (int)FieldPlayer.parameterIDs.Defense);
 		int offenceParam = (int)(GetParameter(atackInitiator, paramID) * factor);
 		// The callback can replace both duel values and change whichTypeOfShot before the roll.
 		if(paramSetCallback != null)

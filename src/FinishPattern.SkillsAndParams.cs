@@ -362,7 +362,7 @@ public partial class FinishPattern : UnityEngine.MonoBehaviour
         // Difference of two independent rolls, so it can be negative; a strong central defender
         // pushes toward cutting in, a strong receiver pushes toward crossing. Range(0, n) with n
         // <= 0 returns 0 for that side.
-        int duelMargin = UnityEngine.Random.Range(0, this.GetParameter(defenderInCenter, 9)) - UnityEngine.Random.Range(0, this.GetParameter(receiverInCenter, 6));
+        int duelMargin = UnityEngine.Random.Range(0, this.GetParameter(defenderInCenter, (int)FieldPlayer.parameterIDs.Defense)) - UnityEngine.Random.Range(0, this.GetParameter(receiverInCenter, (int)FieldPlayer.parameterIDs.Agility));
         int roll = UnityEngine.Random.Range(0, 100);
         // Side selects which entry of team.roleIndex supplies the players whose dribble ratios are
         // summed; any other Side value falls back to index 0.

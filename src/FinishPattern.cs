@@ -324,7 +324,7 @@ public partial class FinishPattern : MonoBehaviour
 		// The shooter's parameter 2 sets the upper bound of a random bonus; Random.Range on ints
 		// excludes the maximum, so a value of 50 gives 0..49 before the rate is applied, and a
 		// value of 0 gives 0.
-		lastPassBonus = GetParameter(shooter.GetComponent<FieldPlayer>(), 2);
+		lastPassBonus = GetParameter(shooter.GetComponent<FieldPlayer>(), (int)FieldPlayer.parameterIDs.ShotPower);
 		lastPassBonus = UnityEngine.Random.Range(0, lastPassBonus);
 		lastPassBonus = ( int ) (lastPassBonus * MatchConstantDataManager.GetFloat("CANSHOOT_MIDDLE_OFFENSE_ADVANCE_RATE", 1f));
 		degreesOfSuccess[4] = lastPassBonus;
@@ -1024,11 +1024,11 @@ public partial class FinishPattern : MonoBehaviour
 	{
 		FieldPlayer	shooterFp = shooter.GetComponent<FieldPlayer>();
 
-		int powerMax = (int)(GetParameter(shooterFp, 6) * 
+		int powerMax = (int)(GetParameter(shooterFp, (int)FieldPlayer.parameterIDs.Agility) * 
 				ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLLE_AGILITY_FACTOR").floatValue)
-        	+ (int)(GetParameter(shooterFp, 4) * 
+        	+ (int)(GetParameter(shooterFp, (int)FieldPlayer.parameterIDs.Speed) * 
 				ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLLE_SPEED_FACTOR").floatValue)
-			+ (int)(GetParameter(shooterFp, 8) * 
+			+ (int)(GetParameter(shooterFp, (int)FieldPlayer.parameterIDs.Control) * 
 				ManagerBase<MatchConstantDataManager, MatchConstantData>.Get("DRIBBLLE_CONTROL_FACTOR").floatValue);   
 		// The maximum is a sum of three weighted parameters, each truncated on its own; the
 		// integer Random.Range never returns it, and a total of 0 always gives 0.
